@@ -1,0 +1,214 @@
+namespace DorveTo {
+    public partial class QlmLicense : IQlmLicense, System.IDisposable {
+        public int DateTamperingGracePeriod {
+            [System.Security.SecuritySafeCriticalAttribute()]
+            get {
+                // Until the license manager is initialized the getter reports 1 and the setter
+                // drops the value.
+                if (LicenseUsageChecker.IsInitialized(this)) {
+                    return SlotHolder300.GetDateTamperingGracePeriod(this.netLicenseMgr);
+                } else {
+                    return 1;
+                }
+            }
+            [System.Security.SecuritySafeCriticalAttribute()]
+            set {
+                if (LicenseUsageChecker.IsInitialized(this)) {
+                    SlotHolder301.SetDateTamperingGracePeriod(this.netLicenseMgr, value);
+                }
+            }
+        }
+        public WebServiceCredentials WSCredentials {
+            get {
+                // Without web service utilities the getter returns null and a set value is
+                // discarded.
+                if ((this.wsUtils != null)) {
+                    return SlotHolder302.GetCredentials(this.wsUtils);
+                }
+                else {
+                    return default(WebServiceCredentials);
+                }
+            }
+            set {
+                if ((this.wsUtils != null)) {
+                    SlotHolder303.SetCredentials(this.wsUtils, value);
+                }
+            }
+        }
+        public bool CompareFeatures(int[] features1, int[] features2) {
+            int i = default(int);
+            bool differenceFound = default(bool);
+            if (features1 == null && features2 != null) {
+                return false;
+            }
+            if (features1 != null && features2 == null) {
+                return false;
+            }
+            // Reached with both arrays null, this throws on Length instead of treating them as
+            // equal.
+            if ((features1.Length != features2.Length)) {
+                return false;
+            }
+            for (i = 0; (i < features1.Length); i = (i + 1)) {
+                differenceFound = (features1[i] != features2[i]);
+                if (differenceFound) {
+                    return false;
+                }
+            }
+            return true;
+        }
+        public string ConvertFeaturesToString(int[] features) {
+            string returnValue = default(string);
+            bool noFeatures = default(bool);
+            returnValue = string.Empty;
+            // Null gives an empty string rather than throwing; so does an array whose bits match
+            // nothing in FEATURES, since only sets with a nonzero value are appended.
+            noFeatures = (features == null);
+            if (noFeatures) {
+                return string.Empty;
+            }
+            try {
+                // Only the first four sets are read; an array with fewer than four elements throws
+                // at the missing index, and the catch returns whatever was built before that.
+                for (int index = 0; (index < 4); index = (index + 1)) {
+                    int featureValue = 0;
+                    for (int x = 0; (x < 8); x = (x + 1)) {
+                        // Only bits listed in FEATURES are kept, so any other bits set in a
+                        // feature value never reach the string.
+                        if (((features[index] & FEATURES[x]) 
+                                    == FEATURES[x])) {
+                            featureValue = (featureValue + FEATURES[x]);
+                        }
+                    }
+                    if ((featureValue > 0)) {
+                        returnValue = StringConcatenator.Concat(returnValue, FeatureSetCombiner.Combine(IntRefBoxer.Box(ref index), IntRefBoxer.Box(ref featureValue)));
+                    }
+                }
+            }
+            catch {
+            }
+            return returnValue;
+        }
+        public bool ConvertFeatureStringToIDs(string featureString, out int featureSet, out int featureID) {
+            char[] semiColons = new char[] { 
+                    ',', 
+                    ';'};
+            char[] backSlash = new char[] { 
+                    ':'};
+            bool returnResult = default(bool);
+            string[] items = default(string[]);
+            int x = default(int);
+            string part = default(string);
+            featureSet = -1;
+            featureID = -1;
+            // Null or blank input returns false with both outputs at -1.
+            if (!StringChecks.IsNullOrWhiteSpace(featureString)) {
+                items = StringSplitHelper.Split(featureString, semiColons, System.StringSplitOptions.RemoveEmptyEntries);
+                for (x = 0; (x < items.Length); x = (x + 1)) {
+                    part = items[x];
+                    try {
+                        string[] values = StringSplitHelper.Split(part, backSlash, System.StringSplitOptions.RemoveEmptyEntries);
+                        // The first item that parses wins and later items are ignored; a failing
+                        // item leaves featureSet with whatever parsed before the throw, so after a
+                        // false return the outputs are not always -1.
+                        featureSet = SelfHolder200.ParseInt(values[0]);
+                        featureID = SelfHolder200.ParseInt(values[1]);
+                        returnResult = true;
+                        return returnResult;
+                    }
+                    catch {
+                    }
+                }
+            }
+            returnResult = false;
+            return returnResult;
+        }
+        public int[] ConvertFeaturesToArray(string featureList) {
+            int[] returnResult = default(int[]);
+            char[] semiColons = new char[] { 
+                    ',', 
+                    ';'};
+            char[] backSlash = new char[] { 
+                    ':'};
+            bool features = default(bool);
+            string[] items = default(string[]);
+            int x = default(int);
+            string part = default(string);
+            int featureParsed = default(int);
+            int setParsed = default(int);
+            // Always four sets, all zero for null, blank or unparseable input, so callers never
+            // get null.
+            returnResult = new int[4];
+            features = !StringChecks.IsNullOrWhiteSpace(featureList);
+            if (features) {
+                items = StringSplitHelper.Split(featureList, semiColons, System.StringSplitOptions.RemoveEmptyEntries);
+                for (x = 0; (x < items.Length); x = (x + 1)) {
+                    part = items[x];
+                    try {
+                        string[] values = StringSplitHelper.Split(part, backSlash, System.StringSplitOptions.RemoveEmptyEntries);
+                        setParsed = SelfHolder200.ParseInt(values[0]);
+                        featureParsed = SelfHolder200.ParseInt(values[1]);
+                        // An item whose set index is outside 0..3, lacks a ':' part or fails to
+                        // parse throws here and is skipped by the catch; a repeated set index ORs
+                        // its bits into the earlier value, so "1:2;1:4" gives 6 in slot 1.
+                        returnResult[setParsed] |= featureParsed;
+                    }
+                    catch {
+                    }
+                }
+            }
+            return returnResult;
+        }
+        /// <summary>
+        /// The static and instance forms share one formatter so both give the same result for the
+        /// same arguments.
+        /// </summary>
+        public static string FormatLicenseKey(string licenseKey, int groupSize, int maxGroupSize) {
+            string returnValue = default(string);
+            returnValue = SlotHolder304.FormatKey(licenseKey, groupSize, maxGroupSize);
+            return returnValue;
+        }
+        public string FormatLicenseKeyEx(string licenseKey, int groupSize, int maxGroupSize) {
+            string returnValue = default(string);
+            returnValue = SlotHolder304.FormatKey(licenseKey, groupSize, maxGroupSize);
+            return returnValue;
+        }
+        public bool IsUserAdministrator() {
+            bool returnValue = default(bool);
+            System.Security.Principal.WindowsPrincipal principal = default(System.Security.Principal.WindowsPrincipal);
+            // Windows roles only exist on Windows, so any other platform counts as
+            // non-administrator.
+            if (!SelfHolder451.IsWindowsPlatform()) {
+                return false;
+            }
+            try {
+                System.Security.Principal.WindowsIdentity identity = CurrentIdentityProvider.GetCurrent();
+                principal = PrincipalFactory.Create(identity);
+                returnValue = SlotHolder305.IsInRole(principal, System.Security.Principal.WindowsBuiltInRole.Administrator);
+            }
+            catch (System.UnauthorizedAccessException) {
+                returnValue = false;
+            }
+            catch {
+                returnValue = false;
+            }
+            return returnValue;
+        }
+        public string OverrideEncryptionKey {
+            get {
+                return this.overrideEncryptionKey;
+            }
+            set {
+                this.overrideEncryptionKey = value;
+            }
+        }
+        public int FloatingLicenseMaxOfflineDuration {
+            get {
+                return this.floatingLicenseMaxOfflineDuration;
+            }
+            set {
+                this.floatingLicenseMaxOfflineDuration = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Concurrent;
+using System.Xml;
+
+namespace DorveTo
+{
+	[Serializable]
+	public class URLRedirector
+	{
+		private static readonly ConcurrentDictionary<string, string> cacheActiveUrls = new ConcurrentDictionary<string, string>();
+
+		public string GetActiveUrl(string redirectorUrl, string defaultWebServiceUrl, bool reload, bool useCaching)
+		{
+			string text = string.Empty;
+			if (string.IsNullOrWhiteSpace(redirectorUrl))
+			{
+				return defaultWebServiceUrl;
+			}
+			// A cached value is used only when reload is false, caching is on, and the stored
+			// address is not blank.
+			if (!reload && useCaching && cacheActiveUrls.TryGetValue(SelfHolder122.ToCacheKey(redirectorUrl), out text) && !string.IsNullOrWhiteSpace(text))
+			{
+				return text;
+			}
+			try
+			{
+				using TimeoutWebClient webClient = new TimeoutWebClient();
+				webClient.Timeout = 5000;
+				webClient.Credentials = null;
+				string text2 = webClient.DownloadString(redirectorUrl);
+				XmlDocument xmlDocument = new XmlDocument();
+				// A null resolver stops parsing from fetching external entities or DTDs named in
+				// the downloaded text.
+				xmlDocument.XmlResolver = null;
+				xmlDocument.LoadXml(text2);
+				// The root element must be named QlmActiveUrl; any other document leaves text
+				// empty, so the default is returned.
+				XmlNode xmlNode = xmlDocument.SelectSingleNode("QlmActiveUrl");
+				if (xmlNode != null)
+				{
+					text = xmlNode.InnerText;
+					if (!string.IsNullOrWhiteSpace(text) && useCaching)
+					{
+						cacheActiveUrls.AddOrUpdate(SelfHolder122.ToCacheKey(redirectorUrl), text, (string k, string v) => text);
+					}
+				}
+			}
+			catch
+			{
+				if (useCaching && !string.IsNullOrWhiteSpace(defaultWebServiceUrl))
+				{
+					// On any failure the default is cached for this key, so later calls skip the
+					// download until reload is requested.
+					cacheActiveUrls.AddOrUpdate(SelfHolder122.ToCacheKey(redirectorUrl), defaultWebServiceUrl, (string k, string v) => defaultWebServiceUrl);
+				}
+			}
+			if (string.IsNullOrWhiteSpace(text))
+			{
+				text = defaultWebServiceUrl;
+			}
+			return text;
+		}
+	}
+}

@@ -1,0 +1,144 @@
+using System;
+
+namespace DorveTo {
+    /// <summary>
+    ///Represents a strongly typed in-memory cache of data.
+    ///</summary>
+    public partial class qlmFloatingDataSet : global::System.Data.DataSet {
+        /// <summary>
+        ///Represents the strongly named DataTable class.
+        ///</summary>
+        public partial class DbInfoDataTable : global::System.Data.DataTable, global::System.Collections.IEnumerable {
+            
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public event DbInfoRowChangeEventHandler DbInfoRowChanging {
+                add {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangedHandler, combined, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+                remove {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangedHandler, reduced, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+            }
+            
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public event DbInfoRowChangeEventHandler DbInfoRowChanged {
+                add {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangingHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangingHandler, combined, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+                remove {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangingHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangingHandler, reduced, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+            }
+            
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public event DbInfoRowChangeEventHandler DbInfoRowDeleting {
+                add {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletedHandler, combined, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+                remove {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletedHandler, reduced, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+            }
+            
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public event DbInfoRowChangeEventHandler DbInfoRowDeleted {
+                add {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletingHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletingHandler, combined, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+                remove {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletingHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletingHandler, reduced, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+            }
+            
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public void AddDbInfoRow(DbInfoRow row) {
+                this.Rows.Add(row);
+            }
+            
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public DbInfoRow AddDbInfoRow(int ID, string DbVersion, System.DateTime LastDbUpdate, string ActivationKey, string ComputerKey, string ComputerID, string DbPath, string UserData1, int MajorVersion, int MinorVersion) {
+                DbInfoRow rowDbInfoRow;
+                rowDbInfoRow = ((DbInfoRow)(this.NewRow()));
+                object[] columnValuesArray = new object[] {
+                        ID,
+                        DbVersion,
+                        LastDbUpdate,
+                        ActivationKey,
+                        ComputerKey,
+                        ComputerID,
+                        DbPath,
+                        UserData1,
+                        MajorVersion,
+                        MinorVersion};
+                rowDbInfoRow.ItemArray = columnValuesArray;
+                this.Rows.Add(rowDbInfoRow);
+                return rowDbInfoRow;
+            }
+            
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public DbInfoRow FindByID(int ID) {
+                return ((DbInfoRow)(this.Rows.Find(new object[] {
+                            ID})));
+            }
+            
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public virtual global::System.Collections.IEnumerator GetEnumerator() {
+                return this.Rows.GetEnumerator();
+            }
+        }
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,205 @@
+namespace QLM.Internal
+{
+    using DorveTo;
+    using System;
+
+    public partial class LicenseCheck
+    {
+        public bool DeactivateLicense(out string errorMessage)
+        {
+            string computerID = SelfHolder582.GetComputerID();
+            // The parameterless overload deactivates this computer and always removes the install
+            // registration.
+            return this.DeactivateLicense(computerID, true, out errorMessage);
+        }
+
+        public bool DeactivateLicense(string computerID, bool removeInstallID, out string errorMessage)
+        {
+            errorMessage = string.Empty;
+            bool flag = true;
+            string manualResponse = string.Empty;
+            try
+            {
+                SingletonHolder029.Deactivate(this.license, string.Empty, SingletonHolder028.GetActivationKey(this), computerID, ref manualResponse);
+                ILicenseInfo info = SelfHolder568.CreateEmptyLicenseInfo();
+                string str2 = string.Empty;
+                // The deactivation response comes back through manualResponse. The result of
+                // parsing it starts the return value.
+                bool parsed = SingletonHolder030.ParseResults(this.license, manualResponse, ref info, ref str2);
+                // Messages from every step are joined into errorMessage rather than replacing one
+                // another.
+                errorMessage = MessageAppender.Append(errorMessage, str2);
+                flag = parsed;
+
+                // Key removal runs even when parsing failed, and both results are combined so
+                // either failure makes the call return false.
+                flag &= SingletonHolder013.RemoveLicenseKeys(this.license, false, true, false, false, ref str2);
+                errorMessage = MessageAppender.Append(errorMessage, str2);
+                // The stored keys are cleared after removal whether or not the earlier steps
+                // succeeded.
+                SingletonHolder031.StoreKeys(this, string.Empty);
+
+                if (removeInstallID)
+                {
+                    string message = string.Empty;
+                    QlmAnalytics analytics = SingletonHolder032.CreateAnalytics(this.license);
+                    // The install token field is overwritten before removal is tried, and stays
+                    // set even when removal fails.
+                    this.installToken = SingletonHolder033.GetInstallID(this, analytics, ref message);
+                    // A failed install removal only adds to errorMessage and never changes the
+                    // return value.
+                    if (!SingletonHolder034.RemoveInstall(analytics, this.installToken, ref message))
+                    {
+                        errorMessage = MessageAppender.Append(errorMessage, message);
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                // The result keeps its last value here, so an exception before line 30 returns
+                // true with only errorMessage set. Callers should check both.
+                errorMessage = MessageAppender.Append(errorMessage, ExceptionFormatter.Format(exception));
+            }
+            return flag;
+        }
+
+        public bool GetPrivacyPolicyConsent(string activationKey)
+        {
+            // Null or whitespace keys return false without looking up customer info.
+            if (!StringEmptyChecker.IsNullOrWhiteSpace(activationKey))
+            {
+                IQlmCustomerInfo customerInfo = SingletonHolder035.GetCustomerInfo(this.license, string.Empty, activationKey);
+                if (customerInfo != null)
+                {
+                    return SingletonHolder036.GetPrivacyPolicyConsent(customerInfo);
+                }
+            }
+            return false;
+        }
+
+        public string ConfigFile
+        {
+            get
+            {
+                return this.configFilePath;
+            }
+        }
+
+        public string ActivationKey
+        {
+            get
+            {
+                return this.activationKey;
+            }
+            set
+            {
+                this.activationKey = value;
+            }
+        }
+
+        public string ComputerKey
+        {
+            get
+            {
+                return this.computerKey;
+            }
+            set
+            {
+                this.computerKey = value;
+            }
+        }
+
+        public bool IsEvaluation
+        {
+            get
+            {
+                return this.evaluationMode;
+            }
+        }
+
+        public bool IsSubscription
+        {
+            get
+            {
+                return this.isServerChecked;
+            }
+        }
+
+        public bool LicenseExpired
+        {
+            get
+            {
+                return this.expired;
+            }
+        }
+
+        public int Duration
+        {
+            get
+            {
+                if (this.license != null)
+                {
+                    return SingletonHolder037.GetDuration(this.license);
+                }
+                // -1 marks that no license is loaded.
+                return -1;
+            }
+        }
+
+        public DateTime ExpiryDate
+        {
+            get
+            {
+                if (this.license != null)
+                {
+                    return SingletonHolder038.GetExpiryDate(this.license);
+                }
+                // DateTime.MinValue marks that no license is loaded.
+                return DateTime.MinValue;
+            }
+        }
+
+        public int LicenseRemainingDays
+        {
+            get
+            {
+                return this.StatusCode;
+            }
+        }
+
+        public bool LimitTerminalServerInstances
+        {
+            set
+            {
+                // Without a license the value is ignored, and no error is raised.
+                if (this.license != null)
+                {
+                    SelfHolder586.SetLimitTerminalServerInstances(this.license, value);
+                }
+            }
+        }
+
+        public bool EvaluationPerUser
+        {
+            set
+            {
+                // Without a license the value is ignored, and no error is raised.
+                if (this.license != null)
+                {
+                    SingletonHolder039.SetEvaluationPerUser(this.license, value);
+                }
+            }
+        }
+
+        public bool IsFeatureEnabled(int featureID)
+        {
+            bool flag = false;
+            // With no license loaded every feature reports as disabled.
+            if (this.license != null)
+            {
+                flag = SingletonHolder040.IsFeatureEnabled(this.license, featureID);
+            }
+            return flag;
+        }
+    }
+}
