@@ -21,14 +21,14 @@ namespace ZallaTra
         public static void Initialize( string engine )
         {
             engine = engine.ToLower();
-            bool blnUsingSql = ( engine.IndexOf( "strOdbc" ) != -1 );
+            bool blnUsingSql = ( engine.IndexOf( "strodbc" ) != -1 );
             if( blnUsingSql )
             {
                 _engine = DbEngine.Sql;
             }
             else
             {
-                bool blnUsingOdbc = ( engine.IndexOf( "strOledb" ) != -1 );
+                bool blnUsingOdbc = ( engine.IndexOf( "stroledb" ) != -1 );
                 if( blnUsingOdbc )
                 {
                     _engine = DbEngine.Odbc;
@@ -43,14 +43,14 @@ namespace ZallaTra
         public static void InitializeSyntax( string syntax )
         {
             syntax = syntax.ToLower();
-            bool blnUsingSql = ( syntax.IndexOf( "strSql" ) != -1 );
+            bool blnUsingSql = ( syntax.IndexOf( "strsql" ) != -1 );
             if( blnUsingSql )
             {
                 _syntax = SqlSyntax.Sql;
             }
             else
             {
-                bool blnUsingMsAccess = ( syntax.IndexOf( "strMsAccess" ) != -1 );
+                bool blnUsingMsAccess = ( syntax.IndexOf( "strmsaccess" ) != -1 );
                 if( blnUsingMsAccess )
                 {
                     _syntax = SqlSyntax.MsAccess;
@@ -125,7 +125,7 @@ namespace ZallaTra
 
 
         /// <summary>
-        /// Returns null for OleDb when Verify.IsWindowsNT() is false, so callers must handle a null
+        /// Returns null for OleDb when IsDbUtils.IsWindows() is false, so callers must handle a null
         /// connection.
         /// </summary>
         public static DbConnection CreateConnection( string connectionString )
@@ -143,7 +143,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         connection = null;
@@ -185,7 +185,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         command = null;
@@ -234,7 +234,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         dataReader = null;
@@ -283,7 +283,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         intResults = -1;
@@ -319,7 +319,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         objResults = null;
@@ -351,7 +351,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         da = null;
@@ -387,7 +387,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         da = null;
@@ -433,7 +433,7 @@ namespace ZallaTra
                     break;
 
                 case DbEngine.OleDb:
-                    bool blnWinNT = Verify.IsWindowsNT();
+                    bool blnWinNT = IsDbUtils.IsWindows();
                     if( blnWinNT == false )
                     {
                         builder = null;
@@ -498,24 +498,24 @@ namespace ZallaTra
                     }
                     else
                     {
-                        intPosition = type.IndexOf( "Clob" );
+                        intPosition = type.IndexOf( "clob" );
                         if( intPosition != -1 )
                         {
-                            type = type.Replace( "Clob", "Ntext" );
+                            type = type.Replace( "clob", "Ntext" );
                         }
                         else
                         {
-                            intPosition = type.IndexOf( " Image" );
+                            intPosition = type.IndexOf( " image" );
                             if( intPosition != -1 )
                             {
-                                type = type.Replace( " Image", " Image" );
+                                type = type.Replace( " image", " Image" );
                             }
                             else
                             {
-                                intPosition = type.IndexOf( "Blob" );
+                                intPosition = type.IndexOf( "blob" );
                                 if( intPosition != -1 )
                                 {
-                                    type = type.Replace( "Blob", "Image" );
+                                    type = type.Replace( "blob", "Image" );
                                 }
                             }
                         }
@@ -560,7 +560,9 @@ namespace ZallaTra
                     strSQL.Append( " , CONSTRAINT " );
                 }
 
-                ZallaTraSecurity.StringBuilderAdd( strSQL, columns );
+                // One constraint per column; each but the last is closed here, the last by " )" below.
+                strSQL.Append( String.Format( "{0}[PK_{1}_{2}] PRIMARY KEY ( [{2}]{3}", ( intCount == 0 ) ? "] ADD CONSTRAINT " : String.Empty,
+                    table, columns[intCount], ( intCount < columns.Length - 1 ) ? " )" : String.Empty ) );
 
                 intCount++;
             }

@@ -1,0 +1,137 @@
+using System;
+using System.Data.Common;
+using System.Data.Odbc;
+using Xunit;
+using ZallaTra;
+
+namespace Security.Tests
+{
+    /// <summary>ZallaTra's Odbc engine over unixODBC against the MariaDB and PostgreSQL that .ci/run starts.</summary>
+    public class ZallaTraTests
+    {
+        // MariaDB runs the session in MSSQL mode, which takes the [bracketed] names the factory writes.
+        public const string MariaDb = "Driver={MariaDB Unicode};Server=localhost;Database=zallatra;Uid=zallatra;Pwd=zallatra;InitStmt=SET sql_mode='MSSQL'";
+        public const string PostgreSql = "Driver={PostgreSQL Unicode};Server=localhost;Port=5432;Database=zallatra;Uid=zallatra;Pwd=zallatra";
+
+        static DbConnection Open(string connectionString)
+        {
+            ZallaTraFactory.Initialize(ZallaTraFactory.DbEngine.Odbc);
+            ZallaTraFactory.InitializeSyntax("strSql");
+            DbConnection connection = ZallaTraFactory.CreateConnection(connectionString);
+            connection.Open();
+            Run(connection, "DROP TABLE IF EXISTS zt_items");
+            Run(connection, "CREATE TABLE zt_items (id INT NOT NULL, name VARCHAR(40))");
+            return connection;
+        }
+
+        static object Run(DbConnection connection, string sql, params object[] values)
+        {
+            DbCommand command = ZallaTraFactory.CreateCommand(connection);
+            command.CommandText = sql;
+            foreach (object value in values)
+            {
+                DbParameter parameter = command.CreateParameter();
+                parameter.Value = value;
+                command.Parameters.Add(parameter);
+            }
+            return ZallaTraFactory.ExecuteScalar(command);
+        }
+
+        static IsSqlStatementBuilder Builder(string fld, string val)
+        {
+            var builder = new IsSqlStatementBuilder(ZallaTraFactory.SqlSyntax.Sql);
+            builder.AddEntry(fld, val, IsSqlStatementBuilder.SqlType.SqlNVarChar, true);
+            return builder;
+        }
+
+        [Theory]
+        [InlineData(MariaDb)]
+        [InlineData(PostgreSql)]
+        public void BuiltStatementsRunOnTheServer(string connectionString)
+        {
+            using (DbConnection connection = Open(connectionString))
+            {
+                Assert.IsType<OdbcConnection>(connection);
+                var insert = Builder("name", "O'Neil");
+                insert.AddEntry("id", "1", IsSqlStatementBuilder.SqlType.SqlInt, true);
+                Run(connection, insert.GetInsertSql("zt_items"));
+                Assert.Equal("O'Neil", Run(connection, "SELECT name FROM zt_items WHERE id = ?", 1));
+
+                var update = Builder("name", "Ann");
+                update.AddWhereEntry("id", "1", "AND", IsSqlStatementBuilder.SqlType.SqlInt);
+                update.AddWhereEntry("name", "O'Neil", "AND", IsSqlStatementBuilder.SqlType.SqlNVarChar);
+                Run(connection, update.GetUpdateSql("zt_items"));
+                Assert.Equal("Ann", Run(connection, "SELECT name FROM zt_items WHERE id = ?", 1));
+
+                var delete = new IsSqlStatementBuilder(ZallaTraFactory.SqlSyntax.Sql);
+                delete.AddWhereEntry("name", "Ann", "AND", IsSqlStatementBuilder.SqlType.SqlNVarChar);
+                Assert.Equal(1, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items WHERE " + delete.GetWhereClause())));
+                Run(connection, delete.GetDeleteSql("zt_items"));
+                Assert.Equal(0, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items")));
+            }
+        }
+
+        [Theory]
+        [InlineData(MariaDb)]
+        [InlineData(PostgreSql)]
+        public void TruncateTableEmptiesItAndReportsAMissingTable(string connectionString)
+        {
+            using (DbConnection connection = Open(connectionString))
+            {
+                Run(connection, "INSERT INTO zt_items (id, name) VALUES (?, ?)", 1, "a");
+                Assert.True(ZallaTraFactory.TruncateTable(connection, "zt_items", out string error), error);
+                Assert.Equal(0, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items")));
+
+                Assert.False(ZallaTraFactory.TruncateTable(connection, "zt_missing", out error));
+                Assert.NotEmpty(error);
+            }
+        }
+
+        [Fact]
+        public void AddColumnConvertsTheTypeForSqlSyntax()
+        {
+            using (DbConnection connection = Open(MariaDb))
+            {
+                Assert.True(ZallaTraFactory.AddColumn(connection, "zt_items", "price", "Double", "", out string error), error);
+                Assert.Equal("float", Run(connection, "SELECT data_type FROM information_schema.columns WHERE table_schema = DATABASE() AND table_name = ? AND column_name = ?", "zt_items", "price"));
+            }
+        }
+
+        [Fact]
+        public void AddPrimaryKeysAddsOneAndReportsTheServersRefusalOfASecond()
+        {
+            using (DbConnection connection = Open(MariaDb))
+            {
+                Assert.True(ZallaTraFactory.AddPrimaryKeys(connection, "zt_items", new[] { "id" }, out string error), error);
+                Assert.Equal("id", Run(connection, "SELECT column_name FROM information_schema.key_column_usage WHERE table_schema = DATABASE() AND table_name = ? AND constraint_name = ?", "zt_items", "PRIMARY"));
+
+                Assert.False(ZallaTraFactory.AddPrimaryKeys(connection, "zt_items", new[] { "name" }, out error));
+                Assert.Contains("Multiple primary key", error);
+            }
+        }
+
+        [Fact]
+        public void BracketedSchemaStatementsFailOnPostgreSqlWithTheirSql()
+        {
+            using (DbConnection connection = Open(PostgreSql))
+            {
+                Assert.False(ZallaTraFactory.AddColumn(connection, "zt_items", "price", "Double", "", out string error));
+                Assert.Contains("(ALTER TABLE [zt_items] ADD COLUMN [price] float)", error);
+                Assert.False(ZallaTraFactory.AddPrimaryKeys(connection, "zt_items", new[] { "id" }, out error));
+                Assert.NotEmpty(error);
+            }
+        }
+
+        [Fact]
+        public void EngineAndSyntaxNamesMatchInAnyCase()
+        {
+            ZallaTraFactory.InitializeSyntax("STRMSACCESS");
+            Assert.Equal(ZallaTraFactory.SqlSyntax.MsAccess, ZallaTraFactory.Syntax);
+            ZallaTraFactory.Initialize("StrOleDb");
+            Assert.IsType<OdbcConnection>(ZallaTraFactory.CreateConnection(MariaDb));
+            // Any other name falls back to OleDb, which gives no connection off Windows.
+            ZallaTraFactory.Initialize("other");
+            Assert.Null(ZallaTraFactory.CreateConnection(MariaDb));
+        }
+    }
+}
