@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 using DorveTo;
+using Security.WinTrust;
 
 internal class FileIntegrityChecks
 {
@@ -13,27 +14,27 @@ internal class FileIntegrityChecks
     // No need to verify trust because we already done that for our running process or assembly so no gains but takes extra time
     if (verifyTrust)
     {
-      WINTRUST_RESULT ret = IsWinVerifyTrust.VerifyFile(filename);
+      WinVerifyTrustResult ret = IsWinVerifyTrust.VerifyFile(filename);
       // Any result other than WINTRUST_OK counts as untrusted, including revoked, unsigned or an
       // unreadable file.
-      trust = ret == WINTRUST_RESULT.WINTRUST_OK;
+      trust = ret == WinVerifyTrustResult.Success;
 
       if (!trust)
       {
-        errorMsg = !trust ? $"Or, WinVerifyTrust not trusting {filename} {(WINTRUST_RESULT)ret}" : string.Empty;
+        errorMsg = !trust ? $"Or, WinVerifyTrust not trusting {filename} {ret}" : string.Empty;
         return false;
       }     
     }
 
     // The certificate is read even when trust was skipped, so the name and issuer checks always
     // run.
-    var cert = IsSignature.GetX509Certificate2FromFile(filename);
+    var cert = new X509Certificate2(X509Certificate.CreateFromSignedFile(filename));
 
     // Without verifyTrust, signing is taken as given and only the name and issuer checks decide.
     result = true;
     if (verifyTrust)
     {
-      result = IsCertificate.IsSigned(cert);
+      result = cert.Verify();
     }
 
     // The name and issuer checks run one after the other, so when both fail, errorMsg holds the
@@ -41,7 +42,7 @@ internal class FileIntegrityChecks
     if (result)
     {
       // Get the name of the subject from the certificate
-      string name = IsCertificateEx.GetIssuer(cert);
+      string name = cert.Subject;
 
       // Ensure the certificate belongs to the publisher
       if (!name.Contains("Quantum Lattice Multimedia Pty Ltd") && !name.Contains("QLM Internal"))
@@ -51,7 +52,7 @@ internal class FileIntegrityChecks
       }
 
       // Contains matching means a listed CA name found anywhere in the issuer string is accepted.
-      string issuer = IsX509Chain.GetIssuer(cert);
+      string issuer = cert.Issuer;
 
       // Ensure the certificate is issued by a trusted Certificate Authority
       if (!(issuer.Contains("Thawte Primary Root CA") ||

@@ -1,7 +1,8 @@
 using DorveTo;
-using DorveTo.Common;
 using System;
+using System.Diagnostics;
 using System.IO;
+using QlmLogging;
 
 /// <summary>
 /// Cross-machine lock held as a file on a shared path. The static monitor only serialises threads
@@ -50,20 +51,20 @@ internal class FileLock : IDisposable
                 {
                     if (i > _maxRetryBnc)
                     {
-                        LogMgr.Instance.SystemLog(LogPriority.LOG_DEBUG, (int)EventLog.SelfMonitoring,
-                            ResultStrings.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + ": " + lockFile);
-                        throw new TimeoutException(ResultStrings.GetErrorString(ResultDataMgr.QlmLicServerComputerConfigFile) + Environment.NewLine +
-                                ResultStrings.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + Environment.NewLine + lockFile);
+                        QlmLogEvent.LogEvent(EventLogEntryType.Information, 0, nameof(FileLock),
+                            Resources.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + ": " + lockFile);
+                        throw new TimeoutException(Resources.QlmLicServerComputerConfigFile + Environment.NewLine +
+                                Resources.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + Environment.NewLine + lockFile);
                     }
                     System.Threading.Thread.Sleep(_delayTimeBncMs);
                 }
             }
             else if (owner == LockState.Foreign)
             {
-                LogMgr.Instance.SystemLog(LogPriority.LOG_DEBUG, (int)EventLog.SelfMonitoring,
-                    ResultStrings.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + " (owner): " + lockFile);
-                throw new TimeoutException(ResultStrings.GetErrorString(ResultDataMgr.QlmLicServerComputerConfigFile) + Environment.NewLine +
-                    ResultStrings.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + Environment.NewLine + lockFile);
+                QlmLogEvent.LogEvent(EventLogEntryType.Information, 0, nameof(FileLock),
+                    Resources.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + " (owner): " + lockFile);
+                throw new TimeoutException(Resources.QlmLicServerComputerConfigFile + Environment.NewLine +
+                    Resources.LICMGR_COULD_NOT_OBTAIN_LOCK_FILE + Environment.NewLine + lockFile);
             }
         }
     }
@@ -89,7 +90,7 @@ internal class FileLock : IDisposable
         {
             if (File.Exists(_file))
             {
-                LogMgr.Instance.SystemLog(LogPriority.LOG_INFO, (int)EventLog.SelfMonitoring, string.Format(ResultStrings.LICMGR_CHECKING_LOCK_FILE, _file));
+                QlmLogEvent.LogEvent(EventLogEntryType.Information, 0, nameof(FileLock), string.Format(Resources.LICMGR_CHECKING_LOCK_FILE, _file));
                 try
                 {
                     using (var fs = File.OpenText(_file))
@@ -104,20 +105,20 @@ internal class FileLock : IDisposable
                         var valid = string.Compare(result, _computerName, true) == 0;
                         if (valid)
                         {
-                            LogMgr.Instance.SystemLog(LogPriority.LOG_INFO, (int)EventLog.SelfMonitoring, string.Format(ResultStrings.LICMGR_LOCK_FILE_OWNER, _file, result));
+                            QlmLogEvent.LogEvent(EventLogEntryType.Information, 0, nameof(FileLock), string.Format(Resources.LICMGR_LOCK_FILE_OWNER, _file, result));
                             return LockState.Held;
                         }
                     }
                 }
                 catch (Exception readError)
                 {
-                    LogMgr.Instance.SystemLog(LogPriority.LOG_ERR, (int)EventLog.SelfMonitoring,
-                        string.Format("{0} `{1}`:{2}", ResultStrings.LICMGR_ERROR_CHECKING_INTEGRITY_FILE, _file, readError.LogAllMessages()));
+                    QlmLogEvent.LogEvent(EventLogEntryType.Error, 0, nameof(FileLock),
+                        string.Format("{0} `{1}`:{2}", Resources.LICMGR_ERROR_CHECKING_INTEGRITY_FILE, _file, readError.ToString()));
                 }
             }
             else
             {
-                LogMgr.Instance.SystemLog(LogPriority.LOG_INFO, (int)EventLog.SelfMonitoring, string.Format(ResultStrings.LICMGR_LOCK_FILE_OWNER2, _file));
+                QlmLogEvent.LogEvent(EventLogEntryType.Information, 0, nameof(FileLock), string.Format(Resources.LICMGR_LOCK_FILE_OWNER2, _file));
                 return LockState.Free;
             }
 
@@ -132,13 +133,13 @@ internal class FileLock : IDisposable
                     try
                     {
                         //remove the lock as a last resort
-                        LogMgr.Instance.SystemLog(LogPriority.LOG_WARNING, (int)EventLog.SelfMonitoring, string.Format(ResultStrings.LICMGR_LOCK_TIMEOUT, _file));
+                        QlmLogEvent.LogEvent(EventLogEntryType.Warning, 0, nameof(FileLock), string.Format(Resources.LICMGR_LOCK_TIMEOUT, _file));
                         File.Delete(_file);
                     }
                     catch (Exception removeError)
                     {
-                        LogMgr.Instance.SystemLog(LogPriority.LOG_ERR, (int)EventLog.SelfMonitoring,
-                            string.Format(ResultStrings.LICMGR_ERROR_REMOVING_INTEGRITY_FILE, _file, removeError.LogAllMessages()));
+                        QlmLogEvent.LogEvent(EventLogEntryType.Error, 0, nameof(FileLock),
+                            string.Format(Resources.LICMGR_ERROR_REMOVING_INTEGRITY_FILE, _file, removeError.ToString()));
                     }
                 }
 
@@ -150,8 +151,8 @@ internal class FileLock : IDisposable
         }
         catch (Exception e)
         {
-            LogMgr.Instance.SystemLog(LogPriority.LOG_ERR, (int)EventLog.SelfMonitoring,
-                string.Format("{0} `{1}`:{2}", ResultStrings.LICMGR_ERROR_CHECKING_INTEGRITY_FILE, _file, e.LogAllMessages()));
+            QlmLogEvent.LogEvent(EventLogEntryType.Error, 0, nameof(FileLock),
+                string.Format("{0} `{1}`:{2}", Resources.LICMGR_ERROR_CHECKING_INTEGRITY_FILE, _file, e.ToString()));
         }
 
         return FailSafeResult;
@@ -173,8 +174,8 @@ internal class FileLock : IDisposable
         }
         catch (Exception e)
         {
-            LogMgr.Instance.SystemLog(LogPriority.LOG_ERR, (int)EventLog.SelfMonitoring,
-                string.Format(ResultStrings.LICMGR_ERROR_WRITING_INTEGRITY_FILE, _file, nodeName, e.LogAllMessages()));
+            QlmLogEvent.LogEvent(EventLogEntryType.Error, 0, nameof(FileLock),
+                string.Format(Resources.LICMGR_ERROR_WRITING_INTEGRITY_FILE, _file, nodeName, e.ToString()));
         }
         return FailSafeResult;
     }

@@ -72,3 +72,34 @@ class WINTRUST_DATA
     Marshal.StructureToPtr(wfi, pFile, false);
   }
 }
+
+// Values of the WinVerifyTrust API (wintrust.h) that WINTRUST_DATA sets.
+enum WinTDUIChoice : uint
+{
+  WTD_UI_NONE = 2,
+}
+
+enum WinTrustFlags : uint
+{
+  WTD_REVOKE_NONE = 0,
+}
+
+enum WinTDUnionChoice : uint
+{
+  WTD_CHOICE_FILE = 1,
+}
+
+enum WinTDStateAction : uint
+{
+  WTD_STATEACTION_IGNORE = 0,
+}
+
+enum WinTDProvFlags : uint
+{
+  WTD_SAFER_FLAG = 0x100,
+}
+
+enum WinTdUIContxt : uint
+{
+  WTD_UICONTEXT_EXECUTE = 0,
+}

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using DorveTo;
+using Security.WinTrust;
 
 
 
@@ -12,9 +13,9 @@ internal sealed class IsWinVerifyTrust
   private const string WINTRUST_ACTION_GENERIC_VERIFY_V2 = "{00AAC56B-CD44-11d0-8CC2-00C04FC295EE}";
 
   [DllImport("wintrust.dll", EntryPoint = "WinVerifyTrust", CharSet = System.Runtime.InteropServices.CharSet.Unicode, ExactSpelling = true)]
-  static extern WINTRUST_RESULT WinVerifyTrust([In] IntPtr hwnd, [In][MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, [In] WINTRUST_DATA p2);
+  static extern WinVerifyTrustResult WinVerifyTrust([In] IntPtr hwnd, [In][MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, [In] WINTRUST_DATA p2);
 
-  public static WINTRUST_RESULT VerifyFile(String fileName)
+  public static WinVerifyTrustResult VerifyFile(String fileName)
   {
     var WinTrustData = new WINTRUST_DATA(fileName);
     var actionGuid = new Guid(WINTRUST_ACTION_GENERIC_VERIFY_V2);

@@ -1,9 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.ComponentModel;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Security;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using DorveTo;
@@ -13,6 +18,274 @@ internal static partial class JsonFormatting
 {
     internal sealed partial class AsyncLicenseClient : SerializerBase
     {
+        private readonly QlmLicense license;
+
+        public AsyncLicenseClient()
+        {
+        }
+
+        public AsyncLicenseClient(QlmLicense license)
+        {
+            this.license = license;
+        }
+
+        /// <summary>
+        /// Needs the licence given to the constructor; the parameterless constructor leaves it
+        /// null, so this overload then throws instead of sending a request without a licence.
+        /// </summary>
+        public string Invoke(string webServiceUrl, string methodName, IDictionary<string, object> parameters, int timeoutMs)
+        {
+            if (license == null)
+            {
+                throw new InvalidOperationException(StringTable.GetErrorMessage(3676));
+            }
+
+            return Invoke(license, webServiceUrl, methodName, parameters, timeoutMs);
+        }
+
+        public Task<string> InvokeAsync(string webServiceUrl, string methodName, IDictionary<string, object> parameters, CancellationToken ct)
+        {
+            if (license == null)
+            {
+                throw new InvalidOperationException(StringTable.GetErrorMessage(3676));
+            }
+
+            return InvokeAsync(license, webServiceUrl, methodName, parameters, ct);
+        }
+
+        public string Invoke(QlmLicense license, string webServiceUrl, string methodName, IDictionary<string, object> parameters, int timeoutMs)
+        {
+            // Blocks the calling thread until the async call finishes. timeoutMs is accepted but
+            // never passed on, and the token is None, so the call cannot be cut short from here.
+            // Calling this on the Windows Forms UI thread can deadlock if the async path resumes
+            // on that thread.
+            return InvokeAsync(license, webServiceUrl, methodName, parameters, CancellationToken.None).GetAwaiter().GetResult();
+        }
+
+						public async Task<string> InvokeAsync(QlmLicense License, string ServiceUrl, string ProductName, IDictionary<string, object> Parameters, CancellationToken CancelToken)
+						{
+								// An empty ServiceUrl falls back to the license default; a
+								// whitespace-only value is not replaced here and fails the check
+								// below after trimming.
+								string url = string.IsNullOrEmpty(ServiceUrl) ? License.DefaultWebServiceUrl : ServiceUrl;
+								string normalizedUrl = url?.Trim();
+								if (string.IsNullOrEmpty(normalizedUrl))
+								{
+										throw new ArgumentException(StringTable.GetErrorMessage(64233));
+								}
+
+								List<string> candidates = new List<string>();
+								// A URL that already ends with the full endpoint suffix is tried
+								// as-is; otherwise a separator is ensured and several endpoint
+								// paths are tried in order.
+								if (normalizedUrl.EndsWith(StringTable.GetErrorMessage(64191), StringComparison.OrdinalIgnoreCase))
+								{
+										candidates.Add(normalizedUrl);
+								}
+								else
+								{
+										if (!normalizedUrl.EndsWith(StringTable.GetErrorMessage(64171)))
+										{
+												normalizedUrl = string.Concat(normalizedUrl, StringTable.GetErrorMessage(64171));
+										}
+										candidates.Add(string.Concat(normalizedUrl, StringTable.GetErrorMessage(64076)));
+										candidates.Add(string.Concat(normalizedUrl, StringTable.GetErrorMessage(64124)));
+										candidates.Add(string.Concat(normalizedUrl, StringTable.GetErrorMessage(64107)));
+										// The first path is added again at the end, so it is
+										// retried once more after the other two have failed.
+										candidates.Add(string.Concat(normalizedUrl, StringTable.GetErrorMessage(64076)));
+								}
+
+								string serviceName = (ProductName ?? string.Empty).Trim();
+								if (Parameters != null)
+								{
+										IDictionary<string, object> source = Parameters;
+										// Keys are copied first because Parameters is reassigned
+										// inside the loop; only the first case-insensitive match
+										// is taken, then the loop stops.
+										foreach (string key in new List<string>(source.Keys))
+										{
+												if (string.Equals(key, StringTable.GetErrorMessage(63918), StringComparison.OrdinalIgnoreCase))
+												{
+														object value = source[key];
+														// A null value keeps the name from ProductName but
+														// the key is still removed.
+														if (value != null)
+														{
+																serviceName = value.ToString().Trim();
+														}
+														// The copy uses case-insensitive keys and drops the
+														// matched entry, so the value used as the service
+														// name is never also sent as a plain parameter; the
+														// caller's dictionary is not modified.
+														Dictionary<string, object> filtered = new Dictionary<string, object>(source, StringComparer.OrdinalIgnoreCase);
+														filtered.Remove(key);
+														Parameters = filtered;
+														break;
+												}
+										}
+								}
+
+								if (serviceName.EndsWith(StringTable.GetErrorMessage(63732)))
+								{
+										serviceName = serviceName.TrimEnd('.');
+								}
+
+								string requestBody = BuildRequestXml(serviceName, Parameters);
+								Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+								{
+										{ StringTable.GetErrorMessage(63730), string.Concat(StringTable.GetErrorMessage(63555), serviceName, StringTable.GetErrorMessage(63542)) }
+								};
+								if (!string.IsNullOrWhiteSpace(License.ApiKey))
+								{
+										headers[StringTable.GetErrorMessage(63540)] = License.ApiKey;
+								}
+
+								// Cancellation is checked before each candidate, so a cancel stops
+								// the remaining attempts instead of being recorded as lastError.
+								Exception lastError = null;
+								foreach (string candidateUrl in candidates)
+								{
+										if (CancelToken.IsCancellationRequested)
+										{
+												CancelToken.ThrowIfCancellationRequested();
+										}
+										try
+										{
+												// A MissingMethodException from the direct call is
+												// swallowed so the same candidate still gets the
+												// header-based POST; any other exception skips that
+												// POST and moves on to the next candidate.
+												try
+												{
+														string response = await InvokeServiceAsync(License, candidateUrl, serviceName, Parameters, CancelToken).ConfigureAwait(false);
+														// A blank or whitespace response counts as no
+														// answer, not as success, so the next attempt still
+														// runs.
+														if (!string.IsNullOrWhiteSpace(response))
+														{
+																return response;
+														}
+												}
+												catch (MissingMethodException)
+												{
+												}
+
+												string fallback = await PostBodyAsync(candidateUrl, requestBody, StringTable.GetErrorMessage(63524), headers, License, CancelToken).ConfigureAwait(false);
+												if (!string.IsNullOrWhiteSpace(fallback))
+												{
+														return fallback;
+												}
+										}
+										catch (Exception ex)
+										{
+												lastError = ex;
+										}
+								}
+
+								// Reached only when no candidate returned a non-blank response;
+								// rethrows the last failure, or a generic error if every attempt
+								// returned blank without throwing.
+								throw lastError ?? new InvalidOperationException(StringTable.GetErrorMessage(65484));
+						}
+
+        /// <summary>
+        /// Builds the request envelope as text. The method name is escaped, written once to open
+        /// the method element and once to close it, and every parameter goes in between in
+        /// dictionary order. A null or empty dictionary gives an envelope with no parameters.
+        /// </summary>
+        private static string BuildRequestXml(string methodName, IDictionary<string, object> parameters)
+        {
+            var builder = new StringBuilder();
+            builder.Append(StringTable.GetErrorMessage(3502));
+            builder.Append(StringTable.GetErrorMessage(3647));
+            builder.Append(StringTable.GetErrorMessage(3484));
+            builder.Append(StringTable.GetErrorMessage(3229));
+            builder.Append(StringTable.GetErrorMessage(3401));
+            builder.AppendFormat(StringTable.GetErrorMessage(3453), SecurityElement.Escape(methodName));
+
+            if (parameters != null)
+            {
+                foreach (var parameter in parameters)
+                {
+                    var key = parameter.Key;
+
+                    // A null key becomes an empty name, so the entry is still written and does not
+                    // throw during escaping.
+                    if (key == null)
+                    {
+                        key = string.Empty;
+                    }
+
+                    var name = SecurityElement.Escape(key);
+
+                    // A null value gets its own format that carries only the name, so the server
+                    // can tell a missing value from an empty string.
+                    if (parameter.Value == null)
+                    {
+                        builder.AppendFormat(StringTable.GetErrorMessage(960), name);
+                    }
+                    else if (parameter.Value is string text)
+                    {
+                        builder.AppendFormat(StringTable.GetErrorMessage(1016), name, SecurityElement.Escape(text));
+                    }
+                    else if (parameter.Value is DateTime date)
+                    {
+                        builder.AppendFormat(StringTable.GetErrorMessage(1016), name, SecurityElement.Escape(date.ToString(StringTable.GetErrorMessage(1003), CultureInfo.InvariantCulture)));
+                    }
+                    else if (parameter.Value is int[] numbers)
+                    {
+                        builder.AppendFormat(StringTable.GetErrorMessage(1016), name, SecurityElement.Escape(string.Join(StringTable.GetErrorMessage(1001), numbers)));
+                    }
+                    else if (parameter.Value is IEnumerable items && !(parameter.Value is string))
+                    {
+                        var values = new List<string>();
+                        foreach (var item in items)
+                        {
+                            // Null items become empty strings, so each item keeps its place in the
+                            // joined list. For example, {"a", null, "b"} keeps three slots with
+                            // the middle one empty.
+                            var value = item != null ? item.ToString() : null;
+                            if (value == null)
+                            {
+                                value = string.Empty;
+                            }
+
+                            values.Add(value);
+                        }
+
+                        // Collections use format 806 rather than 1016, so the server may expect
+                        // them in a different element shape than single values.
+                        builder.AppendFormat(StringTable.GetErrorMessage(806), name, SecurityElement.Escape(string.Join(StringTable.GetErrorMessage(1001), values)));
+                    }
+                    else
+                    {
+                        // Any other value is sent as its ToString text, which for numbers follows
+                        // the current culture because no format provider is given.
+                        builder.AppendFormat(StringTable.GetErrorMessage(1016), name, SecurityElement.Escape(parameter.Value.ToString()));
+                    }
+                }
+            }
+
+            builder.AppendFormat(StringTable.GetErrorMessage(717), SecurityElement.Escape(methodName));
+            builder.Append(StringTable.GetErrorMessage(755));
+            return builder.ToString();
+        }
+
+        /// <summary>
+        /// Maps null to an empty string before encoding, so callers always get a string back.
+        /// </summary>
+        private static string EncodeValue(string s)
+        {
+            var value = s;
+            if (s == null)
+            {
+                value = string.Empty;
+            }
+
+            return WebUtility.HtmlEncode(value);
+        }
+
         /// <summary>
         /// Runs a license-server operation by name on a worker thread and returns its result as
         /// text, or an empty string when the operation yields nothing usable. Cancellation is
@@ -138,13 +411,13 @@ internal static partial class JsonFormatting
                     QlmService service = null;
                     try
                     {
-                        service = QlmWebServiceUtils.CreateQlmService(license, endpoint, license.ProxyAddress, license.AllowInvalidSslCertificate);
+                        service = license.CreateServiceWithEndpoint(endpoint, license.GUID, license.EnableSoapExtension);
                     }
                     catch (MissingMethodException)
                     {
                         // This is the fallback used when CreateQlmService with the SSL flag is not
                         // present at run time.
-                        service = createQlmServiceViaLegacyConstructor(license, endpoint, license.ProxyAddress);
+                        service = license.CreateServiceWithEndpoint(endpoint, license.GUID, license.EnableSoapExtension);
                     }
                     if(service == null)
                     {
@@ -154,7 +427,12 @@ internal static partial class JsonFormatting
                     var serviceTypeLocal = serviceObject.GetType();
                     // The plain name is searched before the "Async" name. Once the plain name has
                     // any overload, the Async variants are never considered.
-                    var methodNames = new[] { methodName, methodName + "Async" };
+                    // The client names the analytics operations without the "Analytics" prefix
+                    // and the "Ex" ending of their service names (AnalyticsAddInstallEx is
+                    // AddInstallAsync); those are searched last.
+                    var clientName = methodName.StartsWith("Analytics", StringComparison.OrdinalIgnoreCase)
+                        ? Regex.Replace(methodName.Substring("Analytics".Length), "Ex$", string.Empty) : methodName;
+                    var methodNames = new[] { methodName, methodName + "Async", clientName + "Async" };
                     var candidates = new List<MethodInfo>();
                     foreach (var candidate in methodNames)
                     {
@@ -253,6 +531,13 @@ internal static partial class JsonFormatting
                                 {
                                     var propertyValue = valueProperty.GetValue(invokeResult);
                                     return (propertyValue != null ? propertyValue.ToString() : null) ?? string.Empty;
+                                }
+                                // The client's reply messages hold the reply in a public field.
+                                var valueField = invokeResult.GetType().GetFields().FirstOrDefault(f => f.Name == "result" || f.Name == "response" || f.Name == "results");
+                                if (valueField != null)
+                                {
+                                    var fieldValue = valueField.GetValue(invokeResult);
+                                    return (fieldValue != null ? fieldValue.ToString() : null) ?? string.Empty;
                                 }
                                 return invokeResult.ToString();
                             }

@@ -84,56 +84,6 @@ internal static partial class JsonFormatting
 		}
 
 		/// <summary>
-		/// A null dictionary is written as a fixed literal rather than as an empty object.
-		/// </summary>
-		private static string SerializeDictionary(IDictionary<string, object> parameters)
-		{
-			if (parameters == null)
-			{
-				return StringTable.GetErrorMessage(54187);
-			}
-
-			StringBuilder builder = SelfHolder207.ivt();
-			SelfHolder213.iwf(builder, '{');
-			bool first = true;
-			IEnumerator<KeyValuePair<string, object>> enumerator = parameters.GetEnumerator();
-			try
-			{
-				while (EnumeratorHasNext.icy(enumerator))
-				{
-					KeyValuePair<string, object> pair = enumerator.Current;
-					// The comma goes before every entry except the first, so no trailing comma is
-					// emitted.
-					if (!first)
-					{
-						SelfHolder213.iwf(builder, ',');
-					}
-					first = false;
-					SelfHolder213.iwf(builder, '"');
-					string key = ekc.sbi(ref pair);
-					// A null key becomes an empty string so the output stays valid JSON text.
-					if (key == null)
-					{
-						key = string.Empty;
-					}
-					SelfHolder375.jir(builder, enn.sif(key));
-					SelfHolder213.iwf(builder, '"');
-					SelfHolder375.jir(builder, StringTable.GetErrorMessage(54103));
-					SelfHolder375.jir(builder, eno.sih(ekd.sbk(ref pair)));
-				}
-			}
-			finally
-			{
-				if (enumerator != null)
-				{
-					DisposableReleaser.ida(enumerator);
-				}
-			}
-			SelfHolder213.iwf(builder, '}');
-			return CommandTextBuilder.icm(builder);
-		}
-
-		/// <summary>
 		/// Type checks run in a fixed order: string before IEnumerable, int[] and dictionaries
 		/// before the general list case, and objects last, because each earlier type also matches a
 		/// later, more general test.

@@ -4,11 +4,62 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
+using System.Web;
 
 internal static partial class JsonFormatting
 {
     internal sealed partial class JsonSerializer : JsonFormatting.SerializerBase
     {
+		/// <summary>
+		/// A null dictionary is written as a fixed literal rather than as an empty object.
+		/// </summary>
+		private static string SerializeDictionary(IDictionary<string, object> parameters)
+		{
+			if (parameters == null)
+			{
+				return StringTable.GetErrorMessage(54187);
+			}
+
+			StringBuilder builder = new StringBuilder();
+			builder.Append('{');
+			bool first = true;
+			IEnumerator<KeyValuePair<string, object>> enumerator = parameters.GetEnumerator();
+			try
+			{
+				while (enumerator.MoveNext())
+				{
+					KeyValuePair<string, object> pair = enumerator.Current;
+					// The comma goes before every entry except the first, so no trailing comma is
+					// emitted.
+					if (!first)
+					{
+						builder.Append(',');
+					}
+					first = false;
+					builder.Append('"');
+					string key = pair.Key;
+					// A null key becomes an empty string so the output stays valid JSON text.
+					if (key == null)
+					{
+						key = string.Empty;
+					}
+					builder.Append(HttpUtility.JavaScriptStringEncode(key));
+					builder.Append('"');
+					builder.Append(StringTable.GetErrorMessage(54103));
+					builder.Append(SerializeValueToJson(pair.Value));
+				}
+			}
+			finally
+			{
+				if (enumerator != null)
+				{
+					enumerator.Dispose();
+				}
+			}
+			builder.Append('}');
+			return builder.ToString();
+		}
+
         /// <summary>
         /// Two serializers share one dispatch order, and the order matters: string is tested before
         /// IEnumerable, and IDictionary before IEnumerable, so text never becomes a character array
@@ -29,7 +80,7 @@ internal static partial class JsonFormatting
                 string a = value as string;
                 if (a != null)
                 {
-                    text = string.Concat(StringTable.GetErrorMessage(50986), JsonEscaper.Escape(a), StringTable.GetErrorMessage(50986));
+                    text = string.Concat(StringTable.GetErrorMessage(50986), HttpUtility.JavaScriptStringEncode(a), StringTable.GetErrorMessage(50986));
                 }
                 else if (value is bool)
                 {
@@ -63,7 +114,7 @@ internal static partial class JsonFormatting
                 }
                 else if (value is IDictionary<string, object>)
                 {
-                    text = JsonDictionaryWriter.Write((IDictionary<string, object>)value);
+                    text = SerializeDictionary((IDictionary<string, object>)value);
                 }
                 else if (value is IDictionary)
                 {
@@ -79,10 +130,10 @@ internal static partial class JsonFormatting
                             builder.Append(',');
                         }
                         flag = false;
-                        builder.Append('"').Append(JsonEscaper.Escape(Convert.ToString(dictionaryEntry.Key))).Append(StringTable.GetErrorMessage(50909));
+                        builder.Append('"').Append(HttpUtility.JavaScriptStringEncode(Convert.ToString(dictionaryEntry.Key))).Append(StringTable.GetErrorMessage(50909));
                         // Nested values go through JsonValueWriter, so a reference cycle in the
                         // graph recurses without limit.
-                        builder.Append(JsonValueWriter.Write(dictionaryEntry.Value));
+                        builder.Append(SerializeValueToJson(dictionaryEntry.Value));
                     }
                     builder.Append('}');
                     text = builder.ToString();
@@ -101,7 +152,7 @@ internal static partial class JsonFormatting
                             builder.Append(',');
                         }
                         flag = false;
-                        builder.Append(JsonValueWriter.Write(item));
+                        builder.Append(SerializeValueToJson(item));
                     }
                     builder.Append(']');
                     text = builder.ToString();
@@ -112,7 +163,7 @@ internal static partial class JsonFormatting
                     // Value types such as structs, Guid or TimeSpan fail IsClass and so always
                     // take the quoted ToString fallback below. TypeRules.IsSkipped excludes
                     // further class types from reflection.
-                    bool isPlainObject = type.IsClass && !TypeRules.IsSkipped(type) && type != typeof(string);
+                    bool isPlainObject = type.IsClass && !type.IsPrimitive && type != typeof(string);
                     bool serialized = false;
                     if (isPlainObject)
                     {
@@ -154,8 +205,8 @@ internal static partial class JsonFormatting
                                     builder.Append(',');
                                 }
                                 flag = false;
-                                builder.Append('"').Append(JsonEscaper.Escape(propertyInfo.Name)).Append(StringTable.GetErrorMessage(50909));
-                                builder.Append(JsonValueWriter.Write(propertyValue));
+                                builder.Append('"').Append(HttpUtility.JavaScriptStringEncode(propertyInfo.Name)).Append(StringTable.GetErrorMessage(50909));
+                                builder.Append(SerializeValueToJson(propertyValue));
                             }
                             builder.Append('}');
                             text = builder.ToString();
@@ -166,7 +217,7 @@ internal static partial class JsonFormatting
                     // still set then, and the result is "{}".
                     if (!serialized)
                     {
-                        text = string.Concat(StringTable.GetErrorMessage(50986), JsonEscaper.Escape(value.ToString()), StringTable.GetErrorMessage(50986));
+                        text = string.Concat(StringTable.GetErrorMessage(50986), HttpUtility.JavaScriptStringEncode(value.ToString()), StringTable.GetErrorMessage(50986));
                     }
                 }
             }
@@ -190,7 +241,7 @@ internal static partial class JsonFormatting
                 string a = value as string;
                 if (a != null)
                 {
-                    text = string.Concat(StringTable.GetErrorMessage(47888), JsonEscaper.Escape(a), StringTable.GetErrorMessage(47888));
+                    text = string.Concat(StringTable.GetErrorMessage(47888), HttpUtility.JavaScriptStringEncode(a), StringTable.GetErrorMessage(47888));
                 }
                 else if (value is bool)
                 {
@@ -212,7 +263,7 @@ internal static partial class JsonFormatting
                 }
                 else if (value is IDictionary<string, object>)
                 {
-                    text = JsonDictionaryWriter.Write((IDictionary<string, object>)value);
+                    text = SerializeDictionary((IDictionary<string, object>)value);
                 }
                 else if (value is IDictionary)
                 {
@@ -226,8 +277,8 @@ internal static partial class JsonFormatting
                             builder.Append(',');
                         }
                         flag = false;
-                        builder.Append('"').Append(JsonEscaper.Escape(Convert.ToString(dictionaryEntry.Key))).Append(StringTable.GetErrorMessage(47935));
-                        builder.Append(JsonValueWriter.Write(dictionaryEntry.Value));
+                        builder.Append('"').Append(HttpUtility.JavaScriptStringEncode(Convert.ToString(dictionaryEntry.Key))).Append(StringTable.GetErrorMessage(47935));
+                        builder.Append(SerializeValueToJson(dictionaryEntry.Value));
                     }
                     builder.Append('}');
                     text = builder.ToString();
@@ -244,7 +295,7 @@ internal static partial class JsonFormatting
                             builder.Append(',');
                         }
                         flag = false;
-                        builder.Append(JsonValueWriter.Write(item));
+                        builder.Append(SerializeValueToJson(item));
                     }
                     builder.Append(']');
                     text = builder.ToString();
@@ -252,7 +303,7 @@ internal static partial class JsonFormatting
                 else
                 {
                     Type type = value.GetType();
-                    bool isPlainObject = type.IsClass && !TypeRules.IsSkipped(type) && type != typeof(string);
+                    bool isPlainObject = type.IsClass && !type.IsPrimitive && type != typeof(string);
                     bool serialized = false;
                     if (isPlainObject)
                     {
@@ -283,8 +334,8 @@ internal static partial class JsonFormatting
                                     builder.Append(',');
                                 }
                                 flag = false;
-                                builder.Append('"').Append(JsonEscaper.Escape(propertyInfo.Name)).Append(StringTable.GetErrorMessage(47935));
-                                builder.Append(JsonValueWriter.Write(propertyValue));
+                                builder.Append('"').Append(HttpUtility.JavaScriptStringEncode(propertyInfo.Name)).Append(StringTable.GetErrorMessage(47935));
+                                builder.Append(SerializeValueToJson(propertyValue));
                             }
                             builder.Append('}');
                             text = builder.ToString();
@@ -293,7 +344,7 @@ internal static partial class JsonFormatting
                     }
                     if (!serialized)
                     {
-                        text = string.Concat(StringTable.GetErrorMessage(47888), JsonEscaper.Escape(value.ToString()), StringTable.GetErrorMessage(47888));
+                        text = string.Concat(StringTable.GetErrorMessage(47888), HttpUtility.JavaScriptStringEncode(value.ToString()), StringTable.GetErrorMessage(47888));
                     }
                 }
             }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -11,24 +14,113 @@ internal static partial class JsonFormatting
 {
     internal sealed partial class JsonSerializer : SerializerBase
     {
-        public override async Task<string> InvokeAsync(QlmLicense License, string Name, string Suffix,
+				private readonly QlmLicense License;
+				private static readonly HashSet<string> AllowedMethods = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+				public JsonSerializer()
+				{
+				}
+
+				public JsonSerializer(QlmLicense license)
+				{
+						License = license;
+				}
+
+				private static bool IsAllowedMethod(string methodName)
+				{
+						// Null or whitespace names are rejected before the set lookup.
+						return !string.IsNullOrWhiteSpace(methodName) && AllowedMethods.Contains(methodName);
+				}
+
+				public string Invoke(string webServiceUrl, string methodName, IDictionary<string, object> parameters, int timeoutMs)
+				{
+						// The overload without a license needs one given to the constructor; the
+						// parameterless constructor leaves it null.
+						if (License == null)
+						{
+								throw new InvalidOperationException(StringTable.GetErrorMessage(904));
+						}
+						return Invoke(License, webServiceUrl, methodName, parameters, timeoutMs);
+				}
+
+				public Task<string> InvokeAsync(string webServiceUrl, string methodName, IDictionary<string, object> parameters, CancellationToken ct)
+				{
+						if (License == null)
+						{
+								throw new InvalidOperationException(StringTable.GetErrorMessage(904));
+						}
+						return InvokeAsync(License, webServiceUrl, methodName, parameters, ct);
+				}
+
+				public string Invoke(QlmLicense license, string webServiceUrl, string methodName, IDictionary<string, object> parameters, int timeoutMs)
+				{
+						// Blocks until the async call completes; timeoutMs is not passed on, and
+						// CancellationToken.None means the call cannot be cancelled.
+						TaskAwaiter<string> awaiter = InvokeAsync(license, webServiceUrl, methodName, parameters, CancellationToken.None).GetAwaiter();
+						string result = awaiter.GetResult();
+						return result;
+				}
+
+				private Dictionary<string, string> BuildHeaders(QlmLicense license)
+				{
+						Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+						if (!string.IsNullOrWhiteSpace(license.ActivationKey))
+						{
+								headers[StringTable.GetErrorMessage(893)] = license.ActivationKey;
+						}
+						if (!string.IsNullOrWhiteSpace(license.ComputerKey))
+						{
+								headers[StringTable.GetErrorMessage(865)] = license.ComputerKey;
+						}
+								if (!string.IsNullOrWhiteSpace(license.ApplicationName))
+								{
+										headers[StringTable.GetErrorMessage(787)] = license.ApplicationName;
+								}
+								if (!string.IsNullOrWhiteSpace(license.ApplicationVersion))
+								{
+										headers[StringTable.GetErrorMessage(774)] = license.ApplicationVersion;
+								}
+
+						DateTimeOffset now = DateTimeOffset.Now;
+						TimeSpan offset = now.Offset;
+						double offsetMinutes = offset.TotalMinutes;
+						// The offset header is sent only when local time differs from UTC; at
+						// offset zero it is left out. For example, UTC+5:30 gives 330 and UTC-8
+						// gives -480.
+						if (offsetMinutes != 0d)
+						{
+								headers[StringTable.GetErrorMessage(605)] = offsetMinutes.ToString(StringTable.GetErrorMessage(589));
+						}
+
+						// The API key header is set only when a non-blank key exists.
+						if (!string.IsNullOrWhiteSpace(license.ApiKey))
+						{
+								headers[StringTable.GetErrorMessage(587)] = license.ApiKey;
+						}
+						return headers;
+				}
+
+				/// <summary>
+				/// Joins the parameters as name=value pairs, both escaped for a URL; values are
+				/// written in the invariant culture.
+				/// </summary>
+				private static string BuildQueryString(IDictionary<string, object> parameters)
+				{
+						if (parameters == null)
+						{
+								return string.Empty;
+						}
+						return string.Join("&", parameters.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture) ?? string.Empty)));
+				}
+
+        public async Task<string> InvokeAsync(QlmLicense License, string Name, string Suffix,
             IDictionary<string, object> Parameters, CancellationToken Cancellation)
         {
             // An explicit Name overrides the licence's web site. Blank or whitespace in both is
             // rejected before any request is made.
-            var endpoint = (string.IsNullOrWhiteSpace(Name) ? QlmLicense.LicenseGetWebSite(License) : Name)?.Trim();
+            var endpoint = (string.IsNullOrWhiteSpace(Name) ? License.DefaultWebServiceUrl : Name)?.Trim();
             if (string.IsNullOrWhiteSpace(endpoint))
                 throw new ArgumentException(StringTable.GetErrorMessage(177));
-
-            // Adjustment with the licence's host and port is best-effort; on any exception the
-            // trimmed address is used as it stands.
-            try
-            {
-                endpoint = AdjustServiceUrl(QlmLicense.LicenseGetHost(License), endpoint, QlmLicense.LicenseGetPort(License));
-            }
-            catch
-            {
-            }
 
             // The fixed ending is appended once, so an address that already ends with it is not
             // doubled.
@@ -52,7 +144,7 @@ internal static partial class JsonFormatting
             var headers = BuildHeaders(License);
             // The transport is chosen once from the suffix, not per candidate: every address is
             // sent as a query string or every address as a POST body.
-            var done = IsQueryMethod(Suffix);
+            var done = IsAllowedMethod(Suffix);
             Exception error = null;
 
             // Candidates are tried in order, and the first reply that is not blank or whitespace
@@ -69,10 +161,10 @@ internal static partial class JsonFormatting
                         var key = BuildQueryString(Parameters);
                         // The separator is added only when the query string is non-empty, so
                         // parameterless calls hit the bare URL.
-                        var requestUrl = baseUrl + (StringEmptyChecker.IsNullOrWhiteSpace(key) ? "" : StringTable.GetErrorMessage(2021) + key);
+                        var requestUrl = baseUrl + (string.IsNullOrWhiteSpace(key) ? "" : StringTable.GetErrorMessage(2021) + key);
                         var rawResponse = await DownloadStringAsync(requestUrl, headers, License, Cancellation).ConfigureAwait(false);
                         var prefix = rawResponse;
-                        if (!StringEmptyChecker.IsNullOrWhiteSpace(prefix))
+                        if (!string.IsNullOrWhiteSpace(prefix))
                             return prefix;
                     }
                     catch (Exception attemptError)
@@ -84,10 +176,10 @@ internal static partial class JsonFormatting
                 {
                     try
                     {
-                        var first = SerializeParameters(Parameters);
+                        var first = SerializeDictionary(Parameters);
                         var rawResult = await PostBodyAsync(baseUrl, first, StringTable.GetErrorMessage(1970), headers, License, Cancellation).ConfigureAwait(false);
                         var result = rawResult;
-                        if (!StringEmptyChecker.IsNullOrWhiteSpace(result))
+                        if (!string.IsNullOrWhiteSpace(result))
                             return result;
                     }
                     catch (Exception fallbackError)
@@ -110,7 +202,7 @@ internal static partial class JsonFormatting
         // A non-blank PreferredUrl overrides DefaultUrl. It does not fall back to DefaultUrl if
         // the call fails.
         var endpoint = string.IsNullOrWhiteSpace(PreferredUrl) ? DefaultUrl : PreferredUrl;
-        var result = await SendServiceRequestAsync(License, ProductCode, endpoint, Parameters, Token).ConfigureAwait(false);
+        var result = await InvokeServiceMethodAsync(License, ProductCode, endpoint, Parameters, Token).ConfigureAwait(false);
         return result;
     }
 
@@ -122,7 +214,7 @@ internal static partial class JsonFormatting
         var useFallback = false;
         try
         {
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(Url))
+            if (!string.IsNullOrWhiteSpace(Url))
                 useFallback = true;
         }
         catch
@@ -150,19 +242,19 @@ internal static partial class JsonFormatting
             request.Method = StringTable.GetErrorMessage(33);
             // A licence timeout of zero or less falls back to 100000 ms (100 s). The same limit
             // applies to stream reads, so a stalled body cannot outlast it.
-            request.Timeout = QlmLicense.LicenseGetTimeout(License) > 0 ? QlmLicense.LicenseGetTimeout(License) : 100000;
+            request.Timeout = License.Timeout > 0 ? License.Timeout : 100000;
             request.ReadWriteTimeout = request.Timeout;
 
             try
             {
                 // If building the proxy throws, the proxy is set to null, which sends the request
                 // without one rather than failing the call.
-                if (QlmLicense.LicenseContainWebProxy(License) && !StringEmptyChecker.IsNullOrWhiteSpace(QlmLicense.LicenseGetWebProxyUrl(License)))
+                if (License.UseProxyServer && !string.IsNullOrWhiteSpace(License.ProxyHost))
                 {
-                    var proxy = QlmLicense.GetWebProxy(QlmLicense.LicenseGetWebProxyUrl(License), QlmLicense.LicenseGetWebProxyPort(License));
-                    if (!StringEmptyChecker.IsNullOrWhiteSpace(QlmLicense.LicenseGetWebProxyUser(License)))
-                        proxy.Credentials = new NetworkCredential(QlmLicense.LicenseGetWebProxyUser(License),
-                            QlmLicense.LicenseGetWebProxyPwd(License) ?? string.Empty, QlmLicense.LicenseGetWebProxyDomain(License) ?? string.Empty);
+                    var proxy = new WebProxy(License.ProxyHost, License.ProxyPort);
+                    if (!string.IsNullOrWhiteSpace(License.ProxyUser))
+                        proxy.Credentials = new NetworkCredential(License.ProxyUser,
+                            License.ProxyPassword ?? string.Empty, License.ProxyDomain ?? string.Empty);
                     request.Proxy = proxy;
                 }
             }
@@ -172,9 +264,9 @@ internal static partial class JsonFormatting
             {
                 // Credentials are attached only when a user name is present. A missing password or
                 // domain becomes an empty string.
-                if (QlmLicense.LicenseContainAuthenticate(License) != null && !StringEmptyChecker.IsNullOrWhiteSpace(QlmLicense.LicenseGetAuthenticateUser(License)))
-                    request.Credentials = new NetworkCredential(QlmLicense.LicenseGetAuthenticateUser(License),
-                        QlmLicense.LicenseGetAuthenticatePwd(License) ?? string.Empty, QlmLicense.LicenseGetAuthenticateDomain(License) ?? string.Empty);
+                if (License.WebServiceUtils.Credentials != null && !string.IsNullOrWhiteSpace(License.WebServiceUtils.Credentials.User))
+                    request.Credentials = new NetworkCredential(License.WebServiceUtils.Credentials.User,
+                        License.WebServiceUtils.Credentials.Password ?? string.Empty, License.WebServiceUtils.Credentials.Domain ?? string.Empty);
             }
             catch { }
 
@@ -236,17 +328,17 @@ internal static partial class JsonFormatting
             var request = (HttpWebRequest)WebRequest.Create(Url);
             request.Method = StringTable.GetErrorMessage(1613);
             request.UserAgent = UserAgent;
-            request.Timeout = QlmLicense.LicenseGetTimeout(License) > 0 ? QlmLicense.LicenseGetTimeout(License) : 100000;
+            request.Timeout = License.Timeout > 0 ? License.Timeout : 100000;
             request.ReadWriteTimeout = request.Timeout;
 
             try
             {
-                if (QlmLicense.LicenseContainWebProxy(License) && !StringEmptyChecker.IsNullOrWhiteSpace(QlmLicense.LicenseGetWebProxyUrl(License)))
+                if (License.UseProxyServer && !string.IsNullOrWhiteSpace(License.ProxyHost))
                 {
-                    var proxy = QlmLicense.GetWebProxy(QlmLicense.LicenseGetWebProxyUrl(License), QlmLicense.LicenseGetWebProxyPort(License));
-                    if (!StringEmptyChecker.IsNullOrWhiteSpace(QlmLicense.LicenseGetWebProxyUser(License)))
-                        proxy.Credentials = new NetworkCredential(QlmLicense.LicenseGetWebProxyUser(License),
-                            QlmLicense.LicenseGetWebProxyPwd(License) ?? string.Empty, QlmLicense.LicenseGetWebProxyDomain(License) ?? string.Empty);
+                    var proxy = new WebProxy(License.ProxyHost, License.ProxyPort);
+                    if (!string.IsNullOrWhiteSpace(License.ProxyUser))
+                        proxy.Credentials = new NetworkCredential(License.ProxyUser,
+                            License.ProxyPassword ?? string.Empty, License.ProxyDomain ?? string.Empty);
                     request.Proxy = proxy;
                 }
             }
@@ -254,9 +346,9 @@ internal static partial class JsonFormatting
 
             try
             {
-                if (QlmLicense.LicenseContainAuthenticate(License) != null && !StringEmptyChecker.IsNullOrWhiteSpace(QlmLicense.LicenseGetAuthenticateUser(License)))
-                    request.Credentials = new NetworkCredential(QlmLicense.LicenseGetAuthenticateUser(License),
-                        QlmLicense.LicenseGetAuthenticatePwd(License) ?? string.Empty, QlmLicense.LicenseGetAuthenticateDomain(License) ?? string.Empty);
+                if (License.WebServiceUtils.Credentials != null && !string.IsNullOrWhiteSpace(License.WebServiceUtils.Credentials.User))
+                    request.Credentials = new NetworkCredential(License.WebServiceUtils.Credentials.User,
+                        License.WebServiceUtils.Credentials.Password ?? string.Empty, License.WebServiceUtils.Credentials.Domain ?? string.Empty);
             }
             catch { }
 

@@ -50,10 +50,10 @@ internal static partial class JsonFormatting {
                         var label = content.Trim();
                         // A success status alone is not enough, because the body must carry one of
                         // these markers to count as the service.
-                        if (SelfHolder123.Contains2(label, StringTable.GetErrorMessage(64832)) ||
-                            SelfHolder123.Contains2(label, StringTable.GetErrorMessage(64871)) ||
-                            SelfHolder123.Contains2(label, StringTable.GetErrorMessage(64793)) ||
-                            SelfHolder123.Contains2(label, StringTable.GetErrorMessage(65355))) {
+                        if (label.Contains(StringTable.GetErrorMessage(64832)) ||
+                            label.Contains(StringTable.GetErrorMessage(64871)) ||
+                            label.Contains(StringTable.GetErrorMessage(64793)) ||
+                            label.Contains(StringTable.GetErrorMessage(65355))) {
                            return true;
                         }
                      }

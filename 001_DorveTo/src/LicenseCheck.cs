@@ -14,7 +14,7 @@ DorveTo . ELicenseStatus result ;
 bool flag = license != null ;
 if ( flag )
 {
-result = SelfHolder193 . GetLicenseStatus ( license ) ;
+result = license . LicenseStatus ;
 }
 else
 {
@@ -35,7 +35,7 @@ bool flag = license != null ;
 string result ;
 if ( flag )
 {
-result = SingletonHolder041 . GetLatestVersion ( license , webServiceUrl , productID , majorVersion , minorVersion , ref downloadUrl , ref notes , ref response ) ;
+result = license . GetLatestVersion ( webServiceUrl , productID , majorVersion , minorVersion , out downloadUrl , out notes , out response ) ;
 }
 else
 {
@@ -51,7 +51,7 @@ bool flag = license != null ;
 string result ;
 if ( flag )
 {
-result = SingletonHolder042 . GetLatestEligibleVersion ( license , webServiceUrl , activationKey , computerKey , productID , majorVersion , minorVersion , ref downloadUrl , ref notes , ref response ) ;
+result = license . GetLatestEligibleVersion ( webServiceUrl , activationKey , computerKey , productID , majorVersion , minorVersion , out downloadUrl , out notes , out response ) ;
 }
 else
 {
@@ -71,7 +71,7 @@ bool flag = license != null ;
 string result ;
 if ( flag )
 {
-SingletonHolder043 . GetEligibleVersion ( license , webServiceUrl , activationKey , computerKey , productID , majorVersion , minorVersion , ref latestVersion , ref downloadUrl , ref notes , ref response ) ;
+license . GetEligibleVersion ( webServiceUrl , activationKey , computerKey , productID , majorVersion , minorVersion , out latestVersion , out downloadUrl , out notes , out response ) ;
 result = latestVersion ;
 }
 else
@@ -99,42 +99,42 @@ public DorveTo . QlmProxyData ProxyData {
 set {
 // The use-proxy flag is always copied from the value, even when user or host are then cleared
 // below.
-SingletonHolder044 . SetUseProxy ( license , SingletonHolder014 . GetUseProxy ( value ) ) ;
+license . UseProxyServer = value . UseProxy ;
 // Credentials are copied only when the proxy is on and the user is not blank; otherwise user,
 // password and domain are all reset to empty, so a password is never kept without a user.
-bool flag = SingletonHolder014 . GetUseProxy ( value ) && ! StringEmptyChecker . IsNullOrWhiteSpace ( SingletonHolder015 . GetProxyUser ( value ) ) ;
+bool flag = value . UseProxy && ! string . IsNullOrWhiteSpace ( value . ProxyUser ) ;
 if ( flag )
 {
-SingletonHolder016 . SetProxyUser ( license , SingletonHolder015 . GetProxyUser ( value ) ) ;
-SingletonHolder020 . SetProxyPassword ( license , SingletonHolder019 . GetProxyPassword ( value ) ) ;
-SingletonHolder018 . SetProxyDomain ( license , SingletonHolder017 . GetProxyDomain ( value ) ) ;
+license . ProxyUser = value . ProxyUser ;
+license . ProxyPassword = value . ProxyPwd ;
+license . ProxyDomain = value . ProxyDomain ;
 }
 else
 {
-SingletonHolder016 . SetProxyUser ( license , string . Empty ) ;
-SingletonHolder020 . SetProxyPassword ( license , string . Empty ) ;
-SingletonHolder018 . SetProxyDomain ( license , string . Empty ) ;
+license . ProxyUser = string . Empty ;
+license . ProxyPassword = string . Empty ;
+license . ProxyDomain = string . Empty ;
 }
-SingletonHolder045 . SetUseProxyHost ( license , SingletonHolder021 . GetUseProxyHost ( value ) ) ;
-bool flag2 = SingletonHolder021 . GetUseProxyHost ( value ) && ! StringEmptyChecker . IsNullOrWhiteSpace ( SingletonHolder022 . GetProxyHost ( value ) ) ;
+license . UseProxyHost = value . UseProxyHost ;
+bool flag2 = value . UseProxyHost && ! string . IsNullOrWhiteSpace ( value . ProxyHost ) ;
 if ( flag2 )
 {
-SingletonHolder023 . SetProxyHost ( license , SingletonHolder022 . GetProxyHost ( value ) ) ;
+license . ProxyHost = value . ProxyHost ;
 // Starts at -1 so a failed parse leaves no usable number; the port is only written when the parse
 // succeeds.
 int iD = - 1 ;
-bool flag3 = SingletonHolder025 . TryParseInt ( SingletonHolder024 . GetProxyPort ( value ) , ref iD ) ;
+bool flag3 = int . TryParse ( value . ProxyPort , out iD ) ;
 // A port string that does not parse leaves the license's previous port unchanged, while the host
 // is still updated.
 if ( flag3 )
 {
-SingletonHolder026 . SetProxyPort ( license , iD ) ;
+license . ProxyPort = iD ;
 }
 }
 else
 {
 // Only the host is cleared here; the port keeps whatever value it had.
-SingletonHolder023 . SetProxyHost ( license , string . Empty ) ;
+license . ProxyHost = string . Empty ;
 }
 }
 }
@@ -143,7 +143,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder016 . SetProxyUser ( license , value ) ;
+license . ProxyUser = value ;
 }
 }
 }
@@ -152,7 +152,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder020 . SetProxyPassword ( license , value ) ;
+license . ProxyPassword = value ;
 }
 }
 }
@@ -161,7 +161,7 @@ SingletonHolder020 . SetProxyPassword ( license , value ) ;
 /// </summary>
 public string ProxyDomain {
 set {
-SingletonHolder018 . SetProxyDomain ( license , value ) ;
+license . ProxyDomain = value ;
 }
 }
 public bool UseProxy {
@@ -169,7 +169,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder044 . SetUseProxy ( license , value ) ;
+license . UseProxyServer = value ;
 }
 }
 }
@@ -178,7 +178,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder045 . SetUseProxyHost ( license , value ) ;
+license . UseProxyHost = value ;
 }
 }
 }
@@ -187,7 +187,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder023 . SetProxyHost ( license , value ) ;
+license . ProxyHost = value ;
 }
 }
 }
@@ -196,7 +196,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder026 . SetProxyPort ( license , value ) ;
+license . ProxyPort = value ;
 }
 }
 }
@@ -205,7 +205,7 @@ set {
 bool flag = license != null ;
 if ( flag )
 {
-SingletonHolder046 . SetAdminEncryptionKey ( license , value ) ;
+license . AdminEncryptionKey = value ;
 }
 }
 }

@@ -47,14 +47,14 @@ class LicenseRegistryStore
         // Every method builds the key path the same way: a base prefix, or the override when it
         // has non-whitespace text, then the key name, then a suffix. An override made only of
         // whitespace counts as absent, so the default prefix is used.
-        if (StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-            baseKeyPath = SelfHolder477.Concat(StringTable.GetErrorMessage(29965), name);
+        if (string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+            baseKeyPath = string.Concat(StringTable.GetErrorMessage(29965), name);
         else
-            baseKeyPath = SelfHolder477.Concat(overrideKeyStoreRegistry, name);
+            baseKeyPath = string.Concat(overrideKeyStoreRegistry, name);
 
         // The suffix is always appended, so callers pass only the bare key name, never the full
         // path.
-        baseKeyPath = SelfHolder477.Concat(baseKeyPath, StringTable.GetErrorMessage(29908));
+        baseKeyPath = string.Concat(baseKeyPath, StringTable.GetErrorMessage(29908));
 
         // User and machine writes are independent flags. Both can run in one call, and a failure
         // in one never stops the other.
@@ -64,41 +64,41 @@ class LicenseRegistryStore
             {
                 // The default view is written first. Its success alone is enough to set
                 // userLevelResult, even if the later 32-bit write fails.
-                if (!SelfHolder480.SetValue(Registry.CurrentUser, baseKeyPath, "", data))
+                if (!IsRegistryKey.SetValue(Registry.CurrentUser, baseKeyPath, "", data))
                     LogEvent(StringTable.GetErrorMessage(29880), baseKeyPath, overrideKeyStoreRegistry, 230);
                 else
                     userLevelResult = true;
 
                 // The subkey is created after the value write, so it exists afterwards even if
                 // SetValue reported failure.
-                SingletonHolder106.CreateSubKey(Registry.CurrentUser, baseKeyPath);
+                Registry.CurrentUser.CreateSubKey(baseKeyPath);
 
                 // On a 64-bit OS the 32-bit view is a separate registry location. The default
                 // write does not reach it, so it is only written when write32BitEntries asks for
                 // it.
-                if (SingletonHolder380.Is64BitOperatingSystem())
+                if (Environment.Is64BitOperatingSystem)
                 {
                     if (write32BitEntries)
                     {
                         string store1;
                         // With an override path, part of the path is rewritten for the 32-bit
                         // view. Without one, the same path is used in both views.
-                        if (!StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-                            store1 = SelfHolder359.Replace(baseKeyPath,
+                        if (!string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+                            store1 = baseKeyPath.Replace(
                                 StringTable.GetErrorMessage(24748), StringTable.GetErrorMessage(24692));
                         else
                             store1 = baseKeyPath;
                         // A success here sets userLevelResult even if the default write above
                         // failed. The out flag means "stored somewhere at user level".
-                        if (SingletonHolder381.SetValueEx(RegHive.HKEY_CURRENT_USER, store1,
+                        if (RegistryInterop.WriteStringValue(RegHive.HKEY_CURRENT_USER, store1,
                                  RegSAM.WOW64_32Key, "", data))
                             userLevelResult = true;
                         else
                         {
                             // Failures add to errorMessage rather than replacing it, so messages
                             // from user and machine level build up in one string.
-                            errorMessage = MessageAppender.Append(errorMessage,
-                                MessageFormatter2.Format(StringTable.GetErrorMessage(21123), store1, data));
+                            errorMessage = string.Concat(errorMessage,
+                                string.Format(StringTable.GetErrorMessage(21123), store1, data));
                             LogEvent(errorMessage, store1, overrideKeyStoreRegistry, 235);
                         }
                     }
@@ -110,7 +110,7 @@ class LicenseRegistryStore
                     // write stands.
                     try
                     {
-                        if (!SingletonHolder381.SetValueEx(RegHive.HKEY_CURRENT_USER, baseKeyPath,
+                        if (!RegistryInterop.WriteStringValue(RegHive.HKEY_CURRENT_USER, baseKeyPath,
                            RegSAM.WOW64_64Key, "", data))
                         {
                             LogEvent(StringTable.GetErrorMessage(21015), baseKeyPath, overrideKeyStoreRegistry, 240);
@@ -120,7 +120,7 @@ class LicenseRegistryStore
                     }
                     catch (Exception ex)
                     {
-                        LogEvent(MessageFormatter.Format(StringTable.GetErrorMessage(20959), ExceptionFormatter.Describe(ex)),
+                        LogEvent(string.Format(StringTable.GetErrorMessage(20959), ex.Message),
                             baseKeyPath, overrideKeyStoreRegistry, 241);
                     }
                 }
@@ -130,8 +130,8 @@ class LicenseRegistryStore
                 // An exception anywhere in the user-level block clears userLevelResult, even if an
                 // earlier write in that block had succeeded.
                 userLevelResult = false;
-                errorMessage = MessageAppender.Append(errorMessage,
-                    MessageFormatter.Format(StringTable.GetErrorMessage(20886), ExceptionFormatter.Describe(ex)));
+                errorMessage = string.Concat(errorMessage,
+                    string.Format(StringTable.GetErrorMessage(20886), ex.Message));
                 LogEvent(errorMessage, baseKeyPath, overrideKeyStoreRegistry, 245);
             }
         }
@@ -144,29 +144,29 @@ class LicenseRegistryStore
             {
                 // Mirrors the user-level order. The default view is written first, and any later
                 // successful write also sets machineLevelResult.
-                if (!SelfHolder480.SetValue(Registry.LocalMachine, baseKeyPath, "", data))
+                if (!IsRegistryKey.SetValue(Registry.LocalMachine, baseKeyPath, "", data))
                     LogEvent(StringTable.GetErrorMessage(20567), baseKeyPath, overrideKeyStoreRegistry, 250);
                 else
                     machineLevelResult = true;
 
-                if (SingletonHolder380.Is64BitOperatingSystem())
+                if (Environment.Is64BitOperatingSystem)
                 {
                     if (write32BitEntries)
                     {
                         string store1;
-                        if (!StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-                            store1 = SelfHolder359.Replace(baseKeyPath,
+                        if (!string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+                            store1 = baseKeyPath.Replace(
                                 StringTable.GetErrorMessage(24748), StringTable.GetErrorMessage(24692));
                         else
                             store1 = baseKeyPath;
 
-                        if (SingletonHolder381.SetValueEx(RegHive.HKEY_LOCAL_MACHINE, store1,
+                        if (RegistryInterop.WriteStringValue(RegHive.HKEY_LOCAL_MACHINE, store1,
                                  RegSAM.WOW64_32Key, "", data))
                             machineLevelResult = true;
                         else
                         {
-                            errorMessage = MessageAppender.Append(errorMessage,
-                                MessageFormatter2.Format(StringTable.GetErrorMessage(19005), baseKeyPath, data));
+                            errorMessage = string.Concat(errorMessage,
+                                string.Format(StringTable.GetErrorMessage(19005), baseKeyPath, data));
                             LogEvent(errorMessage, store1, overrideKeyStoreRegistry, 255);
                         }
                     }
@@ -175,7 +175,7 @@ class LicenseRegistryStore
                 {
                     try
                     {
-                        if (SingletonHolder381.SetValueEx(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath,
+                        if (RegistryInterop.WriteStringValue(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath,
                            RegSAM.WOW64_64Key, "", data) == false)
                         {
                             LogEvent(StringTable.GetErrorMessage(18883), baseKeyPath, overrideKeyStoreRegistry, 260);
@@ -185,15 +185,15 @@ class LicenseRegistryStore
                     }
                     catch (Exception ex)
                     {
-                        LogEvent(MessageFormatter.Format(StringTable.GetErrorMessage(18824), ExceptionFormatter.Describe(ex)),
+                        LogEvent(string.Format(StringTable.GetErrorMessage(18824), ex.Message),
                             baseKeyPath, overrideKeyStoreRegistry, 261);
                     }
                 }
             }
             catch (Exception ex)
             {
-                errorMessage = MessageAppender.Append(errorMessage,
-                    MessageFormatter.Format(StringTable.GetErrorMessage(18802), ExceptionFormatter.Describe(ex)));
+                errorMessage = string.Concat(errorMessage,
+                    string.Format(StringTable.GetErrorMessage(18802), ex.Message));
                 LogEvent(errorMessage, baseKeyPath, overrideKeyStoreRegistry, 265);
                 // Cleared after logging, so an exception always reports machine level as failed
                 // whatever the earlier steps did.
@@ -222,12 +222,12 @@ class LicenseRegistryStore
         errorMessage = string.Empty;
 
         string baseKeyPath = string.Empty;
-        if (StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-            baseKeyPath = SelfHolder477.Concat(StringTable.GetErrorMessage(17344), name);
+        if (string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+            baseKeyPath = string.Concat(StringTable.GetErrorMessage(17344), name);
         else
-            baseKeyPath = SelfHolder477.Concat(overrideKeyStoreRegistry, name);
+            baseKeyPath = string.Concat(overrideKeyStoreRegistry, name);
 
-        baseKeyPath = SelfHolder477.Concat(baseKeyPath, StringTable.GetErrorMessage(17245));
+        baseKeyPath = string.Concat(baseKeyPath, StringTable.GetErrorMessage(17245));
 
         if ((a & EStoreKeysOptions.EStoreKeysPerUser) == EStoreKeysOptions.EStoreKeysPerUser)
         {
@@ -235,8 +235,8 @@ class LicenseRegistryStore
             {
                 // Writes data under the same path in the default view and in the explicit 32-bit
                 // view of the user hive.
-                SelfHolder480.SetValue(Registry.CurrentUser, baseKeyPath, "", data);
-                SingletonHolder381.SetValueEx(RegHive.HKEY_CURRENT_USER, baseKeyPath,
+                IsRegistryKey.SetValue(Registry.CurrentUser, baseKeyPath, "", data);
+                RegistryInterop.WriteStringValue(RegHive.HKEY_CURRENT_USER, baseKeyPath,
                    RegSAM.WOW64_32Key, "", data);
             }
             catch (Exception)
@@ -245,8 +245,8 @@ class LicenseRegistryStore
                 retVal = false;
                 // The user-level message takes no format arguments, so no exception detail is
                 // included. The machine-level catch below includes it.
-                errorMessage = MessageAppender.Append(errorMessage,
-                    SelfHolder352.Format(StringTable.GetErrorMessage(17155), default(ReadOnlySpan<object>)));
+                errorMessage = string.Concat(errorMessage,
+                    string.Format(StringTable.GetErrorMessage(17155)));
             }
         }
 
@@ -255,14 +255,14 @@ class LicenseRegistryStore
             try
             {
                 // Same pair of writes as above, against the machine hive.
-                SelfHolder480.SetValue(Registry.LocalMachine, baseKeyPath, "", data);
-                SingletonHolder381.SetValueEx(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath,
+                IsRegistryKey.SetValue(Registry.LocalMachine, baseKeyPath, "", data);
+                RegistryInterop.WriteStringValue(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath,
                    RegSAM.WOW64_32Key, "", data);
             }
             catch (Exception ex)
             {
-                errorMessage = MessageAppender.Append(errorMessage,
-                    MessageFormatter.Format(StringTable.GetErrorMessage(17188), ExceptionFormatter.Describe(ex)));
+                errorMessage = string.Concat(errorMessage,
+                    string.Format(StringTable.GetErrorMessage(17188), ex.Message));
                 retVal = false;
                 machineLevelResult = false;
             }
@@ -279,7 +279,7 @@ class LicenseRegistryStore
     private static bool IsElevated()
     {
         bool bOk = false;
-        if (SingletonHolder392.GetPlatformVersion() >= 8)
+        if (Environment.OSVersion.Version.Major >= 8)
         {
             bOk = false;
         }
@@ -296,7 +296,7 @@ class LicenseRegistryStore
     private static bool RequiresElevation()
     {
         bool bOK = false;
-        if (SingletonHolder392.GetPlatformVersion() >= 8)
+        if (Environment.OSVersion.Version.Major >= 8)
         {
             bOK = true;
         }
@@ -315,8 +315,8 @@ class LicenseRegistryStore
     {
         // Every event is written with the same first argument of 4 and the same source text. Only
         // the event number and the message change.
-        SelfHolder573.WriteEvent(4, eventID, StringTable.GetErrorMessage(6443),
-            MessageFormatter2.Format(StringTable.GetErrorMessage(6388), msg, overrideKeyMsg));
+        QlmLicense.LogEvent(4, eventID, StringTable.GetErrorMessage(6443),
+            string.Format(StringTable.GetErrorMessage(6388), msg, overrideKeyMsg));
     }
 
     /// <summary>
@@ -324,7 +324,7 @@ class LicenseRegistryStore
     /// </summary>
     public static string ReadLicenseKeyValue(string name, string overrideKeyStoreRegistry)
     {
-        string keyValue = SingletonHolder382.GetLicenseKey(name, false, overrideKeyStoreRegistry);
+        string keyValue = FindLicenseKey(name, false, overrideKeyStoreRegistry);
         return keyValue;
     }
 
@@ -343,50 +343,50 @@ class LicenseRegistryStore
         try
         {
             string baseKeyPath = string.Empty;
-            if (StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-                baseKeyPath = SelfHolder477.Concat(StringTable.GetErrorMessage(16754), name);
+            if (string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+                baseKeyPath = string.Concat(StringTable.GetErrorMessage(16754), name);
             else
-                baseKeyPath = SelfHolder477.Concat(overrideKeyStoreRegistry, name);
+                baseKeyPath = string.Concat(overrideKeyStoreRegistry, name);
 
-            baseKeyPath = SelfHolder477.Concat(baseKeyPath, StringTable.GetErrorMessage(16608));
+            baseKeyPath = string.Concat(baseKeyPath, StringTable.GetErrorMessage(16608));
             if (favorMachineLevelLicenseKey)
             {
-                keyValue = SelfHolder478.GetValue(Registry.LocalMachine, baseKeyPath, "");
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                keyValue = IsRegistryKey.GetStringValue(Registry.LocalMachine, baseKeyPath, "");
+                if (string.IsNullOrWhiteSpace(keyValue))
                 {
                     LogEvent(StringTable.GetErrorMessage(16534), baseKeyPath, overrideKeyStoreRegistry, 5);
                     // ShouldFallBack picks which alternative store is asked. Exactly one of the
                     // two is queried at each step, never both.
-                    if (SingletonHolder383.ShouldFallBack())
+                    if (Environment.Is64BitOperatingSystem)
                     {
                         LogEvent(StringTable.GetErrorMessage(16551), baseKeyPath, overrideKeyStoreRegistry, 10);
                         // The second argument is true for the machine-level lookup and false for
                         // the user-level lookup throughout this method.
-                        keyValue = SingletonHolder384.GetLicenseKey(name, true, overrideKeyStoreRegistry);
+                        keyValue = ResolveUserLicenseKey(name, true, overrideKeyStoreRegistry);
                     }
                     else
                     {
                         LogEvent(StringTable.GetErrorMessage(16414), baseKeyPath, overrideKeyStoreRegistry, 130);
-                        keyValue = SingletonHolder385.GetLicenseKey(name, true, overrideKeyStoreRegistry);
+                        keyValue = ResolveMachineLicenseKey(name, true, overrideKeyStoreRegistry);
                     }
 
                     // Only reached when the machine lookups gave nothing, so a machine value
                     // always wins when machine level is favored.
-                    if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                    if (string.IsNullOrWhiteSpace(keyValue))
                     {
-                        keyValue = SelfHolder478.GetValue(Registry.CurrentUser, baseKeyPath, "");
-                        if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                        keyValue = IsRegistryKey.GetStringValue(Registry.CurrentUser, baseKeyPath, "");
+                        if (string.IsNullOrWhiteSpace(keyValue))
                         {
                             LogEvent(StringTable.GetErrorMessage(18367), baseKeyPath, overrideKeyStoreRegistry, 15);
-                            if (SingletonHolder383.ShouldFallBack())
+                            if (Environment.Is64BitOperatingSystem)
                             {
                                 LogEvent(StringTable.GetErrorMessage(16551), baseKeyPath, overrideKeyStoreRegistry, 20);
-                                keyValue = SingletonHolder384.GetLicenseKey(name, false, overrideKeyStoreRegistry);
+                                keyValue = ResolveUserLicenseKey(name, false, overrideKeyStoreRegistry);
                             }
                             else
                             {
                                 LogEvent(StringTable.GetErrorMessage(16414), baseKeyPath, overrideKeyStoreRegistry, 130);
-                                keyValue = SingletonHolder385.GetLicenseKey(name, false, overrideKeyStoreRegistry);
+                                keyValue = ResolveMachineLicenseKey(name, false, overrideKeyStoreRegistry);
                             }
                         }
                         else
@@ -400,36 +400,36 @@ class LicenseRegistryStore
             {
                 // User level is tried first here. A user value shadows any machine value under the
                 // same name.
-                keyValue = SelfHolder478.GetValue(Registry.CurrentUser, baseKeyPath, "");
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                keyValue = IsRegistryKey.GetStringValue(Registry.CurrentUser, baseKeyPath, "");
+                if (string.IsNullOrWhiteSpace(keyValue))
                 {
                     LogEvent(StringTable.GetErrorMessage(18367), baseKeyPath, overrideKeyStoreRegistry, 35);
-                    if (SingletonHolder383.ShouldFallBack())
+                    if (Environment.Is64BitOperatingSystem)
                     {
                         LogEvent(StringTable.GetErrorMessage(16551), baseKeyPath, overrideKeyStoreRegistry, 40);
-                        keyValue = SingletonHolder384.GetLicenseKey(name, false, overrideKeyStoreRegistry);
+                        keyValue = ResolveUserLicenseKey(name, false, overrideKeyStoreRegistry);
                     }
                     else
                     {
                         LogEvent(StringTable.GetErrorMessage(16414), baseKeyPath, overrideKeyStoreRegistry, 135);
-                        keyValue = SingletonHolder385.GetLicenseKey(name, false, overrideKeyStoreRegistry);
+                        keyValue = ResolveMachineLicenseKey(name, false, overrideKeyStoreRegistry);
                     }
 
-                    if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                    if (string.IsNullOrWhiteSpace(keyValue))
                     {
-                        keyValue = SelfHolder478.GetValue(Registry.LocalMachine, baseKeyPath, "");
-                        if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                        keyValue = IsRegistryKey.GetStringValue(Registry.LocalMachine, baseKeyPath, "");
+                        if (string.IsNullOrWhiteSpace(keyValue))
                         {
                             LogEvent(StringTable.GetErrorMessage(16534), baseKeyPath, overrideKeyStoreRegistry, 45);
-                            if (SingletonHolder383.ShouldFallBack())
+                            if (Environment.Is64BitOperatingSystem)
                             {
                                 LogEvent(StringTable.GetErrorMessage(16551), baseKeyPath, overrideKeyStoreRegistry, 50);
-                                keyValue = SingletonHolder384.GetLicenseKey(name, true, overrideKeyStoreRegistry);
+                                keyValue = ResolveUserLicenseKey(name, true, overrideKeyStoreRegistry);
                             }
                             else
                             {
                                 LogEvent(StringTable.GetErrorMessage(16414), baseKeyPath, overrideKeyStoreRegistry, 140);
-                                keyValue = SingletonHolder385.GetLicenseKey(name, true, overrideKeyStoreRegistry);
+                                keyValue = ResolveMachineLicenseKey(name, true, overrideKeyStoreRegistry);
                             }
                         }
                         else
@@ -447,11 +447,11 @@ class LicenseRegistryStore
         // Last resort after every registry path, and also reached after an exception above. It
         // runs only when ShouldFallBack allows it, and passes on the caller's preference rather
         // than a fixed level.
-        if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue) && SingletonHolder383.ShouldFallBack())
+        if (string.IsNullOrWhiteSpace(keyValue) && Environment.Is64BitOperatingSystem)
         {
             // An empty key path is logged because this lookup is not tied to a registry path.
             LogEvent(StringTable.GetErrorMessage(16551), "", overrideKeyStoreRegistry, 66);
-            keyValue = SingletonHolder386.GetLicenseKey(name, favorMachineLevelLicenseKey, overrideKeyStoreRegistry);
+            keyValue = ResolveLicenseKey(name, favorMachineLevelLicenseKey, overrideKeyStoreRegistry);
         }
         // Returns an empty string, never null, when nothing is found, unless a helper returned
         // null.
@@ -470,22 +470,22 @@ class LicenseRegistryStore
         try
         {
             string baseKeyPath = string.Empty;
-            if (StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-                baseKeyPath = SelfHolder477.Concat(StringTable.GetErrorMessage(14990), name);
+            if (string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+                baseKeyPath = string.Concat(StringTable.GetErrorMessage(14990), name);
             else
-                baseKeyPath = SelfHolder477.Concat(overrideKeyStoreRegistry, name);
+                baseKeyPath = string.Concat(overrideKeyStoreRegistry, name);
 
-            baseKeyPath = SelfHolder477.Concat(baseKeyPath, StringTable.GetErrorMessage(14890));
+            baseKeyPath = string.Concat(baseKeyPath, StringTable.GetErrorMessage(14890));
             if (favorMachineLevelLicenseKey)
             {
                 // A value that is only whitespace counts as missing and causes the other hive to
                 // be read.
-                keyValue = SingletonHolder387.GetValueEx(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                keyValue = RegistryInterop.GetStringValue64(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
+                if (string.IsNullOrWhiteSpace(keyValue))
                 {
                     LogEvent(StringTable.GetErrorMessage(16152), baseKeyPath, overrideKeyStoreRegistry, 65);
-                    keyValue = SingletonHolder387.GetValueEx(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
-                    if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                    keyValue = RegistryInterop.GetStringValue64(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
+                    if (string.IsNullOrWhiteSpace(keyValue))
                         LogEvent(StringTable.GetErrorMessage(16161), baseKeyPath, overrideKeyStoreRegistry, 70);
                     else
                         LogEvent(StringTable.GetErrorMessage(15964), baseKeyPath, overrideKeyStoreRegistry, 75);
@@ -495,12 +495,12 @@ class LicenseRegistryStore
             }
             else
             {
-                keyValue = SingletonHolder387.GetValueEx(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                keyValue = RegistryInterop.GetStringValue64(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
+                if (string.IsNullOrWhiteSpace(keyValue))
                 {
                     LogEvent(StringTable.GetErrorMessage(14313), baseKeyPath, overrideKeyStoreRegistry, 85);
-                    keyValue = SingletonHolder387.GetValueEx(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
-                    if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                    keyValue = RegistryInterop.GetStringValue64(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
+                    if (string.IsNullOrWhiteSpace(keyValue))
                         LogEvent(StringTable.GetErrorMessage(14159), baseKeyPath, overrideKeyStoreRegistry, 90);
                     else
                         LogEvent(StringTable.GetErrorMessage(15856), baseKeyPath, overrideKeyStoreRegistry, 95);
@@ -545,12 +545,12 @@ class LicenseRegistryStore
         string message = string.Empty;
         errorMessage = string.Empty;
 
-        if (StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-            baseKeyPath = SelfHolder477.Concat(StringTable.GetErrorMessage(11154), name);
+        if (string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+            baseKeyPath = string.Concat(StringTable.GetErrorMessage(11154), name);
         else
-            baseKeyPath = SelfHolder477.Concat(overrideKeyStoreRegistry, name);
+            baseKeyPath = string.Concat(overrideKeyStoreRegistry, name);
 
-        baseKeyPath = SelfHolder477.Concat(baseKeyPath, StringTable.GetErrorMessage(11189));
+        baseKeyPath = string.Concat(baseKeyPath, StringTable.GetErrorMessage(11189));
 
         if ((a & EStoreKeysOptions.EStoreKeysPerUser) == EStoreKeysOptions.EStoreKeysPerUser)
         {
@@ -558,43 +558,43 @@ class LicenseRegistryStore
             {
                 // On a 64-bit OS both the 32-bit and the 64-bit views are handled. Each has its
                 // own try block, so a failure in one does not skip the other.
-                if (SingletonHolder380.Is64BitOperatingSystem())
+                if (Environment.Is64BitOperatingSystem)
                 {
                     long status = 0L;
                     try
                     {
                         // The status is only compared with ERROR_ACCESS_DENIED. Other non-zero
                         // Win32 codes are ignored.
-                        if ((status = SingletonHolder390.DeleteKeyEx(CurrentUserHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.OpenKeyStatus(CurrentUserHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
                         {
-                            message = MessageFormatter.Format(StringTable.GetErrorMessage(11179), (object)status);
-                            errorMessage = MessageAppender.Append(errorMessage, message);
+                            message = string.Format(StringTable.GetErrorMessage(11179), (object)status);
+                            errorMessage = string.Concat(errorMessage, message);
                             LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 205);
                             result = false;
                         }
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(11040), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(11040), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 145);
                         result = false;
                     }
 
                     try
                     {
-                        if ((status = SingletonHolder390.DeleteKeyEx(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.OpenKeyStatus(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
                         {
-                            message = MessageFormatter.Format(StringTable.GetErrorMessage(10924), (object)status);
-                            errorMessage = MessageAppender.Append(errorMessage, message);
+                            message = string.Format(StringTable.GetErrorMessage(10924), (object)status);
+                            errorMessage = string.Concat(errorMessage, message);
                             LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 210);
                             result = false;
                         }
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(10771), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(10771), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 150);
                         result = false;
                     }
@@ -605,12 +605,12 @@ class LicenseRegistryStore
                     // DeleteKeyEx is called on the 64-bit view.
                     try
                     {
-                        SingletonHolder391.DeleteTree(Registry.CurrentUser, baseKeyPath);
+                        IsRegistryKey.DeleteKey(Registry.CurrentUser, baseKeyPath);
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(10561), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(10561), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 155);
                         result = false;
                     }
@@ -618,18 +618,18 @@ class LicenseRegistryStore
                     try
                     {
                         long status = 0L;
-                        if ((status = SingletonHolder390.DeleteKeyEx(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.OpenKeyStatus(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
                         {
-                            message = MessageFormatter.Format(StringTable.GetErrorMessage(9007), (object)status);
-                            errorMessage = MessageAppender.Append(errorMessage, message);
+                            message = string.Format(StringTable.GetErrorMessage(9007), (object)status);
+                            errorMessage = string.Concat(errorMessage, message);
                             LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 210);
                             result = false;
                         }
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(8935), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(8935), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 190);
                         result = false;
                     }
@@ -639,8 +639,8 @@ class LicenseRegistryStore
             {
                 // Unlike the machine-level outer catch, this one leaves result unchanged, so an
                 // exception here does not by itself make the method return false.
-                message = MessageFormatter.Format(StringTable.GetErrorMessage(8775), ExceptionFormatter.Describe(ex));
-                errorMessage = MessageAppender.Append(errorMessage, message);
+                message = string.Format(StringTable.GetErrorMessage(8775), ex.Message);
+                errorMessage = string.Concat(errorMessage, message);
                 LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 175);
             }
         }
@@ -649,41 +649,41 @@ class LicenseRegistryStore
         {
             try
             {
-                if (SingletonHolder380.Is64BitOperatingSystem())
+                if (Environment.Is64BitOperatingSystem)
                 {
                     long status = 0L;
                     try
                     {
-                        if ((status = SingletonHolder390.DeleteKeyEx(LocalMachineHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.OpenKeyStatus(LocalMachineHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
                         {
-                            message = MessageFormatter.Format(StringTable.GetErrorMessage(8710), (object)status);
-                            errorMessage = MessageAppender.Append(errorMessage, message);
+                            message = string.Format(StringTable.GetErrorMessage(8710), (object)status);
+                            errorMessage = string.Concat(errorMessage, message);
                             LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 215);
                             result = false;
                         }
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(8699), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(8699), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 160);
                         result = false;
                     }
 
                     try
                     {
-                        if ((status = SingletonHolder390.DeleteKeyEx(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.OpenKeyStatus(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
                         {
-                            message = MessageFormatter.Format(StringTable.GetErrorMessage(10018), (object)status);
-                            errorMessage = MessageAppender.Append(errorMessage, message);
+                            message = string.Format(StringTable.GetErrorMessage(10018), (object)status);
+                            errorMessage = string.Concat(errorMessage, message);
                             LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 220);
                             result = false;
                         }
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(9918), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(9918), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 165);
                         result = false;
                     }
@@ -692,12 +692,12 @@ class LicenseRegistryStore
                 {
                     try
                     {
-                        SingletonHolder391.DeleteTree(Registry.LocalMachine, baseKeyPath);
+                        IsRegistryKey.DeleteKey(Registry.LocalMachine, baseKeyPath);
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(9789), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(9789), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 170);
                         result = false;
                     }
@@ -706,12 +706,12 @@ class LicenseRegistryStore
                     {
                         // The status here is not checked, so only an exception counts as a
                         // failure.
-                        SingletonHolder390.DeleteKeyEx(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key);
+                        RegistryInterop.OpenKeyStatus(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key);
                     }
                     catch (Exception ex)
                     {
-                        message = MessageFormatter.Format(StringTable.GetErrorMessage(9918), ExceptionFormatter.Describe(ex));
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        message = string.Format(StringTable.GetErrorMessage(9918), ex.Message);
+                        errorMessage = string.Concat(errorMessage, message);
                         LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 195);
                         result = false;
                     }
@@ -719,8 +719,8 @@ class LicenseRegistryStore
             }
             catch (Exception ex)
             {
-                message = MessageFormatter.Format(StringTable.GetErrorMessage(9699), ExceptionFormatter.Describe(ex));
-                errorMessage = MessageAppender.Append(errorMessage, message);
+                message = string.Format(StringTable.GetErrorMessage(9699), ex.Message);
+                errorMessage = string.Concat(errorMessage, message);
                 LogEvent(message, baseKeyPath, overrideKeyStoreRegistry, 180);
                 // Any exception at machine level makes the result false.
                 result = false;
@@ -738,25 +738,25 @@ class LicenseRegistryStore
         try
         {
             string baseKeyPath = string.Empty;
-            if (StringEmptyChecker.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
-                baseKeyPath = SelfHolder477.Concat(StringTable.GetErrorMessage(13635), name);
+            if (string.IsNullOrWhiteSpace(overrideKeyStoreRegistry))
+                baseKeyPath = string.Concat(StringTable.GetErrorMessage(13635), name);
             else
-                baseKeyPath = SelfHolder477.Concat(overrideKeyStoreRegistry, name);
+                baseKeyPath = string.Concat(overrideKeyStoreRegistry, name);
 
-            baseKeyPath = SelfHolder477.Concat(baseKeyPath, StringTable.GetErrorMessage(13674));
+            baseKeyPath = string.Concat(baseKeyPath, StringTable.GetErrorMessage(13674));
             if (machineLevelLicenseKey)
             {
                 if (read64 == true)
                 {
-                    keyValue = SingletonHolder387.GetValueEx(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
+                    keyValue = RegistryInterop.GetStringValue64(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
                 }
                 else
                 {
-                    keyValue = SingletonHolder389.GetValueEx32(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
+                    keyValue = RegistryInterop.GetStringValue32(RegHive.HKEY_LOCAL_MACHINE, baseKeyPath, "");
                 }
 
                 // Machine level has no retry. An empty result is logged and returned as is.
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                if (string.IsNullOrWhiteSpace(keyValue))
                     LogEvent(StringTable.GetErrorMessage(13664), baseKeyPath, overrideKeyStoreRegistry, 105);
                 else
                     LogEvent(StringTable.GetErrorMessage(13609), baseKeyPath, overrideKeyStoreRegistry, 110);
@@ -765,19 +765,19 @@ class LicenseRegistryStore
             {
                 if (read64 == true)
                 {
-                    keyValue = SingletonHolder387.GetValueEx(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
+                    keyValue = RegistryInterop.GetStringValue64(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
                 }
                 else
                 {
-                    keyValue = SingletonHolder389.GetValueEx32(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
+                    keyValue = RegistryInterop.GetStringValue32(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
                 }
 
                 // User level gets a second read through GetValueEx32 whenever the first read gave
                 // nothing.
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
-                    keyValue = SingletonHolder389.GetValueEx32(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
+                if (string.IsNullOrWhiteSpace(keyValue))
+                    keyValue = RegistryInterop.GetStringValue32(RegHive.HKEY_CURRENT_USER, baseKeyPath, "");
 
-                if (StringEmptyChecker.IsNullOrWhiteSpace(keyValue))
+                if (string.IsNullOrWhiteSpace(keyValue))
                     LogEvent(StringTable.GetErrorMessage(13567), baseKeyPath, overrideKeyStoreRegistry, 115);
                 else
                     LogEvent(StringTable.GetErrorMessage(13444), baseKeyPath, overrideKeyStoreRegistry, 120);
@@ -787,7 +787,7 @@ class LicenseRegistryStore
         {
             // Exceptions are reported, not rethrown. The caller then gets an empty string, the
             // same as for a missing value.
-            SelfHolder508.ReportInternalError(ExceptionFormatter.Describe(ex));
+            System.Diagnostics.Trace.WriteLine(ex.Message);
         }
         return keyValue;
     }

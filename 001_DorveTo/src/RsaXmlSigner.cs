@@ -156,8 +156,8 @@ internal class RsaXmlSigner : IDisposable
         }
         catch (Exception e)
         {
-            SelfHolder573.Log (1, 5, StringTable.GetErrorMessage (6766),
-                               ComputerKeyFormatter.Format (StringTable.GetErrorMessage (6412), ExceptionFormatter.Describe (e), e.Message));
+            QlmLogging.QlmLogEvent.LogEvent (System.Diagnostics.EventLogEntryType.Error, 5, StringTable.GetErrorMessage (6766),
+                               string.Format (StringTable.GetErrorMessage (6412), e.GetType ().FullName, e.Message));
         }
         return verifiedOk;
     }

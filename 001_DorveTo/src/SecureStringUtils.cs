@@ -7,14 +7,14 @@ class SerialKeyBuilder
     /// </summary>
     internal static SecureString BuildSerialKey()
     {
-        var chars = SelfHolder566.jxj();
+        var chars = new SecureString();
 
-        SelfHolder567.jxl(chars, 'C');
-        SelfHolder567.jxl(chars, 'a');
-        SelfHolder567.jxl(chars, 'n');
-        SelfHolder567.jxl(chars, 'a');
-        SelfHolder567.jxl(chars, 'd');
-        SelfHolder567.jxl(chars, 'a');
+        chars.AppendChar('C');
+        chars.AppendChar('a');
+        chars.AppendChar('n');
+        chars.AppendChar('a');
+        chars.AppendChar('d');
+        chars.AppendChar('a');
 
         return chars;
     }
@@ -27,15 +27,15 @@ class ActivationKeyBuilder
     /// </summary>
     internal static SecureString BuildActivationKey()
     {
-        var chars = SelfHolder566.jxj();
+        var chars = new SecureString();
 
-        SelfHolder567.jxl(chars, 'E');
-        SelfHolder567.jxl(chars, 'n');
-        SelfHolder567.jxl(chars, 'g');
-        SelfHolder567.jxl(chars, 'l');
-        SelfHolder567.jxl(chars, 'i');
-        SelfHolder567.jxl(chars, 's');
-        SelfHolder567.jxl(chars, 'h');
+        chars.AppendChar('E');
+        chars.AppendChar('n');
+        chars.AppendChar('g');
+        chars.AppendChar('l');
+        chars.AppendChar('i');
+        chars.AppendChar('s');
+        chars.AppendChar('h');
 
         return chars;
     }
@@ -48,16 +48,16 @@ class TrialKeyBuilder
     /// </summary>
     internal static SecureString BuildTrialKey()
     {
-        var chars = SelfHolder566.jxj();
+        var chars = new SecureString();
 
-        SelfHolder567.jxl(chars, 'E');
-        SelfHolder567.jxl(chars, 'n');
-        SelfHolder567.jxl(chars, 'c');
-        SelfHolder567.jxl(chars, 'o');
-        SelfHolder567.jxl(chars, 'd');
-        SelfHolder567.jxl(chars, 'i');
-        SelfHolder567.jxl(chars, 'n');
-        SelfHolder567.jxl(chars, 'g');
+        chars.AppendChar('E');
+        chars.AppendChar('n');
+        chars.AppendChar('c');
+        chars.AppendChar('o');
+        chars.AppendChar('d');
+        chars.AppendChar('i');
+        chars.AppendChar('n');
+        chars.AppendChar('g');
 
         return chars;
     }

@@ -5,9 +5,8 @@ internal class TimeoutWebClient : System.Net.WebClient
 		System.Net.WebRequest webRequest = base.GetWebRequest(address);
 		if (webRequest != null)
 		{
-			// Each request from this client gets the resolved proxy applied, so downloads follow
-			// the configured proxy settings.
-			RequestProxyApplier.Apply(webRequest, ProxyResolver.Resolve(this));
+			// Each request from this client gets the client's timeout.
+			webRequest.Timeout = Timeout;
 		}
 		return webRequest;
 	}

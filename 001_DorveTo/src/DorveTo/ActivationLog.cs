@@ -65,7 +65,7 @@ public class ActivationLog
         {
             // ActivationKey is logged to identify the row; it is empty if the failure came before
             // it was read.
-            FlxLog.Error(EErrorLevel.HighLevel, (int)EFlxLogEvent.Web, _debug_class, $"Error in ActivationLog Constructor.\n{ActivationKey}\nError Message: {ReflectionHelpers.GetExceptionMessage(ex)}");
+            QlmLogging.QlmLogEvent.LogEvent(System.Diagnostics.EventLogEntryType.Error, 0, _debug_class, $"Error in ActivationLog Constructor.\n{ActivationKey}\nError Message: {ex.Message}");
         }
     }
 
@@ -78,4 +78,29 @@ public class ActivationLog
             result = (T0)row[columnName];
         return result;
     }
+}
+
+/// <summary>
+/// Column names of the activation log rows that the server sends.
+/// </summary>
+internal static class ProductKeysTableDef
+{
+    internal const string mID = "ID";
+    internal const string mActivationKey = "ActivationKey";
+    internal const string mComputerKey = "ComputerKey";
+    internal const string mComputerName = "ComputerName";
+    internal const string mComputerID = "ComputerID";
+    internal const string mActivationDate = "ActivationDate";
+    internal const string mLastAccessedDate = "LastAccessedDate";
+    internal const string mActivationCount = "ActivationCount";
+    internal const string mUserData1 = "UserData1";
+    internal const string mIPAddress = "IPAddress";
+    internal const string mPrivacyConsent = "PrivacyConsent";
+    internal const string mPrivacyConsentLastUpdate = "PrivacyConsentLastUpdate";
+    internal const string mClientVersion = "ClientVersion";
+    internal const string mUserID = "UserID";
+    internal const string mOfflineLeaseExpiryDate = "OfflineLeaseExpiryDate";
+    internal const string mAType = "AType";
+    internal const string mActivationEmail = "ActivationEmail";
+    internal const string mActivationFullName = "ActivationFullName";
 }

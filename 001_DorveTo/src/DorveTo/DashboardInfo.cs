@@ -1,4 +1,3 @@
-using MelreRen;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -30,7 +29,7 @@ namespace DorveTo
         /// <summary>
         /// News starts from the default list and is never touched by ParseResults.
         /// </summary>
-        private List<QlmNewsArticle> news = Utils.GetDefaultNews();
+        private List<QlmNewsArticle> news = new List<QlmNewsArticle>();
 
         public int TotalOrders { get=>totalOrders; set=>totalOrders=value; }
         public int TotalCustomers { get=>totalCustomers; set=>totalCustomers=value; }
@@ -65,8 +64,8 @@ namespace DorveTo
                 // No resolver, so external entities and DTDs referenced by the reply are not
                 // fetched.
                 doc.XmlResolver = null;
-                Utils.ReadXml(doc, results);
-                XmlNode container = Utils.GetNode(doc, "DashboardCounters");
+                doc.LoadXml(results);
+                XmlNode container = doc.SelectSingleNode("DashboardCounters");
 
                 if (container != null)
                 {
@@ -75,41 +74,41 @@ namespace DorveTo
                     // Each counter is read on its own; a missing element keeps the previous value,
                     // but text that int.Parse rejects throws and ends parsing, leaving counters
                     // read earlier already updated.
-                    node = Utils.GetNode(container, "TotalOrders");
+                    node = container.SelectSingleNode("TotalOrders");
                     if (node != null)
-                        TotalOrders = int.Parse(Utils.GetText(node));
+                        TotalOrders = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "TotalCustomers");
+                    node = container.SelectSingleNode("TotalCustomers");
                     if (node != null)
-                        TotalCustomers = int.Parse(Utils.GetText(node));
+                        TotalCustomers = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "TodaysOrders");
+                    node = container.SelectSingleNode("TodaysOrders");
                     if (node != null)
-                        TodaysOrders = int.Parse(Utils.GetText(node));
+                        TodaysOrders = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "YesterdaysOrders");
+                    node = container.SelectSingleNode("YesterdaysOrders");
                     if (node != null)
-                        YesterdaysOrders = int.Parse(Utils.GetText(node));
+                        YesterdaysOrders = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "RecentOrders");
+                    node = container.SelectSingleNode("RecentOrders");
                     if (node != null)
-                        RecentOrders = int.Parse(Utils.GetText(node));
+                        RecentOrders = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "UpcomingRenewals");
+                    node = container.SelectSingleNode("UpcomingRenewals");
                     if (node != null)
-                        UpcomingRenewals = int.Parse(Utils.GetText(node));
+                        UpcomingRenewals = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "NonActivatedOrders");
+                    node = container.SelectSingleNode("NonActivatedOrders");
                     if (node != null)
-                        NonActivatedOrders = int.Parse(Utils.GetText(node));
+                        NonActivatedOrders = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "RecentActivations");
+                    node = container.SelectSingleNode("RecentActivations");
                     if (node != null)
-                        RecentActivations = int.Parse(Utils.GetText(node));
+                        RecentActivations = int.Parse(node.InnerText);
 
-                    node = Utils.GetNode(container, "RecentDeactivations");
+                    node = container.SelectSingleNode("RecentDeactivations");
                     if (node != null)
-                        RecentDeactivations = int.Parse(Utils.GetText(node));
+                        RecentDeactivations = int.Parse(node.InnerText);
                 }
             }
             catch (Exception ex)
@@ -117,7 +116,7 @@ namespace DorveTo
                 ok = false;
                 // The message combines the server URL, the exception and the raw reply for
                 // diagnosis.
-                message = Utils.FormatException(Utils.GetQlmFloatingLicenseServerUrl(), ex, results);
+                message = QlmLicense.ConstructConnectionErrorResponse(results, ex, string.Empty);
             }
 
             res = ok;

@@ -218,10 +218,10 @@ namespace DorveTo
                                     // article gets DateTime.MinValue for both dates and a view
                                     // order of 0.
                                     QlmNewsArticle newsArticle = new QlmNewsArticle(
-                                        QlmMisc.GetStringAttribute(articleNode, "Title", ""),
-                                        QlmMisc.GetStringAttribute(articleNode, "Url", ""),
-                                        QlmMisc.GetStringAttribute(articleNode, "ImageUrl", ""),
-                                        QlmMisc.GetStringAttribute(articleNode, "Body", ""),
+                                        QlmXmlUtils.GetStringAttribute(articleNode, "Title", ""),
+                                        QlmXmlUtils.GetStringAttribute(articleNode, "Url", ""),
+                                        QlmXmlUtils.GetStringAttribute(articleNode, "ImageUrl", ""),
+                                        QlmXmlUtils.GetStringAttribute(articleNode, "Body", ""),
                                         DateTime.MinValue,
                                         DateTime.MinValue,
                                         0

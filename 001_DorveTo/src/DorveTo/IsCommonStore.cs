@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
@@ -33,15 +34,15 @@ namespace DorveTo {
 				// either case apart from an empty file.
 				if (File.Exists(path)) {
 					string fileContents = File.ReadAllText(path, Encoding.Unicode);
-					DorveTo.QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 90, "IsCommonStore",
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 90, "IsCommonStore",
 						string.Format("Read file {0}:{1}", path, fileContents.Length));
 					RetVal = fileContents;
 				} else {
-					DorveTo.QlmLogging.Log(QlmLogging.EventLogEntryType.Warning, 95, "IsCommonStore",
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Warning, 95, "IsCommonStore",
 						string.Format("File not found {0}", path));
 				}
 			} catch (Exception ex) {
-				DorveTo.QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 5, "IsCommonStore",
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 5, "IsCommonStore",
 					ex.ToString());
 				RetVal = string.Empty;
 			}
@@ -69,7 +70,7 @@ namespace DorveTo {
 				errorMessage = string.Concat(errorMessage, commonDir);
 				string path = getPath(folderPath, filename);
 				string fileMessage = string.Format("Store licensing data in directory [{0}]", path);
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 85, "IsCommonStore", fileMessage);
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 85, "IsCommonStore", fileMessage);
 				errorMessage = string.Concat(errorMessage, fileMessage);
 
 				try {
@@ -77,12 +78,12 @@ namespace DorveTo {
 					// mark, matching the encoding used by ReadData.
 					File.WriteAllText(path, data, Encoding.Unicode);
 					fileMessage = string.Format("Store licensing data in directory [{0}]", path);
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 86, "IsCommonStore", fileMessage);
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 86, "IsCommonStore", fileMessage);
 					// On cloud machines the built-in users get access rights on the file
 					errorMessage = string.Concat(errorMessage, fileMessage);
 					// Only on cloud machines do the built-in users get rights on the file after it
 					// is written.
-					if (DorveTo.Utils.QlmFileDirectoryServices.IsCloud()) {
+					if (QlmProductInfo.IsOnRdpSession()) {
 						try {
 							SetFileSecurity(path, getEveryoneIdentity(), FileSystemRights.ListDirectory
 																												 | FileSystemRights.CreateFiles
@@ -97,7 +98,7 @@ namespace DorveTo {
 																												 | FileSystemRights.ChangePermissions
 																												 , AccessControlType.Allow, ref errorMessage);
 						} catch (Exception ex) {
-							QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 11, "IsCommonStore", ex.ToString());
+							QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 11, "IsCommonStore", ex.ToString());
 							errorMessage = string.Concat(errorMessage, ex.ToString());
 							// This retry with the broader Modify right runs only when the
 							// fine-grained call throws out to this handler. Failures inside
@@ -110,7 +111,7 @@ namespace DorveTo {
 					RetVal = true;
 				} catch (Exception ex) {
 					errorMessage = string.Concat(errorMessage, ex.ToString());
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 10, "IsCommonStore", ex.ToString());
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 10, "IsCommonStore", ex.ToString());
 				}
 			} catch (Exception ex) {
 				// The outer handler adds the exception only to errorMessage without logging it,
@@ -139,7 +140,7 @@ namespace DorveTo {
 				RetVal = true;
 			} catch (Exception ex) {
 				errorMessage = ex.ToString();
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 25, "IsCommonStore",
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 25, "IsCommonStore",
 					ex.ToString());
 			}
 			return RetVal;
@@ -163,7 +164,7 @@ namespace DorveTo {
 				dInfo.SetAccessControl(DirSec);
 			} catch (Exception ex) {
 				errorMessage = string.Concat(errorMessage, ex.ToString());
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 15, "IsCommonStore", ex.ToString());
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 15, "IsCommonStore", ex.ToString());
 			}
 		}
 
@@ -184,7 +185,7 @@ namespace DorveTo {
 				fileInfo.SetAccessControl(fSecurity);
 			} catch (Exception ex) {
 				errorMessage = string.Concat(errorMessage, ex.ToString());
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 20, "IsCommonStore", ex.ToString());
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 20, "IsCommonStore", ex.ToString());
 			}
 		}
 
@@ -216,9 +217,9 @@ namespace DorveTo {
 			} else {
 				string commonPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 				if (Directory.Exists(commonPath)) {
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 71, "IsCommonStore", string.Format("'{0}' is commonPath", commonPath));
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 71, "IsCommonStore", string.Format("'{0}' is commonPath", commonPath));
 				} else {
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Warning, 72, "IsCommonStore", string.Format("'{0}' will be created for commonPath", commonPath));
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Warning, 72, "IsCommonStore", string.Format("'{0}' will be created for commonPath", commonPath));
 				}
 				path = System.IO.Path.Combine(commonPath, folder.Replace(' ', '_'));
 			}
@@ -226,7 +227,7 @@ namespace DorveTo {
 			// For a missing folder, create decides the outcome. Writing or clearing creates the
 			// folder, while reading only looks for the profile fallback.
 			if (!Directory.Exists(path)) {
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Warning, 75, "IsCommonStore", string.Format("Won't set ACL for username '{0}'", path));
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Warning, 75, "IsCommonStore", string.Format("Won't set ACL for username '{0}'", path));
 				dInfo = null;
 				if (create) {
 					try {
@@ -237,7 +238,7 @@ namespace DorveTo {
 						// never applied to the fallback folder.
 						path = getFolderEnv(folder, create, ref errorMessage);
 					}
-					if (DorveTo.Utils.QlmFileDirectoryServices.IsCloud()) {
+					if (QlmProductInfo.IsOnRdpSession()) {
 						if (dInfo != null) {
 							SetFileSecurity(dInfo, getEveryoneIdentity(), FileSystemRights.ListDirectory
 																														| FileSystemRights.CreateFiles
@@ -266,12 +267,12 @@ namespace DorveTo {
 				// Add entry to DACL which allows the user to read/write
 				// http://msdn.microsoft.com/en-us/library/system.security.accesscontrol.filesystemaccessrule.aspx
 				DirectoryInfo directoryInfo = new DirectoryInfo(path);
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 80, "IsCommonStore", string.Format("Change the security settings on directory [{0}]", path));
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 80, "IsCommonStore", string.Format("Change the security settings on directory [{0}]", path));
 				// On cloud machines the users group gets rights on an existing folder on every
 				// call. This means reads also update the ACL.
-				if (DorveTo.Utils.QlmFileDirectoryServices.IsCloud()) {
+				if (QlmProductInfo.IsOnRdpSession()) {
 					if (directoryInfo != null) {
-						QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 82, "IsCommonStore", string.Format("On Cloud change security settings on directory [{0}]", path));
+						QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 82, "IsCommonStore", string.Format("On Cloud change security settings on directory [{0}]", path));
 						SetFileSecurity(directoryInfo, getEveryoneIdentity(), FileSystemRights.ListDirectory
 																													| FileSystemRights.CreateFiles
 																													| FileSystemRights.AppendData
@@ -323,7 +324,7 @@ namespace DorveTo {
 			// A folder that already exists under the user profile wins. Otherwise the folder is
 			// placed under LocalApplicationData, with spaces replaced by underscores.
 			if (!Directory.Exists(path)) {
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 40, "IsCommonStore",
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 40, "IsCommonStore",
 					string.Format("Path.IsPathRooted({0})=false", path));
 				//Check that the environment would get local or roaming data
 				path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
@@ -334,10 +335,10 @@ namespace DorveTo {
 						path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify);
 						if (string.IsNullOrWhiteSpace(path)) {
 							path = string.Concat(Path.GetTempPath(), "Local Settings\\Application Data");
-							QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 43, "IsCommonStore",
+							QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 43, "IsCommonStore",
 								string.Format("[{0}] environment is digital", path));
 						} else {
-							QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 44, "IsCommonStore",
+							QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 44, "IsCommonStore",
 								string.Format("[{0}] environment is just a string", path));
 						}
 					}
@@ -345,15 +346,15 @@ namespace DorveTo {
 				// When no base path could be found, path stays empty and is not combined with the
 				// folder name.
 				if (!string.IsNullOrWhiteSpace(path)) {
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 41, "IsCommonStore",
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 41, "IsCommonStore",
 						string.Format("[{0}] ends with 'AppData\\Local'", path));
 					path = Path.Combine(path, folder.Replace(' ', '_'));
 				} else {
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 42, "IsCommonStore",
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 42, "IsCommonStore",
 							string.Format("qSys in env is not digital; can IO happen in ancestor?"));
 				}
 			} else {
-				QlmLogging.Log(QlmLogging.EventLogEntryType.Information, 35, "IsCommonStore",
+				QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Information, 35, "IsCommonStore",
 					string.Format("[{0}] exists", path));
 			}
 			// Failure to create the folder is logged and appended to errorMessage, and the path is
@@ -362,7 +363,7 @@ namespace DorveTo {
 				try {
 					Directory.CreateDirectory(path);
 				} catch (Exception ex) {
-					QlmLogging.Log(QlmLogging.EventLogEntryType.Error, 65, "IsCommonStore", string.Format("{0}, {1}", path, ex.ToString()));
+					QlmLogging.QlmLogEvent.LogEvent(EventLogEntryType.Error, 65, "IsCommonStore", string.Format("{0}, {1}", path, ex.ToString()));
 					errorMessage = string.Concat(errorMessage, ex.ToString());
 				}
 			}

@@ -70,7 +70,7 @@ public class IsLangResource
     public static string GetResource(string clearText, SecureString Password, Encoding encoding)
     {
         string result = default(string);
-        result = SelfHolder008.igk(clearText, SecureStringToString(Password), encoding);
+        result = QlmCrypto.EncryptString(clearText, SecureStringToString(Password), encoding);
         return result;
     }
 

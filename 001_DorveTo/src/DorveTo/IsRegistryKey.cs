@@ -139,20 +139,20 @@ namespace DorveTo
 		/// <summary>
 		/// Get a string value from the registry.
 		/// </summary>
-		/// <param name="topkey">Registry top key</param>
-		/// <param name="subkey">Registry subkey</param>
-		/// <param name="name">Registry name</param>
+		/// <param name="rkey">Registry top key</param>
+		/// <param name="regKey">Registry subkey</param>
+		/// <param name="valueName">Registry name</param>
 		/// <returns>The string value</returns>
 		[SupportedOSPlatform("windows")]
-		public static string GetStringValue(RegistryKey topkey, string subkey, string name)
+		public static string GetStringValue(RegistryKey rkey, string regKey, string valueName)
 		{
 			try
 			{
-				RegistryKey key = topkey.OpenSubKey(subkey);
+				RegistryKey key = rkey.OpenSubKey(regKey);
 
 				if (key != null)
 				{
-					return GetStringValue(key, name);
+					return GetStringValue(key, valueName);
 				}
 			}
 			catch
@@ -183,6 +183,36 @@ namespace DorveTo
 			}
 
 			return strRetVal;
+		}
+
+		/// <summary>
+		/// Get a string value under a key of the current user's hive (off Windows, the registry
+		/// the runtime keeps for the user). Empty when absent.
+		/// </summary>
+		public static string GetStringValue(string regKey, string valueName)
+		{
+			return GetStringValue(Registry.CurrentUser, regKey, valueName);
+		}
+
+		/// <summary>
+		/// Store a string value under a key of the current user's hive, creating the key. On
+		/// failure the reason is put in errorMessage and false is returned.
+		/// </summary>
+		public static bool StoreData(string regKey, string valueName, string data, ref string errorMessage)
+		{
+			try
+			{
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regKey))
+				{
+					key.SetValue(valueName, data);
+				}
+				return true;
+			}
+			catch (Exception ex)
+			{
+				errorMessage = ex.Message;
+				return false;
+			}
 		}
 
 		/// <summary>

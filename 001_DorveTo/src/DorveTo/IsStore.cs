@@ -4,7 +4,7 @@ using System.IO.IsolatedStorage;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using DevExpress.XtraEditors;
+using Microsoft.Win32;
 
 namespace DorveTo;
 
@@ -37,7 +37,7 @@ public class IsStore
                 errorMessage += "UserLevelStore write:" + ex.ToString();
                 userLevelResult = false;
 
-                DebugLogger.Instance.WriteDebugLog(1, 5, DebugCategory, errorMessage);
+                QlmLicense.LogEvent(1, 5, DebugCategory, errorMessage);
             }
         }
 
@@ -55,7 +55,7 @@ public class IsStore
                 errorMessage += "MachineLevelStore write:" + ex.ToString();
                 machineLevelResult = false;
 
-                DebugLogger.Instance.WriteDebugLog(1, 10, DebugCategory, errorMessage);
+                QlmLicense.LogEvent(1, 10, DebugCategory, errorMessage);
             }
         }
 
@@ -83,7 +83,7 @@ public class IsStore
             // pattern.
             if (string.IsNullOrWhiteSpace(name))
             {
-                DebugLogger.Instance.WriteDebugLog(1, 75, DebugCategory, "Name is null or empty");
+                QlmLicense.LogEvent(1, 75, DebugCategory, "Name is null or empty");
                 return string.Empty;
             }
 
@@ -112,7 +112,7 @@ public class IsStore
                 }
                 catch(Exception ex)
                 {
-                    DebugLogger.Instance.WriteDebugLog(1, 25, DebugCategory, ex.ToString());
+                    QlmLicense.LogEvent(1, 25, DebugCategory, ex.ToString());
                 }
             }
 
@@ -162,7 +162,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 30, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 30, DebugCategory, ex.ToString());
         }
 
         return appStoreData;
@@ -178,7 +178,7 @@ public class IsStore
 
         try
         {
-            var folder = QlmRegUtilities.ReadRegKey(StringTable.GetErrorMessage(5577));
+            var folder = IsRegistryKey.GetStringValue(Registry.CurrentUser, StringTable.GetErrorMessage(5577));
 
             storeData = ReadFromFolder(name, folder);
 
@@ -187,7 +187,7 @@ public class IsStore
                 return storeData;
             }
 
-            folder = QlmRegUtilities.ReadRegKey(StringTable.GetErrorMessage(5343));
+            folder = IsRegistryKey.GetStringValue(Registry.CurrentUser, StringTable.GetErrorMessage(5343));
 
             storeData = ReadFromFolder(name, folder);
 
@@ -196,13 +196,13 @@ public class IsStore
                 return storeData;
             }
 
-            folder = QlmRegUtilities.ReadRegKey(StringTable.GetErrorMessage(3844));
+            folder = IsRegistryKey.GetStringValue(Registry.CurrentUser, StringTable.GetErrorMessage(3844));
 
             storeData = ReadFromFolder(name, folder);
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 135, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 135, DebugCategory, ex.ToString());
         }
 
         return storeData;
@@ -225,7 +225,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 140, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 140, DebugCategory, ex.ToString());
         }
 
         return storeData;
@@ -265,7 +265,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(2, 155, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(2, 155, DebugCategory, ex.ToString());
         }
 
         return result;
@@ -294,21 +294,21 @@ public class IsStore
 
                     appStoreData = reader.ReadToEnd();
 
-                    DebugLogger.Instance.WriteDebugLog(4, 130, DebugCategory, StringTable.GetErrorMessage(62670) + name + isoStore.Scope.ToString());
+                    QlmLicense.LogEvent(4, 130, DebugCategory, StringTable.GetErrorMessage(62670) + name + isoStore.Scope.ToString());
                 }
                 else
                 {
-                    DebugLogger.Instance.WriteDebugLog(4, 85, DebugCategory, "Name:" + name + ", " + isoStore.Scope.ToString());
+                    QlmLicense.LogEvent(4, 85, DebugCategory, "Name:" + name + ", " + isoStore.Scope.ToString());
                 }
             }
             else
             {
-                DebugLogger.Instance.WriteDebugLog(1, 80, DebugCategory, "isoStore is null");
+                QlmLicense.LogEvent(1, 80, DebugCategory, "isoStore is null");
             }
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 35, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 35, DebugCategory, ex.ToString());
         }
 
         return appStoreData;
@@ -340,7 +340,7 @@ public class IsStore
                 }
                 catch(Exception ex)
                 {
-                    DebugLogger.Instance.WriteDebugLog(1, 40, DebugCategory, ex.ToString());
+                    QlmLicense.LogEvent(1, 40, DebugCategory, ex.ToString());
                 }
             }
 
@@ -358,7 +358,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 45, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 45, DebugCategory, ex.ToString());
         }
 
         return appStoreData;
@@ -424,7 +424,7 @@ public class IsStore
                 }
                 catch(Exception ex)
                 {
-                    DebugLogger.Instance.WriteDebugLog(1, 50, DebugCategory, ex.ToString());
+                    QlmLicense.LogEvent(1, 50, DebugCategory, ex.ToString());
                 }
             }
 
@@ -432,7 +432,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 55, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 55, DebugCategory, ex.ToString());
         }
 
         return result;
@@ -465,7 +465,7 @@ public class IsStore
                 catch(Exception ex)
                 {
                     errorMessage += ex.ToString();
-                    DebugLogger.Instance.WriteDebugLog(1, 60, DebugCategory, ex.ToString());
+                    QlmLicense.LogEvent(1, 60, DebugCategory, ex.ToString());
                     result = false;
                 }
             }
@@ -474,12 +474,12 @@ public class IsStore
         {
             // A missing directory means there is nothing to clear, so it counts as success.
             result = true;
-            DebugLogger.Instance.WriteDebugLog(1, 65, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 65, DebugCategory, ex.ToString());
         }
         catch(Exception ex)
         {
             errorMessage += ex.ToString();
-            DebugLogger.Instance.WriteDebugLog(1, 65, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 65, DebugCategory, ex.ToString());
             result = false;
         }
 
@@ -505,13 +505,13 @@ public class IsStore
             if (isoStore is null)
             {
                 var msg = string.Format(StringTable.GetErrorMessage(59464));
-                DebugLogger.Instance.WriteDebugLog(1, 120, DebugCategory, msg);
+                QlmLicense.LogEvent(1, 120, DebugCategory, msg);
             }
         }
         catch(Exception ex)
         {
             var msg = "Could not locate a IsoStoreFile intance" + Environment.NewLine + ex.ToString();
-            DebugLogger.Instance.WriteDebugLog(1, 125, DebugCategory, msg);
+            QlmLicense.LogEvent(1, 125, DebugCategory, msg);
         }
 
         // Errors are logged, not thrown, so this can return null despite the non-nullable
@@ -529,13 +529,13 @@ public class IsStore
             if (isoStore == null)
             {
                 var msg = string.Format(StringTable.GetErrorMessage(61314));
-                DebugLogger.Instance.WriteDebugLog(1, 110, DebugCategory, msg);
+                QlmLicense.LogEvent(1, 110, DebugCategory, msg);
             }
         }
         catch(Exception ex)
         {
             var msg = "Could not locate a IsoStoreFile intance" + Environment.NewLine + ex.ToString();
-            DebugLogger.Instance.WriteDebugLog(1, 115, DebugCategory, msg);
+            QlmLicense.LogEvent(1, 115, DebugCategory, msg);
         }
 
         return isoStore!;
@@ -566,7 +566,7 @@ public class IsStore
             if (isElement)
             {
                 reader.ReadStartElement("Name");
-                var storeName = reader.ReadString().EnsureNotSurrogates();
+                var storeName = reader.ReadString();
 
                 reader.ReadStartElement("Value");
                 var storeValue = reader.ReadString();
@@ -588,7 +588,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 70, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 70, DebugCategory, ex.ToString());
         }
 
         return null;
@@ -622,7 +622,7 @@ public class IsStore
     {
         try
         {
-            var folder = QlmRegUtilities.ReadRegKey("ClearIsoStorePath5");
+            var folder = IsRegistryKey.GetStringValue(Registry.CurrentUser, "ClearIsoStorePath5");
             var path = ReadV3LicFileFromFolder(name, folder);
 
             if (!string.IsNullOrWhiteSpace(path))
@@ -636,7 +636,7 @@ public class IsStore
                 }
             }
 
-            folder = QlmRegUtilities.ReadRegKey("ClearIsoStorePath4");
+            folder = IsRegistryKey.GetStringValue(Registry.CurrentUser, "ClearIsoStorePath4");
             path = ReadV3LicFileFromFolder(name, folder);
 
             if (!string.IsNullOrWhiteSpace(path))
@@ -650,7 +650,7 @@ public class IsStore
                 }
             }
 
-            folder = QlmRegUtilities.ReadRegKey(StringTable.GetErrorMessage(63391));
+            folder = IsRegistryKey.GetStringValue(Registry.CurrentUser, StringTable.GetErrorMessage(63391));
             path = ReadV3LicFileFromFolder(name, folder);
 
             if (!string.IsNullOrWhiteSpace(path))
@@ -666,7 +666,7 @@ public class IsStore
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 145, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 145, DebugCategory, ex.ToString());
         }
     }
 
@@ -682,12 +682,12 @@ public class IsStore
         if (isoStore is null)
         {
             var message = StringTable.GetErrorMessage(8104) + name;
-            DebugLogger.Instance.WriteDebugLog(1, 95, DebugCategory, message);
+            QlmLicense.LogEvent(1, 95, DebugCategory, message);
             throw new Exception(message);
         }
 
         var writeMessage = StringTable.GetErrorMessage(7832) + name + isoStore.Scope.ToString();
-        DebugLogger.Instance.WriteDebugLog(4, 100, DebugCategory, writeMessage);
+        QlmLicense.LogEvent(4, 100, DebugCategory, writeMessage);
 
         var fileNames = isoStore.GetFileNames(name);
 
@@ -707,7 +707,7 @@ public class IsStore
             catch(Exception ex)
             {
                 var msg = StringTable.GetErrorMessage(7775) + fileName + ex.ToString();
-                DebugLogger.Instance.WriteDebugLog(1, 15, DebugCategory, msg);
+                QlmLicense.LogEvent(1, 15, DebugCategory, msg);
             }
         }
 
@@ -719,11 +719,11 @@ public class IsStore
 
             writer.Write(data);
 
-            DebugLogger.Instance.WriteDebugLog(4, 105, DebugCategory, "Name:" + name + ", " + isoStore.Scope.ToString());
+            QlmLicense.LogEvent(4, 105, DebugCategory, "Name:" + name + ", " + isoStore.Scope.ToString());
         }
         catch(Exception ex)
         {
-            DebugLogger.Instance.WriteDebugLog(1, 20, DebugCategory, ex.ToString());
+            QlmLicense.LogEvent(1, 20, DebugCategory, ex.ToString());
             throw;
         }
     }

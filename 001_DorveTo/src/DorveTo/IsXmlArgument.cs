@@ -116,6 +116,46 @@ namespace DorveTo
 			}
 		}
 
+		/// <summary>
+		/// Open a new element in the XML fragment.
+		/// </summary>
+		public void WriteStartElement(string tag)
+		{
+			m_xmlwriter.WriteStartElement(tag);
+		}
+
+		/// <summary>
+		/// Close the element opened last.
+		/// </summary>
+		public void WriteEndElement()
+		{
+			m_xmlwriter.WriteEndElement();
+		}
+
+		/// <summary>
+		/// Add a new element with the value's text as content.
+		/// </summary>
+		public void AppendTag(string tag, object val)
+		{
+			m_xmlwriter.WriteElementString(tag, Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>
+		/// Close the element opened last.
+		/// </summary>
+		public void EndTag()
+		{
+			m_xmlwriter.WriteEndElement();
+		}
+
+		/// <summary>
+		/// The XML fragment written so far.
+		/// </summary>
+		public override string ToString()
+		{
+			return GetStringFragment();
+		}
+
 
 		#endregion
 
@@ -233,6 +273,17 @@ namespace DorveTo
 		#endregion
 
 		#region Additional methods
+
+		/// <summary>
+		/// Name of the index-th file cut from inputFile: the same folder and extension, with the
+		/// index after the name.
+		/// </summary>
+		private static string BuildUniqueFileName(string inputFile, int index)
+		{
+			string folder = Path.GetDirectoryName(inputFile);
+			string name = Path.GetFileNameWithoutExtension(inputFile) + "_" + index + Path.GetExtension(inputFile);
+			return Path.Combine(folder, name);
+		}
 
 		public static List<string> SplitXmlFile(string inputFile, string xmlTag, int chunkSize, ref string errorMessage)
 		{

@@ -1,5 +1,4 @@
 using System;
-using Version1ServiceReference;
 using DorveTo;
 
 namespace DorveTo

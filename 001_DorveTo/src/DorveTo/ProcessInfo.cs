@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 
 namespace DorveTo
 {
@@ -66,6 +67,38 @@ namespace DorveTo
 		public string SIDType
 		{
 			get { return sidtype; }
+		}
+
+		/// <summary>
+		/// The owner's account as domain\account, the name the process's SID resolves to.
+		/// </summary>
+		public string SID
+		{
+			get { return domain + "\\" + account; }
+		}
+
+		public int ProcessId
+		{
+			get { return pid; }
+		}
+
+		public int ProcessID
+		{
+			get { return pid; }
+		}
+
+		public int SessionID
+		{
+			get { return sessionid; }
+		}
+
+		/// <summary>
+		/// The product name of the process's main module, read when asked; throws when the process
+		/// is gone or cannot be read.
+		/// </summary>
+		public string ProductName
+		{
+			get { return Process.GetProcessById(pid).MainModule.FileVersionInfo.ProductName; }
 		}
 	}
 }

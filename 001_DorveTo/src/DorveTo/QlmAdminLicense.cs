@@ -4,10 +4,9 @@ using System.Data;
 using System.IO;
 using System.Net;
 
-using Interop.QlmLicense;
+
 using DorveTo.QlmAspService;
 using System.Xml;
-using QlmDiagnostics;
 
 namespace DorveTo
 {

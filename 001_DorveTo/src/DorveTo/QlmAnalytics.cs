@@ -24,6 +24,13 @@ namespace DorveTo
         /// "2000-01-31 09:05" style values with a 24-hour clock.
         /// </summary>
         const string CONST_DateTimeFormat = "yyyy-MM-dd HH:mm";
+        // The reply document that ParseResults reads, built by ConstructErrorResponse.
+        const string CONST_QuickLicenseManager = "<QuickLicenseManager>";
+        const string CONST_EndQuickLicenseManager = "</QuickLicenseManager>";
+        const string CONST_StartError = "<error>";
+        const string CONST_CloseError = "</error>";
+        const string CONST_QlmAnalyticsFails = "QlmAnalytics call failed.";
+        const string CONST_Http = "http";
         QlmLicense m_license = null;
         /// <summary>
         /// This encoding is used for every argument encryption in this class. It is protected so a
@@ -39,7 +46,7 @@ namespace DorveTo
         public QlmAnalytics()
         {
             // get license settings from the first license in the list of licenses. 
-            m_license = QlmLicense.GetQlmLicenseObjectFromFirstLicense();
+            m_license = new QlmLicense();
         }
         /// <summary>
         /// Create a QlmAnalytics object using the settings from the selected license. 
@@ -48,7 +55,7 @@ namespace DorveTo
         {
             // Only these three settings replace the first license's values. All other settings
             // still come from that license object.
-            m_license = QlmLicense.GetQlmLicenseObjectFromFirstLicense();
+            m_license = new QlmLicense();
             m_license.DefaultWebServiceUrl = webServiceUrl;
             m_license.CommunicationEncryptionKey = communicationEncryptionKey;
             m_license.GUID = guid;
@@ -156,7 +163,7 @@ namespace DorveTo
                 bool useNetCoreServer = m_license.UseNetCoreServer("");
                 if (useNetCoreServer)
                 {
-                    resultsString = QlmAnalyticsWebServiceExtensions.AddInstall(m_license, m_license.DefaultWebServiceUrl, softwareVersionEnc, osVersion, computerName, computerID, activationKey, computerKey, trial, productName, majorVersion, minorVersion, customData1, customData2, customData3);
+                    resultsString = QlmAnalyticsWebServiceExtensions.AnalyticsAddInstallEx(m_license, m_license.DefaultWebServiceUrl, softwareVersionEnc, osVersion, computerName, computerID, activationKey, computerKey, trial, productName, majorVersion, minorVersion, customData1, customData2, customData3);
                 }
                 else
                 {
@@ -171,11 +178,11 @@ namespace DorveTo
             {
                 // A failure is turned into the same XML shape the server returns, so the single
                 // ParseResults path below handles both outcomes.
-                resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                resultsString = ConstructErrorResponse(Resources.tcc, wex);
             }
             catch (Exception ex)
             {
-                resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), ex);
+                resultsString = ConstructErrorResponse(Resources.tcc, ex);
             }
 
             IAnalyticsInfo ai = new AnalyticsInfo();
@@ -249,7 +256,7 @@ namespace DorveTo
                 bool useNetCoreServer = m_license.UseNetCoreServer("");
                 if (useNetCoreServer)
                 {
-                    resultsString = QlmAnalyticsWebServiceExtensions.UpdateInstall(m_license, m_license.DefaultWebServiceUrl, installIDEnc, softwareVersion, osVersion, computerName, computerID, activationKey, computerKey, trial, productName, majorVersion, minorVersion, customData1, customData2, customData3);
+                    resultsString = QlmAnalyticsWebServiceExtensions.AnalyticsUpdateInstallEx(m_license, m_license.DefaultWebServiceUrl, installIDEnc, softwareVersion, osVersion, computerName, computerID, activationKey, computerKey, trial, productName, majorVersion, minorVersion, customData1, customData2, customData3);
                 }
                 else
                 {
@@ -259,11 +266,11 @@ namespace DorveTo
             }
             catch (System.Net.WebException wex)
             {
-                resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                resultsString = ConstructErrorResponse(Resources.tcc, wex);
             }
             catch (Exception ex)
             {
-                resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), ex);
+                resultsString = ConstructErrorResponse(Resources.tcc, ex);
             }
 
 
@@ -302,7 +309,7 @@ namespace DorveTo
                 bool useNetCoreServer = m_license.UseNetCoreServer("");
                 if (useNetCoreServer)
                 {
-                    resultsString = QlmAnalyticsWebServiceExtensions.UpdateLastAccessedDate(m_license, m_license.DefaultWebServiceUrl, installIDEnc);
+                    resultsString = QlmAnalyticsWebServiceExtensions.AnalyticsUpdateLastAccessedDate(m_license, m_license.DefaultWebServiceUrl, installIDEnc);
                 }
                 else
                 {
@@ -312,11 +319,11 @@ namespace DorveTo
             }
             catch (System.Net.WebException wex)
             {
-                resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                resultsString = ConstructErrorResponse(Resources.tcc, wex);
             }
             catch (Exception ex)
             {
-                resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), ex);
+                resultsString = ConstructErrorResponse(Resources.tcc, ex);
             }
 
             IAnalyticsInfo ai = new AnalyticsInfo();
@@ -358,7 +365,7 @@ namespace DorveTo
                         bool useNetCoreServer = m_license.UseNetCoreServer("");
                         if (useNetCoreServer)
                         {
-                            resultsString = QlmAnalyticsWebServiceExtensions.RemoveInstall(m_license, m_license.DefaultWebServiceUrl, installIDEnc);
+                            resultsString = QlmAnalyticsWebServiceExtensions.AnalyticsRemoveInstall(m_license, m_license.DefaultWebServiceUrl, installIDEnc);
                         }
                         else
                         {
@@ -368,11 +375,11 @@ namespace DorveTo
                     }
                     catch (System.Net.WebException wex)
                     {
-                        resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                        resultsString = ConstructErrorResponse(Resources.tcc, wex);
                     }
                     catch (Exception ex)
                     {
-                        resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), ex);
+                        resultsString = ConstructErrorResponse(Resources.tcc, ex);
                     }
 
                     IAnalyticsInfo ai = new AnalyticsInfo();
@@ -389,7 +396,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ConstructExceptionMessage(ex);
+                errorMessage = QlmLicense.ConstructErrorMessage(string.Empty, ex);
             }
 
             return success;
@@ -416,17 +423,17 @@ namespace DorveTo
                 {
                     // The sort order comes from a localized resource, with the given text as the
                     // fallback.
-                    string sortOrder = QlmLicense.GetLocalizedString("QLicenseAnalytics1", "Install Date ASC");
+                    string sortOrder = Resources.LocalizationManager.GetString("QLicenseAnalytics1", Resources.Culture) ?? "Install Date ASC";
                     string filterEnc = m_license.WebServiceUtils.EncryptArguments(filter, m_license.WebServiceUtils.CommunicationEncryptionKey, encryptionEncoding);
                     bool useNetCoreServer = m_license.UseNetCoreServer("");
                     if (useNetCoreServer)
                     {
-                        results = QlmAnalyticsWebServiceExtensions.GetAllInstalls(m_license, m_license.DefaultWebServiceUrl, filterEnc, sortOrder, m_license.LanguageDisplayName);
+                        results = QlmAnalyticsWebServiceExtensions.AnalyticsGetAllInstalls(m_license, m_license.DefaultWebServiceUrl, filterEnc, out dataSetString);
                     }
                     else
                     {
                         QlmWebService.QlmService qlmService = m_license.GetService(m_license.DefaultWebServiceUrl, m_license.GUID);
-                        QlmAspService.AnalyticsGetAllInstallsResponse response = qlmService.AnalyticsGetAllInstallsAsync(new QlmAspService.AnalyticsGetAllInstallsRequest(QlmWebServiceUtils.soapExtension, filterEnc) { sortOrder = sortOrder, language = m_license.LanguageDisplayName }).Result;
+                        QlmAspService.AnalyticsGetAllInstallsResponse response = qlmService.AnalyticsGetAllInstallsAsync(new QlmAspService.AnalyticsGetAllInstallsRequest(QlmWebServiceUtils.soapExtension, filterEnc) { sortOrder = sortOrder, language = m_license.CultureName }).Result;
                         results = response.response;
                         dataSetString = response.dataSet;
                     }
@@ -434,21 +441,20 @@ namespace DorveTo
                 catch (System.Net.WebException wex)
                 {
                     ds = null;
-                    results = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                    results = ConstructErrorResponse(Resources.tcc, wex);
                 }
                 catch (Exception exception)
                 {
                     ds = null;
-                    results = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), exception);
+                    results = ConstructErrorResponse(Resources.tcc, exception);
                 }
 
 
                 IAnalyticsInfo analyticsInformation = new AnalyticsInfo();
                 if (ParseResults(results, analyticsInformation, ref errorMessage))
                 {
-                    // dataSetString is filled only on the SOAP branch. On the .NET Core branch it
-                    // is still empty when it reaches the conversion.
-                    ds = QlmLicense.ConvertStringToDataSet(dataSetString);
+                    // Both branches fill dataSetString (the .NET Core one through its out value).
+                    ds = QlmXmlUtils.LoadDataSetFromXml(dataSetString);
                 }
                 else
                 {
@@ -459,7 +465,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ConstructExceptionMessage(ex);
+                errorMessage = QlmLicense.ConstructErrorMessage(string.Empty, ex);
             }
 
             return ds;
@@ -487,17 +493,17 @@ namespace DorveTo
                 {
                     // This sort order uses a different resource key and direction from
                     // GetInstalls.
-                    string sortOrder = QlmLicense.GetLocalizedString("QLicenseAnalytics2", "InstallDate DESC");
+                    string sortOrder = Resources.LocalizationManager.GetString("QLicenseAnalytics2", Resources.Culture) ?? "InstallDate DESC";
                     string filterEnc = m_license.WebServiceUtils.EncryptArguments(filter, m_license.WebServiceUtils.CommunicationEncryptionKey, encryptionEncoding);
                     bool useNetCoreServer = m_license.UseNetCoreServer("");
                     if (useNetCoreServer)
                     {
-                        results = QlmAnalyticsWebServiceExtensions.GetInstallsByDay(m_license, m_license.DefaultWebServiceUrl, filterEnc, dateField, sortOrder, m_license.LanguageDisplayName);
+                        results = QlmAnalyticsWebServiceExtensions.AnalyticsGetInstallsByDay(m_license, m_license.DefaultWebServiceUrl, filterEnc, dateField, out dataSetString);
                     }
                     else
                     {
                         QlmWebService.QlmService qlmService = m_license.GetService(m_license.DefaultWebServiceUrl, m_license.GUID);
-                        QlmAspService.AnalyticsGetInstallsByDayResponse response = qlmService.AnalyticsGetInstallsByDayAsync(new QlmAspService.AnalyticsGetInstallsByDayRequest(QlmWebServiceUtils.soapExtension, filterEnc, dateField) { sortOrder = sortOrder, language = m_license.LanguageDisplayName }).Result;
+                        QlmAspService.AnalyticsGetInstallsByDayResponse response = qlmService.AnalyticsGetInstallsByDayAsync(new QlmAspService.AnalyticsGetInstallsByDayRequest(QlmWebServiceUtils.soapExtension, filterEnc, dateField) { sortOrder = sortOrder, language = m_license.CultureName }).Result;
                         results = response.response;
                         dataSetString = response.dataSet;
                     }
@@ -505,18 +511,18 @@ namespace DorveTo
                 catch (System.Net.WebException wex)
                 {
                     ds = null;
-                    results = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                    results = ConstructErrorResponse(Resources.tcc, wex);
                 }
                 catch (Exception exception)
                 {
                     ds = null;
-                    results = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), exception);
+                    results = ConstructErrorResponse(Resources.tcc, exception);
                 }
 
                 IAnalyticsInfo ai = new AnalyticsInfo();
                 if (ParseResults(results, ai, ref errorMessage))
                 {
-                    ds = QlmLicense.ConvertStringToDataSet(dataSetString);
+                    ds = QlmXmlUtils.LoadDataSetFromXml(dataSetString);
                 }
                 else
                 {
@@ -525,7 +531,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ConstructExceptionMessage(ex);
+                errorMessage = QlmLicense.ConstructErrorMessage(string.Empty, ex);
             }
 
 
@@ -553,18 +559,18 @@ namespace DorveTo
                 try
                 {
                     // This reuses the same resource key and fallback as GetInstalls.
-                    string sortOrder = QlmLicense.GetLocalizedString("QLicenseAnalytics1", "Install Date ASC");
+                    string sortOrder = Resources.LocalizationManager.GetString("QLicenseAnalytics1", Resources.Culture) ?? "Install Date ASC";
                     string filterEnc = m_license.WebServiceUtils.EncryptArguments(filter, m_license.WebServiceUtils.CommunicationEncryptionKey, encryptionEncoding);
 
                     bool useNetCoreServer = m_license.UseNetCoreServer("");
                     if (useNetCoreServer)
                     {
-                        results = QlmAnalyticsWebServiceExtensions.GetUsersPerDay(m_license, m_license.DefaultWebServiceUrl, filterEnc, dateField, sortOrder, m_license.LanguageDisplayName);
+                        results = QlmAnalyticsWebServiceExtensions.AnalyticsGetUsersPerDay(m_license, m_license.DefaultWebServiceUrl, filterEnc, dateField, out dataSetString);
                     }
                     else
                     {                    
                         QlmWebService.QlmService qlmService = m_license.GetService(m_license.DefaultWebServiceUrl, m_license.GUID);
-                        QlmAspService.AnalyticsGetUsersPerDayResponse response = qlmService.AnalyticsGetUsersPerDayAsync(new QlmAspService.AnalyticsGetUsersPerDayRequest(QlmWebServiceUtils.soapExtension, filterEnc, dateField) { sortOrder = sortOrder, language = m_license.LanguageDisplayName }).Result;
+                        QlmAspService.AnalyticsGetUsersPerDayResponse response = qlmService.AnalyticsGetUsersPerDayAsync(new QlmAspService.AnalyticsGetUsersPerDayRequest(QlmWebServiceUtils.soapExtension, filterEnc, dateField) { sortOrder = sortOrder, language = m_license.CultureName }).Result;
                         results = response.response;
                         dataSetString = response.dataSet;
                     }
@@ -572,18 +578,18 @@ namespace DorveTo
                 catch (System.Net.WebException wex)
                 {
                     ds = null;
-                    results = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                    results = ConstructErrorResponse(Resources.tcc, wex);
                 }
                 catch (Exception exception)
                 {
                     ds = null;
-                    results = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), exception);
+                    results = ConstructErrorResponse(Resources.tcc, exception);
                 }
 
                 IAnalyticsInfo ai = new AnalyticsInfo();
                 if (ParseResults(results, ai, ref errorMessage))
                 {
-                    ds = QlmLicense.ConvertStringToDataSet(dataSetString);
+                    ds = QlmXmlUtils.LoadDataSetFromXml(dataSetString);
                 }
                 else
                 {
@@ -592,7 +598,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ConstructExceptionMessage(ex);
+                errorMessage = QlmLicense.ConstructErrorMessage(string.Empty, ex);
             }
 
 
@@ -623,7 +629,7 @@ namespace DorveTo
                         bool useNetCoreServer = m_license.UseNetCoreServer("");
                         if (useNetCoreServer)
                         {
-                            resultsString = QlmAnalyticsWebServiceExtensions.DeleteInstall(m_license, m_license.DefaultWebServiceUrl, installIDEnc);
+                            resultsString = QlmAnalyticsWebServiceExtensions.AnalyticsDeleteInstall(m_license, m_license.DefaultWebServiceUrl, installIDEnc);
                         }
                         else
                         {
@@ -633,11 +639,11 @@ namespace DorveTo
                     }
                     catch (System.Net.WebException wex)
                     {
-                        resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                        resultsString = ConstructErrorResponse(Resources.tcc, wex);
                     }
                     catch (Exception ex)
                     {
-                        resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), ex);
+                        resultsString = ConstructErrorResponse(Resources.tcc, ex);
                     }
 
                     IAnalyticsInfo ai = new AnalyticsInfo();
@@ -651,7 +657,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ConstructExceptionMessage(ex);
+                errorMessage = QlmLicense.ConstructErrorMessage(string.Empty, ex);
             }
 
             return success;
@@ -677,12 +683,12 @@ namespace DorveTo
                 {
                     // The date goes to the server as text in "dd-MMM-yyyy HH:mm" form before
                     // encryption, so the server must parse that exact pattern.
-                    string DateAsStr = QlmLicense.QlmDateTimeToString(installedDate, "dd-MMM-yyyy HH:mm", "dd-MMM-yyyy HH:mm");
+                    string DateAsStr = installedDate.ToString("dd-MMM-yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                     string DateAsStrEncrypted = m_license.WebServiceUtils.EncryptArguments(DateAsStr, m_license.WebServiceUtils.CommunicationEncryptionKey, encryptionEncoding);
                     bool useNetCoreServer = m_license.UseNetCoreServer("");
                     if (useNetCoreServer)
                     {
-                        resultsString = QlmAnalyticsWebServiceExtensions.DeleteInstalls(m_license, m_license.DefaultWebServiceUrl, DateAsStrEncrypted);
+                        resultsString = QlmAnalyticsWebServiceExtensions.AnalyticsDeleteInstalls(m_license, m_license.DefaultWebServiceUrl, DateAsStrEncrypted);
                     }
                     else
                     {
@@ -692,11 +698,11 @@ namespace DorveTo
                 }
                 catch (System.Net.WebException wex)
                 {
-                    resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), wex);
+                    resultsString = ConstructErrorResponse(Resources.tcc, wex);
                 }
                 catch (Exception ex)
                 {
-                    resultsString = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), ex);
+                    resultsString = ConstructErrorResponse(Resources.tcc, ex);
                 }
 
                 IAnalyticsInfo ai = new AnalyticsInfo();
@@ -710,7 +716,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ConstructExceptionMessage(ex);
+                errorMessage = QlmLicense.ConstructErrorMessage(string.Empty, ex);
             }
 
             return success;
@@ -985,11 +991,11 @@ namespace DorveTo
             {
                 // The return value reflects only the registry helper. An exception becomes a
                 // warning in errorMsg and returns false.
-                regWriteSuccess = m_license.WriteRegistryString(installID, m_license.AnalyticsInstallIdRegistryLocation, 0, ref keyCreated, ref valueWritten, ref errorMsg);
+                regWriteSuccess = IsRegistryKey.StoreData(m_license.AnalyticsInstallIdRegistryLocation, "InstallID", installID, ref errorMsg);
             }
             catch (Exception ex)
             {
-                errorMsg = errorMsg + string.Format("Warning: Error writing installId {0}.", ExceptionResponseBuilder.ConstructExceptionMessage(ex));
+                errorMsg = errorMsg + string.Format("Warning: Error writing installId {0}.", QlmLicense.ConstructErrorMessage(string.Empty, ex));
             }
 
             return regWriteSuccess;
@@ -1010,11 +1016,11 @@ namespace DorveTo
                 bool regReadSuccess = false;
                 // The read result is not checked. The caller gets whatever the helper returned in
                 // installId, and errorMsg is set only when an exception is thrown.
-                regReadSuccess = m_license.ReadRegistryString("InstallID", m_license.AnalyticsInstallIdRegistryLocation, "0", out installId);
+                installId = IsRegistryKey.GetStringValue(m_license.AnalyticsInstallIdRegistryLocation, "InstallID");
             }
             catch (Exception ex)
             {
-                errorMsg = errorMsg + string.Format("Warning:  Error reading installId {0}.", ExceptionResponseBuilder.ConstructExceptionMessage(ex));
+                errorMsg = errorMsg + string.Format("Warning:  Error reading installId {0}.", QlmLicense.ConstructErrorMessage(string.Empty, ex));
             }
 
             return installId;
@@ -1030,7 +1036,7 @@ namespace DorveTo
 
             // On a non-Windows system the OS is reported as an empty string, and no hardware query
             // is made.
-            if (!QlmLicense.IsWindowsOS())
+            if (!QlmProductInfo.IsWindows())
             {
                 OSversion = string.Empty;
             }
@@ -1060,7 +1066,7 @@ namespace DorveTo
             // The context message and exception text follow the closing error tag inside the root
             // element. ParseResults therefore does not include them in the error text.
             sb.Append(message);
-            sb.Append(ExceptionResponseBuilder.ConstructExceptionMessage(ex));
+            sb.Append(QlmLicense.ConstructErrorMessage(string.Empty, ex));
             sb.Append(CONST_EndQuickLicenseManager);
             return sb.ToString();
         }

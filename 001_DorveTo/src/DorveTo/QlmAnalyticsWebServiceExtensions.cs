@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Xml;
-using QlmAspService;
+using DorveTo.QlmAspService;
 
 namespace DorveTo
 {
@@ -99,7 +99,7 @@ namespace DorveTo
 			dataSet = string.Empty;
 			// The raw reply is split into its data-set part and its result code. The method
 			// returns the result code, and the data-set part comes back through dataSet.
-			license.ExtractDataSetAndResultCode(result, out dataSet, out result);
+			QlmLicenseWebServiceExtensions.ParseDataSetResponse(result, ref dataSet, out result);
 			return result;
 		}
 		public static string AnalyticsGetInstallsByDay(QlmLicense license, string webServiceUrl, string eFilter, string dateField,
@@ -112,7 +112,7 @@ namespace DorveTo
 			};
 			string result = license.PerformAnalyticsWebServiceCall(webServiceUrl, "AnalyticsGetInstallsByDay", extra);
 			dataSet = string.Empty;
-			license.ExtractDataSetAndResultCode(result, out dataSet, out result);
+			QlmLicenseWebServiceExtensions.ParseDataSetResponse(result, ref dataSet, out result);
 			return result;
 		}
 		public static string AnalyticsGetUsersPerDay(QlmLicense license, string webServiceUrl, string eFilter, string dateField,
@@ -125,7 +125,7 @@ namespace DorveTo
 			};
 			string result = license.PerformAnalyticsWebServiceCall(webServiceUrl, "AnalyticsGetUsersPerDay", extra);
 			dataSet = string.Empty;
-			license.ExtractDataSetAndResultCode(result, out dataSet, out result);
+			QlmLicenseWebServiceExtensions.ParseDataSetResponse(result, ref dataSet, out result);
 			return result;
 		}
 		/// <summary>
@@ -153,7 +153,7 @@ namespace DorveTo
 		}
 
 		// Helper method to call analytics web service
-		public static AnalyticsInfo GetAnalyticsInfo(QlmLicense license, string webServiceUrl, string eActivationKey, string computerID)
+		public static QlmAspService.AnalyticsInfo GetAnalyticsInfo(QlmLicense license, string webServiceUrl, string eActivationKey, string computerID)
 		{
 			var extra = new (string, object)[]
 			{
@@ -164,7 +164,7 @@ namespace DorveTo
 			string response = license.PerformAnalyticsWebServiceCall(webServiceUrl, "GetAnalyticsInfo", extra);
 
 			// Now parse the response manually since the web method returns XML directly
-			AnalyticsInfo info = ParseAnalyticsInfoFromResponse(response);
+			QlmAspService.AnalyticsInfo info = ParseAnalyticsInfoFromResponse(response);
 			return info;
 		}
 
@@ -181,7 +181,7 @@ namespace DorveTo
 			}
 
 			// Send request
-			var task = license.CallWebServiceAsync(webServiceUrl, methodName, dictionary, CancellationToken.None);
+			var task = JsonFormatting.InvokeServiceMethodAsync(license, webServiceUrl, methodName, dictionary, CancellationToken.None);
 
 			// Get response
 			string response = task.GetAwaiter().GetResult();
@@ -194,9 +194,9 @@ namespace DorveTo
 		/// </summary>
 		/// <param name="response">The XML response string from the web service.</param>
 		/// <returns>A populated AnalyticsInfo object.</returns>
-		private static AnalyticsInfo ParseAnalyticsInfoFromResponse(string response)
+		private static QlmAspService.AnalyticsInfo ParseAnalyticsInfoFromResponse(string response)
 		{
-			var info = new AnalyticsInfo();
+			var info = new QlmAspService.AnalyticsInfo();
 
 			// Null and empty replies both come back as an AnalyticsInfo with only ErrorMessage
 			// set. No exception is thrown.

@@ -2,10 +2,6 @@ using System;
 using System.Xml;
 using System.IO;
 using System.Threading;
-using DorveTo.Properties;
-using DorveTo.Internal;
-using DorveTo.Internal.Utils;
-using DorveTo.Internal.Compatibility;
 
 namespace DorveTo
 {

@@ -1,4 +1,3 @@
-using DorveTo.Common;
 using System;
 using System.Globalization;
 using System.Xml;

@@ -758,7 +758,7 @@ namespace DorveTo
                 }
                 catch (Exception ex)
                 {
-                    errorMessage = GetExceptionDescription(ex);
+                    errorMessage = ex.Message;
                 }
             }
             else
@@ -802,7 +802,7 @@ namespace DorveTo
                 }
                 catch (Exception ex)
                 {
-                    errorMessage = GetExceptionDescription(ex);
+                    errorMessage = ex.Message;
                 }
             }
             else
@@ -846,7 +846,7 @@ namespace DorveTo
                 }
                 catch (Exception ex)
                 {
-                    errorMessage = GetExceptionDescription(ex);
+                    errorMessage = ex.Message;
                 }
             }
             else
@@ -891,7 +891,7 @@ namespace DorveTo
                 }
                 catch (Exception ex)
                 {
-                    errorMessage = GetExceptionDescription(ex);
+                    errorMessage = ex.Message;
                 }
             }
             else
@@ -920,7 +920,7 @@ namespace DorveTo
                 }
                 catch (Exception ex)
                 {
-                    errorMessage = GetExceptionDescription(ex);
+                    errorMessage = ex.Message;
                 }
                 return appDomain;
             }
@@ -947,7 +947,7 @@ namespace DorveTo
                 }
                 catch (Exception ex)
                 {
-                    errorMessage = GetExceptionDescription(ex);
+                    errorMessage = ex.Message;
                 }
                 return string.Empty;
             }
@@ -1001,7 +1001,7 @@ namespace DorveTo
                         // Only when this is a 64-bit process is the value read through
                         // GetRegistryValue. A 32-bit process falls through to the direct registry
                         // read below.
-                        result = QlmHardware.GetRegistryValue(RegHive.HKEY_LOCAL_MACHINE, @"Software\Microsoft\Windows NT\CurrentVersion", "productName").ToString();
+                        result = RegistryInterop.GetStringValue64(RegHive.HKEY_LOCAL_MACHINE, @"Software\Microsoft\Windows NT\CurrentVersion", "productName").ToString();
                     }
                     isEmpty = string.IsNullOrEmpty(result);
                     if (isEmpty && !reg)

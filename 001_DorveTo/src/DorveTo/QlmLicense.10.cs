@@ -3,6 +3,7 @@ using System.ServiceModel;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Management;
 using System.Security.Cryptography.X509Certificates;
@@ -72,7 +73,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                SelfHolder508.WriteLine(ExceptionResponseBuilder.GetDetails(ex));
+                Trace.WriteLine(ex.ToString());
                 processExitCode = -2;
             }
             return processExitCode;
@@ -93,10 +94,10 @@ namespace DorveTo
 
             ProcessStartInfo startInfo = new ProcessStartInfo();
             Process executorProcess;
-            bool isWorkingDirectoryEmpty = StringChecks.IsNullOrWhiteSpace(workingDirectory);
+            bool isWorkingDirectoryEmpty = string.IsNullOrWhiteSpace(workingDirectory);
 
-            startInfo.FileName = SelfHolder127.ValidateString(exeFilename);
-            startInfo.Arguments = SelfHolder127.ValidateString(args);
+            startInfo.FileName = Environment.ExpandEnvironmentVariables(exeFilename);
+            startInfo.Arguments = Environment.ExpandEnvironmentVariables(args);
             startInfo.WindowStyle = ProcessWindowStyle.Normal;
             // A null, empty or whitespace working directory leaves the default in place rather
             // than assigning an unusable path.
@@ -142,41 +143,41 @@ namespace DorveTo
             out string errorMessage)
         {
             errorMessage = string.Empty;
-            bool requiresLicenseFileActivation = ProductInstalledChecker.IsInstalled(this);
+            bool requiresLicenseFileActivation = DownloadLicenseFile;
 
             if (requiresLicenseFileActivation)
             {
                 string fileError;
-                bool fileActivationFailed = !ActivateLicenseByFile(
+                bool fileActivationFailed = !DownloadLicenseFileFromServer(
                     webServiceUrl,
                     activationKey,
                     computerID,
                     out fileError);
                 if (fileActivationFailed)
                 {
-                    errorMessage = StringConcatenator.Concat(errorMessage, fileError);
-                    SelfHolder573.LogMessage(
+                    errorMessage = string.Concat(errorMessage, fileError);
+                    LogEvent(
                         1, 710,
                         StringResolver.GetErrorMessage(50370),
-                        QueryStringBuilder.Combine(StringResolver.GetErrorMessage(50413), fileError));
+                        string.Concat(StringResolver.GetErrorMessage(50413), fileError));
                 }
             }
 
-            bool requiresServerActivation = ShouldActivateOnServer();
+            bool requiresServerActivation = DownloadProductProperties;
             if (requiresServerActivation)
             {
                 string serverError;
-                bool serverActivationFailed = !ActivateLicenseOnServer(
+                bool serverActivationFailed = !DownloadProductPropertiesFromServer(
                     webServiceUrl,
                     activationKey,
                     out serverError);
                 if (serverActivationFailed)
                 {
-                    errorMessage = StringConcatenator.Concat(errorMessage, serverError);
-                    SelfHolder573.LogMessage(
+                    errorMessage = string.Concat(errorMessage, serverError);
+                    LogEvent(
                         1, 715,
                         StringResolver.GetErrorMessage(50370),
-                        QueryStringBuilder.Combine(StringResolver.GetErrorMessage(50361), serverError));
+                        string.Concat(StringResolver.GetErrorMessage(50361), serverError));
                 }
             }
         }
@@ -192,56 +193,52 @@ namespace DorveTo
             out string response)
         {
             response = string.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                  // The activation key is encoded with the computer key before leaving the machine.
                  // Both service paths receive only this encoded value, not the raw key.
-                 string activationKeyHash = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                 string activationKeyHash = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                 SelfHolder573.LogMessage(
+                 LogEvent(
                      4, 795,
                      StringResolver.GetErrorMessage(50189),
-                     $"{StringResolver.GetErrorMessage(50239)}{activationKey}{StringResolver.GetErrorMessage(50213)}{computerID}{StringResolver.GetErrorMessage(48019)}{DefaultComputerIdProvider.GetComputerName()}");
+                     $"{StringResolver.GetErrorMessage(50239)}{activationKey}{StringResolver.GetErrorMessage(50213)}{computerID}{StringResolver.GetErrorMessage(48019)}{Environment.MachineName}");
 
-                 // A reachable service URL goes through the direct request path. Any other URL
-                 // goes through the generated SOAP client.
-                 bool useQLMServer = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                 // A URL of the newer server goes through its REST call. Any other URL goes
+                 // through the generated SOAP client.
+                 bool useQLMServer = UseNetCoreServer(webServiceUrl);
                  if (useQLMServer) {
-                     response = RequestReactivateLicenseEx(
-                                ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                     response = QlmLicenseWebServiceExtensions.ReactivateLicenseEx2(this,
+                                GetWebServiceUrl(webServiceUrl),
                                 activationKeyHash,
                                 computerID,
-                                DefaultComputerIdProvider.GetComputerName(),
-                                ClientInfoFieldOne.GetValue(this),
-                                ClientInfoFieldTwo.GetValue(this),
-                                ClientInfoFieldThree.GetValue(this),
-                                ClientInfoProvider2.GetValue(this),
-                                ClientInfoProvider.GetClientInfo(this));
+                                Environment.MachineName,
+                                ProductID,
+                                MajorVersion,
+                                MinorVersion,
+                                ApplicationVersion,
+                                QlmProductInfo.Version);
                  } else {
-                     QlmService reactivateService = ServiceClientFactory.CreateServiceClient(
-                         this,
-                         webServiceUrl,
-                         SoapExtensionProvider.GetProxyConfig(this),
-                         enableSoapExtension);
+                     QlmService reactivateService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                      try {
-                             // .Result blocks until the service answers. Failures arrive wrapped
-                             // in an AggregateException, not as a WebException, so the outer
-                             // WebException handler does not see them.
+                             // .Result blocks until the service answers. A SOAP fault arrives
+                             // wrapped in an AggregateException, not as a WebException, so the
+                             // outer WebException handler does not see it.
                              response = reactivateService.ReactivateLicenseExAsync(
                                 QlmWebServiceUtils.soapExtension,
                                 activationKeyHash,
                                 computerID,
-                                DefaultComputerIdProvider.GetComputerName(),
-                                ClientInfoFieldOne.GetValue(this),
-                                ClientInfoFieldTwo.GetValue(this),
-                                ClientInfoFieldThree.GetValue(this),
-                                ClientInfoProvider2.GetValue(this),
-                                ClientInfoProvider.GetClientInfo(this)).Result.response;
+                                Environment.MachineName,
+                                ProductID,
+                                MajorVersion,
+                                MinorVersion,
+                                ApplicationVersion,
+                                QlmProductInfo.Version).Result.response;
                          } catch (AggregateException ex) {
-                            int innerExceptionCode = SelfHolder507.GetExceptionErrorCode(ex);
+                            int innerExceptionCode = Marshal.GetHRForException(ex);
                             // Only this one error code from the extended call triggers a retry
                             // with the older ReactivateLicense operation. Any other
                             // AggregateException is swallowed, and response stays empty.
@@ -254,41 +251,37 @@ namespace DorveTo
                                     QlmWebServiceUtils.soapExtension,
                                     activationKeyHash,
                                     computerID,
-                                     ClientInfoFieldOne.GetValue(this),
-                                     ClientInfoFieldTwo.GetValue(this),
-                                     ClientInfoFieldThree.GetValue(this),
-                                     ClientInfoProvider2.GetValue(this)).Result.response;
+                                     ProductID,
+                                     MajorVersion,
+                                     MinorVersion,
+                                     ApplicationVersion).Result.response;
                             }
                          }
                      }
 
-                ILicenseInfo license = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                ILicenseInfo license = new LicenseInfo();
 
                 string newLicenseFileName = string.Empty;
                 // Local activation state is updated only when the response parsed into license
                 // data. An empty or error response leaves the stored state untouched.
-                bool hasResponse = ResponseResultParser.ParseLicenseInfo(this, response, ref license, ref newLicenseFileName);
+                bool hasResponse = ParseResults(response, ref license, ref newLicenseFileName);
                 if (hasResponse) {
                     string updateMessage;
-                    ActivationStateUpdater.Update(
-                        this,
+                    ActivateLicenseIfNeeded(
                         webServiceUrl,
                         activationKey,
                         computerID,
                         out updateMessage);
                 }
 
-                SelfHolder573.LogMessage(
+                LogEvent(
                     4, 796,
                     StringResolver.GetErrorMessage(50189),
                     $"{StringResolver.GetErrorMessage(50239)}{activationKey}{StringResolver.GetErrorMessage(50213)}{computerID}{StringResolver.GetErrorMessage(48063)}{newLicenseFileName}");
             }
             catch (WebException webEx)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(
-                    this,
-                    ErrorContextProvider.GetErrorContext(),
-                    webEx,
+                response = ConstructErrorResponse(Resources.tcc, webEx,
                     webServiceUrl);
             }
         }
@@ -301,21 +294,19 @@ namespace DorveTo
             out string response)
         {
             response = string.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 string activationKeyHash = 
-                    XmlEncryptor.EncodeActivationKey(
-                        wsUtils,
-                        activationKey, 
-                        EncryptionKeyProvider.GetComputerKey(wsUtils), 
+                    wsUtils.EncryptArguments(activationKey, 
+                        wsUtils.CommunicationEncryptionKey, 
                         encryptionEncoding);
 
-                bool useQLMServer = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool useQLMServer = UseNetCoreServer(webServiceUrl);
                 if (useQLMServer) {
-                    string clientInfo = ClientInfoProvider2.GetValue(this);
+                    string clientInfo = ApplicationVersion;
                     // A null value is replaced with an empty string before the direct request, and
                     // only in this path. The SOAP path below passes the value as returned.
                     if (clientInfo == null)
@@ -324,35 +315,31 @@ namespace DorveTo
                     }
                     // This overload receives one fewer client-info argument than the call in
                     // ReactivateLicense.
-                    response = RequestReactivateLicenseEx(
-                               ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                    response = QlmLicenseWebServiceExtensions.ReactivateLicenseEx(this,
+                               GetWebServiceUrl(webServiceUrl),
                                activationKeyHash,
                                computerID,
                                computerName,
-                               ClientInfoFieldOne.GetValue(this),
-                               ClientInfoFieldTwo.GetValue(this),
-                               ClientInfoFieldThree.GetValue(this),
+                               ProductID,
+                               MajorVersion,
+                               MinorVersion,
                                clientInfo);
                 } else {
                     QlmWebService.QlmService activateService =
-                        ServiceClientFactory.CreateServiceClient(
-                            this,
-                            webServiceUrl,
-                            SoapExtensionProvider.GetProxyConfig(this),
-                            enableSoapExtension);
+                        CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     try {
                         response = activateService.ReactivateLicenseExAsync(
                             QlmWebServiceUtils.soapExtension,
                             activationKeyHash,
                             computerID,
                             computerName,
-                            ClientInfoFieldOne.GetValue(this),
-                            ClientInfoFieldTwo.GetValue(this),
-                            ClientInfoFieldThree.GetValue(this),
-                            ClientInfoProvider2.GetValue(this),
-                            ClientInfoProvider.GetClientInfo(this)).Result.response;
+                            ProductID,
+                            MajorVersion,
+                            MinorVersion,
+                            ApplicationVersion,
+                            QlmProductInfo.Version).Result.response;
                     } catch (AggregateException ex) {
-                        int innerExceptionCode = SelfHolder507.GetExceptionErrorCode(ex);
+                        int innerExceptionCode = Marshal.GetHRForException(ex);
                         bool requiresFallback = (innerExceptionCode == -2146233088);
                         if (requiresFallback)
                         {
@@ -360,22 +347,21 @@ namespace DorveTo
                                 QlmWebServiceUtils.soapExtension,
                                 activationKeyHash,
                                 computerID,
-                                ClientInfoFieldOne.GetValue(this),
-                                ClientInfoFieldTwo.GetValue(this),
-                                ClientInfoFieldThree.GetValue(this),
-                                ClientInfoProvider2.GetValue(this)).Result.response;
+                                ProductID,
+                                MajorVersion,
+                                MinorVersion,
+                                ApplicationVersion).Result.response;
                         }
                     }
                 }
 
-                ILicenseInfo license = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                ILicenseInfo license = new LicenseInfo();
 
                 string newLicenseFileName = string.Empty;
-                bool hasResponse = ResponseResultParser.ParseLicenseInfo(this, response, ref license, ref newLicenseFileName);
+                bool hasResponse = ParseResults(response, ref license, ref newLicenseFileName);
                 if (hasResponse) {
                     string updateMessage;
-                    ActivationStateUpdater.Update(
-                         this,
+                    ActivateLicenseIfNeeded(
                          webServiceUrl,
                          activationKey,
                          computerID,
@@ -384,10 +370,7 @@ namespace DorveTo
             }
             catch (WebException webEx)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(
-                    this,
-                    ErrorContextProvider.GetErrorContext(),
-                    webEx,
+                response = ConstructErrorResponse(Resources.tcc, webEx,
                     webServiceUrl);
             }
         }
@@ -403,44 +386,44 @@ namespace DorveTo
             // With no activated-license file path configured, the license is read from the
             // registry instead. The registry value is returned as stored, without the decryption
             // applied to the file.
-            bool useRegistryLicense = StringChecks.IsNullOrWhiteSpace(GetActivatedLicenseFilepath());
+            bool useRegistryLicense = string.IsNullOrWhiteSpace(LicenseFilePath);
             if (useRegistryLicense)
             {
-                RegistryReader.ReadValue(
-                    this,
+                ReadCookie(
                     StringResolver.GetErrorMessage(47930),
                     StringResolver.GetErrorMessage(47929),
                     0,
-                    ref licenseXml);
+                    out licenseXml);
                 return licenseXml;
             }
 
-            var xmlString = this.ReadFileToString(
-                GetActivatedLicenseFilepath(),
-                false);
+            var xmlString = File.ReadAllText(
+                PrepareFolderPath(LicenseFilePath, false),
+                Encoding.UTF8);
             try
             {
                 // Decryption is attempted only when the file content passes the data check.
                 // Otherwise, or when decryption throws, an empty string is returned and the
                 // failure is logged.
-                bool hasLicenseData = SelfHolder518.LicenseDataGood(xmlString);
+                bool hasLicenseData = !string.IsNullOrEmpty(xmlString);
                 if (hasLicenseData)
                 {
                     licenseXml =
-                        SelfHolder520.FromEncrypted4Transit(
+                        QlmCrypto.DecryptString(
                             xmlString,
-                            SelfHolder519.GetEncryptionKey());
+                            QlmProductInfo.Key(),
+                            encryptionEncoding);
                 }
             }
             catch (Exception ex)
             {
-                SelfHolder573.LogMessage(
+                LogEvent(
                     1, 735,
                     StringResolver.GetErrorMessage(47917),
-                    MessageFormatter2.Format(
+                    string.Format(
                         StringResolver.GetErrorMessage(47839),
                         xmlString,
-                        ExceptionResponseBuilder.GetDetails(ex)));
+                        ex.ToString()));
             }
             return licenseXml;
         }
@@ -604,25 +587,24 @@ namespace DorveTo
             errorMessage = string.Empty;
             bool validActivation = false;
 
-            bool useRegistryLicense = StringChecks.IsNullOrWhiteSpace(GetActivatedLicenseFilepath());
+            bool useRegistryLicense = string.IsNullOrWhiteSpace(LicenseFilePath);
             if (useRegistryLicense)
             {
-                // With no file path, the registry license is checked and the result is always
-                // reported as valid. Any failure would have to surface as an exception from that
-                // check.
-                ValidateRegistryLicense(StringResolver.GetErrorMessage(47801));
+                // With no file path, the stored license is read and the result is always
+                // reported as valid.
+                ReadCookie(StringResolver.GetErrorMessage(47801), 0, out _);
                 validActivation = true;
                 return validActivation;
             }
 
-            string encryptedXml = ReadFileToString(
-                GetActivatedLicenseFilepath(),
-                false);
+            string encryptedXml = File.ReadAllText(
+                PrepareFolderPath(LicenseFilePath, false),
+                Encoding.UTF8);
             try
             {
                 // Validation signals failure by throwing. Reaching the next line means the file
                 // content is accepted.
-                SelfHolder525.Validate(encryptedXml);
+                Convert.FromBase64String(encryptedXml);
                 validActivation = true;
             }
             catch (Exception ex)
@@ -630,11 +612,11 @@ namespace DorveTo
                 // The logged message includes the raw encrypted file content along with the
                 // exception details.
                 errorMessage = 
-                    MessageFormatter2.Format(
+                    string.Format(
                         StringResolver.GetErrorMessage(47693),
                         encryptedXml,
-                        ExceptionResponseBuilder.GetDetails(ex));
-                SelfHolder573.LogMessage(1, 740,
+                        ex.ToString());
+                LogEvent(1, 740,
                     StringResolver.GetErrorMessage(47643), errorMessage);
             }
 
@@ -653,7 +635,7 @@ namespace DorveTo
         {
             // This forwards to the fallback activation with an empty final argument, so callers of
             // this overload cannot supply that value.
-            ActivateLicense_Fallback(
+            ActivateLicenseEx(
                       webServiceUrl,
                       activationKey,
                       computerID,

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Net;
+using System.Runtime.InteropServices;
 using DorveTo.QlmWebService;
 
 #pragma warning disable 1591
@@ -21,43 +23,43 @@ namespace DorveTo
 
             // The session guard and URL setup run outside the try, so any WebException they raise
             // is not turned into an XML response and reaches the caller.
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
 
-                EComputerType computerType = ComputerTypeProvider.GetComputerType(this);
+                EComputerType computerType = GetComputerType();
                 // The authorization code is encoded with the computer key before either transport
                 // path, so both paths send the same encoded value.
-                string authorizationCode_ = XmlEncryptor.EncodeActivationKey(wsUtils, authorizationCode, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                string authorizationCode_ = wsUtils.EncryptArguments(authorizationCode, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool isHostedService = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool isHostedService = UseNetCoreServer(webServiceUrl);
 
-                // A URL that fails the reachability check goes through the SOAP client; a valid
-                // one goes through the hosted call.
+                // A URL of the newer (hosted) server goes through the hosted call; any other goes
+                // through the SOAP client.
                 if (isHostedService == false)
                 {
-                    QlmService servicePort = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService servicePort = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    response = ActivateByCodeResponseReader.Read(ActivateByCodeRequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                        authorizationCode_, computerID, computerName, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), ClientInfoProvider.GetClientInfo(this),
-                        userData1, affiliateID, (int)computerType, email, ClientInfoProvider2.GetVersionInfo(this), incrementActivationCount)).response;
+                    response = servicePort.ActivateKeyByAuthorizationCodeEx2Async(QlmWebServiceUtils.soapExtension,
+                        authorizationCode_, computerID, computerName, ProductID, MajorVersion, MinorVersion, QlmProductInfo.Version,
+                        userData1, affiliateID, (int)computerType, email, ApplicationVersion, incrementActivationCount).Result.response;
                     // Returns early so the hosted call below never runs after a SOAP reply.
                     return;
                 }
 
                 // The hosted call passes qlmVersion, which the SOAP request does not carry; a null
                 // version info is sent as an empty string.
-                response = HostedActivateByCodeCall.Invoke(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
-                    authorizationCode_, computerID, computerName, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this),
-                    qlmVersion, userData1, affiliateID, 0, email, ClientInfoProvider2.GetVersionInfo(this) ?? string.Empty, incrementActivationCount);
+                response = QlmLicenseWebServiceExtensions.ActivateKeyByAuthorizationCodeEx2(this, GetWebServiceUrl(webServiceUrl),
+                    authorizationCode_, computerID, computerName, ProductID, MajorVersion, MinorVersion,
+                    qlmVersion, userData1, affiliateID, 0, email, ApplicationVersion ?? string.Empty, incrementActivationCount);
             }
             catch (WebException exp)
             {
                 // Only WebException is converted into an error response; other exceptions reach
                 // the caller.
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exp, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exp, webServiceUrl);
             }
 
         }
@@ -69,37 +71,37 @@ namespace DorveTo
 
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
 
-                EComputerType computerType = ComputerTypeProvider.GetComputerType(this);
+                EComputerType computerType = GetComputerType();
                 // The password is encoded with the computer key before sending; the user name is
                 // sent as given.
-                string password_ = XmlEncryptor.EncodeActivationKey(wsUtils, password, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                string password_ = wsUtils.EncryptArguments(password, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool isHostedService = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool isHostedService = UseNetCoreServer(webServiceUrl);
 
                 if (isHostedService == false)
                 {
 
-                    QlmService servicePort = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService servicePort = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    response = ActivateByBasicAuthResponseReader.Read(ActivateByBasicAuthRequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                        username, password_, computerID, computerName, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), ClientInfoProvider.GetClientInfo(this),
-                        userData1, affiliateID, (int)computerType, ClientInfoProvider2.GetVersionInfo(this), incrementActivationCount)).response;
+                    response = servicePort.ActivateKeyByBasicAuthenticationAsync(QlmWebServiceUtils.soapExtension,
+                        username, password_, computerID, computerName, ProductID, MajorVersion, MinorVersion, QlmProductInfo.Version,
+                        userData1, affiliateID, (int)computerType, ApplicationVersion, incrementActivationCount).Result.response;
                     return;
                 }
 
-                response = HostedActivateByBasicAuthCall.Invoke(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
-                    username, password_, computerID, computerName, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this),
-                    qlmVersion, userData1, affiliateID, 0, ClientInfoProvider2.GetVersionInfo(this) ?? string.Empty, incrementActivationCount);
+                response = QlmLicenseWebServiceExtensions.ActivateKeyByBasicAuthentication(this, GetWebServiceUrl(webServiceUrl),
+                    username, password_, computerID, computerName, ProductID, MajorVersion, MinorVersion,
+                    qlmVersion, userData1, affiliateID, 0, ApplicationVersion ?? string.Empty, incrementActivationCount);
             }
             catch (WebException exp)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exp, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exp, webServiceUrl);
             }
         }
 
@@ -109,31 +111,31 @@ namespace DorveTo
 
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
+            DisplayNagDialog();
             // Unlike the other calls, this one configures the service URL instead of calling
             // EnsureConnected.
-            global::ServiceUrlConfigurer.ConfigureServiceUrl(this, webServiceUrl);
+            RefreshWithWebService(webServiceUrl);
 
             try
             {
 
-                string password_ = XmlEncryptor.EncodeActivationKey(wsUtils, password, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                string password_ = wsUtils.EncryptArguments(password, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool isHostedService = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool isHostedService = UseNetCoreServer(webServiceUrl);
 
                 if (isHostedService == false)
                 {
-                    QlmService servicePort = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    response = AuthenticateUserResponseReader.Read(AuthenticateUserRequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension, username, password_)).response;
+                    QlmService servicePort = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = servicePort.AuthenticateUserAsync(QlmWebServiceUtils.soapExtension, username, password_).Result.response;
                     return;
                 }
 
-                response = HostedAuthenticateUserCall.Invoke(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), username, password_);
+                response = QlmLicenseWebServiceExtensions.AuthenticateUser(this, GetWebServiceUrl(webServiceUrl), username, password_);
 
             }
             catch (WebException exp)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exp, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exp, webServiceUrl);
             }
         }
 
@@ -171,48 +173,48 @@ namespace DorveTo
 
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
 
-                string encryptionKey = EncryptionKeyProvider.GetComputerKey(wsUtils);
+                string encryptionKey = wsUtils.CommunicationEncryptionKey;
                 // Key choice order: adminMode wins and uses the service key; otherwise a non-blank
                 // overrideEncryptionKey replaces the computer key; otherwise the computer key
                 // stays.
                 if (adminMode)
                 {
 
-                    encryptionKey = ServiceCredentialProvider.GetServiceKey(wsUtils);
+                    encryptionKey = wsUtils.AdminEncryptionKey;
 
-                }else if (!StringChecks.IsNullOrWhiteSpace(overrideEncryptionKey))
+                }else if (!string.IsNullOrWhiteSpace(overrideEncryptionKey))
                 {
                     encryptionKey = overrideEncryptionKey;
                 }
 
                 // The activation key is encoded with whichever key was chosen above, so the server
                 // must decode with the matching key for the chosen mode.
-                string activationKey_ = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, encryptionKey, encryptionEncoding);
+                string activationKey_ = wsUtils.EncryptArguments(activationKey, encryptionKey, encryptionEncoding);
 
-                bool isHostedService = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool isHostedService = UseNetCoreServer(webServiceUrl);
 
                 if (isHostedService)
                 {
 
                     // Both transports send the fixed version string "1.0" with the request.
-                    response = HostedReleaseLicenseCall.Invoke(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                    response = QlmLicenseWebServiceExtensions.ReleaseKeyEx4(this, GetWebServiceUrl(webServiceUrl),
                         "1.0", activationKey_, computerID, computerKey, logRelease, useActivationCount, adminMode);
                 }
                 else
                 {
 
-                    QlmService servicePort = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService servicePort = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     try
                     {
-                        response = ReleaseLicenseEx3ResponseReader.Read(ReleaseLicenseEx3RequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                            "1.0", activationKey_, computerID, computerKey, logRelease, useActivationCount, adminMode)).result;
+                        response = servicePort.ReleaseKeyEx4Async(QlmWebServiceUtils.soapExtension,
+                            "1.0", activationKey_, computerID, computerKey, logRelease, useActivationCount, adminMode).Result.result;
                     }
                     catch(AggregateException exp)
                     {
@@ -223,7 +225,7 @@ namespace DorveTo
                         // operation; only then is the older Ex2 call retried, which drops
                         // useActivationCount and adminMode. Any other AggregateException is
                         // swallowed here and leaves response empty.
-                        int hr = SelfHolder507.GetExceptionErrorCode(exp);
+                        int hr = Marshal.GetHRForException(exp);
 
                         // Compared as a signed int because the error code is read as an int; the
                         // same value written in hex would not fit without a cast.
@@ -232,8 +234,8 @@ namespace DorveTo
                         if (isMethodNotFound)
                         {
 
-                            response = ReleaseLicenseEx2ResponseReader.Read(ReleaseLicenseEx2RequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                                "1.0", activationKey_, computerID, computerKey, logRelease)).result;
+                            response = servicePort.ReleaseKeyEx2Async(QlmWebServiceUtils.soapExtension,
+                                "1.0", activationKey_, computerID, computerKey, logRelease).Result.result;
 
                         }
                     }
@@ -242,27 +244,27 @@ namespace DorveTo
             }
             catch (WebException exp)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exp, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exp, webServiceUrl);
             }
 
-            ILicenseInfo lic = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo lic = new LicenseInfo();
             string releaseHelpUrl = string.Empty;
 
             // The response is parsed even after a WebException, because the catch leaves an error
             // XML in response; a failed call then simply yields a false return code and skips the
             // local cleanup.
-            bool isReleaseLicenseReturnCode = ResponseResultParser.ParseLicenseInfo(this, response, ref lic, ref releaseHelpUrl);
+            bool isReleaseLicenseReturnCode = ParseResults(response, ref lic, ref releaseHelpUrl);
 
             if (isReleaseLicenseReturnCode)
             {
 
-                // Local license data is cleaned only when the server reports success and the
-                // product is installed, so a failed release never wipes the local license.
-                bool isProductInstalled = ProductInstalledChecker.IsInstalled(this);
+                // The downloaded licence file is removed only when the server reports success and
+                // licence files are downloaded, so a failed release never wipes the local license.
+                bool isProductInstalled = DownloadLicenseFile;
                 if (isProductInstalled)
                 {
                     string cleanupResult = null;
-                    LicenseCleaner.Clean(this, ref cleanupResult);
+                    try { File.Delete(LicenseFilePath); } catch (Exception ex) { cleanupResult = ex.Message; }
                 }
 
             }
@@ -278,21 +280,21 @@ namespace DorveTo
             bool result = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
 
                 // Asterisks are stripped from the key before encoding, so "ABC*DEF" is sent as
                 // "ABCDEF".
-                activationKey = SelfHolder359.Replace(activationKey, "*", "");
+                activationKey = activationKey.Replace("*", "");
 
 
                 string activationKey_;
                 // Deletion always encodes with the service key, unlike activation, which uses the
                 // computer key.
-                activationKey_ = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                activationKey_ = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 string rootCaption = StringResolver.GetErrorMessage(47513);
                 // History-table deletes never go through the multiple-activations path, whatever
                 // the caller passed.
@@ -301,7 +303,7 @@ namespace DorveTo
                     multipleActivationsKey = false;
                 }
 
-                bool isHostedService = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool isHostedService = UseNetCoreServer(webServiceUrl);
                 if (isHostedService)
                 {
 
@@ -309,7 +311,7 @@ namespace DorveTo
                     {
                         // Hosted multiple-activation deletes pass computerID and computerKey;
                         // single-license deletes send only the key and the history flag.
-                        response = HostedDeleteMultipleActivationsCall.Invoke(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        response = QlmLicenseWebServiceExtensions.DeleteMultipleActivationsKeyLicenseEx(this, GetWebServiceUrl(webServiceUrl),
                             rootCaption, activationKey_, computerID, computerKey, historyTable);
                     }
                     else
@@ -320,12 +322,12 @@ namespace DorveTo
                             // Because historyTable forces multipleActivationsKey to false, this
                             // branch is the only way history records are deleted on the hosted
                             // path.
-                            response = RequestFormatter.DeleteLiveLicense(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                            response = QlmLicenseWebServiceExtensions.DeleteLicenseFromHistoryTable(this, GetWebServiceUrl(webServiceUrl),
                                 activationKey_, computerID);
                         }
                         else
                         {
-                            response = HostedDeleteLicenseCall.Invoke(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                            response = QlmLicenseWebServiceExtensions.DeleteLicense(this, GetWebServiceUrl(webServiceUrl),
                                 rootCaption, activationKey_, historyTable);
                         }
                     }
@@ -333,14 +335,14 @@ namespace DorveTo
                 else
                 {
 
-                    QlmService servicePort = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService servicePort = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     if (multipleActivationsKey)
                     {
 
                         // Only the web-service client path rejects a blank computerID; the hosted
                         // multiple-activations call passes it on unchecked.
-                        bool computerIDIsEmpty = StringChecks.IsNullOrWhiteSpace(computerID);
+                        bool computerIDIsEmpty = string.IsNullOrWhiteSpace(computerID);
                         if (computerIDIsEmpty)
                         {
                             // The result code -500 lets callers parse this local rejection the
@@ -350,20 +352,20 @@ namespace DorveTo
                             // always yields false.
                             return false;
                         }
-                        response = DeleteMultipleActivationsResponseReader.Read(DeleteMultipleActivationsRequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                            rootCaption, activationKey_, computerID, computerKey, historyTable)).result;
+                        response = servicePort.DeleteMultipleActivationsKeyLicenseExAsync(QlmWebServiceUtils.soapExtension,
+                            rootCaption, activationKey_, computerID, computerKey, historyTable).Result.result;
                     }
                     else
                     {
                         if (historyTable)
                         {
-                            response = ResponseParser.Read(RequestBuilder.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                                activationKey_, computerID)).result;
+                            response = servicePort.DeleteLicenseFromHistoryTableAsync(QlmWebServiceUtils.soapExtension,
+                                activationKey_, computerID).Result.result;
                         }
                         else
                         {
-                            response = DeleteLiveLicenseExResponseReader.Read(DeleteLiveLicenseExRequestSender.Send(servicePort, QlmWebServiceUtils.soapExtension,
-                                rootCaption, activationKey_, historyTable)).result;
+                            response = servicePort.DeleteLicenseAsync(QlmWebServiceUtils.soapExtension,
+                                rootCaption, activationKey_, historyTable).Result.result;
                         }
 
                     }
@@ -373,15 +375,15 @@ namespace DorveTo
             }
             catch (WebException exp)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exp, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exp, webServiceUrl);
             }
 
-            ILicenseInfo lic = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo lic = new LicenseInfo();
             string releaseHelpUrl = string.Empty;
 
             // The method reports true only when the parsed response carries a success code; empty
             // or error responses give false.
-            bool issueLicenseReturnCode = ResponseResultParser.ParseLicenseInfo(this, response, ref lic, ref releaseHelpUrl);
+            bool issueLicenseReturnCode = ParseResults(response, ref lic, ref releaseHelpUrl);
             if (issueLicenseReturnCode)
             {
                 result = true;

@@ -18,8 +18,8 @@ namespace DorveTo
 
             // Both setup calls run before the try block, so anything they throw reaches the caller
             // instead of being turned into a response string.
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
@@ -29,24 +29,24 @@ namespace DorveTo
                 // Delete calls encode with the service key, while the validate and license file
                 // calls use the computer key. Keep each call's key as it is, or the server will
                 // not decode the value.
-                var encActvKeyCode = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                var encActvKeyCode = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 // The URL check picks the transport. True uses the newer service API with the
                 // resolved URL. False builds an older SOAP client on the raw URL with the current
                 // proxy settings.
-                bool newSoapVersion = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool newSoapVersion = UseNetCoreServer(webServiceUrl);
 
                 if (newSoapVersion)
                 {
-                    response = RequestFormatter.DeleteLicenseFromHistory(
+                    response = QlmLicenseWebServiceExtensions.DeleteLicenseFromHistoryTable(
                         this,
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        GetWebServiceUrl(webServiceUrl),
                         encActvKeyCode,
                         computerID);
                 }
                 else
                 {
-                    QlmService client = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    var soapResult = ResponseParser.Parse(RequestBuilder.DeleteLicenseFromHistory(client, QlmWebServiceUtils.soapExtension, encActvKeyCode, computerID));
+                    QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    var soapResult = client.DeleteLicenseFromHistoryTableAsync(QlmWebServiceUtils.soapExtension, encActvKeyCode, computerID).Result;
                     response = soapResult.result;
                 }
             }
@@ -54,14 +54,14 @@ namespace DorveTo
             {
                 // The response becomes a readable error message rather than an empty string, so
                 // the caller always gets text to show.
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
-            ILicenseInfo licenseInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo licenseInfo = new LicenseInfo();
             string strResult = string.Empty;
 
             // Only the flag is used. The parsed license info and result string are thrown away.
-            bool flag = ResponseResultParser.ParseLicenseInfo(this, response, ref licenseInfo, ref strResult);
+            bool flag = ParseResults(response, ref licenseInfo, ref strResult);
             if (flag)
                 retVal = true;
 
@@ -78,8 +78,8 @@ namespace DorveTo
             var retVal = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
@@ -87,35 +87,35 @@ namespace DorveTo
                 // DeleteLicenseFromHistory.
                 activationKey = activationKey.Replace(StringResolver.GetErrorMessage(47359), "");
 
-                var encActvKeyCode = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
-                bool newSoapVersion = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                var encActvKeyCode = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
+                bool newSoapVersion = UseNetCoreServer(webServiceUrl);
 
                 if (newSoapVersion)
                 {
-                    response = DeleteRequestBuilder.DeleteLicenseFromHistoryEx(
+                    response = QlmLicenseWebServiceExtensions.DeleteLicenseFromHistoryTableEx(
                         this,
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        GetWebServiceUrl(webServiceUrl),
                         encActvKeyCode,
                         computerID,
                         licenseID);
                 }
                 else
                 {
-                    QlmService client = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    var soapResult = ResponseParser2.Parse(RequestBuilder2.DeleteLicenseFromHistoryEx(client, QlmWebServiceUtils.soapExtension, encActvKeyCode, computerID, licenseID));
+                    QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    var soapResult = client.DeleteLicenseFromHistoryTableExAsync(QlmWebServiceUtils.soapExtension, encActvKeyCode, computerID, licenseID).Result;
 
                     response = soapResult.result;
                 }
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
-            ILicenseInfo licenseInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo licenseInfo = new LicenseInfo();
             string strResult = string.Empty;
 
-            var ok = ResponseResultParser.ParseLicenseInfo(this, response, ref licenseInfo, ref strResult);
+            var ok = ParseResults(response, ref licenseInfo, ref strResult);
             if (ok)
                 retVal = true;
 
@@ -143,21 +143,21 @@ namespace DorveTo
             bool retVal = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // Passes the computer key, where the delete calls use the service key.
-                var encActvKeyCode = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encActvKeyCode = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool newSoapVersion = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool newSoapVersion = UseNetCoreServer(webServiceUrl);
                 if (newSoapVersion)
                 {
                     // call new web service api
-                    response = ValidateRequestBuilder.ValidateAndActivateLicenseOnServer(
+                    response = QlmLicenseWebServiceExtensions.ValidateLicenseKeyEx(
                         this,
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        GetWebServiceUrl(webServiceUrl),
                         activationKey,
                         computerKey,
                         computerID,
@@ -166,21 +166,20 @@ namespace DorveTo
                         userData1,
                         affiliateID,
                         email,
-                        ClientInfoFieldOne.GetBackupComputerID(this),
-                        ClientInfoFieldTwo.GetComputerFingerprint(this),
-                        ClientInfoFieldThree.GetAdvFingerprintData(this),
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         true,
                         true);
                     retVal = true;
                 }
                 else
                 {
-                    QlmService client = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     // The SOAP path sends the same arguments in the same order as the new API
                     // path. Change both together if the argument list changes.
-                    response = InstanceHolder001.GetResult(ValidateRequestBuilder2.ValidateAndActivateLicenseOnServer(
-                        client,
+                    response = client.ValidateLicenseKeyExAsync(
                         activationKey,
                         computerKey,
                         computerID,
@@ -189,11 +188,11 @@ namespace DorveTo
                         userData1,
                         affiliateID,
                         email,
-                        ClientInfoFieldOne.GetBackupComputerID(this),
-                        ClientInfoFieldTwo.GetComputerFingerprint(this),
-                        ClientInfoFieldThree.GetAdvFingerprintData(this),
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         true,
-                        true));
+                        true).Result;
                     retVal = true;
                 }
             }
@@ -201,7 +200,7 @@ namespace DorveTo
             {
                 // Only WebException is caught, so retVal stays false and the response holds the
                 // error message. Other exceptions reach the caller.
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
             return retVal;
@@ -229,21 +228,21 @@ namespace DorveTo
             bool retVal = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // Encodes with the computer key, as in ValidateAndActivateLicenseOnServer.
-                var encActvKeyCode = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encActvKeyCode = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool newSoapVersion = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool newSoapVersion = UseNetCoreServer(webServiceUrl);
                 if (newSoapVersion)
                 {
                     // call new web service api
-                    response = ValidateExRequestBuilder.ValidateAndActivateLicenseOnServerEx(
+                    response = QlmLicenseWebServiceExtensions.ValidateLicenseKeyEx2(
                         this,
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        GetWebServiceUrl(webServiceUrl),
                         activationKey,
                         computerKey,
                         computerID,
@@ -253,21 +252,20 @@ namespace DorveTo
                         aLogUserData1,
                         affiliateID,
                         email,
-                        ClientInfoFieldOne.GetBackupComputerID(this),
-                        ClientInfoFieldTwo.GetComputerFingerprint(this),
-                        ClientInfoFieldThree.GetAdvFingerprintData(this),
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         true,
                         true);
                     retVal = true;
                 }
                 else
                 {
-                    QlmService client = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     // The argument order must match the new API branch above. aLogUserData1 comes
                     // right after userData1 in both.
-                    response = InstanceHolder001.GetResult(ValidateExRequestBuilder2.ValidateAndActivateLicenseOnServerEx(
-                        client,
+                    response = client.ValidateLicenseKeyEx2Async(
                         activationKey,
                         computerKey,
                         computerID,
@@ -277,17 +275,17 @@ namespace DorveTo
                         aLogUserData1,
                         affiliateID,
                         email,
-                        ClientInfoFieldOne.GetBackupComputerID(this),
-                        ClientInfoFieldTwo.GetComputerFingerprint(this),
-                        ClientInfoFieldThree.GetAdvFingerprintData(this),
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         true,
-                        true));
+                        true).Result;
                     retVal = true;
                 }
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
             return retVal;
@@ -307,53 +305,52 @@ namespace DorveTo
             bool retVal = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // Encodes with the computer key, as in the validate calls.
-                var encActvKeyCode = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encActvKeyCode = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool newSoapVersion = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                bool newSoapVersion = UseNetCoreServer(webServiceUrl);
                 if (newSoapVersion)
                 {
                     // call new web service api
-                    response = LicenseFileRequestBuilder.GetLicenseFile(
+                    response = QlmLicenseWebServiceExtensions.GetLicenseFile(
                         this,
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        GetWebServiceUrl(webServiceUrl),
                         activationKey,
                         computerKey,
                         computerID,
-                        ClientInfoFieldOne.GetBackupComputerID(this),
-                        ClientInfoFieldTwo.GetComputerFingerprint(this),
-                        ClientInfoFieldThree.GetAdvFingerprintData(this),
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         true,
                         true);
                     retVal = true;
                 }
                 else
                 {
-                    QlmService client = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     // The SOAP path sends the same arguments in the same order as the new API
                     // branch.
-                    response = InstanceHolder001.GetResult(LicenseFileRequestBuilder2.GetLicenseFile(
-                        client,
+                    response = client.GetLicenseFileAsync(
                         activationKey,
                         computerKey,
                         computerID,
-                        ClientInfoFieldOne.GetBackupComputerID(this),
-                        ClientInfoFieldTwo.GetComputerFingerprint(this),
-                        ClientInfoFieldThree.GetAdvFingerprintData(this),
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         true,
-                        true));
+                        true).Result;
                     retVal = true;
                 }
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
             return retVal;
@@ -368,32 +365,30 @@ namespace DorveTo
             bool retVal = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
-            // The id is passed by ref to the converter, so the later error message uses whatever
-            // value id holds after this call.
-            var encComputerID = XmlEncryptor.EncodeActivationKey(wsUtils, IdConverter.ConvertToString(ref id), ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+            var encComputerID = wsUtils.EncryptArguments(id.ToString(), wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-            bool newSoapVersion = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+            bool newSoapVersion = UseNetCoreServer(webServiceUrl);
             if (newSoapVersion)
             {
-                response = IllegalComputerRequestBuilder.DeleteIllegalComputer(
+                response = QlmLicenseWebServiceExtensions.DeleteIllegalComputer(
                     this,
-                    ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                    GetWebServiceUrl(webServiceUrl),
                     encComputerID);
             }
             else
             {
                 try
                 {
-                    var client = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    var soapResult = IllegalComputerResponseParser.Parse(IllegalComputerRequestBuilder2.DeleteIllegalComputer(client, QlmWebServiceUtils.soapExtension, encComputerID));
+                    var client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    var soapResult = client.DeleteIllegalComputerAsync(QlmWebServiceUtils.soapExtension, encComputerID).Result;
                     response = soapResult.result;
                 }
                 catch (WebException e)
                 {
-                    response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                    response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
                 }
             }
 
@@ -401,15 +396,15 @@ namespace DorveTo
             // resource string, the id and the exception text, and the method returns false.
             try
             {
-                ILicenseInfo licenseInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                ILicenseInfo licenseInfo = new LicenseInfo();
                 string strResult = string.Empty;
-                bool flag = ResponseResultParser.ParseLicenseInfo(this, response, ref licenseInfo, ref strResult);
+                bool flag = ParseResults(response, ref licenseInfo, ref strResult);
                 if (flag)
                     retVal = true;
             }
             catch (Exception e)
             {
-                response = MessageFormatter2.Format(StringResolver.GetErrorMessage(47287), id, ExceptionResponseBuilder.GetText(e));
+                response = string.Format(StringResolver.GetErrorMessage(47287), id, e.Message);
             }
 
             return retVal;
@@ -428,20 +423,20 @@ namespace DorveTo
             bool retVal = false;
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             // Encoding happens outside the try block, so a failure here reaches the caller.
-            var encActvKeyCode = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+            var encActvKeyCode = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
             try
             {
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
                     // call new web service api
-                    response = ResolveRequestBuilder.ResolveIllegalComputer(
+                    response = QlmLicenseWebServiceExtensions.ResolveIllegalComputer(
                         this,
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl),
+                        GetWebServiceUrl(webServiceUrl),
                         encActvKeyCode,
                         computerKey);
                 }
@@ -449,19 +444,13 @@ namespace DorveTo
                 {
                     try
                     {
-                        QlmService client = ServiceClientFactory.CreateServiceClient(
-                            this,
-                            webServiceUrl,
-                            SoapExtensionProvider.GetProxyConfig(this),
-                            enableSoapExtension);
+                        QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                         // This branch sends activationKey as given. The new API branch sends the
                         // encoded value.
-                        var soapResult = ResolveResponseParser.Parse(ResolveRequestBuilder2.ResolveIllegalComputer(
-                            client,
-                            QlmWebServiceUtils.soapExtension,
+                        var soapResult = client.ResolveIllegalComputerAsync(QlmWebServiceUtils.soapExtension,
                             activationKey,
-                            computerKey));
+                            computerKey).Result;
 
                         response = soapResult.result;
                     }
@@ -469,14 +458,14 @@ namespace DorveTo
                     {
                         // This inner catch keeps a network failure on the SOAP path as message
                         // text, so the parse below still runs on it.
-                        response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                        response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
                     }
                 }
 
                 // see what server string response was
-                ILicenseInfo licenseInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                ILicenseInfo licenseInfo = new LicenseInfo();
                 string strResult = string.Empty;
-                bool flag = ResponseResultParser.ParseLicenseInfo(this, response, ref licenseInfo, ref strResult);
+                bool flag = ParseResults(response, ref licenseInfo, ref strResult);
                 if (flag)
                     retVal = true;
             }
@@ -484,7 +473,7 @@ namespace DorveTo
             {
                 // Any other failure, including one from the new API branch, becomes a message that
                 // includes the activation key, and the method returns false.
-                response = MessageFormatter2.Format(StringResolver.GetErrorMessage(49064), activationKey, ExceptionResponseBuilder.GetText(e));
+                response = string.Format(StringResolver.GetErrorMessage(49064), activationKey, e.Message);
             }
 
             return retVal;
@@ -515,8 +504,7 @@ namespace DorveTo
         {
             // The response is set only by the builder. This method has no return value, so callers
             // must read the response to see the outcome.
-            AddUserRequestBuilder.AddUser(
-                this,
+            AddUserEx(
                 webServiceUrl,
                 customerName,
                 customerEmail,
@@ -559,10 +547,10 @@ namespace DorveTo
             bool updateIfExists,
             out string response)
         {
-            // The factory takes state, country, IP, zip and city in a different order from this
-            // method's parameters. Keep the order the factory expects, or the fields will be
+            // The constructor takes state, country, IP, zip and city in a different order from this
+            // method's parameters. Keep the order the constructor expects, or the fields will be
             // stored in the wrong columns.
-            QlmCustomerInfo customerInfo = CustomerInfoFactory.Create(
+            QlmCustomerInfo customerInfo = new QlmCustomerInfo(
                 customerName,
                 customerEmail,
                 customerPhone,
@@ -587,9 +575,9 @@ namespace DorveTo
                 string.Empty,
                 string.Empty);
 
-            // The server call and its error handling happen in the executor. This method only
+            // The server call and its error handling happen in AddUserEx2. This method only
             // builds the customer record.
-            AddUserExExecutor.AddUserEx(this, webServiceUrl, customerInfo, updateIfExists, out response);
+            AddUserEx2(webServiceUrl, customerInfo, updateIfExists, out response);
         }
 
         public bool AddUserEx2(string webServiceUrl, IQlmCustomerInfo customerInfo, bool updateIfExists, out string response)

@@ -1,4 +1,3 @@
-using Bratelor.QlmLicense.Interop;
 using Microsoft.Win32;
 using System;
 using System.ComponentModel;
@@ -108,7 +107,9 @@ namespace DorveTo
                 // This runs even after a WebException, so it parses the error text built by
                 // ConstructErrorResponse. The method then returns true only if ParseResults
                 // accepts the response.
-                if (customerInfo.ParseResults(response, ref errorMessage))
+                ILicenseInfo li = new LicenseInfo();
+
+                if (ParseResults(response, ref li, ref errorMessage))
                 {
                     bReturn = true;
                 }
@@ -212,7 +213,7 @@ namespace DorveTo
                 if (!UseNetCoreServer(webServiceUrl))
                 {
                     service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
-                    response = service.UpdateUserEx4Async(QlmWebServiceUtils.soapExtension, prevEmail, customerName, customerEmail,
+                    response = service.UpdateUserEx2Async(QlmWebServiceUtils.soapExtension, prevEmail, customerName, customerEmail,
                                 customerPhone, customerFax, customerMobile, customerCompany, customerAddress1, customerAddress2, customerCity,
                                 customerState, customerZip, customerCountry, customerIP, customerNotes, includeInMailList,
                                 affiliateID, privacyConsent).Result.response;
@@ -220,7 +221,7 @@ namespace DorveTo
                 else
                 {
                     response = QlmLicenseWebServiceExtensions.
-                        UpdateUserEx4_(this, GetWebServiceUrl(webServiceUrl), prevEmail, customerName, customerEmail,
+                        UpdateUserEx2(this, GetWebServiceUrl(webServiceUrl), prevEmail, customerName, customerEmail,
                                 customerPhone, customerFax, customerMobile, customerCompany, customerAddress1, customerAddress2, customerCity,
                                 customerState, customerZip, customerCountry, customerIP, customerNotes, includeInMailList,
                                 affiliateID, privacyConsent);
@@ -680,19 +681,19 @@ namespace DorveTo
 
         /// <summary>
         /// Builds the array at the exact count, so an empty collection gives an empty array rather
-        /// than null. Each entry keeps its key, value and encrypted flag at the same position.
+        /// than null. Each entry keeps its name, value and type at the same position.
         /// </summary>
         public static QlmAspService.QlmArguments ConvertQlmArguments(QlmArguments qlmArguments)
         {
             QlmAspService.QlmArguments arguments = new QlmAspService.QlmArguments();
-            arguments.Args = new QlmAspService.QlmArgument[qlmArguments.Count];
-            for (int pos = 0; pos < qlmArguments.Count; pos++)
+            arguments.ArgumentList = new QlmAspService.QlmArgument[qlmArguments.ArgumentList.Count];
+            for (int pos = 0; pos < qlmArguments.ArgumentList.Count; pos++)
             {
                 QlmAspService.QlmArgument q = new QlmAspService.QlmArgument();
-                q.Key = qlmArguments[pos];
-                q.Value = qlmArguments.GetValue(pos);
-                q.IsEncrypted = qlmArguments.GetIsEncrypted(pos);
-                arguments.Args[pos] = q;
+                q.Name = qlmArguments.ArgumentList[pos].Name;
+                q.Value = qlmArguments.ArgumentList[pos].Value;
+                q.Type = qlmArguments.ArgumentList[pos].Type;
+                arguments.ArgumentList[pos] = q;
             }
             return arguments;
         }

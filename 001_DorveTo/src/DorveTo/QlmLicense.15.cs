@@ -2,6 +2,8 @@ using System;
 using System.Net;
 using System.ServiceModel;
 using System.Text;
+using System.Xml;
+using System.Globalization;
 
 namespace DorveTo
 {
@@ -25,24 +27,24 @@ namespace DorveTo
 
             // The session guard runs before connecting, so every license call passes through it
             // before any URL is set up.
-            ServiceSessionGuard.BeginLicenseCall(this);
+            DisplayNagDialog();
 
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 /*encrypt email*/
-                var _strEmail = XmlEncryptor.EncodeActivationKey(wsUtils, email, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var _strEmail = wsUtils.EncryptArguments(email, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                // A URL accepted by this check goes through the secure utility path; any other URL
+                // A URL of the newer server goes through its REST call; any other URL
                 // falls back to a generated WCF client built with the proxy configuration.
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
-                    response = QlmWebServiceSecureUtils.UpdatePrivacyConsent(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), _strEmail, consent);
+                if (UseNetCoreServer(webServiceUrl))
+                    response = QlmLicenseWebServiceExtensions.UpdatePrivacyConsent(this, GetWebServiceUrl(webServiceUrl), _strEmail, consent);
                 else
                 {
-                    var service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    // .Result blocks until the async call ends; a failure there surfaces as an
+                    // .Result blocks until the async call ends; a SOAP fault there surfaces as an
                     // AggregateException, which the WebException handler below does not catch.
                     response = service.UpdatePrivacyConsentAsync(QlmWebServiceUtils.soapExtension, _strEmail, consent).Result.result;
                 }
@@ -51,17 +53,17 @@ namespace DorveTo
             {
                 // A transport failure is turned into an error response string, so the parsing step
                 // below still runs and reports false instead of throwing.
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             // The parsed license info and message are discarded; only the success flag is
             // returned, and details stay in the response string.
-            var responseLicense = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo responseLicense = new LicenseInfo();
 
             var strMessage = string.Empty;
 
             /*verify response answer*/
-            return ResponseResultParser.ParseLicenseInfo(this, response, ref responseLicense, ref strMessage);
+            return ParseResults(response, ref responseLicense, ref strMessage);
         }
 
         /// <summary>
@@ -89,35 +91,35 @@ namespace DorveTo
         {
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
+            DisplayNagDialog();
 
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 /*encrypt email*/
-                var _strEmail = XmlEncryptor.EncodeActivationKey(wsUtils, email, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                var _strEmail = wsUtils.EncryptArguments(email, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
-                    response = QlmWebServiceSecureUtils.DeleteUser(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), _strEmail, deleteUserAccount);
+                if (UseNetCoreServer(webServiceUrl))
+                    response = QlmLicenseWebServiceExtensions.DeleteUserEx(this, GetWebServiceUrl(webServiceUrl), _strEmail, deleteUserAccount);
                 else
                 {
-                    var service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     response = service.DeleteUserAsync(QlmWebServiceUtils.soapExtension, _strEmail, deleteUserAccount).Result.result;
                 }
             }
             catch (WebException ex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
-            var responseLicense = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo responseLicense = new LicenseInfo();
 
             var strMessage = string.Empty;
 
             /*verify response answer*/
-            return ResponseResultParser.ParseLicenseInfo(this, response, ref responseLicense, ref strMessage);
+            return ParseResults(response, ref responseLicense, ref strMessage);
         }
 
         /// <summary>
@@ -130,38 +132,36 @@ namespace DorveTo
         {
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
+            DisplayNagDialog();
 
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // An empty or blank key returns before any network call. The message is written
-                // out through WriteResponse, but response itself stays empty.
-                if (StringChecks.IsNullOrWhiteSpace(activationKey))
+                // into an error response that is not kept, so response itself stays empty.
+                if (string.IsNullOrWhiteSpace(activationKey))
                 {
-                    var message = CommonLicenseMessages.MissingArgumentMessage();
+                    var message = Resources.QlmMsg_ConfigActivationKeyEmpty;
 
-                    CommonLicenseMessages.WriteResponse(message, null, webServiceUrl, EServerErrorCode.License_MissingArgument);
+                    ConstructServerErrorResponse(message, null, webServiceUrl, EServerErrorCode.License_MissingArgument);
                     return;
                 }
 
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
-                    response = QlmWebServiceSecureUtils.IsLicenseKeyValid(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey);
+                if (UseNetCoreServer(webServiceUrl))
+                    response = QlmLicenseWebServiceExtensions.IsLicenseKeyValid(this, GetWebServiceUrl(webServiceUrl), encryptedKey);
                 else
                 {
-                    var service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     response = service.IsLicenseKeyValidAsync(QlmWebServiceUtils.soapExtension, encryptedKey).Result.response;
                 }
             }
             catch (WebException ex)
             {
-                // Unlike the other calls, this one builds the error response through the exception
-                // handler without the service URL.
-                response = QlmExceptionHandler.HandleWebException(ErrorContextProvider.GetErrorContext(), ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -179,15 +179,15 @@ namespace DorveTo
             // separate guard is needed here.
             IsLicenseKeyValid(webServiceUrl, activationKey, out response);
 
-            var responseLicense = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo responseLicense = new LicenseInfo();
 
             var errorMessage = string.Empty;
 
-            ResponseResultParser.ParseLicenseInfo(this, response, ref responseLicense, ref errorMessage);
+            ParseResults(response, ref responseLicense, ref errorMessage);
 
             // Any Error status counts as revoked, including unreachable server or a missing key,
             // so a false result means only that no error came back.
-            return responseLicense.GetReturnStatus() == ReturnStatus.Error;
+            return responseLicense.Status == ReturnStatus.Error;
         }
 
         /// <summary>
@@ -204,15 +204,15 @@ namespace DorveTo
 
             IsLicenseKeyValid(webServiceUrl, activationKey, out response);
 
-            var responseLicense = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo responseLicense = new LicenseInfo();
 
-            ResponseResultParser.ParseLicenseInfo(this, response, ref responseLicense, ref errorMessage);
+            ParseResults(response, ref responseLicense, ref errorMessage);
 
             // The error code is read even on success; callers should check the returned flag
             // before treating errorCode as meaningful.
-            errorCode = responseLicense.GetErrorCode();
+            errorCode = responseLicense.ServerErrorCode;
 
-            return responseLicense.GetReturnStatus() == ReturnStatus.Error;
+            return responseLicense.Status == ReturnStatus.Error;
         }
 
         /// <summary>
@@ -225,9 +225,9 @@ namespace DorveTo
         /// <returns>True if a valid license existed, otherwise false</returns>
         public bool IsLicenseKeyActivated(string webServiceUrl, string activationKey, string computerID, out string errorMsg)
         {
-            ServiceSessionGuard.BeginLicenseCall(this);
+            DisplayNagDialog();
 
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            ActivateWithWebService(webServiceUrl);
 
             var response = string.Empty;
 
@@ -235,26 +235,26 @@ namespace DorveTo
             {
                 // A blank key returns false with the missing argument message and never contacts
                 // the server.
-                if (StringChecks.IsNullOrWhiteSpace(activationKey))
+                if (string.IsNullOrWhiteSpace(activationKey))
                 {
-                    errorMsg = CommonLicenseMessages.MissingArgumentMessage();
+                    errorMsg = Resources.QlmMsg_ConfigActivationKeyEmpty;
                     return false;
                 }
 
-                var enclicenseKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var enclicenseKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
-                    response = QlmWebServiceSecureUtils.IsLicenseKeyActivated(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), enclicenseKey, computerID);
+                if (UseNetCoreServer(webServiceUrl))
+                    response = QlmLicenseWebServiceExtensions.IsLicenseKeyActivated(this, GetWebServiceUrl(webServiceUrl), enclicenseKey, computerID);
                 else
                 {
-                    var service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     response = service.IsLicenseKeyActivatedAsync(QlmWebServiceUtils.soapExtension, enclicenseKey, computerID).Result.response;
                 }
             }
             catch (WebException ex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             /*verify response answer*/
@@ -274,28 +274,28 @@ namespace DorveTo
         {
             var xmlEncResponse = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
+            DisplayNagDialog();
 
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // No blank key check here, unlike the validity and activation checks; an empty key
                 // is encoded and sent as is.
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
-                    xmlEncResponse = QlmWebServiceSecureUtils.GetRemainingActivations(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey);
+                if (UseNetCoreServer(webServiceUrl))
+                    xmlEncResponse = QlmLicenseWebServiceExtensions.GetRemainingActivations(this, GetWebServiceUrl(webServiceUrl), encryptedKey);
                 else
                 {
-                    var service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     xmlEncResponse = service.GetRemainingActivationsAsync(QlmWebServiceUtils.soapExtension, encryptedKey).Result.response;
                 }
             }
             catch (WebException ex)
             {
-                xmlEncResponse = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                xmlEncResponse = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             // -1 is returned when the response cannot be read, keeping it distinct from a real
@@ -338,6 +338,69 @@ namespace DorveTo
         }
 
         /// <summary>
+        ///     Sends an action on one license (RevokeLicense) to the server as the web method of that
+        ///     name, with the key encrypted with the admin key.
+        /// </summary>
+        /// <returns><c>true</c> if the server's reply parses as success, otherwise <c>false</c></returns>
+        private bool WebServiceCall(string webServiceUrl, string activationKey, string action, out string response)
+        {
+            response = string.Empty;
+
+            DisplayNagDialog();
+
+            ActivateWithWebService(webServiceUrl);
+
+            try
+            {
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
+
+                response = QlmLicenseWebServiceExtensions.InvokeWebService(this, GetWebServiceUrl(webServiceUrl), action, ("eActivationKey", encryptedKey));
+            }
+            catch (WebException ex)
+            {
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
+            }
+
+            ILicenseInfo responseLicense = new LicenseInfo();
+
+            var strMessage = string.Empty;
+
+            return ParseResults(response, ref responseLicense, ref strMessage);
+        }
+
+        /// <summary>
+        ///     Reads one element of a server reply (under its QuickLicenseManager root) as <typeparamref name="T"/>.
+        /// </summary>
+        /// <returns>
+        ///     The element's value; <paramref name="defaultValue"/> when the reply fails ParseResults, lacks the
+        ///     element or holds a value that does not convert. errorMessage is the text ParseResults reads.
+        /// </returns>
+        private T GetResponseValue<T>(string response, string elementName, T defaultValue, out string errorMessage)
+        {
+            errorMessage = string.Empty;
+
+            ILicenseInfo responseLicense = new LicenseInfo();
+
+            if (!ParseResults(response, ref responseLicense, ref errorMessage))
+                return defaultValue;
+
+            try
+            {
+                var xmldoc = new XmlDocument { XmlResolver = null };
+
+                xmldoc.LoadXml(response);
+
+                var xmlnode = xmldoc.SelectSingleNode("QuickLicenseManager/" + elementName);
+
+                return xmlnode == null ? defaultValue : (T)Convert.ChangeType(xmlnode.InnerText, typeof(T), CultureInfo.InvariantCulture);
+            }
+            catch (Exception)
+            {
+                return defaultValue;
+            }
+        }
+
+        /// <summary>
         ///     Configure the <see cref="BasicHttpBinding" />
         /// </summary>
         /// <param name="https">If we are going to use HTTPS (secured connection)</param>
@@ -367,8 +430,8 @@ namespace DorveTo
 
             // WebServiceTimeout is compared in milliseconds, so a setting of 3,600,000 gives a 60
             // minute timeout, while 60,000 still yields 30 minutes.
-            if (WebServiceTimeout > timespan)
-                timespan = WebServiceTimeout;
+            if (wsUtils.WebServiceTimeout > timespan)
+                timespan = wsUtils.WebServiceTimeout;
 
             basicHttpBinding.SendTimeout = TimeSpan.FromMilliseconds(timespan);
             basicHttpBinding.ReceiveTimeout = TimeSpan.FromMilliseconds(timespan);

@@ -14,8 +14,10 @@ using System.Xml; // for XmlDocument()
 using System.Web; // for HttpUtility
 using System.Xml.Serialization; // For XmlInclude
 using System.Security.Principal;
+using System.Runtime.InteropServices;
 
 using DorveTo.QlmWebService;
+using DorveTo.QlmAspService;
 using QlmAspService = DorveTo.QlmWebService;
 
 
@@ -56,23 +58,21 @@ namespace DorveTo
 
         internal QlmService CreateServiceWithEndpoint(string webServiceUrl, string guid, bool enableSoapExtension)
         {
-            string serviceUrl = ResolveServiceUrl(webServiceUrl);
+            string serviceUrl = GetWebServiceUrl(webServiceUrl);
             var endpointAddress = new EndpointAddress(serviceUrl);
             // The endpoint is treated as secure only when the resolved URL starts with the
             // resolved scheme prefix. The comparison is lower-cased, so mixed-case URLs still
             // match.
             bool isSecure = serviceUrl.ToLowerInvariant().StartsWith(StringResolver.GetErrorMessage(48442));
 
-            var client = new QlmService(CreateBinding(isSecure), endpointAddress);
+            var client = new QlmService(ConfigBinding(isSecure), endpointAddress);
 
             //
             // add the custom behavior to the endpoint
             //
             client.Endpoint.EndpointBehaviors.Add(new WSEndPointMessageBehavior());
 
-            // The extension is attached with the proxy configuration passed in by the caller.
-            // Callers in this file pass GetProxyConfig() through the guid parameter.
-            wsUtils.AttachSoapExtension(client, GetProxyConfig(), enableSoapExtension);
+            wsUtils.AttachSoapExtension(client, guid, enableSoapExtension);
 
             // The simulated failure is thrown only after the client has been fully built, so its
             // configuration code still runs in tests.
@@ -99,13 +99,13 @@ namespace DorveTo
             serverDate = DateTime.MinValue;
             response = string.Empty;
 
-            BeginLicenseCall();
+            DisplayNagDialog();
 
             // The connectivity pre-check runs only when enabled. When it fails, the method returns
             // false before any URL is contacted, with response set by IsOnline.
-            if (CheckConnectivity)
+            if (EnableFastPing)
             {
-                if (!IsOnline(ref response))
+                if (!PingServer(out response))
                 {
                     return false;
                 }
@@ -113,15 +113,15 @@ namespace DorveTo
 
             try
             {
-                // The native HTTP path is used for URLs that IsValidServiceUrl accepts; every
+                // The native HTTP path is used for URLs that UseNetCoreServer accepts; every
                 // other URL goes through the WCF SOAP client.
-                if (IsValidServiceUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = WSPing(ResolveServiceUrl(webServiceUrl));
+                    response = QlmLicenseWebServiceExtensions.Ping(this, GetWebServiceUrl(webServiceUrl));
                 }
                 else
                 {
-                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     response = wsProxy.PingAsync(QlmWebServiceUtils.soapExtension).Result.results;
                 }
             }
@@ -130,7 +130,7 @@ namespace DorveTo
                 // A WebException does not end the method. The built error text is parsed below
                 // like a normal reply, and ParseLicenseInfo decides whether it counts as
                 // connected.
-                response = BuildWebErrorMessage(GetErrorContext(),
+                response = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl, true);
             }
             catch (Exception ex)
@@ -141,13 +141,13 @@ namespace DorveTo
                 return false;
             }
 
-            serverInfo = new QlmLicenseInfo();
+            serverInfo = new LicenseInfo();
             results = string.Empty;
             // On success, response is replaced by the parsed results text rather than the raw
             // server reply.
-            isConnected = ParseLicenseInfo(response, ref serverInfo, ref results);
+            isConnected = ParseResults(response, ref serverInfo, ref results);
 
-            serverDate = serverInfo.ServerDateUtc;
+            serverDate = serverInfo.ServerDate;
             response = results;
 
             return isConnected;
@@ -163,9 +163,9 @@ namespace DorveTo
 
             try
             {
-                if (IsValidServiceUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = GetWebServiceVersion(ResolveServiceUrl(webServiceUrl));
+                    response = QlmLicenseWebServiceExtensions.TestUrl(this, GetWebServiceUrl(webServiceUrl));
 
                     // Only the native path sets isConnected. The SOAP path fills response but
                     // always returns false unless an exception handler changes it.
@@ -173,13 +173,13 @@ namespace DorveTo
                 }
                 else
                 {
-                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     response = wsProxy.GetWebServiceVersionAsync().Result;
                 }
             }
             catch (WebException webex)
             {
-                response = BuildWebErrorMessage(GetErrorContext(),
+                response = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl);
             }
             catch (Exception ex)
@@ -201,22 +201,22 @@ namespace DorveTo
 
             returnResults = string.Empty;
 
-            BeginLicenseCall();
-            EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // The operation name is encoded with the computer key, while the product calls
                 // below use the service key.
-                encryptedMsg = wsUtils.EncodeActivationKey(operation, wsUtils.GetComputerKey(), encryptionEncoding);
+                encryptedMsg = wsUtils.EncryptArguments(operation, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (IsValidServiceUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    returnResults = WSIsOperationEnabled(ResolveServiceUrl(webServiceUrl), encryptedMsg);
+                    returnResults = QlmLicenseWebServiceExtensions.IsOperationEnabled(this, GetWebServiceUrl(webServiceUrl), encryptedMsg);
                 }
                 else
                 {
-                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     returnResults = wsProxy.IsOperationEnabledAsync(QlmWebServiceUtils.soapExtension, encryptedMsg).Result.response;
                 }
             }
@@ -225,13 +225,13 @@ namespace DorveTo
             {
                 // Only WebException is caught here. Any other failure, including an
                 // AggregateException from the SOAP path, leaves this method uncaught.
-                returnResults = BuildWebErrorMessage(GetErrorContext(),
+                returnResults = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl);
             }
 
             results = String.Empty;
-            serverInfo = new QlmLicenseInfo();
-            noExceptions = ParseLicenseInfo(returnResults, ref serverInfo, ref results);
+            serverInfo = new LicenseInfo();
+            noExceptions = ParseResults(returnResults, ref serverInfo, ref results);
 
             // ParseLicenseInfo's result is returned as is; a WebException still reaches this
             // parse, with the built error message as its input, so the server's reply decides the
@@ -257,8 +257,8 @@ namespace DorveTo
 
             response = string.Empty;
 
-            BeginLicenseCall();
-            EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             responseEncrypted = string.Empty;
             // This reset happens after EnsureConnected, so if that call throws, the caller's
@@ -268,15 +268,15 @@ namespace DorveTo
             try
             {
                 // The method name is sent encoded with the service key, not as plain text.
-                methodName = wsUtils.EncodeActivationKey(QlmProductInfo.DownloadProductsMethod, wsUtils.GetServiceKey(), encryptionEncoding);
+                methodName = wsUtils.EncryptArguments(QlmProductInfo.DownloadProductsMethod, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (IsValidServiceUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = WSDownloadProducts(ResolveServiceUrl(webServiceUrl), methodName, ref serverDate, ref responseEncrypted);
+                    response = QlmLicenseWebServiceExtensions.DownloadProducts(this, GetWebServiceUrl(webServiceUrl), methodName, ref serverDate, ref responseEncrypted);
                 }
                 else
                 {
-                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    wsProxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     // serverDate was reset to MinValue above, so the request always carries
                     // MinValue and an empty eDataSet. The server's values come back in the
                     // response.
@@ -289,7 +289,7 @@ namespace DorveTo
             }
             catch (WebException webex)
             {
-                response = BuildWebErrorMessage(GetErrorContext(),
+                response = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl);
             }
             // Decryption runs even after a failed download. In that case responseEncrypted is
@@ -298,7 +298,7 @@ namespace DorveTo
             {
                 lastProductUpdate = string.Empty;
 
-                wsUtils.WSDecryptResponseString(responseEncrypted, wsUtils.GetServiceKey(), encryptionEncoding, ref dataSet, ref lastProductUpdate);
+                wsUtils.DecryptDataSet(responseEncrypted, wsUtils.AdminEncryptionKey, encryptionEncoding, ref dataSet, ref lastProductUpdate);
 
                 // If decryption yields nothing, the raw payload is handed back as the dataset, so
                 // callers may receive the still-encoded text.
@@ -309,7 +309,7 @@ namespace DorveTo
             }
             catch (WebException webex)
             {
-                response = BuildWebErrorMessage(GetErrorContext(),
+                response = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl);
             }
         }
@@ -350,24 +350,24 @@ namespace DorveTo
 
             response = String.Empty;
 
-            BeginLicenseCall();
-            EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // The encoded name of the executing assembly's file is sent as the first argument
                 // of the upload.
-                var callerExecutable = CommandTextBuilder.Build(QlmLicenseUtils.PathGetFileName(Assembly.GetExecutingAssembly().Location));
+                var callerExecutable = System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location);
 
-                responseEncrypted = wsUtils.EncodeActivationKey(callerExecutable, wsUtils.GetServiceKey(), encryptionEncoding);
+                responseEncrypted = wsUtils.EncryptArguments(callerExecutable, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (IsValidServiceUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = WSUploadProducts(ResolveServiceUrl(webServiceUrl), responseEncrypted, productsXml, updatedUtcDate, overwrite);
+                    response = QlmLicenseWebServiceExtensions.UploadProductsEx2(this, GetWebServiceUrl(webServiceUrl), responseEncrypted, productsXml, updatedUtcDate, overwrite);
                 }
                 else
                 {
-                    QlmService proxy = CreateServiceWithEndpoint(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    QlmService proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     try
                     {
                         response = proxy.UploadProductsAsync(QlmWebServiceUtils.soapExtension, responseEncrypted, productsXml, updatedUtcDate, overwrite).Result.result;
@@ -378,7 +378,7 @@ namespace DorveTo
                         // in an AggregateException rather than as a WebException. Only this error
                         // code triggers the retry; any other code leaves response empty and the
                         // method then parses an empty reply.
-                        errCode = GetExceptionErrorCode(aggex);
+                        errCode = Marshal.GetHRForException(aggex);
                         //
                         // hack for SOAP rc3_. This SOAP package does not understand the new [ignoreOverwrite] parameter.
                         // It will throw the following error code : '-2146233088'.
@@ -396,15 +396,15 @@ namespace DorveTo
             }
             catch (WebException webex)
             {
-                response = BuildWebErrorMessage(GetErrorContext(),
+                response = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl);
             }
 
-            serverInfo = new QlmLicenseInfo();
+            serverInfo = new LicenseInfo();
             results = String.Empty;
             // The result depends only on parsing the response text. An empty response, left by an
             // unrecognised aggregate error code, goes through the same parse.
-            success = ParseLicenseInfo(response, ref serverInfo, ref results);
+            success = ParseResults(response, ref serverInfo, ref results);
 
             return success;
         }
@@ -429,22 +429,22 @@ namespace DorveTo
             result = String.Empty;
             errorMessage = String.Empty;
 
-            BeginLicenseCall();
-            EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // The version XML is encoded with the service key before it is sent, whichever
                 // transport is used.
-                responseEncrypted = wsUtils.EncodeActivationKey(xmlVersionInformation, wsUtils.GetServiceKey(), encryptionEncoding);
+                responseEncrypted = wsUtils.EncryptArguments(xmlVersionInformation, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (IsValidServiceUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    result = WSUpdateProductLatestVersionInformation(ResolveServiceUrl(webServiceUrl), responseEncrypted, productID, majorVersion, minorVersion);
+                    result = QlmLicenseWebServiceExtensions.UpdateProductLatestVersionInformation(this, GetWebServiceUrl(webServiceUrl), responseEncrypted, productID, majorVersion, minorVersion);
                 }
                 else
                 {
-                    var wsProxy = CreateServiceWithEndpoint(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    var wsProxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     var response = wsProxy.UpdateProductLatestVersionInformationAsync(QlmWebServiceUtils.soapExtension, responseEncrypted, productID, majorVersion, minorVersion).Result;
 
                     result = response.result;
@@ -452,17 +452,29 @@ namespace DorveTo
             }
             catch (WebException webex)
             {
-                result = BuildWebErrorMessage(GetErrorContext(),
+                result = ConstructErrorResponse(Resources.tcc,
                     webex, webServiceUrl);
             }
 
-            serverInfo = new QlmLicenseInfo();
+            serverInfo = new LicenseInfo();
             // Parse errors or results are written straight into errorMessage, so errorMessage can
             // be non-empty even when the method returns true.
-            success = ParseLicenseInfo(result, ref serverInfo, ref errorMessage);
+            success = ParseResults(result, ref serverInfo, ref errorMessage);
 
             return success ? true : false;
         }
         #endregion
+    }
+
+    /// <summary>
+    /// The endpoint behaviour CreateServiceWithEndpoint attaches to every client. Its callers give
+    /// it no work beyond being attached: the header travels as an argument of each operation.
+    /// </summary>
+    internal class WSEndPointMessageBehavior : IEndpointBehavior
+    {
+        public void AddBindingParameters(ServiceEndpoint endpoint, System.ServiceModel.Channels.BindingParameterCollection bindingParameters) { }
+        public void ApplyClientBehavior(ServiceEndpoint endpoint, System.ServiceModel.Dispatcher.ClientRuntime clientRuntime) { }
+        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, System.ServiceModel.Dispatcher.EndpointDispatcher endpointDispatcher) { }
+        public void Validate(ServiceEndpoint endpoint) { }
     }
 }

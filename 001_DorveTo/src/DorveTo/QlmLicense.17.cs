@@ -4,7 +4,6 @@ using System.Text;
 using System.Reflection;
 using System.Web;
 
-using IsUtils;
 using QlmIO;
 using DorveTo.QlmWebService;
 
@@ -19,28 +18,28 @@ namespace DorveTo
 
             // Both setup calls run before the try. Failures here are not turned into a response
             // string and reach the caller.
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 QlmAspService.DownloadAffiliatesRequest request;
                 QlmAspService.DownloadAffiliatesResponse retval;
 
-                String inValue = XmlEncryptor.EncodeActivationKey(wsUtils, StringResolver.GetErrorMessage(48223), ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                String inValue = wsUtils.EncryptArguments(StringResolver.GetErrorMessage(48223), wsUtils.AdminEncryptionKey, encryptionEncoding);
 
                 // A URL accepted here is fetched through the downloader with ref parameters.
                 // Otherwise a SOAP client is used, which returns the same three values in its
                 // response object.
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = AffiliatesDownloader.DownloadFromUrl(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), inValue, ref lastAffiliateUpdate, ref dataSetOut);
+                    response = QlmLicenseWebServiceExtensions.DownloadAffiliates(this, GetWebServiceUrl(webServiceUrl), inValue, ref lastAffiliateUpdate, ref dataSetOut);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    request = SoapExtension.CreateDownloadAffiliatesRequest(QlmWebServiceUtils.soapExtension, inValue, lastAffiliateUpdate, dataSetOut);
-                    retval = service.DownloadAffiliates(request);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    request = new QlmAspService.DownloadAffiliatesRequest(QlmWebServiceUtils.soapExtension, inValue, lastAffiliateUpdate, dataSetOut);
+                    retval = service.DownloadAffiliatesAsync(request).Result;
                     dataSetOut = retval.eDataSet;
                     // The server's timestamp replaces the caller's, so the next call asks only for
                     // changes after it.
@@ -50,14 +49,14 @@ namespace DorveTo
             }
             catch (System.Net.WebException exception)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exception, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exception, webServiceUrl);
             }
 
             String errorMessage = String.Empty;
             // This runs after the try and after WebException handling, so it also runs when the
             // call failed. dataSetOut then still holds String.Empty. Any exception that is not a
             // WebException skips this step and leaves the method.
-            DataSetWriter.DecryptDataSet(wsUtils, dataSetOut, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding, ref dataSet, ref errorMessage);
+            wsUtils.DecryptDataSet(dataSetOut, wsUtils.AdminEncryptionKey, encryptionEncoding, ref dataSet, ref errorMessage);
         }
 
 
@@ -66,38 +65,38 @@ namespace DorveTo
             String dataSetOut = String.Empty;
             response = String.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 QlmAspService.GetUserGroupRequest request;
                 QlmAspService.GetUserGroupResponse retval;
 
-                String inValue = XmlEncryptor.EncodeActivationKey(wsUtils, userGroup, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                String inValue = wsUtils.EncryptArguments(userGroup, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = UserGroupDownloader.DownloadFromUrl(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), inValue, ref dataSetOut);
+                    response = QlmLicenseWebServiceExtensions.GetUserGroup(this, GetWebServiceUrl(webServiceUrl), inValue, ref dataSetOut);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    request = SoapExtension.CreateGetUserGroupRequest(QlmWebServiceUtils.soapExtension, inValue, dataSetOut);
-                    retval = service.GetUserGroup(request);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    request = new QlmAspService.GetUserGroupRequest(QlmWebServiceUtils.soapExtension, inValue, dataSetOut);
+                    retval = service.GetUserGroupAsync(request).Result;
                     dataSetOut = retval.eDataSet;
                     response = retval.result;
                 }
             }
             catch (System.Net.WebException exception)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exception, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exception, webServiceUrl);
             }
 
             String errorMessage = String.Empty;
             // Runs even after a WebException, when dataSetOut is still empty. errorMessage from
             // decryption is discarded, so only response reports failure.
-            DataSetWriter.DecryptDataSet(wsUtils, dataSetOut, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding, ref dataSet, ref errorMessage);
+            wsUtils.DecryptDataSet(dataSetOut, wsUtils.AdminEncryptionKey, encryptionEncoding, ref dataSet, ref errorMessage);
         }
 
 
@@ -106,28 +105,28 @@ namespace DorveTo
             String dataSetOut = String.Empty;
             response = String.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 QlmAspService.DownloadComputerPropertiesRequest request;
                 QlmAspService.DownloadComputerPropertiesResponse retval;
 
-                String inValue = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                String inValue = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = ComputerPropertiesDownloader.DownloadFromUrl(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), inValue, ref dataSetOut);
+                    response = QlmLicenseWebServiceExtensions.DownloadComputerProperties(this, GetWebServiceUrl(webServiceUrl), inValue, ref dataSetOut);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    request = SoapExtension.CreateDownloadComputerPropertiesRequest(QlmWebServiceUtils.soapExtension, inValue, dataSetOut);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    request = new QlmAspService.DownloadComputerPropertiesRequest(QlmWebServiceUtils.soapExtension, inValue, dataSetOut);
 
                     try
                     {
-                        retval = service.DownloadComputerProperties(request);
+                        retval = service.DownloadComputerPropertiesAsync(request).Result;
                         dataSetOut = retval.eDataSet;
                         response = retval.result;
                     }
@@ -140,7 +139,7 @@ namespace DorveTo
 
                         if (isGeneralException)
                         {
-                            response = HelpGenerator.GetStoreExceptionMessage("", exception);
+                            response = ConstructErrorMessage("", exception);
                         }
                         else
                         {
@@ -154,13 +153,13 @@ namespace DorveTo
             }
             catch (System.Net.WebException exception)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exception, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exception, webServiceUrl);
             }
 
             String errorMessage = String.Empty;
             // Decryption happens after the AggregateException is handled as well, again with an
             // empty dataSetOut.
-            DataSetWriter.DecryptDataSet(wsUtils, dataSetOut, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding, ref dataSet, ref errorMessage);
+            wsUtils.DecryptDataSet(dataSetOut, wsUtils.AdminEncryptionKey, encryptionEncoding, ref dataSet, ref errorMessage);
         }
 
 
@@ -170,7 +169,7 @@ namespace DorveTo
             // The path is normalized before the directory is taken from it. A bare file name has
             // no directory part, so it is placed next to the executing assembly. For example,
             // "lic.xml" becomes "<assembly folder>\lic.xml".
-            path = SelfHolder127.NormalizePath(path);
+            path = Environment.ExpandEnvironmentVariables(path);
             String location = System.IO.Path.GetDirectoryName(path);
 
             if (String.IsNullOrWhiteSpace(location))
@@ -196,7 +195,7 @@ namespace DorveTo
                 catch (Exception exception)
                 {
                     String message = String.Format(StringResolver.GetErrorMessage(48246), location, exception.ToString());
-                    SelfHolder573.LogEvent(Diagnostics.EventLogSeverity.Error,
+                    LogEvent((int)System.Diagnostics.EventLogEntryType.Error,
                         730, StringResolver.GetErrorMessage(48140), message);
                 }
             }
@@ -215,27 +214,27 @@ namespace DorveTo
             errorMessage = String.Empty;
 
             // A failed download returns false with errorMessage left empty.
-            bool status = DownloadLicenseFileString(webServiceUrl, ak, String.Empty, computerID, ref licenseFileXmlText);
+            bool status = GetLicenseFile(webServiceUrl, ak, String.Empty, computerID, out licenseFileXmlText);
 
             if (status == false)
             {
                 return false;
             }
 
-            EStoreKeysTo location = StoreKeyScopeProvider.GetStoreKeysLocation(this);
+            EStoreKeysTo location = StoreKeysLocation;
 
-            QlmEncryptionAlgorigthm encryptionAlgorigthm = QlmEncryptionAlgorithm;
+            QlmEncryptionAlgorigthm encryptionAlgorigthm = EncryptionAlgorithm;
 
             try
             {
-                // With no AppDataFolder set, the license goes to the key store instead of a file.
+                // With no LicenseFilePath set, the license goes to the key store instead of a file.
                 // The store result is returned directly and the file branch is skipped.
-                if (String.IsNullOrWhiteSpace(AppDataFolder))
+                if (String.IsNullOrWhiteSpace(LicenseFilePath))
                 {
-                    return DownloadLicenseFileStringToStore(licenseFileXmlText, StringResolver.GetErrorMessage(48174), 0, ref storeExists, ref storeUpdated, ref errorMessage);
+                    return StoreCookie(licenseFileXmlText, StringResolver.GetErrorMessage(48174), 0, out storeExists, out storeUpdated, out errorMessage);
                 }
 
-                String fileName = PrepareFolderPath(AppDataFolder, createFolder: true);
+                String fileName = PrepareFolderPath(LicenseFilePath, createFolder: true);
 
                 try
                 {
@@ -269,12 +268,12 @@ namespace DorveTo
 
             // retVal is filled by the download and parsed for license info. The XML text itself is
             // written only if parsing succeeds.
-            String licenseFileXmlText = DownloadProductFile(webServiceUrl, ak, ref retVal);
-            ILicenseInfo licenseInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            String licenseFileXmlText = GetProductProperties(webServiceUrl, ak, out retVal);
+            ILicenseInfo licenseInfo = new LicenseInfo();
             String version = String.Empty;
 
             // A parse failure returns false without setting errorMessage.
-            Boolean status = ResponseResultParser.ParseLicenseInfo(this, retVal, ref licenseInfo, ref version);
+            Boolean status = ParseResults(retVal, ref licenseInfo, ref version);
             if (status == false)
             {
                 return false;
@@ -283,14 +282,14 @@ namespace DorveTo
 
             try
             {
-                // Same storage rule as license files: the key store when AppDataFolder is blank,
+                // Same storage rule as license files: the key store when ProductPropertiesFilePath is blank,
                 // otherwise a file at that path.
-                if (String.IsNullOrWhiteSpace(AppDataFolder))
+                if (String.IsNullOrWhiteSpace(ProductPropertiesFilePath))
                 {
-                    return DownloadLicenseFileStringToStore(licenseFileXmlText, StringResolver.GetErrorMessage(46071), 0, ref storeExists, ref storeUpdated, ref errorMessage);
+                    return StoreCookie(licenseFileXmlText, StringResolver.GetErrorMessage(46071), 0, out storeExists, out storeUpdated, out errorMessage);
                 }
 
-                String fileName = PrepareFolderPath(AppDataFolder, createFolder: true);
+                String fileName = PrepareFolderPath(ProductPropertiesFilePath, createFolder: true);
 
                 try
                 {
@@ -356,7 +355,7 @@ namespace DorveTo
 
             // Decoding is delegated entirely to the decoder; this method adds no checks of its
             // own.
-            result = XmlResponseDecoder.Decode(xmlText);
+            result = HttpUtility.HtmlDecode(xmlText);
             return result;
         }
 
@@ -366,25 +365,25 @@ namespace DorveTo
             string dataSetOut = String.Empty;
             response = String.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                string inValue = XmlEncryptor.EncodeActivationKey(wsUtils, StringResolver.GetErrorMessage(46005), ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                string inValue = wsUtils.EncryptArguments(StringResolver.GetErrorMessage(46005), wsUtils.AdminEncryptionKey, encryptionEncoding);
 
                 QlmAspService.DownloadOrganizationsRequest request;
                 QlmAspService.DownloadOrganizationsResponse retval;
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = OrganizationsDownloader.DownloadFromUrl(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), inValue, ref lastUpdate, ref dataSetOut);
+                    response = QlmLicenseWebServiceExtensions.DownloadOrganizations(this, GetWebServiceUrl(webServiceUrl), inValue, ref lastUpdate, ref dataSetOut);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    request = SoapExtension.CreateDownloadOrganizationsRequest(QlmWebServiceUtils.soapExtension, inValue, lastUpdate, dataSetOut);
-                    retval = service.DownloadOrganizations(request);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    request = new QlmAspService.DownloadOrganizationsRequest(QlmWebServiceUtils.soapExtension, inValue, lastUpdate, dataSetOut);
+                    retval = service.DownloadOrganizationsAsync(request).Result;
                     dataSetOut = retval.eDataSet;
                     // The server's timestamp replaces the caller's lastUpdate for the next
                     // incremental request.
@@ -394,18 +393,18 @@ namespace DorveTo
             }
             catch (System.Net.WebException exception)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), exception, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, exception, webServiceUrl);
             }
             catch (Exception exception)
             {
-                response = ErrorMessageBuilder.BuildUnexpectedErrorMessage(ErrorContextProvider.GetErrorContext(), exception, webServiceUrl);
+                response = ConstructConnectionErrorResponse(Resources.tcc, exception, webServiceUrl);
             }
 
             String errorMessage = String.Empty;
             // Unlike the other downloads, this one also catches every other exception into
             // response. Decryption is therefore always reached, even when dataSetOut was never
             // filled.
-            DataSetWriter.DecryptDataSet(wsUtils, dataSetOut, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding, ref dataSet, ref errorMessage);
+            wsUtils.DecryptDataSet(dataSetOut, wsUtils.AdminEncryptionKey, encryptionEncoding, ref dataSet, ref errorMessage);
         }
 
     }

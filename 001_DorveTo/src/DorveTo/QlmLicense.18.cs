@@ -36,39 +36,37 @@ namespace DorveTo
 
 			// Every method in this region opens with these two calls before any encryption or
 			// network access.
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 
 			// This runs outside the try, so an exception from encryption reaches the caller with
 			// response still empty.
-			encryptedMethodName = wsUtils.EncryptStringBase64(methodName, encryptionEncoding);
+			encryptedMethodName = wsUtils.EncryptArguments(methodName, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
 
 			try
 			{
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					// The admin path returns only a response string, so dataSet keeps the value
-					// the caller passed in.
-					response = QlmWebService.AdminDownloadUserAccounts(AdminWebServiceUrl(webServiceUrl), encryptedMethodName);
+					// The REST path fills dataSet by reference, as the SOAP path does below.
+					response = QlmLicenseWebServiceExtensions.DownloadUserAccounts(this, GetWebServiceUrl(webServiceUrl), encryptedMethodName, ref dataSet);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
-					downloadAccountsRequest = QlmService.CreateDownloadUserAccountsRequest(QlmWebServiceUtils.soapExtension, encryptedMethodName);
-					downloadAccountsResponse = QlmService.DownloadUserAccounts(webservice, downloadAccountsRequest);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					downloadAccountsRequest = new DorveTo.QlmAspService.DownloadUserAccountsRequest(QlmWebServiceUtils.soapExtension, encryptedMethodName);
+					downloadAccountsResponse = webservice.DownloadUserAccountsAsync(downloadAccountsRequest).Result;
 
 					response = downloadAccountsResponse.result;
-					// dataSet is assigned only on the SOAP path and only when the call returns
-					// without throwing.
+					// dataSet is assigned only when the call returns without throwing.
 					dataSet = downloadAccountsResponse.eDataSet;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 				// The early return leaves dataSet untouched; this method has no finally block and
 				// never parses the response as a success or failure.
 				return;
@@ -93,35 +91,35 @@ namespace DorveTo
 
 			response = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			try
 			{
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
 					// The user value is sent unencrypted on both paths, unlike the other lookups
 					// in this class.
-					response = QlmWebService.AdminGetVendorID(AdminWebServiceUrl(webServiceUrl), user);
+					response = QlmLicenseWebServiceExtensions.GetVendorID(this, GetWebServiceUrl(webServiceUrl), user);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-					response = QlmService.GetVendorID(webservice, QlmWebServiceUtils.soapExtension, user).result;
+					response = webservice.GetVendorIDAsync(QlmWebServiceUtils.soapExtension, user).Result.result;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
 				// The finally block always parses the response, so an error text from
-				// WebExceptionStr goes through SetSuccessful and yields an empty vendor ID rather
-				// than an exception.
-				licenseInfo = new QlmLicenseInfo();
-				success = licenseInfo.SetSuccessful(response, ref vendorKey);
+				// ConstructErrorResponse goes through ParseResults and yields an empty vendor ID
+				// rather than an exception.
+				licenseInfo = new LicenseInfo();
+				success = ParseResults(response, ref licenseInfo, ref vendorKey);
 			}
 
 			// Callers get an empty string on any failure, so an empty result cannot be told apart
@@ -150,35 +148,35 @@ namespace DorveTo
 
 			response = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			try
 			{
-				// Order IDs use OrderIDEncryptionKey, while user data and legacy keys use
-				// UserKeyEncryptionKey; the server must decrypt each with the matching key.
-				encryptedOrderID = wsUtils.EncryptStringBase64(orderID, wsUtils.OrderIDEncryptionKey, encryptionEncoding);
+				// Order IDs use AdminEncryptionKey, while user data and legacy keys use
+				// CommunicationEncryptionKey; the server must decrypt each with the matching key.
+				encryptedOrderID = wsUtils.EncryptArguments(orderID, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmWebService.AdminGetActivationKeyFromOrderID(AdminWebServiceUrl(webServiceUrl), encryptedOrderID);
+					response = QlmLicenseWebServiceExtensions.GetActivationKeyFromOrder(this, GetWebServiceUrl(webServiceUrl), encryptedOrderID);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-					response = QlmService.GetActivationKeyFromOrderID(webservice, QlmWebServiceUtils.soapExtension, encryptedOrderID).response;
+					response = webservice.GetActivationKeyFromOrderAsync(QlmWebServiceUtils.soapExtension, encryptedOrderID).Result.response;
 				}
 
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
-				licenseInfo = new QlmLicenseInfo();
-				success = licenseInfo.SetSuccessful(response, ref responseData);
+				licenseInfo = new LicenseInfo();
+				success = ParseResults(response, ref licenseInfo, ref responseData);
 			}
 
 			return success ? responseData : string.Empty;
@@ -206,35 +204,35 @@ namespace DorveTo
 
 			response = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			try
 			{
 				// The same key as for legacy keys is used here, so both lookups share one
 				// server-side decryption path.
-				encryptedUserData = wsUtils.EncryptStringBase64(userData, wsUtils.UserKeyEncryptionKey, encryptionEncoding);
+				encryptedUserData = wsUtils.EncryptArguments(userData, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmWebService.AdminGetActivationKeyFromUserData(AdminWebServiceUrl(webServiceUrl), encryptedUserData);
+					response = QlmLicenseWebServiceExtensions.GetActivationKeyFromUserData(this, GetWebServiceUrl(webServiceUrl), encryptedUserData);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-					response = QlmService.GetActivationKeyFromUserData(webservice, QlmWebServiceUtils.soapExtension, encryptedUserData).response;
+					response = webservice.GetActivationKeyFromUserDataAsync(QlmWebServiceUtils.soapExtension, encryptedUserData).Result.response;
 				}
 
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
-				licenseInfo = new QlmLicenseInfo();
-				success = licenseInfo.SetSuccessful(response, ref responseData);
+				licenseInfo = new LicenseInfo();
+				success = ParseResults(response, ref licenseInfo, ref responseData);
 			}
 
 			return success ? responseData : string.Empty;
@@ -261,33 +259,33 @@ namespace DorveTo
 
 			response = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			try
 			{
-				encryptedLegacyKey = wsUtils.EncryptStringBase64(legacyKey, wsUtils.UserKeyEncryptionKey, encryptionEncoding);
+				encryptedLegacyKey = wsUtils.EncryptArguments(legacyKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmWebService.AdminGetActivationKeyFromLegacyKey(AdminWebServiceUrl(webServiceUrl), encryptedLegacyKey);
+					response = QlmLicenseWebServiceExtensions.GetActivationKeyFromLegacyKey(this, GetWebServiceUrl(webServiceUrl), encryptedLegacyKey);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-					response = QlmService.GetActivationKeyFromLegacyKey(webservice, QlmWebServiceUtils.soapExtension, encryptedLegacyKey).response;
+					response = webservice.GetActivationKeyFromLegacyKeyAsync(QlmWebServiceUtils.soapExtension, encryptedLegacyKey).Result.response;
 				}
 
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
-				licenseInfo = new QlmLicenseInfo();
-				success = licenseInfo.SetSuccessful(response, ref responseData);
+				licenseInfo = new LicenseInfo();
+				success = ParseResults(response, ref licenseInfo, ref responseData);
 			}
 
 			return success ? responseData : string.Empty;
@@ -312,8 +310,8 @@ namespace DorveTo
 
 			response = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			string encryptedMethodName;
 
@@ -322,37 +320,37 @@ namespace DorveTo
 				// Unlike DownloadUserAccounts, the encryption here sits inside the try, but only a
 				// WebException is caught, so other failures still propagate after the finally
 				// block.
-				encryptedMethodName = wsUtils.EncryptStringBase64(methodName, encryptionEncoding);
+				encryptedMethodName = wsUtils.EncryptArguments(methodName, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmWebService.AdminUsesAdminEncryption(AdminWebServiceUrl(webServiceUrl), encryptedMethodName);
+					response = QlmLicenseWebServiceExtensions.UsesAdminEncryption(this, GetWebServiceUrl(webServiceUrl), encryptedMethodName);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
 					// The reply field is named results here, not result or response as in the
 					// other calls.
-					response = QlmService.UsesAdminEncryption(webservice, QlmWebServiceUtils.soapExtension, encryptedMethodName).results;
+					response = webservice.UsesAdminEncryptionAsync(QlmWebServiceUtils.soapExtension, encryptedMethodName).Result.results;
 				}
 
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
-				licenseInfo = new QlmLicenseInfo();
+				licenseInfo = new LicenseInfo();
 				// resultsStr is only meaningful when success is true; otherwise it is ignored by
 				// the fallback below.
-				success = licenseInfo.SetSuccessful(response, ref resultsStr);
+				success = ParseResults(response, ref licenseInfo, ref resultsStr);
 			}
 
 			// If the reply cannot be parsed as a success, including a transport failure, the
 			// server is assumed to use admin encryption, so this returns true rather than false.
-			result = success ? DecodeUsesAdminEncryption(resultsStr) : true;
+			result = success ? licenseInfo.UsesAdminEncryption : true;
 
 			return result;
 		}
@@ -376,30 +374,30 @@ namespace DorveTo
 
 			response = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			string eProvidersXmlStr = string.Empty;
 
 			try
 			{
-				encryptedMethodName = wsUtils.EncryptStringBase64(methodName, encryptionEncoding);
+				encryptedMethodName = wsUtils.EncryptArguments(methodName, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
 					// The admin call fills eProvidersXmlStr by reference, so both branches leave
 					// encrypted XML in the same variable for the decryption below.
-					response = QlmWebService.AdminDownloadECommerceProviders(AdminWebServiceUrl(webServiceUrl), encryptedMethodName, ref eProvidersXmlStr);
+					response = QlmLicenseWebServiceExtensions.DownloadECommerceProviders(this, GetWebServiceUrl(webServiceUrl), encryptedMethodName, ref eProvidersXmlStr);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
 					// An empty string is passed as the initial provider XML; the server supplies
 					// the content in the response.
-					downloadRequest = QlmService.CreateDownloadECommerceProvidersRequest(QlmWebServiceUtils.soapExtension, encryptedMethodName, string.Empty);
+					downloadRequest = new DorveTo.QlmAspService.DownloadECommerceProvidersRequest(QlmWebServiceUtils.soapExtension, encryptedMethodName, string.Empty);
 
-					downloadResponse = QlmService.DownloadECommerceProviders(webservice, downloadRequest);
+					downloadResponse = webservice.DownloadECommerceProvidersAsync(downloadRequest).Result;
 
 					response = downloadResponse.result;
 					eProvidersXmlStr = downloadResponse.eProvidersXml;
@@ -407,7 +405,7 @@ namespace DorveTo
 			}
 			catch (WebException webEx)
 			{
-				response = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 				// Returning here skips decryption, so dataSet keeps its incoming value after a
 				// transport error.
 				return;
@@ -415,10 +413,10 @@ namespace DorveTo
 
 			string errorMsg = string.Empty;
 
-			// Decryption uses EncryptionKey, the same key UploadComputerProperties uses for its
+			// Decryption uses AdminEncryptionKey, the same key UploadComputerProperties uses for its
 			// payload. errorMsg is collected but not surfaced, so a decryption failure shows only
 			// through the content of dataSet.
-			wsUtils.DecryptStringBase64(eProvidersXmlStr, wsUtils.EncryptionKey, encryptionEncoding, ref dataSet, ref errorMsg);
+			wsUtils.DecryptDataSet(eProvidersXmlStr, wsUtils.AdminEncryptionKey, encryptionEncoding, ref dataSet, ref errorMsg);
 		}
 
 		/// <summary>
@@ -440,39 +438,38 @@ namespace DorveTo
 
 			output = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			try
 			{
-				// Affiliate XML is encrypted without an explicit key, the same way method names
-				// are, not with EncryptionKey.
-				string encryptedAffiliatesXml = wsUtils.EncryptStringBase64(affiliatesXml, encryptionEncoding);
+				// Affiliate XML is encrypted with the service key, the same way method names are.
+				string encryptedAffiliatesXml = wsUtils.EncryptArguments(affiliatesXml, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
 					// lastAffiliateUpdate is passed as a DateTime, not encrypted, on both paths.
-					logResponse = QlmWebService.AdminUploadAffiliates(AdminWebServiceUrl(webServiceUrl), encryptedAffiliatesXml, lastAffiliateUpdate);
+					logResponse = QlmLicenseWebServiceExtensions.UploadAffiliates(this, GetWebServiceUrl(webServiceUrl), encryptedAffiliatesXml, lastAffiliateUpdate);
 				}
 				else
 				{
-					webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-					logResponse = QlmService.UploadAffiliates(webservice, QlmWebServiceUtils.soapExtension, encryptedAffiliatesXml, lastAffiliateUpdate).result;
+					logResponse = webservice.UploadAffiliatesAsync(QlmWebServiceUtils.soapExtension, encryptedAffiliatesXml, lastAffiliateUpdate).Result.result;
 				}
 			}
 			catch (WebException webEx)
 			{
-				logResponse = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				logResponse = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
-				licenseInfo = new QlmLicenseInfo();
-				success = licenseInfo.SetSuccessful(logResponse, ref output);
+				licenseInfo = new LicenseInfo();
+				success = ParseResults(logResponse, ref licenseInfo, ref output);
 			}
 
 
-			// The result mirrors SetSuccessful; output holds the parsed server text, or the error
+			// The result mirrors ParseResults; output holds the parsed server text, or the error
 			// text on failure.
 			return success ? true : false;
 
@@ -495,23 +492,23 @@ namespace DorveTo
 
 			message = string.Empty;
 
-			ServiceSessionGuard.BeginLicenseCall(this);
-			MakeWebServicesReady(webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 
 			try
 			{
-				string encryptedPropertiesXml = wsUtils.EncryptStringBase64(propertiesXml, wsUtils.EncryptionKey, encryptionEncoding);
+				string encryptedPropertiesXml = wsUtils.EncryptArguments(propertiesXml, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-				if (UsesAdminEncryption(webServiceUrl))
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					logResponse = QlmWebService.AdminUploadComputerProperties(AdminWebServiceUrl(webServiceUrl), encryptedPropertiesXml);
+					logResponse = QlmLicenseWebServiceExtensions.UploadComputerProperties(this, GetWebServiceUrl(webServiceUrl), encryptedPropertiesXml);
 				}
 				else
 				{
-					var webservice = WebServiceNoSoap(webServiceUrl, DefaultTimeout(), enableSoapExtension);
+					var webservice = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 					try
 					{
-						logResponse = QlmService.UploadComputerProperties(webservice, QlmWebServiceUtils.soapExtension, encryptedPropertiesXml).result;
+						logResponse = webservice.UploadComputerPropertiesAsync(QlmWebServiceUtils.soapExtension, encryptedPropertiesXml).Result.result;
 					}
 					catch (AggregateException ae)
 					{
@@ -529,14 +526,14 @@ namespace DorveTo
 			}
 			catch (WebException webEx)
 			{
-				logResponse = WebExceptionStr(new System.Diagnostics.StackTrace(), webEx, webServiceUrl);
+				logResponse = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			finally
 			{
 				// This runs on every path, including the rethrow above, so message is filled
 				// before any exception propagates.
-				licenseInfo = new QlmLicenseInfo();
-				success = licenseInfo.SetSuccessful(logResponse, ref message);
+				licenseInfo = new LicenseInfo();
+				success = ParseResults(logResponse, ref licenseInfo, ref message);
 			}
 
 

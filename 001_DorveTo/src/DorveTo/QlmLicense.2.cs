@@ -22,15 +22,15 @@ namespace DorveTo
             // recorded on the network manager first.
             if (string.IsNullOrEmpty(licenseKey))
             {
-                LicenseManagerWriter.SetErrorCode(netLicenseMgr, 8);
-                returnResult = QlmLicenseErrorStrings.Error_InvalidLicenseKey;
+                netLicenseMgr.SetLicenseStatus(8);
+                returnResult = Resources.License_NotValid;
             }
             else
             {
                 string qlmErrorDecr = string.Empty;
                 // The integrity check runs only when validateIntegrity is set. On failure its own
                 // description is returned and the server is never contacted.
-                if (validateIntegrity && QlmValidateIntegrityError(ref qlmErrorDecr) == false)
+                if (validateIntegrity && ValidateIntegrity(ref qlmErrorDecr) == false)
                 {
                     returnResult = qlmErrorDecr;
                 }
@@ -40,7 +40,7 @@ namespace DorveTo
 
                     // Without a detected license server the key is reported invalid; a local check
                     // is never tried on this path.
-                    bool bFound = QlmIsNetLicServerDetected();
+                    bool bFound = productDefinedWithDotNetLib;
 
                     if (bFound)
                     {
@@ -54,9 +54,9 @@ namespace DorveTo
                             // The local fallback is tried only when the network check fails,
                             // backward compatibility is on and the compatibility check returns
                             // false. Otherwise the network result stands.
-                            if (backwardCompatible && LicenseCompatibilityChecker.Check(this) == false)
+                            if (backwardCompatible && debugMode == false)
                             {
-                                bErrorCode = QlmValidateLicenseLocally();
+                                bErrorCode = netLicenseMgr.IsValid();
                             }
                         }
 
@@ -70,7 +70,7 @@ namespace DorveTo
                     }
                     else
                     {
-                        returnResult = QlmLicenseErrorStrings.Error_InvalidLicenseKey;
+                        returnResult = Resources.License_NotValid;
                     }
                 }
             }
@@ -89,7 +89,7 @@ namespace DorveTo
 
             string temp;
             // Only whether the read succeeds matters here; the value read into temp is not used.
-            bool fOK = QlmLicGetValidateLicenseRegValues(out temp);
+            bool fOK = CheckInstanceLimit(out temp);
 
             if (fOK)            
             {
@@ -130,7 +130,7 @@ namespace DorveTo
         {
             // The computer ID is resolved before key creation, so the network manager receives the
             // resolved value and not the caller's raw input.
-            computerID = ComputerIdResolver.Resolve(this, computerID);
+            computerID = GetComputerID(computerID);
             // The enum cast is by underlying value; both ELicenseType definitions must keep the
             // same numbering or keys get the wrong type.
             return netLicenseMgr.CreateLicenseKeyEx((IsLicenseNet.ELicenseType)licenseType, computerID);
@@ -148,7 +148,7 @@ namespace DorveTo
 		{
             // Resolved as in CreateLicenseKeyEx, so every key-creation overload binds to the same
             // form of computer ID.
-            computerID = ComputerIdResolver.Resolve(this, computerID);
+            computerID = GetComputerID(computerID);
             return netLicenseMgr.CreateLicenseKeyEx2(expiryDate, expiryDuration, numberOfLicenses, (IsLicenseNet.ELicenseType)licenseType, computerID);
 		}
 
@@ -165,7 +165,7 @@ namespace DorveTo
         [SecuritySafeCritical]
         public string CreateLicenseKeyEx3(DateTime expiryDate, int expiryDuration, int numberOfLicenses, ELicenseType licenseType, string computerID, int features)
         {
-            computerID = ComputerIdResolver.Resolve(this, computerID);
+            computerID = GetComputerID(computerID);
             return netLicenseMgr.CreateLicenseKeyEx3(expiryDate, expiryDuration, numberOfLicenses, (IsLicenseNet.ELicenseType)licenseType, computerID, features);
         }
 
@@ -184,7 +184,7 @@ namespace DorveTo
         {
             // Features are passed here as an int array, where CreateLicenseKeyEx3 takes a single
             // int and CreateLicenseKeyEx5 takes a string.
-            computerID = ComputerIdResolver.Resolve(this, computerID);
+            computerID = GetComputerID(computerID);
             return netLicenseMgr.CreateLicenseKeyEx4(expiryDate, expiryDuration, numberOfLicenses, (IsLicenseNet.ELicenseType)licenseType, computerID, features);
         }
 
@@ -201,7 +201,7 @@ namespace DorveTo
         [SecuritySafeCritical]
         public string CreateLicenseKeyEx5(DateTime expiryDate, int expiryDuration, int numberOfLicenses, ELicenseType licenseType, string computerID, string features)
         {
-            computerID = ComputerIdResolver.Resolve(this, computerID);
+            computerID = GetComputerID(computerID);
             return netLicenseMgr.CreateLicenseKeyEx5(expiryDate, expiryDuration, numberOfLicenses, (IsLicenseNet.ELicenseType)licenseType, computerID, features);
         }
 
@@ -212,7 +212,7 @@ namespace DorveTo
         [SecuritySafeCritical]
         public bool IsEvaluation()
         {
-            bool isEval = netLicenseMgr.IsEvaluation();
+            bool isEval = netLicenseMgr.IsEvaluation;
 
             return isEval;
         }
@@ -239,7 +239,7 @@ namespace DorveTo
         public string ValidateLicenseEx(string licenseKey, string computerID)
         {
             // Both flags are false, so this overload always performs writes and expiry validation.
-            return ValidateLicenseEx(licenseKey, computerID, false, false);
+            return ValidateLicenseEx2(licenseKey, computerID, false, false);
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ namespace DorveTo
             // No computer ID is supplied here; the binding alone determines what the key is
             // checked against.
             string computerID = string.Empty;
-            return LicenseBindingValidator.Validate(this, licenseKey, computerID, licenseBinding, skipWrites, skipExpiryValidation, false);
+            return ValidateLicenseEx4(licenseKey, computerID, licenseBinding, skipWrites, skipExpiryValidation, false);
         }
     }
 }

@@ -1,7 +1,8 @@
-using QlmAspService;
 using DorveTo;
 using DorveTo.QlmWebService;
 using System;
+using System.Runtime.InteropServices;
+using DorveTo.QlmAspService;
 
 namespace DorveTo
 {
@@ -47,10 +48,9 @@ namespace DorveTo
             // Clearing dataSet here means the value passed in by the caller is not what goes into
             // the request.
             dataSet = string.Empty;
-            // Clears any recorded SOAP exception so that the LastSoapException() results reflect
-            // only this call.
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            // The library's own licence check runs before any request (ActivateWithWebService).
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // A null, empty or whitespace-only filter is passed to the server unchanged, with
@@ -68,23 +68,19 @@ namespace DorveTo
                 }
                 // Only the table name is encrypted, and it uses the regular security key. The
                 // filter travels as plain text.
-                encryptedTable = wsUtils.EncryptString(table, wsUtils.CreateSecurityKey(), encryptionEncoding);
-                // When the URL is recognised, the request goes through ExecuteQuery with explicit
-                // HTTP headers and the SSL setting, and ExecuteQuery writes the result into
-                // dataSet. Otherwise a service proxy is created and the response fields are copied
+                encryptedTable = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
+                // A URL that UseNetCoreServer accepts goes over the REST path, which writes the
+                // result into dataSet. Otherwise a service proxy is created and the response fields are copied
                 // out by hand.
-                if (wsUtils.WebServiceUrlExists(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = wsUtils.ExecuteQuery(new
-                    QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(), enableSoapExtension), new
-                    GetDataSetRequest(QlmWebServiceUtils.soapExtension, encryptedTable, filter, dataSet), ref dataSet);
+                    response = QlmLicenseWebServiceExtensions.GetDataSet(this, GetWebServiceUrl(webServiceUrl), encryptedTable, filter, ref dataSet);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     qlmGetDataSetRequest = new GetDataSetRequest(QlmWebServiceUtils.soapExtension, encryptedTable, filter, dataSet);
-                    qlmGetDataSetResponse = new GetDataSetResponse(qlmService.GetDataSet(qlmGetDataSetRequest));
+                    qlmGetDataSetResponse = qlmService.GetDataSetAsync(qlmGetDataSetRequest).Result;
                     response = qlmGetDataSetResponse.result;
                     dataSet = qlmGetDataSetResponse.dataSet;
                 }
@@ -93,7 +89,7 @@ namespace DorveTo
             {
                 // Only WebException is converted into response text. Other exception types
                 // propagate to the caller.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -144,8 +140,8 @@ namespace DorveTo
             response = string.Empty;
             dataSet = string.Empty;
 
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // A null, empty or whitespace-only filter is sent unchanged.
@@ -159,25 +155,21 @@ namespace DorveTo
                         filter = "and;" + filter;
                     }
                 }
-                encryptedTable = wsUtils.EncryptString(table, wsUtils.CreateSecurityKey(), encryptionEncoding);
+                encryptedTable = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 // Two transport paths, as in GetDataSetEx. Both send the same request, and
-                // ExecuteQuery fills dataSet by reference.
-                if (wsUtils.WebServiceUrlExists(webServiceUrl))
+                // The REST path fills dataSet by reference.
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = wsUtils.ExecuteQuery(new
-                    QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(), enableSoapExtension), new
-                    GetDataSetEx2Request(QlmWebServiceUtils.soapExtension, encryptedTable, filter, maxRecords,
-                    distinctFieldValue, uniqueIDField, dataSet), ref dataSet);
+                    response = QlmLicenseWebServiceExtensions.GetDataSetEx2(this, GetWebServiceUrl(webServiceUrl), encryptedTable, filter, maxRecords, distinctFieldValue, uniqueIDField, ref dataSet);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     qlmGetDataSetRequest = new GetDataSetEx2Request(QlmWebServiceUtils.soapExtension,
                                         encryptedTable, filter, maxRecords,
                                         distinctFieldValue, uniqueIDField, dataSet);
 
-                    qlmGetDataSetResponse = new GetDataSetEx2Response(qlmService.GetDataSetEx2(qlmGetDataSetRequest));
+                    qlmGetDataSetResponse = qlmService.GetDataSetEx2Async(qlmGetDataSetRequest).Result;
 
                     response = qlmGetDataSetResponse.result;
                     dataSet = qlmGetDataSetResponse.dataSet;
@@ -186,7 +178,7 @@ namespace DorveTo
             catch (System.Net.WebException ex)
             {
                 // Network failures become the response message. Other exceptions are not caught.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -293,8 +285,8 @@ namespace DorveTo
                 return;
             }
             // Conversion happens only for non-null bytes. A zero-length array is still passed to
-            // ConvertCompressedDataSet.
-            dataSet = ConvertCompressedDataSet(compressedDataSet);
+            // DecompressBytesToString.
+            dataSet = DecompressBytesToString(compressedDataSet);
         }
 
         /// <summary>
@@ -347,8 +339,8 @@ namespace DorveTo
             compressedDataSet = null;
             response = string.Empty;
 
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // A null or whitespace-only filter skips the prefix logic and is sent as given.
@@ -366,20 +358,16 @@ namespace DorveTo
                         filter = "and;" + filter;
                     }
                 }
-                encryptedTable = wsUtils.EncryptString(table, wsUtils.CreateSecurityKey(), encryptionEncoding);
-                // ExecuteQuery fills compressedDataSet by reference. Only the other path has the
+                encryptedTable = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
+                // The REST path fills compressedDataSet. Only the other path has the
                 // AggregateException fallback.
-                if (wsUtils.WebServiceUrlExists(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = wsUtils.ExecuteQuery(new QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(),
-                    enableSoapExtension), new
-                    GetCompressedDataSetExRequest(QlmWebServiceUtils.soapExtension, encryptedTable, filter,
-                    maxRecords, compressedDataSet), ref compressedDataSet);
+                    response = QlmLicenseWebServiceExtensions.GetCompressedDataSetEx(this, GetWebServiceUrl(webServiceUrl), encryptedTable, filter, maxRecords, out compressedDataSet);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     qlmGetCompressedDataSetExRequest = new GetCompressedDataSetExRequest(QlmWebServiceUtils.soapExtension,
                                                             encryptedTable, filter, maxRecords,
                                                             compressedDataSet);
@@ -387,14 +375,13 @@ namespace DorveTo
                     // the outer catch and becomes the response text.
                     try
                     {
-                        qlmGetCompressedDataSetExResponse = new GetCompressedDataSetExResponse
-                        (qlmService.GetCompressedDataSetEx(qlmGetCompressedDataSetExRequest));
+                        qlmGetCompressedDataSetExResponse = qlmService.GetCompressedDataSetExAsync(qlmGetCompressedDataSetExRequest).Result;
                         compressedDataSet = qlmGetCompressedDataSetExResponse.compressedDataSet;
                         response = qlmGetCompressedDataSetExResponse.result;
                     }
                     catch (System.AggregateException excep)
                     {
-                        errorCode = SelfHolder507.GetExceptionErrorCode(excep);
+                        errorCode = Marshal.GetHRForException(excep);
                         // An error code equal to this value selects the fallback to the older
                         // GetCompressedDataSet call, which takes no maxRecords, so the whole
                         // filtered set is requested. Any other code is rethrown unchanged.
@@ -405,8 +392,7 @@ namespace DorveTo
                                 new GetCompressedDataSetRequest(QlmWebServiceUtils.soapExtension,
                                                             encryptedTable, filter,
                                                             compressedDataSet);
-                            qlmGetCompressedDataSetResponse = new GetCompressedDataSetResponse
-                            (qlmService.GetCompressedDataSet(qlmGetCompressedDataSetRequest));
+                            qlmGetCompressedDataSetResponse = qlmService.GetCompressedDataSetAsync(qlmGetCompressedDataSetRequest).Result;
                             compressedDataSet = qlmGetCompressedDataSetResponse.compressedDataSet;
                             response = qlmGetCompressedDataSetResponse.result;
                         }
@@ -423,7 +409,7 @@ namespace DorveTo
             {
                 // Network failures from either path, including the fallback call, are turned into
                 // the response message.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -475,8 +461,8 @@ namespace DorveTo
             compressedDataSet = null;
             response = string.Empty;
 
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // A blank filter is sent unchanged.
@@ -494,35 +480,29 @@ namespace DorveTo
                         filter = "and;" + filter;
                     }
                 }
-                encryptedTable = wsUtils.EncryptString(table, wsUtils.CreateSecurityKey(), encryptionEncoding);
-                // Only the non-ExecuteQuery path below retries on AggregateException. This path
+                encryptedTable = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
+                // Only the SOAP path below retries on AggregateException. This path
                 // leaves exceptions to the outer handler.
-                if (wsUtils.WebServiceUrlExists(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = wsUtils.ExecuteQuery(new
-                    QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(), enableSoapExtension),
-                    new
-                    GetTableDataForBackupRequest(QlmWebServiceUtils.soapExtension, encryptedTable, filter,
-                            maxRecords, compressedDataSet), ref compressedDataSet);
+                    response = QlmLicenseWebServiceExtensions.GetTableDataForBackup(this, GetWebServiceUrl(webServiceUrl), encryptedTable, filter, maxRecords, out compressedDataSet);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     qlmGetTableDataForBackupRequest = new GetTableDataForBackupRequest(QlmWebServiceUtils.soapExtension,
                                                                 encryptedTable, filter, maxRecords, compressedDataSet);
                     // As in GetCompressedDataSetEx2, a rethrown AggregateException is not a
                     // WebException, so it escapes this method.
                     try
                     {
-                        qlmGetTableDataForBackupResponse = new GetTableDataForBackupResponse
-                        (qlmService.GetTableDataForBackup(qlmGetTableDataForBackupRequest));
+                        qlmGetTableDataForBackupResponse = qlmService.GetTableDataForBackupAsync(qlmGetTableDataForBackupRequest).Result;
                         compressedDataSet = qlmGetTableDataForBackupResponse.compressedDataSet;
                         response = qlmGetTableDataForBackupResponse.result;
                     }
                     catch (System.AggregateException excep)
                     {
-                        errorCode = SelfHolder507.GetExceptionErrorCode(excep);
+                        errorCode = Marshal.GetHRForException(excep);
                         // Same fallback rule as GetCompressedDataSetEx2: only this error code
                         // retries with GetCompressedDataSet, which takes no maxRecords. A backup
                         // in that case returns the plain compressed set for the filter.
@@ -531,8 +511,7 @@ namespace DorveTo
                         {
                             qlmGetCompressedDataSetRequest = new GetCompressedDataSetRequest
                             (QlmWebServiceUtils.soapExtension, encryptedTable, filter, compressedDataSet);
-                            qlmGetCompressedDataSetResponse = new GetCompressedDataSetResponse
-                            (qlmService.GetCompressedDataSet(qlmGetCompressedDataSetRequest));
+                            qlmGetCompressedDataSetResponse = qlmService.GetCompressedDataSetAsync(qlmGetCompressedDataSetRequest).Result;
                             compressedDataSet = qlmGetCompressedDataSetResponse.compressedDataSet;
                             response = qlmGetCompressedDataSetResponse.result;
                         }
@@ -547,7 +526,7 @@ namespace DorveTo
             catch (System.Net.WebException ex)
             {
                 // Network failures from either path are logged and returned as the response.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -579,29 +558,23 @@ namespace DorveTo
             response = string.Empty;
             qlmService = null;
             urlExists = false;
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // The activation key is encrypted with the regular security key before either
                 // transport path sends it.
-                encryptedActivationKey = wsUtils.EncryptString(activationKey, wsUtils.CreateSecurityKey(),
-                                                                    encryptionEncoding);
+                encryptedActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                urlExists = wsUtils.WebServiceUrlExists(webServiceUrl);
+                urlExists = UseNetCoreServer(webServiceUrl);
                 if (urlExists)
                 {
-                    response = wsUtils.ExecuteQuery(new
-                    QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(), enableSoapExtension), new
-                    CancelMaintenancePlanRequest(QlmWebServiceUtils.soapExtension, encryptedActivationKey));
+                    response = QlmLicenseWebServiceExtensions.CancelMaintenancePlan(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
-                    qlmCancelMaintenancePlanResponse = new
-                    CancelMaintenancePlanResponse(qlmService.CancelMaintenancePlan
-                    (new CancelMaintenancePlanRequest(QlmWebServiceUtils.soapExtension, encryptedActivationKey)));
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    qlmCancelMaintenancePlanResponse = qlmService.CancelMaintenancePlanAsync(new CancelMaintenancePlanRequest(QlmWebServiceUtils.soapExtension, encryptedActivationKey)).Result;
 
                     response = qlmCancelMaintenancePlanResponse.result;
                 }
@@ -609,7 +582,7 @@ namespace DorveTo
             catch (System.Net.WebException ex)
             {
                 // The error text replaces any server reply in response.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
             // The result is set after the try/catch, so a WebException still yields true. Callers
             // must inspect response to learn the outcome.
@@ -656,39 +629,34 @@ namespace DorveTo
             // licenseInfo is created only to receive the parse result. It is not returned to the
             // caller.
             licenseInfo = Activator.CreateInstance<LicenseInfo>();
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // Only the field value is encrypted. The field name is sent as given.
-                encryptedFieldValue = wsUtils.EncryptString(fieldValue, wsUtils.CreateSecurityKey(),
-                                                                    encryptionEncoding);
+                encryptedFieldValue = wsUtils.EncryptArguments(fieldValue, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                urlExists = wsUtils.WebServiceUrlExists(webServiceUrl);
+                urlExists = UseNetCoreServer(webServiceUrl);
                 if (urlExists)
                 {
-                    response = wsUtils.ExecuteQuery(new
-                    QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(), enableSoapExtension), new
-                    EnableGenericRequest(QlmWebServiceUtils.soapExtension, fieldName, encryptedFieldValue, enable));
+                    response = QlmLicenseWebServiceExtensions.EnableGeneric(this, GetWebServiceUrl(webServiceUrl), fieldName, encryptedFieldValue, enable);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
-                    response = new EnableGenericResponse
-                    (qlmService.EnableGeneric(new EnableGenericRequest(QlmWebServiceUtils.soapExtension,
-                                fieldName, encryptedFieldValue, enable))).result;
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = qlmService.EnableGenericAsync(new EnableGenericRequest(QlmWebServiceUtils.soapExtension,
+                                fieldName, encryptedFieldValue, enable)).Result.result;
                 }
             }
             catch (System.Net.WebException ex)
             {
-                // The logged error text is then passed to ParseLicenseInfo, which sets the return
+                // The logged error text is then passed to ParseResults, which sets the return
                 // value.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
             // The success value comes from parsing response as license info, so a logged network
-            // error or unparseable reply produces whatever ParseLicenseInfo returns for it.
-            bResult = SingletonHolder564.ParseLicenseInfo(this, response, ref licenseInfo, ref errorMessage);
+            // error or unparseable reply produces whatever ParseResults returns for it.
+            bResult = ParseResults(response, ref licenseInfo, ref errorMessage);
             return bResult;
         }
 
@@ -719,32 +687,27 @@ namespace DorveTo
             // dataSet is not cleared here, so its incoming value is sent in the request on both
             // paths.
             response = string.Empty;
-            wsUtils.ResetSoapExceptions(this);
-            wsUtils.CheckWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                // This call encrypts with the compatibility security key, not CreateSecurityKey
+                // This call encrypts with the communication key, not the service key
                 // like the other calls in this class. The server must decrypt the activation key
                 // with the matching key.
-                encryptedActivationKey = wsUtils.EncryptString(activationKey,
-                                                            wsUtils.CreateCompatibilitySecurityKey(), encryptionEncoding);
-                urlExists = wsUtils.WebServiceUrlExists(webServiceUrl);
+                encryptedActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+                urlExists = UseNetCoreServer(webServiceUrl);
                 if (urlExists)
                 {
-                    response = wsUtils.ExecuteQuery(new
-                    QlmService(webServiceUrl, wsUtils.GetHttpHeaders(),
-                    wsUtils.UseSSL(), enableSoapExtension), new
-                    GetActivationLogRequest(QlmWebServiceUtils.soapExtension, encryptedActivationKey, dataSet),
-                                                                                ref dataSet);
+                    response = QlmLicenseWebServiceExtensions.GetActivationLog(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey, ref dataSet);
                 }
                 else
                 {
-                    qlmService = wsUtils.CreateQlmService(webServiceUrl, enableSoapExtension);
+                    qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     // The caller's dataSet is forwarded in the request, and it is replaced by the
                     // server's dataSet on success.
                     qlmGetActivationLogRequest = new GetActivationLogRequest(QlmWebServiceUtils.soapExtension,
                                                                         encryptedActivationKey, dataSet);
-                    qlmGetActivationLogResponse = new GetActivationLogResponse(qlmService.GetActivationLog(qlmGetActivationLogRequest));
+                    qlmGetActivationLogResponse = qlmService.GetActivationLogAsync(qlmGetActivationLogRequest).Result;
                     response = qlmGetActivationLogResponse.result;
                     dataSet = qlmGetActivationLogResponse.dataSet;
                 }
@@ -753,7 +716,7 @@ namespace DorveTo
             {
                 // dataSet keeps whatever value it held before the failure, because this method
                 // does not clear it.
-                response = wsUtils.LogWebSoapException(this, webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
     }

@@ -130,20 +130,20 @@ namespace DorveTo
             {
                 // Session setup and connection come before the URL check; if either throws, the
                 // outer catch returns false with the defaults.
-                ServiceSessionGuard.BeginLicenseCall(this);
-                ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+                DisplayNagDialog();
+                ActivateWithWebService(webServiceUrl);
 
                 try
                 {
-                    bool isValidUrl = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                    bool isValidUrl = UseNetCoreServer(webServiceUrl);
                     if (isValidUrl)
                     {
-                        QlmLicenseWebServiceExtensions.GetServerInfo2(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), ref qlmVersion, ref productVersion, ref productLastUpdate, ref affiliatesLastUpdate);
+                        QlmLicenseWebServiceExtensions.GetServerInfoEx(this, GetWebServiceUrl(webServiceUrl), ref qlmVersion, ref productVersion, ref productLastUpdate, ref affiliatesLastUpdate);
                         result = true;
                     }
                     else
                     {
-                        QlmWebService.QlmService wsClient = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                        QlmWebService.QlmService wsClient = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
                         // The request is built from the empty or MinValue defaults, which the
                         // service treats as placeholders for its out values.
                         QlmAspService.GetServerInfoExRequest request = new QlmAspService.GetServerInfoExRequest(QlmWebServiceUtils.soapExtension, qlmVersion, productVersion, productLastUpdate, affiliatesLastUpdate);
@@ -218,21 +218,21 @@ namespace DorveTo
 
             try
             {
-                ServiceSessionGuard.BeginLicenseCall(this);
-                ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+                DisplayNagDialog();
+                ActivateWithWebService(webServiceUrl);
 
                 try
                 {
-                    LicenseCheck licenseCheck = LicenseCheckFactory.Create();
+                    LicenseCheck licenseCheck = new LicenseCheck();
                     // The request key is built from this client's own license key and the service
                     // key; both the SOAP calls below send it, but the web API path here does not
                     // use it.
-                    string communicationEncryptionKey = XmlEncryptor.EncodeActivationKey(wsUtils, SlotHolder095.GetLicenseKey(licenseCheck), ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                    string communicationEncryptionKey = wsUtils.EncryptArguments(licenseCheck.ProductKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                    bool isValidUrl = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                    bool isValidUrl = UseNetCoreServer(webServiceUrl);
                     if (isValidUrl)
                     {
-                        DbInfo response = QlmLicenseWebServiceExtensions.GetServerInfo4(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl));
+                        DbInfo response = QlmLicenseWebServiceExtensions.GetServerInfo4(this, GetWebServiceUrl(webServiceUrl));
                         // A null reply from the web API leaves the defaults in place and the
                         // method returns false.
                         if (response != null)
@@ -254,7 +254,7 @@ namespace DorveTo
                     }
                     else
                     {
-                        QlmWebService.QlmService wsClient = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                        QlmWebService.QlmService wsClient = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
                         try
                         {
                             QlmAspService.GetServerInfoEx3Request request = new QlmAspService.GetServerInfoEx3Request(QlmWebServiceUtils.soapExtension, communicationEncryptionKey, qlmVersion, productVersion,
@@ -272,7 +272,7 @@ namespace DorveTo
                         }
                         catch (AggregateException ae)
                         {
-                            int aeHR = SelfHolder507.GetExceptionErrorCode(ae);
+                            int aeHR = Marshal.GetHRForException(ae);
                             // HRESULT 0x80131500 (COR_E_EXCEPTION) is taken as the sign that the
                             // server has no GetServerInfoEx3 method; any other code is swallowed
                             // and the method still returns true with whatever defaults the outputs
@@ -325,22 +325,22 @@ namespace DorveTo
 
             try
             {
-                ServiceSessionGuard.BeginLicenseCall(this);
-                ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+                DisplayNagDialog();
+                ActivateWithWebService(webServiceUrl);
 
                 try
                 {
-                    LicenseCheck licenseCheck = LicenseCheckFactory.Create();
-                    string communicationEncryptionKey = XmlEncryptor.EncodeActivationKey(wsUtils, SlotHolder095.GetLicenseKey(licenseCheck), ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                    LicenseCheck licenseCheck = new LicenseCheck();
+                    string communicationEncryptionKey = wsUtils.EncryptArguments(licenseCheck.ProductKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                    bool isValidUrl = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                    bool isValidUrl = UseNetCoreServer(webServiceUrl);
                     if (isValidUrl)
                     {
-                        QlmLicenseWebServiceExtensions.GetServerInfo5(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), communicationEncryptionKey, ref encryptedServerInfoXmlStr);
+                        QlmLicenseWebServiceExtensions.GetServerInfoEx5(this, GetWebServiceUrl(webServiceUrl), communicationEncryptionKey, ref encryptedServerInfoXmlStr);
                     }
                     else
                     {
-                        QlmWebService.QlmService wsClient = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                        QlmWebService.QlmService wsClient = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
                         try
                         {
                             QlmAspService.GetServerInfoEx5Request request = new QlmAspService.GetServerInfoEx5Request(QlmWebServiceUtils.soapExtension, communicationEncryptionKey, encryptedServerInfoXmlStr);
@@ -349,7 +349,7 @@ namespace DorveTo
                         }
                         catch (AggregateException ae)
                         {
-                            int aeHR = SelfHolder507.GetExceptionErrorCode(ae);
+                            int aeHR = Marshal.GetHRForException(ae);
                             // Same not-implemented test as in GetServerInfoEx2: on this code the
                             // server lacks GetServerInfoEx5, so the fields are filled one by one
                             // through GetServerInfoEx2 instead of from XML.
@@ -373,10 +373,10 @@ namespace DorveTo
 
                 // Only a non-blank XML string replaces the result; a blank reply leaves null, or
                 // the DbInfo built by the fallback above.
-                if (StringChecks.IsNullOrWhiteSpace(encryptedServerInfoXmlStr) == false)
+                if (string.IsNullOrWhiteSpace(encryptedServerInfoXmlStr) == false)
                 {
                     result = new DbInfo();
-                    DbInfoLoader2.LoadFromXml(result, encryptedServerInfoXmlStr);
+                    result.InitFromXml(encryptedServerInfoXmlStr);
                 }
             }
             catch

@@ -73,20 +73,20 @@ namespace DorveTo
             {
                 if (isDataSetFileAttached)
                 {
-                    string key = XmlEncryptor.EncodeActivationKey(wsUtils, table, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
-                    if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                    string key = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
+                    if (UseNetCoreServer(webServiceUrl))
                     {
-                        response = UpdateWithHighLevelCommand(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), key, attachedBytes, false);
+                        response = QlmLicenseWebServiceExtensions.UpdateWithHighLevelCommand(this, GetWebServiceUrl(webServiceUrl), key, attachedBytes, false);
                     }
                     else
                     {
-                        QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                        QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                         response = service.UpdateWithHighLevelCommandAsync(QlmWebServiceUtils.soapExtension, key, attachedBytes, false).Result.result;
                     }
 
-                    ILicenseInfo li = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                    ILicenseInfo li = new LicenseInfo();
                     string message = string.Empty;
-                    if (ResponseResultParser.ParseLicenseInfo(this, response, ref li, ref message))
+                    if (ParseResults(response, ref li, ref message))
                     {
                         result = true;
                     }
@@ -110,10 +110,10 @@ namespace DorveTo
                         string fixedUrl = Path.ChangeExtension(dataSetFile, StringResolver.GetErrorMessage(43475));
                         if (isCompressed)
                         {
-                            TryGetQlx(dataSetFile, fixedUrl);
+                            DecompressFile(dataSetFile, fixedUrl);
                         }
 
-                        responseList = TryGetSplitXmlDataSet(fixedUrl, "License", batchSize, out errorMessage);
+                        responseList = IsXmlArgument.SplitXmlFile(fixedUrl, "License", batchSize, ref errorMessage);
 
                         if (isCompressed)
                         {
@@ -151,26 +151,26 @@ namespace DorveTo
                             // entities or DTDs while it loads.
                             responseXML.XmlResolver = null;
                             string text = File.ReadAllText(fileName);
-                            string xml = PrepareDataSetXml(text);
+                            string xml = StripInvalidXmlChars(text);
                             responseXML.LoadXml(xml);
 
-                            string key = XmlEncryptor.EncodeActivationKey(wsUtils, table, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                            string key = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
                             // Each batch is re-zipped from the loaded document's XML before
                             // sending, even if the source was packed.
-                            attachedBytes = Zip(responseXML.OuterXml);
+                            attachedBytes = CompressStringToBytes(responseXML.OuterXml);
                             response = string.Empty;
-                            if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                            if (UseNetCoreServer(webServiceUrl))
                             {
-                                response = UpdateWithHighLevelCommand(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), key, attachedBytes, continueBatch);
+                                response = QlmLicenseWebServiceExtensions.UpdateWithHighLevelCommand(this, GetWebServiceUrl(webServiceUrl), key, attachedBytes, continueBatch);
                             }
                             else
                             {
-                                QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                                QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                                 response = service.UpdateWithHighLevelCommandAsync(QlmWebServiceUtils.soapExtension, key, attachedBytes, continueBatch).Result.result;
                             }
-                            ILicenseInfo li = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                            ILicenseInfo li = new LicenseInfo();
                             string errMsg = string.Empty;
-                            if (ResponseResultParser.ParseLicenseInfo(this, response, ref li, ref errMsg))
+                            if (ParseResults(response, ref li, ref errMsg))
                             {
                                 // After the first batch succeeds every later batch is sent with
                                 // the continue flag set, so the server can tell the first chunk of
@@ -205,7 +205,7 @@ namespace DorveTo
             }
             catch (WebException we)
             {
-                errorMessage += string.Format(ErrorContextProvider.GetErrorContext() + we.Message);
+                errorMessage += string.Format(Resources.tcc + we.Message);
             } 
             catch (AggregateException e)
             {
@@ -220,9 +220,9 @@ namespace DorveTo
                     // The returned bool is ignored; success is judged only by parsing the response
                     // text written to message.
                     TryUploadDataSet(webServiceUrl, dataSetFile, table, out message);
-                    ILicenseInfo li = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                    ILicenseInfo li = new LicenseInfo();
                     string errMsg = string.Empty;
-                    if (ResponseResultParser.ParseLicenseInfo(this, message, ref li, ref errMsg))
+                    if (ParseResults(message, ref li, ref errMsg))
                     {
                         result = true;
                     }
@@ -254,13 +254,13 @@ namespace DorveTo
             {
                 xml = string.Format(StringResolver.GetErrorMessage(44744), key, total);
 
-                GetDataSet(webServiceUrl, table, xml, 1, out dataSet, out response);
+                GetDataSetEx2(webServiceUrl, table, xml, 1, null, null, ref dataSet, out response);
 
-                ILicenseInfo li = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                ILicenseInfo li = new LicenseInfo();
                 errorMessage = string.Empty;
-                if (ResponseResultParser.ParseLicenseInfo(this, response, ref li, ref errorMessage))
+                if (ParseResults(response, ref li, ref errorMessage))
                 {
-                    DataSet ds = XmlDataSetReader.ReadDataSet(dataSet);
+                    DataSet ds = ParseXmlToDataSet(dataSet);
                     if (ds != null)
                     {
                         if (ds.Tables.Count > 0)
@@ -278,7 +278,7 @@ namespace DorveTo
             catch (Exception e)
             {
                 string message = string.Format(StringResolver.GetErrorMessage(44700), xml, e.Message);
-                QlmLicense.LogError(1, 610, StringResolver.GetErrorMessage(44778), message);
+                QlmLicense.LogEvent(1, 610, StringResolver.GetErrorMessage(44778), message);
             }
             return total;
         }
@@ -337,15 +337,15 @@ namespace DorveTo
                     done = false;
           
                     string response = string.Empty;
-                    GetDataSet(webServiceUrl, tableName, strQuery, batch, out dataSet, out response);
-                    ILicenseInfo li = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                    GetDataSetEx2(webServiceUrl, tableName, strQuery, batch, null, null, ref dataSet, out response);
+                    ILicenseInfo li = new LicenseInfo();
                     // errorMessage is overwritten by each parse, so it reflects only the latest
                     // page, and result stays true once any page succeeds.
-                    if (ResponseResultParser.ParseLicenseInfo(this, response, ref li, ref errorMessage))
+                    if (ParseResults(response, ref li, ref errorMessage))
                     {
                         result = true;
 
-                        DataSet ds = XmlDataSetReader.ReadDataSet(dataSet);
+                        DataSet ds = ParseXmlToDataSet(dataSet);
                         if (ds != null)
                         {
                             if (ds.Tables.Count > 0)
@@ -420,7 +420,7 @@ namespace DorveTo
             }
             catch (Exception e)
             {
-                QlmLicense.LogError(1, 615, StringResolver.GetErrorMessage(44470), e.Message);
+                QlmLicense.LogEvent(1, 615, StringResolver.GetErrorMessage(44470), e.Message);
             }
 
             return result;
@@ -475,25 +475,25 @@ namespace DorveTo
             {
                 using StreamReader sr = new StreamReader(dataSetFile, Encoding.UTF8);
                 string buffer = sr.ReadToEnd();
-                zipped = Zip(buffer);
+                zipped = CompressStringToBytes(buffer);
             }
 
             try
             {
-                string key = XmlEncryptor.EncodeActivationKey(wsUtils, table, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string key = wsUtils.EncryptArguments(table, wsUtils.AdminEncryptionKey, encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = UpdateDataSetWithZip(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), key, zipped);
+                    response = QlmLicenseWebServiceExtensions.UpdateDataSetWithZip(this, GetWebServiceUrl(webServiceUrl), key, zipped);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     response = service.UpdateDataSetWithZipAsync(QlmWebServiceUtils.soapExtension, key, zipped).Result.result;
                 }
             }
             catch (WebException we)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), we, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, we, webServiceUrl);
             }
 
             return result;

@@ -63,7 +63,7 @@ namespace DorveTo
             }
             catch (Exception e)
             {
-               Logger.log(LogLevel.Error, 585, StringTable.GetErrorMessage(41668), StringTable.GetErrorMessage(41718) + e.ToString());
+               LogEvent((int)System.Diagnostics.EventLogEntryType.Error, 585, StringTable.GetErrorMessage(41668), StringTable.GetErrorMessage(41718) + e.ToString());
             }
          }
 
@@ -117,7 +117,7 @@ namespace DorveTo
             }
             catch (Exception e)
             {
-               Logger.log(LogLevel.Error, 585, StringTable.GetErrorMessage(41482), StringTable.GetErrorMessage(41532) + e.ToString());
+               LogEvent((int)System.Diagnostics.EventLogEntryType.Error, 585, StringTable.GetErrorMessage(41482), StringTable.GetErrorMessage(41532) + e.ToString());
             }
          }
 
@@ -491,9 +491,9 @@ namespace DorveTo
             response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
          }
 
-         ILicenseInfo li = new QlmLicenseInfo();
+         ILicenseInfo li = new LicenseInfo();
          string encryptedInstallationID = string.Empty;
-         if (LoadCustomersInfo(response, ref li, ref encryptedInstallationID))
+         if (ParseResults(response, ref li, ref encryptedInstallationID))
          {
             DataSet ds = QlmXmlUtils.LoadDataSetFromXml(customersInfo);
             if (ds != null)

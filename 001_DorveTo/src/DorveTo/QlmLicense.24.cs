@@ -30,48 +30,47 @@ namespace DorveTo
         /// </returns>
         public bool SetUserData(string webServiceUrl, string activationKey, string userData, out string errorMessage)
         {
-            // Initialised empty so that, if no branch sets it, XmlResponseToObject still receives
+            // Initialised empty so that, if no branch sets it, ParseResults still receives
             // a string and reports failure through errorMessage.
             string response = string.Empty;
             errorMessage = string.Empty;
             string productKey;
 
-            this.SetProxySettings();
-            this.SetWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                // The activation key is decoded locally and only the decoded product key is sent;
-                // a decode failure other than WebException is not caught here and propagates to
+                // The activation key is encoded locally and only the encoded product key is sent;
+                // an encoding failure other than WebException is not caught here and propagates to
                 // the caller.
-                productKey = wsUtils.Decode(activationKey, wsUtils.GetPassword(), encryptionEncoding);
+                productKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                // The transport is picked from the URL alone: an SSL URL goes through the REST
+                // The transport is picked from the URL alone: a URL that UseNetCoreServer accepts goes through the REST
                 // path, anything else through the SOAP client built from the same URL.
-                if (this.IsSslUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = this.SetUserDataRest(this.GetRestUrlPath(webServiceUrl), productKey, userData);
+                    response = QlmLicenseWebServiceExtensions.SetUserData(this, GetWebServiceUrl(webServiceUrl), productKey, userData);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
-                    DorveTo.QlmWebService.SetUserDataResponse outParameters = ws.SetUserData(new DorveTo.QlmWebService.SetUserDataRequest(QlmWebServiceUtils.soapExtension, productKey, userData));
+                    DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    QlmAspService.SetUserDataResponse outParameters = ws.SetUserDataAsync(new QlmAspService.SetUserDataRequest(QlmWebServiceUtils.soapExtension, productKey, userData)).Result;
                     response = outParameters.response;
                 }
 
             }
             catch (System.Net.WebException e)
             {
-                // HandleRestException receives the HTTP method so its output matches the verb the
-                // REST helper would have used; the result is parsed below just like a normal
+                // The error response is parsed below just like a normal
                 // server reply.
-                response = this.HandleRestException(HttpMethod.Post, e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
             // A fresh licence info object is filled only to test the reply; success and
-            // errorMessage come from XmlResponseToObject, and the parsed object is then dropped.
-            ILicenseInfo licenseInfo = LicenseInfoFactory.Create();
-            bool success = this.XmlResponseToObject(response, ref licenseInfo, out errorMessage);
+            // errorMessage come from ParseResults, and the parsed object is then dropped.
+            ILicenseInfo licenseInfo = new LicenseInfo();
+            bool success = ParseResults(response, ref licenseInfo, ref errorMessage);
             return success;
         }
 
@@ -102,34 +101,34 @@ namespace DorveTo
             errorMessage = string.Empty;
             string productKey;
 
-            this.SetProxySettings();
-            this.SetWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                productKey = wsUtils.Decode(activationKey, wsUtils.GetPassword(), encryptionEncoding);
+                productKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (this.IsSslUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
                     // ComputerID is passed through unchanged alongside the product key so the
                     // server can match a single activation record.
-                    response = this.SetUserDataInActivationLogRest(this.GetRestUrlPath(webServiceUrl), productKey, computerID, userData);
+                    response = QlmLicenseWebServiceExtensions.SetUserDataInActivationLog(this, GetWebServiceUrl(webServiceUrl), productKey, computerID, userData);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
-                    DorveTo.QlmWebService.SetUserDataInActivationLogResponse outParameters = ws.SetUserDataInActivationLog(new DorveTo.QlmWebService.SetUserDataInActivationLogRequest(QlmWebServiceUtils.soapExtension, productKey, computerID, userData));
+                    DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    QlmAspService.SetUserDataInActivationLogResponse outParameters = ws.SetUserDataInActivationLogAsync(new QlmAspService.SetUserDataInActivationLogRequest(QlmWebServiceUtils.soapExtension, productKey, computerID, userData)).Result;
                     response = outParameters.response;
                 }
 
             }
             catch (System.Net.WebException e)
             {
-                response = this.HandleRestException(HttpMethod.Post, e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
-            ILicenseInfo licenseInfo = LicenseInfoFactory.Create();
-            bool success = this.XmlResponseToObject(response, ref licenseInfo, out errorMessage);
+            ILicenseInfo licenseInfo = new LicenseInfo();
+            bool success = ParseResults(response, ref licenseInfo, ref errorMessage);
             return success;
         }
 
@@ -159,44 +158,44 @@ namespace DorveTo
             string productKey;
             string resultDataset = string.Empty;
 
-            this.SetProxySettings();
-            this.SetWebServiceUrl(webServiceUrl);
-            // Dashes are stripped before decoding here and in GetProductProperties, but
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
+            // Dashes are stripped before encoding here and in GetProductProperties, but
             // SetUserData, SetUserDataInActivationLog and SetProductProperties pass the key to
-            // Decode unchanged, so callers of those must supply the form Decode accepts.
-            activationKey = QlmIO.QlmString.StringReplace(activationKey, "-", "");
+            // the encoder unchanged, so callers of those must supply the form the server accepts.
+            activationKey = activationKey.Replace("-", "");
 
             try
             {
-                productKey = wsUtils.Decode(activationKey, wsUtils.GetPassword(), encryptionEncoding);
+                productKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (this.IsSslUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
                     // The REST helper returns the status reply and fills resultDataset through
                     // ref; on SOAP the two come back as separate response fields.
-                    response = this.GetUserDataFromActivationLogRest(this.GetRestUrlPath(webServiceUrl), productKey, ref resultDataset);
+                    response = QlmLicenseWebServiceExtensions.GetUserDataFromActivationLog(this, GetWebServiceUrl(webServiceUrl), productKey, ref resultDataset);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
+                    DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     // This request is built without the soap-extension argument that the other
                     // SOAP calls pass first.
                     var inParameters = new QlmAspService.GetUserDataFromActivationLogRequest(productKey);
-                    QlmAspService.GetUserDataFromActivationLogResponse outParameters = ws.GetUserDataFromActivationLog(inParameters);
+                    QlmAspService.GetUserDataFromActivationLogResponse outParameters = ws.GetUserDataFromActivationLogAsync(inParameters).Result;
                     resultDataset = outParameters.dataSet;
                     response = outParameters.result;
                 }
             }
             catch (System.Net.WebException e)
             {
-                response = this.HandleRestException(HttpMethod.Get, e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
 
 
             // resultDataset stays empty when the call throws, so the loader is handed an empty
             // string on failure and the null check below covers that case.
-            DataSet dataset = QlmDataSetUtils.CreateInstance().LoadFromXmlString(resultDataset);
+            DataSet dataset = QlmXmlUtils.LoadDataSetFromXml(resultDataset);
             bool result;
             if (dataset != null)
             {
@@ -224,10 +223,9 @@ namespace DorveTo
                             // leaves rv empty.
                             try
                             {
-                                // The column is looked up by the name held in
-                                // iProductKeys.pkUserData, so the server's dataset must use that
-                                // column name.
-                                rv = QlmIO.QlmConvert.ValueToString(row[ iProductKeys.pkUserData]);
+                                // The column is looked up by the name UserData, so the server's
+                                // dataset must use that column name.
+                                rv = Convert.ToString(row["UserData"]);
                             }
                             catch { }
                         }
@@ -257,26 +255,26 @@ namespace DorveTo
             response = string.Empty;
             string rv = string.Empty;
 
-            this.SetProxySettings();
-            this.SetWebServiceUrl(webServiceUrl);
-            activationKey = QlmIO.QlmString.StringReplace(activationKey, "-", "");
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
+            activationKey = activationKey.Replace("-", "");
 
             try
             {
-                productKey = wsUtils.Decode(activationKey, wsUtils.GetPassword(), encryptionEncoding);
+                productKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (this.IsSslUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
                     // On REST the properties come back through the out parameter and the status
                     // through the return value; on SOAP they are read from separate response
                     // fields.
-                    response = this.GetProductPropertiesRest(this.GetRestUrlPath(webServiceUrl), productKey, out rv);
+                    response = QlmLicenseWebServiceExtensions.GetProductProperties(this, GetWebServiceUrl(webServiceUrl), productKey, ref rv);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
+                    DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     var inParameters = new QlmAspService.GetProductPropertiesRequest(QlmWebServiceUtils.soapExtension, productKey);
-                    QlmAspService.GetProductPropertiesResponse outParameters = ws.GetProductProperties(inParameters);
+                    QlmAspService.GetProductPropertiesResponse outParameters = ws.GetProductPropertiesAsync(inParameters).Result;
                     rv = outParameters.productProperties;
                     response = outParameters.response;
                 }
@@ -285,7 +283,7 @@ namespace DorveTo
             {
                 // Here the failure text goes to response and rv stays empty, so callers must check
                 // response to tell an empty property list from an error.
-                response = this.HandleRestException(HttpMethod.Get, e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
             // No XML parsing is done on the reply here; the raw server response is handed back
@@ -319,36 +317,36 @@ namespace DorveTo
             errorMessage = string.Empty;
             string productKey;
 
-            this.SetProxySettings();
-            this.SetWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                productKey = wsUtils.Decode(activationKey, wsUtils.GetPassword(), encryptionEncoding);
+                productKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
 
-                if (this.IsSslUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
                     // The properties string is sent as given; its delimiter format is not checked
                     // on the client.
-                    response = this.SetProductPropertiesRest(this.GetRestUrlPath(webServiceUrl), productKey, customProperties);
+                    response = QlmLicenseWebServiceExtensions.SetProductProperties(this, GetWebServiceUrl(webServiceUrl), productKey, customProperties);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
+                    DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    DorveTo.QlmWebService.SetProductPropertiesResponse outParameters = ws.SetProductProperties(new DorveTo.QlmWebService.SetProductPropertiesRequest(QlmWebServiceUtils.soapExtension, productKey, customProperties));
+                    QlmAspService.SetProductPropertiesResponse outParameters = ws.SetProductPropertiesAsync(new QlmAspService.SetProductPropertiesRequest(QlmWebServiceUtils.soapExtension, productKey, customProperties)).Result;
                     response = outParameters.response;
                 }
 
             }
             catch (System.Net.WebException e)
             {
-                response = this.HandleRestException(HttpMethod.Post, e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
 
-            ILicenseInfo licenseInfo = LicenseInfoFactory.Create();
-            bool success = this.XmlResponseToObject(response, ref licenseInfo, out errorMessage);
+            ILicenseInfo licenseInfo = new LicenseInfo();
+            bool success = ParseResults(response, ref licenseInfo, ref errorMessage);
             return success;
         }
 
@@ -379,33 +377,32 @@ namespace DorveTo
             string response = string.Empty;
             errorMessage = string.Empty;
 
-            this.SetProxySettings();
-            this.SetWebServiceUrl(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                // Unlike the other methods, the filter is encoded with the shared password rather
-                // than decoded, so the server receives the filter in encoded form and must reverse
-                // it with the same password and encoding.
-                var outputFilter = wsUtils.Encode(filter, wsUtils.GetPassword(), encryptionEncoding);
+                // The filter is encoded with the communication key, so the server must reverse it
+                // with the same key and encoding.
+                var outputFilter = wsUtils.EncryptArguments(filter, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
 
-                if (this.IsSslUrl(webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = this.UpgradeProductPropertiesRest(this.GetRestUrlPath(webServiceUrl), outputFilter);
+                    response = QlmLicenseWebServiceExtensions.UpgradeProductProperties(this, GetWebServiceUrl(webServiceUrl), outputFilter);
                 }
                 else
                 {
-                    var ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
-                    response = ws.UpgradeProductProperties(new DorveTo.QlmWebService.UpgradeProductPropertiesRequest(QlmWebServiceUtils.soapExtension, outputFilter)).response;
+                    var ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = ws.UpgradeProductPropertiesAsync(new QlmAspService.UpgradeProductPropertiesRequest(QlmWebServiceUtils.soapExtension, outputFilter)).Result.response;
                 }
             }
             catch (System.Net.WebException e)
             {
-                response = this.HandleRestException(HttpMethod.Post, e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
-            ILicenseInfo licenseInfo = LicenseInfoFactory.Create();
-            bool success = this.XmlResponseToObject(response, ref licenseInfo, out errorMessage);
+            ILicenseInfo licenseInfo = new LicenseInfo();
+            bool success = ParseResults(response, ref licenseInfo, ref errorMessage);
             return success;
         }
 
@@ -434,8 +431,8 @@ namespace DorveTo
             // on failure.
             try
             {
-                this.SetProxySettings();
-                this.SetWebServiceUrl(webServiceUrl);
+                DisplayNagDialog();
+                ActivateWithWebService(webServiceUrl);
 
                 // -1 is the marker for "use this instance's value": for example passing (-1, 2,
                 // -1) asks for ProductID and MinorVersion from this object and major version 2.
@@ -456,39 +453,39 @@ namespace DorveTo
 
                 try
                 {
-                    if (this.IsSslUrl(webServiceUrl))
+                    if (UseNetCoreServer(webServiceUrl))
                     {
                         // The REST helper also fills rv, downloadUrl and notes directly, but they
                         // are overwritten below when the reply parses successfully.
-                        response = this.GetLatestVersionRest(this.GetRestUrlPath(webServiceUrl), productID, majorVersion, minorVersion,
-                             out rv, out downloadUrl, out notes);
+                        response = QlmLicenseWebServiceExtensions.GetLatestVersion(this, GetWebServiceUrl(webServiceUrl), productID, majorVersion, minorVersion,
+                             ref rv, ref downloadUrl, ref notes);
                     }
                     else
                     {
-                        DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
+                        DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                         // The SOAP reply carries only the XML result; version, link and notes are
                         // taken from the parsed licence info below.
-                        response = ws.GetLatestVersion(new DorveTo.QlmWebService.GetLatestVersionRequest(QlmWebServiceUtils.soapExtension, productID, majorVersion, minorVersion)).result;
+                        response = ws.GetLatestVersionAsync(new QlmAspService.GetLatestVersionRequest(QlmWebServiceUtils.soapExtension, productID, majorVersion, minorVersion)).Result.result;
                     }
                 }
                 catch (System.Net.WebException e)
                 {
-                    response = this.HandleRestException(HttpMethod.Get, e, webServiceUrl);
+                    response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
                 }
 
                 // The version fields are copied only on a successful parse; otherwise the outputs
                 // keep what the REST helper set, or stay empty on SOAP.
-                ILicenseInfo licenseInfo = LicenseInfoFactory.Create();
-                string errorMessage;
-                bool success = this.XmlResponseToObject(response, ref licenseInfo, out errorMessage);
+                ILicenseInfo licenseInfo = new LicenseInfo();
+                string errorMessage = string.Empty;
+                bool success = ParseResults(response, ref licenseInfo, ref errorMessage);
 
-                // The version string comes from InstallerVersion, not from the major and minor
+                // The version string comes from LatestVersion, not from the major and minor
                 // numbers sent, so its format is whatever the server stores.
                 if (success)
                 {
-                    notes = licenseInfo.LicenseNotes;
-                    rv = licenseInfo.InstallerVersion;
-                    downloadUrl = licenseInfo.DownloadUrl;
+                    notes = licenseInfo.LatestVersionNotes;
+                    rv = licenseInfo.LatestVersion;
+                    downloadUrl = licenseInfo.LatestVersionUrl;
                 }
             }
             catch (System.Exception ex)
@@ -529,8 +526,8 @@ namespace DorveTo
 
             try
             {
-                this.SetProxySettings();
-                this.SetWebServiceUrl(webServiceUrl);
+                DisplayNagDialog();
+                ActivateWithWebService(webServiceUrl);
 
                 if (productID == -1)
                 {
@@ -549,35 +546,35 @@ namespace DorveTo
 
                 try
                 {
-                    if (this.IsSslUrl(webServiceUrl))
+                    if (UseNetCoreServer(webServiceUrl))
                     {
                         // The activation key is sent as given, without stripping dashes or
-                        // decoding, unlike the user-data and property methods.
-                        response = this.GetLatestEligibleVersionRest(this.GetRestUrlPath(webServiceUrl), activationKey, computerKey,
-                            productID, majorVersion, minorVersion, out rv, out downloadUrl, out notes);
+                        // encoding, unlike the user-data and property methods.
+                        response = QlmLicenseWebServiceExtensions.GetLatestEligibleVersion(this, GetWebServiceUrl(webServiceUrl), activationKey, computerKey,
+                            productID, majorVersion, minorVersion, ref rv, ref downloadUrl, ref notes);
                     }
                     else
                     {
-                        DorveTo.QlmWebService.QlmService ws = this.GetSoapService(webServiceUrl, QMLServiceName.QlmWebServiceService.ToString(), enableSoapExtension);
-                        response = ws.GetLatestEligibleVersion(new DorveTo.QlmWebService.GetLatestEligibleVersionRequest(QlmWebServiceUtils.soapExtension, activationKey, computerKey, productID, majorVersion, minorVersion)).result;
+                        DorveTo.QlmWebService.QlmService ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                        response = ws.GetLatestEligibleVersionAsync(new QlmAspService.GetLatestEligibleVersionRequest(QlmWebServiceUtils.soapExtension, activationKey, computerKey, productID, majorVersion, minorVersion)).Result.result;
                     }
                 }
                 catch (System.Net.WebException e)
                 {
-                    response = this.HandleRestException(HttpMethod.Get, e, webServiceUrl);
+                    response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
                 }
 
                 // The error message from parsing is discarded; on failure the caller only sees the
                 // raw reply in response and an empty return.
-                ILicenseInfo licenseInfo = LicenseInfoFactory.Create();
-                string errorMessage;
-                bool success = this.XmlResponseToObject(response, ref licenseInfo, out errorMessage);
+                ILicenseInfo licenseInfo = new LicenseInfo();
+                string errorMessage = string.Empty;
+                bool success = ParseResults(response, ref licenseInfo, ref errorMessage);
 
                 if (success)
                 {
-                    notes = licenseInfo.LicenseNotes;
-                    rv = licenseInfo.InstallerVersion;
-                    downloadUrl = licenseInfo.DownloadUrl;
+                    notes = licenseInfo.LatestVersionNotes;
+                    rv = licenseInfo.LatestVersion;
+                    downloadUrl = licenseInfo.LatestVersionUrl;
                 }
             }
             catch (System.Exception ex)

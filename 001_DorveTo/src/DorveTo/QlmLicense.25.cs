@@ -35,7 +35,7 @@ namespace DorveTo
                 {
                     if (UseNetCoreServer(webServiceUrl))
                     {
-                        response = this.GetEligibleVersion(
+                        response = QlmLicenseWebServiceExtensions.GetEligibleVersion(this,
                             GetWebServiceUrl(webServiceUrl),
                             activationKey,
                             computerKey,
@@ -67,20 +67,18 @@ namespace DorveTo
                 ILicenseInfo lic = new LicenseInfo();
                 var sxml = string.Empty;
 
-                // The lic.QLM paths below are read only when parsing succeeded. A reply missing
-                // any of these nodes would throw, and the outer catch would turn that into
-                // response = message with an empty result.
+                // The version fields below are read only when parsing succeeded.
                 var ok = ParseResults(response, ref lic, ref sxml);
 
                 if (ok)
                 {
-                    latestVersion = lic.QLM.ProductVersions.ProductVersion.BuildVersion;
-                    notes = lic.QLM.ProductVersions.ProductVersion.Notes;
-                    downloadUrl = lic.QLM.Customers.Customer.DownloadURL;
-                    response = lic.QLM.Messages.Response.Result;
-                    // The return value is the IsEligible text from the server reply, not a
-                    // version. It stays empty on any failure.
-                    result = lic.QLM.Versions.Version.IsEligible;
+                    latestVersion = lic.LatestVersion;
+                    notes = lic.LatestVersionNotes;
+                    downloadUrl = lic.LatestVersionUrl;
+                    response = lic.InfoMessage;
+                    // The return value is the eligible-version text from the server reply. It
+                    // stays empty on any failure.
+                    result = lic.EligibleVersion;
                 }
             }
             catch (System.Exception e)
@@ -117,7 +115,7 @@ namespace DorveTo
 
                 if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = this.SubscribeToMailList(GetWebServiceUrl(webServiceUrl), encryptedCustomerEmail, includeInMailList);
+                    response = QlmLicenseWebServiceExtensions.SubscribeToMailList(this, GetWebServiceUrl(webServiceUrl), encryptedCustomerEmail, includeInMailList);
                 }
                 else
                 {
@@ -186,7 +184,7 @@ namespace DorveTo
                 if (UseNetCoreServer(webServiceUrl))
                 {
                     // USE NET CORE server
-                    response = this.UpdateLicenseInfoEx(GetWebServiceUrl(webServiceUrl), encryptedActivationKey,
+                    response = QlmLicenseWebServiceExtensions.UpdateLicenseInfoEx(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey,
                         licenseData, historyTable, filter);
                 }
                 else
@@ -379,7 +377,7 @@ namespace DorveTo
 
                     if (UseNetCoreServer(webServiceUrl))
                     {
-                        response = this.UpdateActivationLogInfo(GetWebServiceUrl(webServiceUrl), encryptedActivationKey, computerID,
+                        response = QlmLicenseWebServiceExtensions.UpdateActivationLogInfo(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey, computerID,
                             computerKey, computerName, licenseData);
                     }
                     else
@@ -431,33 +429,32 @@ namespace DorveTo
 
             try
             {
-                var xmlArg = PsaServer.NewXmlArgument();
-                PsaServer.AddTag(xmlArg, "LicenseData");
+                var xmlArg = new IsXmlArgument();
+                xmlArg.WriteStartElement("LicenseData");
                 
-                var newActivationKeyPair = QlmWebServiceCleintHelper.GetEncryptedActivationKeyFromString(newKey, wsUtils, encryptionEncoding);
+                var newActivationKey = wsUtils.EncryptArguments(newKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
                 // The new key is wrapped in CDATA so that characters in the encrypted key cannot
                 // break the XML. ChallengeResponse is sent empty.
-                PsaServer.AddTextFromTag(xmlArg, 
+                xmlArg.AddRawXml(
                     "<LicenseKeysUpdate>" +
-                        "<LicenseKey><![CDATA[" + newActivationKeyPair.Item2 + "]]></LicenseKey>" +
+                        "<LicenseKey><![CDATA[" + newActivationKey + "]]></LicenseKey>" +
                         "<ChallengeResponse></ChallengeResponse>" +
                     "</LicenseKeysUpdate>");
                 
-                // PlaceHolder closes the LicenseData tag opened above. The AddTag, AddText and
-                // PlaceHolder order builds the nested argument, and XmlArgument then serialises
-                // it.
-                PsaServer.PlaceHolder(xmlArg, "LicenseData");
+                // This closes the LicenseData tag opened above; the open, text and close order
+                // builds the nested argument, and ToString then serialises it.
+                xmlArg.WriteEndElement();
                 
-                // The current key is encrypted with the admin key, while the new key goes through
-                // the activation key helper. The two keys are encoded differently on purpose, so
+                // The current key is encrypted with the admin key, while the new key is encrypted with
+                // the communication key. The two keys are encoded differently on purpose, so
                 // swapping these calls would change what the server receives.
                 string encryptedCurrentKey = wsUtils.EncryptArguments(currentKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
-                var encryptedData = PsaServer.XmlArgument(xmlArg);
+                var encryptedData = xmlArg.ToString();
 
                 if (UseNetCoreServer(webServiceUrl))
                 {
                     // Use the ASP.NET CORE service
-                    response = this.UpdateLicenseKey(GetWebServiceUrl(webServiceUrl), encryptedCurrentKey, encryptedData, false, string.Empty, out _);
+                    response = QlmLicenseWebServiceExtensions.UpdateLicenseInfoEx2(this, GetWebServiceUrl(webServiceUrl), encryptedCurrentKey, encryptedData, false, string.Empty, out _);
                 }
                 else
                 {
@@ -551,7 +548,7 @@ namespace DorveTo
 
                 if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = this.UpdateOrderStatus(GetWebServiceUrl(webServiceUrl), encryptedOrderID,  orderStatus);
+                    response = QlmLicenseWebServiceExtensions.UpdateOrderStatus(this, GetWebServiceUrl(webServiceUrl), encryptedOrderID,  orderStatus);
                 }
                 else
                 {
@@ -616,7 +613,7 @@ namespace DorveTo
 
                     if (UseNetCoreServer(webServiceUrl))
                     {
-                        response = this.UpgradeLicense(GetWebServiceUrl(webServiceUrl), encryptedActivationKey, productID,
+                        response = QlmLicenseWebServiceExtensions.UpgradeLicense(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey, productID,
                             majorVersion, minorVersion, qlmVersion, features, dtExpiry, expiryDuration, comment);
                     }
                     else
@@ -644,9 +641,9 @@ namespace DorveTo
 
                 if (ok)
                 {
-                    // The new key is read from NewLicenseKeys only on success. Otherwise
+                    // The new key is read from the parsed reply only on success. Otherwise
                     // newActivationKey stays empty and the result stays false.
-                    newActivationKey = lic.QLM.NewLicenseKeys.LicenseKey.Key;
+                    newActivationKey = lic.ActivationKey;
                     result = true;
                 }
             }
@@ -654,7 +651,7 @@ namespace DorveTo
             {
                 // The plain activation key is placed into the error text alongside the exception
                 // message.
-                response = Qlm.ZRFStr(Resources.GenericExceptionMessage, activationKey, e.Message);
+                response = string.Format(Resources.GenericExceptionMessage, activationKey, e.Message);
             }
 
             return result;

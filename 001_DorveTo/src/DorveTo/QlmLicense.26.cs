@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 
 using DorveTo.QlmAspService;
 using DorveTo.QlmWebService;
-using DorveTo.QlmWebServiceExtensions;
 
 #nullable enable
 namespace DorveTo
@@ -57,10 +56,10 @@ namespace DorveTo
 
                 try
                 {
-                    string encryptedActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.GetLicenseKey(), encryptionEncoding);
+                    string encryptedActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
                     // Features are converted to an int array once, and the same array is sent to
                     // both server types.
-                    int[] featureValues = ExtractFeatureValues(features);
+                    int[] featureValues = ConvertFeaturesToArray(features);
                     if (UseNetCoreServer(webServiceUrl))
                     {
                         response = QlmLicenseWebServiceExtensions.UpgradeLicenseEx(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey,
@@ -90,7 +89,8 @@ namespace DorveTo
 
                 // ParseResults overwrites response with its own output. On success the caller sees
                 // the parsed result text, not the raw server reply.
-                if (ParseResults(response, out ILicenseInfo licenseInfo, out response))
+                ILicenseInfo licenseInfo = new LicenseInfo();
+                if (ParseResults(response, ref licenseInfo, ref response))
                 {
                     newActivationKey = licenseInfo.ActivationKey;
                     blnResult = true;
@@ -132,7 +132,7 @@ namespace DorveTo
                 ActivateWithWebService(webServiceUrl);
 
                 // The filter is encrypted whole before it is sent, on both server types.
-                string encryptedFilter = wsUtils.EncryptArguments(filter, wsUtils.GetLicenseKey(), encryptionEncoding);
+                string encryptedFilter = wsUtils.EncryptArguments(filter, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 if (UseNetCoreServer(webServiceUrl))
                 {
                     response = QlmLicenseWebServiceExtensions.CancelMaintenancePlanByFilter(this, GetWebServiceUrl(webServiceUrl), encryptedFilter);
@@ -153,7 +153,9 @@ namespace DorveTo
 
             // Only WebException is caught in this method. Other exceptions, including an
             // AggregateException from .Result, reach the caller.
-            if (ParseResults(response, out ILicenseInfo licenseInfo, out string returnedResult))
+            ILicenseInfo licenseInfo = new LicenseInfo();
+            string returnedResult = string.Empty;
+            if (ParseResults(response, ref licenseInfo, ref returnedResult))
             {
                 OK = true;
             }
@@ -249,10 +251,10 @@ namespace DorveTo
                     if (!historyTable)
                     {
                         // This call encrypts with CommunicationEncryptionKey. The upgrade, cancel
-                        // and maintenance calls use GetLicenseKey() instead, so the two key
+                        // and maintenance calls use AdminEncryptionKey instead, so the two key
                         // sources must not be swapped.
                         string encActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
-                        response = QlmLicenseWebServiceExtensions.GetLicenseKeyInformationEx(this, GetWebServiceUrl(webServiceUrl), encActivationKey, computerID, exLicenseInfo, out dataSet);
+                        response = QlmLicenseWebServiceExtensions.GetLicenseKeyInformationEx(this, GetWebServiceUrl(webServiceUrl), encActivationKey, computerID, exLicenseInfo, ref dataSet);
                     }
                 }
                 else
@@ -296,7 +298,7 @@ namespace DorveTo
                             // as they were before the call.
                             if (ieHResult == unchecked((int)0x80131500)) //Most likely server does not support extended license info call. So Call old API (Backwards compatibility)
                             {
-                                LogEvent(EventLogEntryType.Warning, 745, THIS_MODULE, "GetLicenseKeyInformation method not found on server. Trying GetLicenseInfo...");
+                                LogEvent_Old(EventLogEntryType.Warning, 745, THIS_MODULE, "GetLicenseKeyInformation method not found on server. Trying GetLicenseInfo...");
                                 GetLicenseInfoRequest request = new GetLicenseInfoRequest(QlmWebServiceUtils.soapExtension,
                                     columnName,
                                     filter,
@@ -311,7 +313,7 @@ namespace DorveTo
                         }
                         catch (Exception ex)
                         {
-                            LogEvent(EventLogEntryType.Error, 760, THIS_MODULE, string.Format("Exception in GetLicenseKeyInformation: {0},", ex.Message));
+                            LogEvent_Old(EventLogEntryType.Error, 760, THIS_MODULE, string.Format("Exception in GetLicenseKeyInformation: {0},", ex.Message));
                         }
                     }
                 }
@@ -319,11 +321,11 @@ namespace DorveTo
             catch (WebException ex)
             {
                 response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
-                LogEvent(EventLogEntryType.Error, 750, THIS_MODULE, string.Format("Exception in GetLicenseKeyInformation: {0},", ex.Message));
+                LogEvent_Old(EventLogEntryType.Error, 750, THIS_MODULE, string.Format("Exception in GetLicenseKeyInformation: {0},", ex.Message));
             }
             catch (Exception ex)
             {
-                LogEvent(EventLogEntryType.Error, 755, THIS_MODULE, string.Format("Exception in GetLicenseKeyInformation: {0},", ex.Message));
+                LogEvent_Old(EventLogEntryType.Error, 755, THIS_MODULE, string.Format("Exception in GetLicenseKeyInformation: {0},", ex.Message));
                 response = ConstructConnectionErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
@@ -360,7 +362,7 @@ namespace DorveTo
                             {
                                 ILicenseInfo tempLicenseInfo = new LicenseInfo();
                                 string tempResult = String.Empty;
-                                bool OK = ParseResults(response, out tempLicenseInfo, out tempResult); //add only remaining deactivations
+                                bool OK = ParseResults(response, ref tempLicenseInfo, ref tempResult); //add only remaining deactivations
                                 if (OK)
                                 {
                                     licenseInfo.RemainingDeactivations = tempLicenseInfo.RemainingDeactivations;
@@ -369,15 +371,15 @@ namespace DorveTo
                         }
                         else
                         {
-                            LogEvent(EventLogEntryType.Information, 775, THIS_MODULE, "No license found for activation key. Dataset: " + dataSet);
+                            LogEvent_Old(EventLogEntryType.Information, 775, THIS_MODULE, "No license found for activation key. Dataset: " + dataSet);
                         }
                     }
                     else
                     {
-                        LogEvent(EventLogEntryType.Information, 770, THIS_MODULE, "No license found for activation key. Dataset: " + dataSet);
+                        LogEvent_Old(EventLogEntryType.Information, 770, THIS_MODULE, "No license found for activation key. Dataset: " + dataSet);
                     }
                 }
-                catch (Exception ex) { LogEvent(EventLogEntryType.Error, 765, THIS_MODULE, string.Format("Exception in ConvertDataSetToLicenseInfo: {0},", ex.Message)); }
+                catch (Exception ex) { LogEvent_Old(EventLogEntryType.Error, 765, THIS_MODULE, string.Format("Exception in ConvertDataSetToLicenseInfo: {0},", ex.Message)); }
             }
             return licenseInfo;
         }
@@ -426,7 +428,7 @@ namespace DorveTo
 
                 if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = QlmLicenseWebServiceExtensions.GetActivationLogLicenseInfo(this, GetWebServiceUrl(webServiceUrl), encActivationKey, computerID, out dataSet);
+                    response = QlmLicenseWebServiceExtensions.GetActivationLogLicenseInfo(this, GetWebServiceUrl(webServiceUrl), encActivationKey, computerID, ref dataSet);
                 }
                 else
                 {
@@ -491,12 +493,12 @@ namespace DorveTo
             string response = string.Empty;
             try
             {
-                string encKey = wsUtils.EncryptArguments(activationKey, wsUtils.GetLicenseKey(), encryptionEncoding);
+                string encKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                // The newer server fills the date through the out parameter. On this path response
+                // The newer server fills the date through the ref parameter. On this path response
                 // is never set.
                 if (UseNetCoreServer(webServiceUrl))
-                    QlmLicenseWebServiceExtensions.GetMaintenancePlanRenewalDate(this, GetWebServiceUrl(webServiceUrl), encKey, out maintenanceRenewalDate);
+                    QlmLicenseWebServiceExtensions.GetMaintenancePlanRenewalDate(this, GetWebServiceUrl(webServiceUrl), encKey, ref maintenanceRenewalDate);
                 else
                 {
                     QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
@@ -546,12 +548,12 @@ namespace DorveTo
             try
             {
                 // The computer key is encrypted the same way as an activation key, using the
-                // license key.
-                string encKey = wsUtils.EncryptArguments(computerKey, wsUtils.GetLicenseKey(), encryptionEncoding);
+                // service key.
+                string encKey = wsUtils.EncryptArguments(computerKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
                 if (UseNetCoreServer(webServiceUrl))
                 {
-                    QlmLicenseWebServiceExtensions.GetMaintenancePlanRenewalDateByComputerKey(this, GetWebServiceUrl(webServiceUrl), encKey, out maintenanceRenewalDate);
+                    QlmLicenseWebServiceExtensions.GetMaintenancePlanRenewalDateByComputerKey(this, GetWebServiceUrl(webServiceUrl), encKey, ref maintenanceRenewalDate);
                 }
                 else
                 {
@@ -603,7 +605,7 @@ namespace DorveTo
                 ActivateWithWebService(webServiceUrl);
                 string response = string.Empty;
 
-                string encActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.GetLicenseKey(), encryptionEncoding);
+                string encActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 if (UseNetCoreServer(webServiceUrl))
                 {
                     response = QlmLicenseWebServiceExtensions.SetMaintenancePlanRenewalDate(this, GetWebServiceUrl(webServiceUrl), encActivationKey, maintenancePlanRenewalDate);
@@ -618,10 +620,10 @@ namespace DorveTo
                     response = retV.response;
                 }
 
-                ILicenseInfo licenseInfo;
+                ILicenseInfo licenseInfo = new LicenseInfo();
                 // Success depends only on ParseResults. errorMessage receives its result text,
                 // which is empty or informational when the call succeeds.
-                if (ParseResults(response, out licenseInfo, out errorMessage))
+                if (ParseResults(response, ref licenseInfo, ref errorMessage))
                 {
                     OK = true;
                 }
@@ -666,7 +668,7 @@ namespace DorveTo
         {
             // Forwards -1, false and an empty string for the extra parameters, so only the expiry
             // date is changed.
-            return this.RenewSubscription(webServiceUrl, activationKey, expiryDate, -1, false, string.Empty, out errorMessage);
+            return this.RenewSubscriptionEx(webServiceUrl, activationKey, expiryDate, -1, false, string.Empty, out errorMessage);
         }
         #endregion
     }

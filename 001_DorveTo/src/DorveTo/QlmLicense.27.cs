@@ -85,14 +85,12 @@ namespace DorveTo
                 // Only the source is encrypted, and with the service key rather than the
                 // communication key used for dashboard requests. Category and details are sent as
                 // they are.
-                string source2 = wsUtils.EncryptArguments(source, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                string source2 = wsUtils.EncryptArguments(source, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
                 if (UseNetCoreServer(webServiceUrl) == false)
                 {
                     ws = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
-                    // The event type is cast to the SOAP enum type by its numeric value, so both
-                    // enums must keep the same numbering.
-                    QlmAspService.RemoteLogEventResponse response = ws.RemoteLogEventAsync(QlmWebServiceUtils.soapExtension, source2, eventID, (QlmAspService.QlmEventType)type, category, details).Result;
+                    QlmAspService.RemoteLogEventResponse response = ws.RemoteLogEventAsync(QlmWebServiceUtils.soapExtension, source2, eventID, type, category, details).Result;
                 }
                 else
                 {
@@ -724,7 +722,7 @@ namespace DorveTo
         public static ResultDataMgr ParseAllResults(string results, string prefix, string encKey, out string keys, ref bool hasErrors)
         {
             keys = string.Empty;
-            return ResultDataMgr.ParseAllResults(results, prefix, encKey, false, out keys, ref hasErrors);
+            return ParseAllResults(results, prefix, encKey, false, out keys, ref hasErrors);
         }
     }
 }

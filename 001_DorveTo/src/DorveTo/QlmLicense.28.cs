@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace DorveTo;
 
@@ -8,6 +9,12 @@ namespace DorveTo;
 public partial class QlmLicense : IQlmLicense, IDisposable
 {
     #region IQlmLicense Members
+
+    // Names of the entries stored beside the keys (activation key, floating settings, web service checksum).
+    const string ActivationKeyGuidSuffix = "_AK";
+    const string FloatingKeyGuidSuffix = "_FL";
+    const string QlmLicenseWebServiceSuffix = "_WS";
+    const string FileExtensionChecksum = ".chk";
 
     /// <summary>
     /// Stores the keys passed to the method using the settings as described by <see cref="QlmLicenseKeys"/>.
@@ -23,14 +30,14 @@ public partial class QlmLicense : IQlmLicense, IDisposable
     {
         bool result = true;
 
-        // Payload is the computer key followed directly by the activation key, with no separator
-        // between them; e.g. computer key "CK" and activation key "AK" give "CKAK".
-        string sb = computerKey + activationKey;
+        // Payload is the activation key, then the computer key, separated by ';' as ReadKeysEx
+        // splits it; e.g. activation key "AK" and computer key "CK" give "AK;CK".
+        string sb = activationKey + ";" + computerKey;
 
         // A null or empty email adds nothing, so the stored text is then the two keys alone.
         if (email != null && email.Length > 0)
         {
-            sb = sb + "Email=" + email;
+            sb = sb + ";" + email;
         }
         errorMessage = string.Empty;
         // Both out flags start false so a store option that matches no branch reports that nothing
@@ -40,39 +47,39 @@ public partial class QlmLicense : IQlmLicense, IDisposable
         // Registry storage goes ahead only when the application data directory exists; otherwise
         // the registry branch is skipped and the method returns true with both scope flags still
         // false.
-        bool write_registry = QlmIO.QlmPath.ExistsDirectory(ApplicationDataDirectory);
+        bool write_registry = Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
 
         if (storeKeysTo == EStoreKeysTo.EFile)
         {
-            SelfHolder573.WriteTrace(4, 60, StringResolver.GetErrorMessage(37720), string.Format(StringResolver.GetErrorMessage(37706), "***", "***"));
+            LogEvent(4, 60, StringResolver.GetErrorMessage(37720), string.Format(StringResolver.GetErrorMessage(37706), "***", "***"));
             // The file branch passes the payload unencrypted; any encryption is left to
-            // StoreKeysFile.
-            result = StoreKeysFile(guid, sb, storeKeysOption, out userLevelResult, out machineLevelResult, out errorMessage);
+            // IsStore.WriteData.
+            result = IsStore.WriteData(guid, sb, storeKeysOption, out userLevelResult, out machineLevelResult, out errorMessage);
         }
         else
         if (storeKeysTo == EStoreKeysTo.ERegistry && write_registry)
         {
-            SelfHolder573.WriteTrace(4, 65, StringResolver.GetErrorMessage(37720), string.Format(StringResolver.GetErrorMessage(37652), "***", "***"));
+            LogEvent(4, 65, StringResolver.GetErrorMessage(37720), string.Format(StringResolver.GetErrorMessage(37652), "***", "***"));
             if (encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
             {
                 // AES encryption happens here, before the registry write, so the registry holds
                 // the ciphertext and never the plain keys when Aes is selected.
-                sb = XmlEncryptor.Encrypt(wsUtils, sb, EncryptionKeyProvider.GetEncryptionKey(wsUtils), encryptionEncoding);
+                sb = wsUtils.EncryptArguments(sb, wsUtils.CompanyGuid, encryptionEncoding);
             }
-            result = StoreKeysRegistry(guid, sb, storeKeysOption, write32bitRegistryEntries, overrideKeyStoreRegistry, out userLevelResult, out machineLevelResult, out errorMessage);
+            result = LicenseRegistryStore.SaveLicenseKey(guid, sb, storeKeysOption, write32bitRegistryEntries, overrideKeyStoreRegistry, out userLevelResult, out machineLevelResult, out errorMessage);
         }
         else
         if (storeKeysTo == EStoreKeysTo.EFileCommonData)
         {
-            string app_dir = QlmCommonApplicationDataDirectory;
-            string guid_str = QlmFileName;
+            string app_dir = StoreKeysCommonDataFolder;
+            string guid_str = guid;
             if (encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
             {
-                sb = XmlEncryptor.Encrypt(wsUtils, sb, EncryptionKeyProvider.GetEncryptionKey(wsUtils), encryptionEncoding);
+                sb = wsUtils.EncryptArguments(sb, wsUtils.CompanyGuid, encryptionEncoding);
             }
             // The common data folder is one shared location, so the single result is copied to
             // both the user and machine flags.
-            userLevelResult = machineLevelResult = result = StoreKeysFileCommonData(app_dir, guid_str, sb, out errorMessage);
+            userLevelResult = machineLevelResult = result = IsCommonStore.WriteData(app_dir, guid_str, sb, out errorMessage);
         }
         return result;
     }
@@ -96,10 +103,10 @@ public partial class QlmLicense : IQlmLicense, IDisposable
             string error_message;
             // Errors are discarded: this overload returns nothing and tries every delete even if
             // an earlier one fails.
-            DeleteFile(guid, StoreKeysLocation, out error_message);
+            IsStore.ClearData(guid, StoreKeysOptions, out error_message);
             // The activation key may sit under its own name with the suffix added, so both entries
             // are removed.
-            DeleteFile(guid + ActivationKeyGuidSuffix, StoreKeysLocation, out error_message);
+            IsStore.ClearData(guid + ActivationKeyGuidSuffix, StoreKeysOptions, out error_message);
         }
         else
         if (storeKeysTo == EStoreKeysTo.ERegistry)
@@ -113,29 +120,29 @@ public partial class QlmLicense : IQlmLicense, IDisposable
             if (result)
             {
                 string error_message;
-                DeleteRegistryKeys(guid, overrideKeyStoreRegistry, StoreKeysLocation, out error_message);
-                DeleteRegistryKeys(guid + ActivationKeyGuidSuffix, overrideKeyStoreRegistry, StoreKeysLocation, out error_message);
+                LicenseRegistryStore.CheckLicenseKeyAccess(guid, overrideKeyStoreRegistry, StoreKeysOptions, out error_message);
+                LicenseRegistryStore.CheckLicenseKeyAccess(guid + ActivationKeyGuidSuffix, overrideKeyStoreRegistry, StoreKeysOptions, out error_message);
             }
         }
         else
         if (storeKeysTo == EStoreKeysTo.EFileCommonData)
         {
-            string app_dir = QlmCommonApplicationDataDirectory;
-            string guid_str = QlmFileName;
+            string app_dir = StoreKeysCommonDataFolder;
+            string guid_str = guid;
             string error_message;
-            DeleteFromFile(app_dir, guid_str, out error_message);
-            guid_str = QlmFileName + ActivationKeyGuidSuffix;
-            DeleteFromFile(app_dir, guid_str, out error_message);
+            IsCommonStore.ClearData(app_dir, guid_str, out error_message);
+            guid_str = guid + ActivationKeyGuidSuffix;
+            IsCommonStore.ClearData(app_dir, guid_str, out error_message);
         }
-        // The web service checksum file is removed for every storage mode, always from
-        // StoreKeysLocation.
-        DeleteFile(guid + QlmLicenseWebServiceSuffix + FileExtensionChecksum, StoreKeysLocation, out _);
+        // The web service checksum file is removed for every storage mode, always from the
+        // isolated store.
+        IsStore.ClearData(guid + QlmLicenseWebServiceSuffix + FileExtensionChecksum, StoreKeysOptions, out _);
         string cleanup_error = null;
-        // Cleanup runs only when the product is reported as installed; its error text is collected
-        // but ignored.
-        if (ProductInstalledChecker.IsInstalled(this))
+        // Cleanup of the downloaded licence file runs only when licence files are downloaded; its
+        // error text is collected but ignored.
+        if (DownloadLicenseFile)
         {
-            LicenseCleaner.Clean(this, ref cleanup_error);
+            try { File.Delete(LicenseFilePath); } catch (Exception ex) { cleanup_error = ex.Message; }
         }
     }
 
@@ -155,10 +162,10 @@ public partial class QlmLicense : IQlmLicense, IDisposable
         }
         if (write_efile)
         {
-            result = DeleteFile(guid, StoreKeysLocation, out errorMessage);
+            result = IsStore.ClearData(guid, StoreKeysOptions, out errorMessage);
             // With &=, one failed delete makes the result false, but errorMessage keeps only the
             // second call's text.
-            result &= DeleteFile(guid + ActivationKeyGuidSuffix, StoreKeysLocation, out errorMessage);
+            result &= IsStore.ClearData(guid + ActivationKeyGuidSuffix, StoreKeysOptions, out errorMessage);
         }
         else
         if (storeKeysTo == EStoreKeysTo.ERegistry)
@@ -167,21 +174,21 @@ public partial class QlmLicense : IQlmLicense, IDisposable
             {
                 return false;
             }
-            result = DeleteRegistryKeys(guid, overrideKeyStoreRegistry, StoreKeysLocation, out errorMessage);
-            result &= DeleteRegistryKeys(guid + ActivationKeyGuidSuffix, overrideKeyStoreRegistry, StoreKeysLocation, out errorMessage);
+            result = LicenseRegistryStore.CheckLicenseKeyAccess(guid, overrideKeyStoreRegistry, StoreKeysOptions, out errorMessage);
+            result &= LicenseRegistryStore.CheckLicenseKeyAccess(guid + ActivationKeyGuidSuffix, overrideKeyStoreRegistry, StoreKeysOptions, out errorMessage);
         }
         else
         if (storeKeysTo == EStoreKeysTo.EFileCommonData)
         {
-            string app_dir = QlmCommonApplicationDataDirectory;
-            string file = QlmFileName;
+            string app_dir = StoreKeysCommonDataFolder;
+            string file = guid;
             string guid_str = file;
             // Unlike the parameterless overload, only the main common data entry is removed here,
             // not the one with the activation key suffix.
-            result = DeleteFromFile(app_dir, guid_str, out errorMessage);
+            result = IsCommonStore.ClearData(app_dir, guid_str, out errorMessage);
         }
         // The checksum delete result does not affect the return value.
-        DeleteFile(guid + QlmLicenseWebServiceSuffix + FileExtensionChecksum, StoreKeysLocation, out _);
+        IsStore.ClearData(guid + QlmLicenseWebServiceSuffix + FileExtensionChecksum, StoreKeysOptions, out _);
         return result;
     }
 
@@ -204,7 +211,7 @@ public partial class QlmLicense : IQlmLicense, IDisposable
             // with the other key kept.
             if (deleteActivationKey && deleteComputerKey)
             {
-                result = DeleteFile(guid, StoreKeysLocation, out errorMessage);
+                result = IsStore.ClearData(guid, StoreKeysOptions, out errorMessage);
             }
             else
             if (deleteActivationKey || deleteComputerKey)
@@ -212,34 +219,33 @@ public partial class QlmLicense : IQlmLicense, IDisposable
                 string activation_key = string.Empty;
                 string computer_key = string.Empty;
                 string key = string.Empty;
-                // Keys are read back through ReadKeysFile whatever the storage mode, and are then
+                // Keys are read back through ReadKeysV3 whatever the storage mode, and are then
                 // written back to the mode's own store.
-                ReadKeysFile(this, out activation_key, out computer_key);
+                ReadKeysV3(ref activation_key, ref computer_key);
                 // When both stored keys are empty nothing is rewritten and result stays false.
                 if (!string.IsNullOrEmpty(activation_key) || !string.IsNullOrEmpty(computer_key))
                 {
                     if (deleteActivationKey)
                     {
-                        // Deleting the activation key keeps the computer key. The rewritten line
-                        // pairs the kept key's value with the name of the key being deleted; the
-                        // pattern is the same in the other branches.
-                        key = QlmLicenseKeys.QlmConstants.ActivationKeyName + "=" + computer_key;
+                        // Deleting the activation key keeps the computer key in its own place of
+                        // the "AK;CK" entry; the pattern is the same in the other branches.
+                        key = ";" + computer_key;
                     }
                     else
                     if (deleteComputerKey)
                     {
-                        key = QlmLicenseKeys.QlmConstants.ComputerKeyName + "=" + activation_key;
+                        key = activation_key;
                     }
-                    // The rewritten entry goes back through StoreKeysFile unencrypted, unlike the
+                    // The rewritten entry goes back through IsStore.WriteData unencrypted, unlike the
                     // registry and common data branches.
-                    result = StoreKeysFile(guid, key, storeKeysOption, out _, out _, out errorMessage);
+                    result = IsStore.WriteData(guid, key, storeKeysOption, out _, out _, out errorMessage);
                 }
             }
             if (deleteFloatingSettings)
             {
                 // When no key delete ran, result is still false here, so the floating settings
                 // delete cannot make the method return true.
-                result &= DeleteFile(guid + FloatingKeyGuidSuffix, StoreKeysLocation, out errorMessage);
+                result &= IsStore.ClearData(guid + FloatingKeyGuidSuffix, StoreKeysOptions, out errorMessage);
             }
         }
         else
@@ -253,7 +259,7 @@ public partial class QlmLicense : IQlmLicense, IDisposable
             }
             if (deleteActivationKey && deleteComputerKey)
             {
-                result = DeleteRegistryKeys(guid, overrideKeyStoreRegistry, StoreKeysLocation, out errorMessage);
+                result = LicenseRegistryStore.CheckLicenseKeyAccess(guid, overrideKeyStoreRegistry, StoreKeysOptions, out errorMessage);
             }
             else
             if (deleteActivationKey || deleteComputerKey)
@@ -261,41 +267,41 @@ public partial class QlmLicense : IQlmLicense, IDisposable
                 string activation_key = string.Empty;
                 string computer_key = string.Empty;
                 string key = string.Empty;
-                ReadKeysFile(this, out activation_key, out computer_key);
+                ReadKeysV3(ref activation_key, ref computer_key);
                 if (!string.IsNullOrEmpty(activation_key) || !string.IsNullOrEmpty(computer_key))
                 {
                     if (deleteActivationKey)
                     {
-                        key = QlmLicenseKeys.QlmConstants.ActivationKeyName + "=" + computer_key;
+                        key = ";" + computer_key;
                     }
                     else
                     if (deleteComputerKey)
                     {
-                        key = QlmLicenseKeys.QlmConstants.ComputerKeyName + "=" + activation_key;
+                        key = activation_key;
                     }
                     if (encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
                     {
-                        SelfHolder573.WriteTrace(4, 66, StringResolver.GetErrorMessage(37188), string.Format(StringResolver.GetErrorMessage(37233)));
+                        LogEvent(4, 66, StringResolver.GetErrorMessage(37188), string.Format(StringResolver.GetErrorMessage(37233)));
                         // The kept key is encrypted again before the write, so the stored format
                         // matches what StoreKeysEx2 writes under Aes.
-                        key = XmlEncryptor.Encrypt(wsUtils, key, EncryptionKeyProvider.GetEncryptionKey(wsUtils), encryptionEncoding);
+                        key = wsUtils.EncryptArguments(key, wsUtils.CompanyGuid, encryptionEncoding);
                     }
-                    result = StoreKeysRegistry(guid, key, storeKeysOption, write32bitRegistryEntries, overrideKeyStoreRegistry, out _, out _, out errorMessage);
+                    result = LicenseRegistryStore.SaveLicenseKey(guid, key, storeKeysOption, write32bitRegistryEntries, overrideKeyStoreRegistry, out _, out _, out errorMessage);
                 }
             }
             if (deleteFloatingSettings)
             {
-                result &= DeleteRegistryKeys(guid + FloatingKeyGuidSuffix, overrideKeyStoreRegistry, StoreKeysLocation, out errorMessage);
+                result &= LicenseRegistryStore.CheckLicenseKeyAccess(guid + FloatingKeyGuidSuffix, overrideKeyStoreRegistry, StoreKeysOptions, out errorMessage);
             }
         }
         else
         if (storeKeysTo == EStoreKeysTo.EFileCommonData)
         {
-            string app_dir = QlmCommonApplicationDataDirectory;
-            string guid_str = QlmFileName;
+            string app_dir = StoreKeysCommonDataFolder;
+            string guid_str = guid;
             if (deleteActivationKey && deleteComputerKey)
             {
-                result = DeleteFromFile(app_dir, guid_str, out errorMessage);
+                result = IsCommonStore.ClearData(app_dir, guid_str, out errorMessage);
             }
             else
             if (deleteActivationKey || deleteComputerKey)
@@ -303,39 +309,39 @@ public partial class QlmLicense : IQlmLicense, IDisposable
                 string activation_key = string.Empty;
                 string computer_key = string.Empty;
                 string key = string.Empty;
-                ReadKeysFile(this, out activation_key, out computer_key);
+                ReadKeysV3(ref activation_key, ref computer_key);
                 if (!string.IsNullOrEmpty(activation_key) || !string.IsNullOrEmpty(computer_key))
                 {
                     if (deleteActivationKey)
                     {
-                        key = QlmLicenseKeys.QlmConstants.ActivationKeyName + "=" + computer_key;
+                        key = ";" + computer_key;
                     }
                     else
                     if (deleteComputerKey)
                     {
-                        key = QlmLicenseKeys.QlmConstants.ComputerKeyName + "=" + activation_key;
+                        key = activation_key;
                     }
                     if (encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
                     {
-                        SelfHolder573.WriteTrace(4, 66, StringResolver.GetErrorMessage(37188), string.Format(StringResolver.GetErrorMessage(37233)));
-                        key = XmlEncryptor.Encrypt(wsUtils, key, EncryptionKeyProvider.GetEncryptionKey(wsUtils), encryptionEncoding);
+                        LogEvent(4, 66, StringResolver.GetErrorMessage(37188), string.Format(StringResolver.GetErrorMessage(37233)));
+                        key = wsUtils.EncryptArguments(key, wsUtils.CompanyGuid, encryptionEncoding);
                     }
-                    result = StoreKeysFileCommonData(app_dir, guid_str, key, out errorMessage);
+                    result = IsCommonStore.WriteData(app_dir, guid_str, key, out errorMessage);
                 }
             }
             if (deleteFloatingSettings)
             {
                 // The floating settings entry sits next to the main file under the same name plus
                 // FloatingKeyGuidSuffix.
-                guid_str = QlmFileName + FloatingKeyGuidSuffix;
-                result &= DeleteFromFile(app_dir, guid_str, out errorMessage);
+                guid_str = guid + FloatingKeyGuidSuffix;
+                result &= IsCommonStore.ClearData(app_dir, guid_str, out errorMessage);
             }
         }
         // Proxy settings are only the checksum file; its delete result and error do not change the
         // return value or errorMessage.
         if (deleteProxySettings)
         {
-            DeleteFile(guid + QlmLicenseWebServiceSuffix + FileExtensionChecksum, StoreKeysLocation, out string error_message);
+            IsStore.ClearData(guid + QlmLicenseWebServiceSuffix + FileExtensionChecksum, StoreKeysOptions, out string error_message);
         }
         return result;
     }
@@ -352,7 +358,7 @@ public partial class QlmLicense : IQlmLicense, IDisposable
         s = string.Empty;
         // Both ref arguments are overwritten through out, so values passed in are never read; the
         // third output is discarded.
-        bool result = ReadKeysFile(this, out activationKey, out computerKey, out s);
+        bool result = ReadKeysEx(ref activationKey, ref computerKey, ref s);
         return result;
     }
 

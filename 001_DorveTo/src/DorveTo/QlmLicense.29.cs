@@ -11,7 +11,7 @@ namespace DorveTo
         /// <summary>
         /// Returns true when either an activation key or a computer key was read. The stored value
         /// is split on ';' into activation key, computer key and email, each passed through
-        /// DecodeAll. Only the source selected by storeKeysTo is read; any other store value leaves
+        /// Uri.UnescapeDataString. Only the source selected by storeKeysTo is read; any other store value leaves
         /// both keys empty and returns false.
         /// </summary>
         public virtual bool ReadKeysEx(ref string activationKey, ref string computerKey, ref string email)
@@ -23,8 +23,8 @@ namespace DorveTo
 
             if (storeKeysTo == EStoreKeysTo.EFile)
             {
-                QlmLogger.Log(4, 70, "QlmLicense.cs", string.Format("Reading License for: {0}", guid));
-                result = QlmIO.ReadFromSettingsFile(guid, favorMachineLevelLicenseKey, readPreviousVersionKeys);
+                LogEvent(4, 70, "QlmLicense.cs", string.Format("Reading License for: {0}", guid));
+                result = IsStore.ReadData(guid, favorMachineLevelLicenseKey, readPreviousVersionKeys);
             }
             else if (storeKeysTo == EStoreKeysTo.ERegistry && readFromFile)
             {
@@ -35,36 +35,36 @@ namespace DorveTo
                     return false;
                 }
 
-                QlmLogger.Log(4, 75, "QlmLicense.cs", string.Format("Reading License for: {0}", guid));
-                result = QlmIO.ReadFromRegistry(guid, favorMachineLevelLicenseKey, overrideKeyStoreRegistry);
+                LogEvent(4, 75, "QlmLicense.cs", string.Format("Reading License for: {0}", guid));
+                result = LicenseRegistryStore.FindLicenseKey(guid, favorMachineLevelLicenseKey, overrideKeyStoreRegistry);
                 // The registry value is put through Decrypt2 when the algorithm is SimpleXor or
-                // the version helper asks for XOR. If decryption fails, the raw value is kept
+                // ReadKeysTryDecryptFirst is set. If decryption fails, the raw value is kept
                 // unless the algorithm is Aes, in which case it is dropped so unreadable data is
                 // never parsed as keys.
-                if (encryptionAlgorithm == QlmEncryptionAlgorigthm.SimpleXor || QlmEncryptionVersionHelper.ShouldUseXORDecryption(this))
+                if (encryptionAlgorithm == QlmEncryptionAlgorigthm.SimpleXor || readKeysTryDecryptFirst)
                 {
-                    QlmLogger.Log(4, 80, "QlmLicense.cs", "Possible encrypted settings...Decrypting...");
+                    LogEvent(4, 80, "QlmLicense.cs", "Possible encrypted settings...Decrypting...");
                     string decryptedResult = string.Empty;
                     string decryptError = string.Empty;
-                    bool success = QlmEncryption.Decrypt2(wsUtils, result, wsUtils.CompanyGuid, encryptionEncoding, out decryptedResult, out decryptError);
+                    bool success = wsUtils.DecryptArguments(result, wsUtils.CompanyGuid, encryptionEncoding, out decryptedResult, out decryptError);
                     if (success)
                     {
                         result = decryptedResult;
-                        QlmLogger.Log(4, 85, "QlmLicense.cs", string.Format("[Decrypted]{0}", "***"));
+                        LogEvent(4, 85, "QlmLicense.cs", string.Format("[Decrypted]{0}", "***"));
                     }
                     else if (encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
                     {
-                        QlmLogger.Log(1, 90, "QlmLicense.cs", string.Format("[Unencrypted]{0}", "***"));
+                        LogEvent(1, 90, "QlmLicense.cs", string.Format("[Unencrypted]{0}", "***"));
                         result = string.Empty;
                     }
                 }
             }
             else if (storeKeysTo == EStoreKeysTo.EFileCommonData)
             {
-                QlmLogger.Log(4, 405, "QlmLicense.cs", "Reading Common App Data - Encrypted.");
-                string appPath = GetCommonDataPath();
-                string fileName = GetSettingsFileName();
-                result = QlmIO.ReadFromFile(appPath, fileName);
+                LogEvent(4, 405, "QlmLicense.cs", "Reading Common App Data - Encrypted.");
+                string appPath = StoreKeysCommonDataFolder;
+                string fileName = guid;
+                result = IsCommonStore.ReadData(appPath, fileName);
 
                 // Only Aes triggers decryption for the shared application data file; with any
                 // other algorithm the file text is parsed as is.
@@ -72,18 +72,18 @@ namespace DorveTo
 
                 if (encrypt)
                 {
-                    QlmLogger.Log(4, 410, "QlmLicense.cs", "Possible encrypted settings...Decrypting...");
+                    LogEvent(4, 410, "QlmLicense.cs", "Possible encrypted settings...Decrypting...");
                     string decryptedResult = string.Empty;
                     string decryptError = string.Empty;
-                    bool success = QlmEncryption.Decrypt2(wsUtils, result, wsUtils.CompanyGuid, encryptionEncoding, out decryptedResult, out decryptError);
+                    bool success = wsUtils.DecryptArguments(result, wsUtils.CompanyGuid, encryptionEncoding, out decryptedResult, out decryptError);
                     if (success)
                     {
                         result = decryptedResult;
-                        QlmLogger.Log(4, 415, "QlmLicense.cs", string.Format("[Decrypted]{0}", "***"));
+                        LogEvent(4, 415, "QlmLicense.cs", string.Format("[Decrypted]{0}", "***"));
                     }
                     else
                     {
-                        QlmLogger.Log(1, 420, "QlmLicense.cs", string.Format("[Unencrypted]{0}", "***"));
+                        LogEvent(1, 420, "QlmLicense.cs", string.Format("[Unencrypted]{0}", "***"));
                         // A failed decryption clears the result, so the method returns false
                         // rather than splitting ciphertext into keys.
                         result = string.Empty;
@@ -99,16 +99,16 @@ namespace DorveTo
                 // was non-blank.
                 if (keys.Length > 0)
                 {
-                    activationKey = QlmStringUtils.DecodeAll(keys[0]);
+                    activationKey = Uri.UnescapeDataString(keys[0]);
                     if (keys.Length > 1 && keys.Length > 1)
                     {
-                        computerKey = QlmStringUtils.DecodeAll(keys[1]);
+                        computerKey = Uri.UnescapeDataString(keys[1]);
                     }
                     // email is only assigned when a third field is present, so the caller's value
                     // is kept otherwise; the two keys are always reset at the top.
                     if (keys.Length > 1 && keys.Length > 2)
                     {
-                        email = QlmStringUtils.DecodeAll(keys[2]);
+                        email = Uri.UnescapeDataString(keys[2]);
                     }
                 }
             }
@@ -128,7 +128,7 @@ namespace DorveTo
             try
             {
                 string content;
-                QlmLogger.Log(4, 301, "QlmLicense.cs", $"Validate File: {settingsFile}, Validation Hash: {this.Guid}");
+                LogEvent(4, 301, "QlmLicense.cs", $"Validate File: {settingsFile}, Validation Hash: {this.GUID}");
 
                 // Environment variables such as %ProgramData% are expanded first, so the stored
                 // path can refer to per-machine folders.
@@ -137,17 +137,17 @@ namespace DorveTo
 
                 // Any I/O failure, such as a missing file, is caught below, and the method returns
                 // false with the formatted exception as errorMessage.
-                valid = ValidateSettingsContent(content, this.Guid, out errorMessage);
+                valid = ValidateSettingsContent(content, this.GUID, out errorMessage);
 
                 if (!valid)
                 {
-                    QlmLogger.Log(1, 300, "QlmLicense.cs", $"Failed Validate File: {settingsFile}, Validation Hash: {this.Guid}. Reason: {errorMessage}");
+                    LogEvent(1, 300, "QlmLicense.cs", $"Failed Validate File: {settingsFile}, Validation Hash: {this.GUID}. Reason: {errorMessage}");
                 }
             }
             catch (System.Exception e)
             {
-                QlmLogger.Log(1, 305, "QlmLicense.cs", $"Setting File Validation Exception: setting:{settingsFile} validation hash: {this.Guid} exception:{QlmExceptionFormatter.FormatException(e)} error:{errorMessage}");
-                errorMessage = QlmExceptionFormatter.FormatException(e);
+                LogEvent(1, 305, "QlmLicense.cs", $"Setting File Validation Exception: setting:{settingsFile} validation hash: {this.GUID} exception:{e.ToString()} error:{errorMessage}");
+                errorMessage = e.ToString();
             }
             return valid;
         }
@@ -162,7 +162,7 @@ namespace DorveTo
             try
             {
                 //Strip the byte order mark of a detected encoding
-                if (QlmEncoding.TryDetectEncoding(settingsContent, out enc))
+                if (QlmXmlUtils.HasBOM(settingsContent, out enc))
                 {
                     // The preamble is decoded as UTF-8 text and its length in characters is
                     // removed from the start of the content. For a UTF-8 BOM of three bytes, this
@@ -171,21 +171,33 @@ namespace DorveTo
                     settingsContent = settingsContent.Remove(0, preamble.Length);
                     // Only the first 100 characters are logged so large settings files stay out of
                     // the log.
-                    QlmLogger.Log(4, 310, "QlmLicense.cs", "Encoding: " + settingsContent.Substring(0, Math.Min(100, settingsContent.Length)));
+                    LogEvent(4, 310, "QlmLicense.cs", "Encoding: " + settingsContent.Substring(0, Math.Min(100, settingsContent.Length)));
                 }
 
                 //Validate Settings Content Matches Validation Hash
-                valid = ValidateSettingsContent(settingsContent, this.Guid, out errorMessage);
+                valid = ValidateSettingsContent(settingsContent, this.GUID, out errorMessage);
                 if (!valid)
                 {
-                    QlmLogger.Log(1, 290, "QlmLicense.cs", $"Failed Validate Settings Content with Validation Hash: {this.Guid}. Reason: {errorMessage}");
+                    LogEvent(1, 290, "QlmLicense.cs", $"Failed Validate Settings Content with Validation Hash: {this.GUID}. Reason: {errorMessage}");
                 }
             }
             catch (System.Exception e)
             {
-                QlmLogger.Log(1, 295, "QlmLicense.cs", $"Setting File Validation Exception: validation hash: {this.Guid} exception:{QlmExceptionFormatter.FormatException(e)} error:{errorMessage}");
-                errorMessage = QlmExceptionFormatter.FormatException(e);
+                LogEvent(1, 295, "QlmLicense.cs", $"Setting File Validation Exception: validation hash: {this.GUID} exception:{e.ToString()} error:{errorMessage}");
+                errorMessage = e.ToString();
             }
+            return valid;
+        }
+
+        /// <summary>
+        /// True when the settings define the product with the given GUID.
+        /// </summary>
+        public virtual bool ValidateSettingsContent(string settingsContent, string guid, out string errorMessage)
+        {
+            QlmLicense settings = new QlmLicense(false);
+            settings.LoadSettingsXml(settingsContent);
+            bool valid = string.Equals(settings.GUID, guid, StringComparison.OrdinalIgnoreCase);
+            errorMessage = valid ? string.Empty : string.Format("The settings are for {0}, not {1}.", settings.GUID, guid);
             return valid;
         }
 
@@ -198,17 +210,17 @@ namespace DorveTo
             activationKey = string.Empty;
             computerKey = string.Empty;
 
-            string settings = QlmIO.ReadFromSettingsFile(guid);
+            string settings = IsStore.ReadData(guid);
             if (!String.IsNullOrWhiteSpace(settings))
             {
                 string[] keys = settings.Split(';');
 
                 if (keys.Length > 0)
                 {
-                    activationKey = QlmStringUtils.DecodeAll(keys[0]);
+                    activationKey = Uri.UnescapeDataString(keys[0]);
                     if (keys.Length > 1)
                     {
-                        computerKey = QlmStringUtils.DecodeAll(keys[1]);
+                        computerKey = Uri.UnescapeDataString(keys[1]);
                     }
                 }
             }
@@ -236,7 +248,7 @@ namespace DorveTo
         {
             bool rVal = false;
 
-            QlmLogger.Log(4, 45, "QlmLicense.cs", "Start");
+            LogEvent(4, 45, "QlmLicense.cs", "Start");
             PingData pd = null;
             response = string.Empty;
             serverDate = DateTime.MinValue;
@@ -245,7 +257,7 @@ namespace DorveTo
             // made and false is returned.
             if (String.IsNullOrEmpty(webServiceUrl))
             {
-                QlmLogger.Log(4, 50, "QlmLicense.cs", "Using Default Received WebServiceUrl");
+                LogEvent(4, 50, "QlmLicense.cs", "Using Default Received WebServiceUrl");
                 webServiceUrl = wsUtils.WebServiceUrl;
             }
 
@@ -253,13 +265,13 @@ namespace DorveTo
             {
                 if (wsUtils.WebServiceTimeout == -1)
                 {
-                    QlmLogger.Log(4, 50, "QlmLicense.cs", "Direct ping");
+                    LogEvent(4, 50, "QlmLicense.cs", "Direct ping");
 
-                    rVal = PingDirect(webServiceUrl, out response, out serverDate);
+                    rVal = Ping(webServiceUrl, out response, out serverDate);
                 }
                 else
                 {
-                    QlmLogger.Log(4, 50, "QlmLicense.cs", "Indirect ping");
+                    LogEvent(4, 50, "QlmLicense.cs", "Indirect ping");
 
                     System.Threading.Tasks.Task<PingData> t = PingAsync(webServiceUrl, wsUtils.WebServiceTimeout);
 
@@ -282,7 +294,7 @@ namespace DorveTo
                 }
             }
 
-            QlmLogger.Log(4, 90, "QlmLicense.cs", "End");
+            LogEvent(4, 90, "QlmLicense.cs", "End");
 
             return rVal;
         }
@@ -293,7 +305,7 @@ namespace DorveTo
 
             // Runs on the worker thread and fills the fields of the same PingData in place; the
             // timeout it carries is not read here.
-            PingDirect(pd.webServiceUrl, out pd.response, out pd.serverDate);
+            Ping(pd.webServiceUrl, out pd.response, out pd.serverDate);
 
             e.Result = pd;
         }

@@ -6,27 +6,13 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.ServiceModel;
 using IsLicenseNet;
-using DorveTo.Compatibility;
 using System.Linq;
 using System.Security.Permissions;
-using QlmHelpers;
 
 namespace DorveTo
 {
-    [ProgId("Bratelor.QlmLicense")]
-    [Guid("767AB2C7-C527-42C4-9874-8FCABD40B755")]
-    [ComVisible(true)]
-    [Serializable]
-    [ToolboxItem(false)]
 	public partial class QlmLicense : IQlmLicense, IDisposable
 	{
-		private LicenceManager netLicenseMgr = new LicenceManager();
-		private bool validateIntegrity = false;
-		private bool backwardCompatible = false;
-		private QlmHardware qlmHardware;
-		private string computerID = string.Empty;
-		private string licenseBindingPerFeature = string.Empty;
-		private ELicenseBinding licenseBinding;
 
 		[SecuritySafeCritical]
 		public string ValidateLicenseEx4(string licenseKey, string computerID, ELicenseBinding licenseBinding, bool skipWrites, bool skipExpiryValidation, bool usePreviousEncryptionKeys)
@@ -35,8 +21,8 @@ namespace DorveTo
 
             bool useDefaultComputerID = string.IsNullOrWhiteSpace(computerID);
             if (useDefaultComputerID)
-				computerID = GetComputerID(licenseBinding, licenseKey);
-            ret = ValidateLicenseEx(licenseKey, computerID, skipWrites, skipExpiryValidation);
+				computerID = GetComputerIDEx1(licenseBinding, licenseKey);
+            ret = ValidateLicenseEx2(licenseKey, computerID, skipWrites, skipExpiryValidation);
 
 			// Bits 256 and 8 count as restricted (see HasRestrictedStatus). Both the IP retry and
 			// the key retry below read nStatus, so it has to be refreshed after every
@@ -55,7 +41,7 @@ namespace DorveTo
                     // For MAC binding, a failed check is retried once for each local IP address,
                     // taken as a ';'-separated list with empty entries dropped. The loop stops at
                     // the first address that clears the restricted bits.
-                    string strIPs = qlmHardware.ReadIpAddresses(true);
+                    string strIPs = string.Join(";", System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()).Select(a => a.ToString()));
 
 					char[] sep = new char[] { ';' };
 					string[] ips = strIPs.Split(sep, StringSplitOptions.RemoveEmptyEntries);
@@ -65,7 +51,7 @@ namespace DorveTo
 					while (HasRestrictedStatus(nStatus) && index < ips.Length)
 					{
 						ip = ips[index];
-                        ret = ValidateLicenseEx(licenseKey, ip, skipWrites, skipExpiryValidation);
+                        ret = ValidateLicenseEx2(licenseKey, ip, skipWrites, skipExpiryValidation);
 						
 						nStatus = (int)LicenseStatus;
 						index++;
@@ -74,7 +60,7 @@ namespace DorveTo
 					//
 					// if we succeeded, update the computer ID
 					//
-					if (!HasRestrictedStatus(nStatus) && !IsValidIP(ComputerID))
+					if (!HasRestrictedStatus(nStatus) && !System.Net.IPAddress.TryParse(ComputerIdentifier, out _))
 						computerID = ip;
 				}
 				
@@ -88,9 +74,9 @@ namespace DorveTo
             // Runs only when the caller allows older keys and the status still has bit 8 set. The
             // public key property may hold several keys separated by ';', and each one is tried in
             // turn as the encryption key.
-            if(usePreviousEncryptionKeys && (nStatus & 8) != 0 && !string.IsNullOrWhiteSpace(QlmPublicKey))
+            if(usePreviousEncryptionKeys && (nStatus & 8) != 0 && !string.IsNullOrWhiteSpace(PreviousPublicKeys))
             {
-                string[] keys = QlmPublicKey.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] keys = PreviousPublicKeys.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // The current encryption key is saved here so it can be put back after the loop,
                 // even when no older key validates or a call throws.
@@ -100,7 +86,7 @@ namespace DorveTo
                     foreach (var k in keys)
                     {
                         EncryptionKey = k;
-                        ret = ValidateLicenseEx(licenseKey, computerID, skipWrites, skipExpiryValidation);
+                        ret = ValidateLicenseEx2(licenseKey, computerID, skipWrites, skipExpiryValidation);
                         nStatus = (int)LicenseStatus;
 
                         // A key is accepted only when bits 8, 16, 256 and 128 are all clear. The
@@ -151,7 +137,7 @@ namespace DorveTo
             ELicenseBinding lastBinding = ELicenseBinding.ComputerName;
             if (!string.IsNullOrEmpty(licenseKey) && !string.IsNullOrEmpty(licenseBindingPerFeature))
             {
-                QlmLicense license = GetLicense();
+                QlmLicense license = this;
 
                 //
                 // we pass a dummy computerID here, so that we don't get into any validation issues - we are just
@@ -183,8 +169,8 @@ namespace DorveTo
                         // the catch just skips to the next entry.
                         toks = s.Split(':');
                         featureID = toks[2];
-                        productCode = IsUtils.IsConvert.ToInt32(toks[0]);
-                        featureCode = IsUtils.IsConvert.ToInt32(toks[1]);
+                        productCode = Convert.ToInt32(toks[0]);
+                        featureCode = Convert.ToInt32(toks[1]);
 
                         // Entries coded -1:-1 only record the default binding and never end the
                         // search. A later -1:-1 entry replaces an earlier one.
@@ -223,7 +209,7 @@ namespace DorveTo
         public string GetComputerID(ELicenseBinding licenseBinding)
         {
             string computerID = string.Empty;
-            return GetComputerID(licenseBinding, computerID); 
+            return GetComputerIDEx1(licenseBinding, computerID); 
         }
 
         /// <summary>
@@ -259,69 +245,69 @@ namespace DorveTo
                         //
                         // Use Mac address if computer ID is empty, else use computerID.
                         //
-                        computerID = (String.IsNullOrWhiteSpace(this.computerID)) ? qlmHardware.ReadMacAddress(true) : this.computerID;
+                        computerID = (String.IsNullOrWhiteSpace(this.computerID)) ? qlmHardware.GetFirstMACAddress(true) : this.computerID;
                         break;
                     }
                 case ELicenseBinding.VolumeSerialNumber:
                     // Always reads the volume serial of drive C, whichever drive the application
                     // runs from.
-                    computerID = qlmHardware.ReadVolumeSerialNumber("C");
+                    computerID = qlmHardware.GetVolumeSerialNumber("C");
                     break;
                 case ELicenseBinding.SystemManagementBiosUuid:
-                    computerID = qlmHardware.ReadSMBUUID();
+                    computerID = qlmHardware.GetSMBiosUUID();
                     break;
                 case ELicenseBinding.MotherBoardSerialNumber:
-                    computerID = qlmHardware.ReadBoardSerialNumber();
+                    computerID = qlmHardware.GetMotherBoardSerialNumber();
                     break;
                 case ELicenseBinding.QlmUniqueSystemIdentifier1:
-                    computerID = qlmHardware.ReadUsid();
+                    computerID = qlmHardware.GetUniqueSystemIdentifier1();
                     break;
                 case ELicenseBinding.QlmUniqueSystemIdentifier2:
                     {
                         string strUsid;
-                        computerID = qlmHardware.ReadUsidEx(out strUsid);
+                        computerID = qlmHardware.GetUniqueSystemIdentifierEx2(out strUsid);
                         if(!string.IsNullOrWhiteSpace(strUsid))
-                            QlmLogger.WriteLogEntry(4, 685, Constants.szQlmVersion2, strUsid);
+                            LogEvent(4, 685, THIS_MODULE, strUsid);
                     }
                     break;
                 case ELicenseBinding.ActiveDirectoryComputerDomain:
                     {
                         string computerDomain;
-                        computerID = qlmHardware.ReadActiveDirectoryDomain(out computerDomain);
+                        computerID = qlmHardware.GetActiveDirectoryComputerDomain(out computerDomain);
                         // Domain, directory, user, USB and container bindings log an entry when
                         // they produce an empty ID, but they still return the empty value.
                         if (string.IsNullOrWhiteSpace(computerID))
-                            QlmLogger.WriteLogEntry(2, 425, Constants.szQlmVersion2, computerDomain);
+                            LogEvent(2, 425, THIS_MODULE, computerDomain);
                     }
 					break;
 				case ELicenseBinding.ActiveDirectoryAppDomain:
 					{
                         string appDomain;
-                        computerID = qlmHardware.ReadActiveDirectoryAppDomainLDAP(out appDomain);
+                        computerID = qlmHardware.GetActiveDirectoryAppDomain(out appDomain);
 						if (string.IsNullOrWhiteSpace(computerID))
-                            QlmLogger.WriteLogEntry(2, 430, Constants.szQlmVersion2, appDomain);
+                            LogEvent(2, 430, THIS_MODULE, appDomain);
 					}
 					break;
 				case ELicenseBinding.LoggedInUser:
 					{
                         string loggedInuser;
-                        computerID = qlmHardware.ReadLoggedInUser(out loggedInuser);
+                        computerID = qlmHardware.GetLoggedInUser(out loggedInuser);
 						if (string.IsNullOrWhiteSpace(computerID))
-                            QlmLogger.WriteLogEntry(2, 620, Constants.szQlmVersion2, loggedInuser);
+                            LogEvent(2, 620, THIS_MODULE, loggedInuser);
 					}
 					break;		
 				case ELicenseBinding.USBKey:
 					{
-                        computerID = qlmHardware.ReadUSBSerialCode();
+                        computerID = qlmHardware.GetUSBSerialNumber();
 						if (string.IsNullOrWhiteSpace(computerID))
-                            QlmLogger.WriteLogEntry(2, 625, Constants.szQlmVersion2, Constants.LicenseBindingUSB);
+                            LogEvent(2, 625, THIS_MODULE, ELicenseBinding.USBKey.ToString());
 					}
 					break;
                 case ELicenseBinding.DockerContainer:
                     {
-                        computerID = qlmHardware.ReadDockerValue();
+                        computerID = qlmHardware.GetUniqueSystemIdentifierEx3(ECombinedLicenseBinding.DockerContainer, out _);
                         if (string.IsNullOrWhiteSpace(computerID))
-                            QlmLogger.WriteLogEntry(2, 675, Constants.szQlmVersion2, Constants.LicenseBindingDocker);
+                            LogEvent(2, 675, THIS_MODULE, ELicenseBinding.DockerContainer.ToString());
                     }
                     break;
                 case ELicenseBinding.None:
@@ -347,7 +333,7 @@ namespace DorveTo
 			//
 			// NOTE: // We must call this method, skipping validation for it to update the license manager status code
 			//
-            string licenseDetails = ValidateLicenseEx(licenseKey, computerID, true, true);
+            string licenseDetails = ValidateLicenseEx2(licenseKey, computerID, true, true);
 
 			return licenseDetails;
 		}
@@ -355,7 +341,7 @@ namespace DorveTo
         [SecuritySafeCritical] 
 		public string ValidateLicenseEx2(string licenseKey, string computerID, bool skipWrites, bool skipExpiryValidation)
 		{
-            BeginLicenseCall();
+            DisplayNagDialog();
 
             string integrityMessage = string.Empty;
             string ret = string.Empty;
@@ -363,7 +349,7 @@ namespace DorveTo
 
             // An integrity failure stops validation before anything else and reports status 8, the
             // same as an empty key.
-            if (validateIntegrity && LicenseIntegrity.VerifyIntegrity(this, out integrityMessage) == false)
+            if (validateIntegrity && ValidateIntegrity(ref integrityMessage) == false)
             {
                 netLicenseMgr.SetLicenseStatus(8);
                 return integrityMessage;
@@ -371,15 +357,15 @@ namespace DorveTo
 
             // This is set before the empty-key check, so ComputerID is updated even when
             // validation is refused.
-            ComputerID = computerID;
+            ComputerIdentifier = computerID;
 
             if (string.IsNullOrWhiteSpace(licenseKey))
             {
                 netLicenseMgr.SetLicenseStatus(8);
-                return GetEmptyLicenseKeyMessage();
+                return Resources.QlmMsg_ConfigActivationKeyEmpty;
             }
 
-            if (CanValidateLicense())
+            if (productDefinedWithDotNetLib)
             {
                 ok = netLicenseMgr.ValidateLicenseEx(licenseKey, GetComputerID(computerID), skipWrites, skipExpiryValidation, out ret);
 
@@ -387,19 +373,19 @@ namespace DorveTo
                 // Falls back to validating against a previous product version only when backward
                 // compatibility is on and studio dev mode is off. If that fallback fails, the
                 // status message is left off.
-                if (!ok && backwardCompatible && !IsStudioDevMode())
+                if (!ok && backwardCompatible && !debugMode)
                 {
                     //
                     // if validation fails, it may be because the product is an older version but
                     // the license was upgraded.
                     //
-                    proceed = ValidatePreviousLicense();
+                    proceed = netLicenseMgr.IsValid();
                 }
 
                 if (proceed)
                 {
                     string statusMessage;
-                    if (TryGetStatusMessage(out statusMessage))
+                    if (CheckInstanceLimit(out statusMessage))
                         ret = ret + statusMessage;
                 }
             }

@@ -5,16 +5,16 @@ namespace DorveTo {
             get {
                 // Until the license manager is initialized the getter reports 1 and the setter
                 // drops the value.
-                if (LicenseUsageChecker.IsInitialized(this)) {
-                    return SlotHolder300.GetDateTamperingGracePeriod(this.netLicenseMgr);
+                if (EnsureLicenseInfo()) {
+                    return this.netLicenseMgr.DateTamperingGracePeriod;
                 } else {
                     return 1;
                 }
             }
             [System.Security.SecuritySafeCriticalAttribute()]
             set {
-                if (LicenseUsageChecker.IsInitialized(this)) {
-                    SlotHolder301.SetDateTamperingGracePeriod(this.netLicenseMgr, value);
+                if (EnsureLicenseInfo()) {
+                    this.netLicenseMgr.DateTamperingGracePeriod = value;
                 }
             }
         }
@@ -23,7 +23,7 @@ namespace DorveTo {
                 // Without web service utilities the getter returns null and a set value is
                 // discarded.
                 if ((this.wsUtils != null)) {
-                    return SlotHolder302.GetCredentials(this.wsUtils);
+                    return this.wsUtils.Credentials;
                 }
                 else {
                     return default(WebServiceCredentials);
@@ -31,7 +31,7 @@ namespace DorveTo {
             }
             set {
                 if ((this.wsUtils != null)) {
-                    SlotHolder303.SetCredentials(this.wsUtils, value);
+                    this.wsUtils.Credentials = value;
                 }
             }
         }
@@ -81,7 +81,7 @@ namespace DorveTo {
                         }
                     }
                     if ((featureValue > 0)) {
-                        returnValue = StringConcatenator.Concat(returnValue, FeatureSetCombiner.Combine(IntRefBoxer.Box(ref index), IntRefBoxer.Box(ref featureValue)));
+                        returnValue = string.Concat(returnValue, BuildFeatureString(index.ToString(), featureValue.ToString()));
                     }
                 }
             }
@@ -102,17 +102,17 @@ namespace DorveTo {
             featureSet = -1;
             featureID = -1;
             // Null or blank input returns false with both outputs at -1.
-            if (!StringChecks.IsNullOrWhiteSpace(featureString)) {
-                items = StringSplitHelper.Split(featureString, semiColons, System.StringSplitOptions.RemoveEmptyEntries);
+            if (!string.IsNullOrWhiteSpace(featureString)) {
+                items = featureString.Split(semiColons, System.StringSplitOptions.RemoveEmptyEntries);
                 for (x = 0; (x < items.Length); x = (x + 1)) {
                     part = items[x];
                     try {
-                        string[] values = StringSplitHelper.Split(part, backSlash, System.StringSplitOptions.RemoveEmptyEntries);
+                        string[] values = part.Split(backSlash, System.StringSplitOptions.RemoveEmptyEntries);
                         // The first item that parses wins and later items are ignored; a failing
                         // item leaves featureSet with whatever parsed before the throw, so after a
                         // false return the outputs are not always -1.
-                        featureSet = SelfHolder200.ParseInt(values[0]);
-                        featureID = SelfHolder200.ParseInt(values[1]);
+                        featureSet = int.Parse(values[0]);
+                        featureID = int.Parse(values[1]);
                         returnResult = true;
                         return returnResult;
                     }
@@ -139,15 +139,15 @@ namespace DorveTo {
             // Always four sets, all zero for null, blank or unparseable input, so callers never
             // get null.
             returnResult = new int[4];
-            features = !StringChecks.IsNullOrWhiteSpace(featureList);
+            features = !string.IsNullOrWhiteSpace(featureList);
             if (features) {
-                items = StringSplitHelper.Split(featureList, semiColons, System.StringSplitOptions.RemoveEmptyEntries);
+                items = featureList.Split(semiColons, System.StringSplitOptions.RemoveEmptyEntries);
                 for (x = 0; (x < items.Length); x = (x + 1)) {
                     part = items[x];
                     try {
-                        string[] values = StringSplitHelper.Split(part, backSlash, System.StringSplitOptions.RemoveEmptyEntries);
-                        setParsed = SelfHolder200.ParseInt(values[0]);
-                        featureParsed = SelfHolder200.ParseInt(values[1]);
+                        string[] values = part.Split(backSlash, System.StringSplitOptions.RemoveEmptyEntries);
+                        setParsed = int.Parse(values[0]);
+                        featureParsed = int.Parse(values[1]);
                         // An item whose set index is outside 0..3, lacks a ':' part or fails to
                         // parse throws here and is skipped by the catch; a repeated set index ORs
                         // its bits into the earlier value, so "1:2;1:4" gives 6 in slot 1.
@@ -164,13 +164,19 @@ namespace DorveTo {
         /// same arguments.
         /// </summary>
         public static string FormatLicenseKey(string licenseKey, int groupSize, int maxGroupSize) {
-            string returnValue = default(string);
-            returnValue = SlotHolder304.FormatKey(licenseKey, groupSize, maxGroupSize);
-            return returnValue;
+            // Groups of groupSize characters joined by '-'; the rest stays one last group once it
+            // is no longer than maxGroupSize.
+            string key = licenseKey.Replace("-", string.Empty);
+            System.Text.StringBuilder returnValue = new System.Text.StringBuilder();
+            while (groupSize > 0 && key.Length > System.Math.Max(groupSize, maxGroupSize)) {
+                returnValue.Append(key, 0, groupSize).Append('-');
+                key = key.Substring(groupSize);
+            }
+            return returnValue.Append(key).ToString();
         }
         public string FormatLicenseKeyEx(string licenseKey, int groupSize, int maxGroupSize) {
             string returnValue = default(string);
-            returnValue = SlotHolder304.FormatKey(licenseKey, groupSize, maxGroupSize);
+            returnValue = FormatLicenseKey(licenseKey, groupSize, maxGroupSize);
             return returnValue;
         }
         public bool IsUserAdministrator() {
@@ -178,13 +184,13 @@ namespace DorveTo {
             System.Security.Principal.WindowsPrincipal principal = default(System.Security.Principal.WindowsPrincipal);
             // Windows roles only exist on Windows, so any other platform counts as
             // non-administrator.
-            if (!SelfHolder451.IsWindowsPlatform()) {
+            if (!QlmProductInfo.IsWindows()) {
                 return false;
             }
             try {
-                System.Security.Principal.WindowsIdentity identity = CurrentIdentityProvider.GetCurrent();
-                principal = PrincipalFactory.Create(identity);
-                returnValue = SlotHolder305.IsInRole(principal, System.Security.Principal.WindowsBuiltInRole.Administrator);
+                System.Security.Principal.WindowsIdentity identity = System.Security.Principal.WindowsIdentity.GetCurrent();
+                principal = new System.Security.Principal.WindowsPrincipal(identity);
+                returnValue = principal.IsInRole(System.Security.Principal.WindowsBuiltInRole.Administrator);
             }
             catch (System.UnauthorizedAccessException) {
                 returnValue = false;

@@ -17,6 +17,35 @@ namespace DorveTo
 			get { return floatingLicenseDbPath; }
 			set { floatingLicenseDbPath = value; }
 		}
+
+		// Settings that LoadSettings reads and keeps for the caller.
+		public string AppId { get; set; }
+		public string ExportKey { get; set; }
+		public string FloatingLicenseServerHostName { get; set; }
+		public string FloatingLicenseServerPortNumber { get; set; }
+		public string FloatingLicenseServerCommunicationPassword { get; set; }
+		public bool FloatingLicenseSkipDateValidation { get; set; }
+		public int FloatingLicenseOptions { get; set; }
+		public string FloatingLicenseCacheTimeout { get; set; }
+		public bool CheckIfLicenseIsRevoked { get; set; }
+		public bool CheckIfComputerIsRegistered { get; set; }
+		public bool DetectVirtualMachine { get; set; }
+		public bool UseSystemProxy { get; set; }
+		public string SettingsVersion { get; set; }
+		public string ApplicationName { get; set; }
+		public bool EnableTrace { get; set; }
+		public int LogLevel { get; set; }
+		public string TraceFile { get; set; }
+		public string PublisherName { get; set; }
+		public bool UseHttps { get; set; }
+		public bool ProxyUseDefaultCredentials { get; set; }
+		public bool IgnoreDateTampering { get; set; }
+		public bool CollectStatistics { get; set; }
+		public string CustomData { get; set; }
+		public int MaxEvaluationPeriodExtensionPowerHours { get; set; }
+		public string SigningStoreLocation { get; set; }
+		public string SigningStoreThumbPrint { get; set; }
+		public string TicketTimeout { get; set; }
 		#endregion
 
 		#region LoadSettings
@@ -26,18 +55,18 @@ namespace DorveTo
 		/// <exception cref="Exception">Thrown if the settings XML is empty.</exception>
 		public void LoadSettingsXml(string settingsXml)
 		{
-			if (Utils.IsNull(settingsXml) == true)
+			if (string.IsNullOrEmpty(settingsXml) == true)
 			{
 				throw QlmProductInfo.CreateInitOnlyException("LoadSettingsXml[" + settingsXml + "]");
 			}
 
-			string msg = Utils.strFormat("Begin LoadSettingsXml [{0}] ...", settingsXml.Substring(0, Math.Min(100, settingsXml.Length)));
-			Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, msg);
+			string msg = string.Format("Begin LoadSettingsXml [{0}] ...", settingsXml.Substring(0, Math.Min(100, settingsXml.Length)));
+			LogEvent(4, 0, THIS_MODULE, msg);
 
 			Encoding xe = null;
 			string newstr = string.Empty;
 
-			if (Xml.GetRawXml(settingsXml, ref xe) == true)
+			if (QlmXmlUtils.HasBOM(settingsXml, out xe) == true)
 			{
 				// The encoding's preamble is decoded as UTF-8 to find how many leading characters
 				// to strip. A UTF-8 byte order mark, bytes EF BB BF, decodes to the single
@@ -45,16 +74,16 @@ namespace DorveTo
 				// first.
 				newstr = Encoding.UTF8.GetString(xe.GetPreamble());
 				settingsXml = settingsXml.Remove(0, newstr.Length);
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("... End LoadSettingsXml [{0}] ...", settingsXml.Substring(0, Math.Min(100, settingsXml.Length))));
+				LogEvent(4, 0, THIS_MODULE, string.Format("... End LoadSettingsXml [{0}] ...", settingsXml.Substring(0, Math.Min(100, settingsXml.Length))));
 			}
 
 			XmlDocument doc = new XmlDocument();
 			// With no resolver, external DTDs and entities are not fetched while parsing.
 			doc.XmlResolver = null;
 			doc.LoadXml(settingsXml);
-			Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, "Settings XML loaded.");
+			LogEvent(4, 0, THIS_MODULE, "Settings XML loaded.");
 			LoadSettings(doc);
-			Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, "End LoadSettingsXml");
+			LogEvent(4, 0, THIS_MODULE, "End LoadSettingsXml");
 		}
 		#endregion
 
@@ -65,31 +94,31 @@ namespace DorveTo
 		/// </summary>
 		public void LoadSettings(string settingsXmlFile)
 		{
-			settingsXmlFile = QlmIO.GetFilePath(settingsXmlFile);
+			settingsXmlFile = Environment.ExpandEnvironmentVariables(settingsXmlFile);
 
-			if ((Utils.IsNull(settingsXmlFile) == true) || (File.Exists(settingsXmlFile) == false))
+			if ((string.IsNullOrEmpty(settingsXmlFile) == true) || (File.Exists(settingsXmlFile) == false))
 			{
 				string msg = "Missing Settings file " + settingsXmlFile;
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.A, msg);
+				LogEvent(1, 0, THIS_MODULE, msg);
 				throw QlmProductInfo.CreateInitOnlyException(msg);
 			}
 
 			XmlDocument doc = new XmlDocument();
-			XmlTextReader xml = QlmIO.File.CreateXmlTextReader(settingsXmlFile);
+			XmlTextReader xml = new XmlTextReader(settingsXmlFile);
 			try
 			{
 				// With no resolver on the reader, external references in the settings file are not
 				// resolved.
 				xml.XmlResolver = null;
 				doc.Load(xml);
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("Settings file {0} loaded.", settingsXmlFile));
+				LogEvent(4, 0, THIS_MODULE, string.Format("Settings file {0} loaded.", settingsXmlFile));
 				LoadSettings(doc);
 			}
 			finally
 			{
 				if (xml != null)
 				{
-					QlmIO.Utils.ReleaseXmlTextReader(xml);
+					xml.Close();
 				}
 			}
 		}
@@ -107,12 +136,12 @@ namespace DorveTo
 			string sval = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, topNode, xmlEPropName, string.Empty);
 			string newstr = string.Empty;
 
-			if (Utils.IsNull(sval) == false)
+			if (string.IsNullOrEmpty(sval) == false)
 			{
 				newstr = QlmCrypto.DecryptString(sval, QlmProductInfo.Key(), encryptionEncoding);
 			}
 
-			if ((Utils.IsNull(newstr) == true) && (Utils.IsNull(xmlPropName) == false))
+			if ((string.IsNullOrEmpty(newstr) == true) && (string.IsNullOrEmpty(xmlPropName) == false))
 			{
 				newstr = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, topNode, xmlPropName, string.Empty);
 			}
@@ -145,7 +174,7 @@ namespace DorveTo
 			// so every later setting keeps whatever value it had before the call.
 			try
 			{
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, "Begin LoadSettings ...");
+				LogEvent(4, 0, THIS_MODULE, "Begin LoadSettings ...");
 				docel = doc.DocumentElement;
 				// A root element without a ProductName attribute throws here, so none of the
 				// settings are applied.
@@ -158,7 +187,7 @@ namespace DorveTo
 				// loading stops before the product is defined.
 				xinner = QlmCrypto.DecryptString(SoSettingsHelper.NodeValueOf(node), QlmProductInfo.Key(), encryptionEncoding);
 				productId = int.Parse(xinner);
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("ProductID = {0}", productId));
+				LogEvent(4, 0, THIS_MODULE, string.Format("ProductID = {0}", productId));
 
 				// Major and minor versions are stored as plain integers, not encrypted.
 				majorVersionNode = SoSettingsHelper.SelectSingleNode(docel, "MajorVersion", nsmgr);
@@ -168,20 +197,20 @@ namespace DorveTo
 				minorVersionNode = SoSettingsHelper.SelectSingleNode(docel, "MinorVersion", nsmgr);
 				minorVersion = SoSettingsHelper.NodeValueOf(minorVersionNode);
 				minorVersionValue = int.Parse(minorVersion);
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("Version = {0}.{1}", majorVersionValue, minorVersionValue));
+				LogEvent(4, 0, THIS_MODULE, string.Format("Version = {0}.{1}", majorVersionValue, minorVersionValue));
 
 				encryptionKey = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "EncryptionKey", string.Empty);
 				// EncryptionKey is optional and is decrypted only when present. GUID below is
 				// decrypted unconditionally.
-				if (Utils.IsNull(encryptionKey) == false)
+				if (string.IsNullOrEmpty(encryptionKey) == false)
 				{
 					encryptionKey = QlmCrypto.DecryptString(encryptionKey, QlmProductInfo.Key(), encryptionEncoding);
 				}
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, "EncryptionKey = ********");
+				LogEvent(4, 0, THIS_MODULE, "EncryptionKey = ********");
 
 				guid = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "GUID", string.Empty);
 				guid = QlmCrypto.DecryptString(guid, QlmProductInfo.Key(), encryptionEncoding);
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("GUID = {0}", guid));
+				LogEvent(4, 0, THIS_MODULE, string.Format("GUID = {0}", guid));
 
 				DefineProduct(productId, productName, majorVersionValue, minorVersionValue, encryptionKey, guid);
 
@@ -191,17 +220,17 @@ namespace DorveTo
 				ExportKey = ReadEncryptedXmlValue(nsmgr, docel, "ExportKey", string.Empty);
 
 				publicKey = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "PublicKey", string.Empty);
-				if (Utils.IsNull(publicKey) == false)
+				if (string.IsNullOrEmpty(publicKey) == false)
 				{
 					PublicKey = QlmCrypto.DecryptString(publicKey, QlmProductInfo.Key(), encryptionEncoding);
 				}
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("PublicKey = {0}", publicKey));
+				LogEvent(4, 0, THIS_MODULE, string.Format("PublicKey = {0}", publicKey));
 
 				node = SoSettingsHelper.SelectSingleNode(docel, "StoreKeysOptions", nsmgr);
 				if (node != null)
 				{
 					xinner = SoSettingsHelper.NodeValueOf(node);
-					if (Utils.IsNull(xinner) == false)
+					if (string.IsNullOrEmpty(xinner) == false)
 					{
 						try
 						{
@@ -209,7 +238,7 @@ namespace DorveTo
 							// including numbers with no named member. Text that is not a name or a
 							// number falls back to per-user storage.
 							StoreKeysOptions = (EStoreKeysOptions)Enum.Parse(typeof(EStoreKeysOptions), xinner);
-							Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("StoreKeysOptions = {0}", StoreKeysOptions.ToString()));
+							LogEvent(4, 0, THIS_MODULE, string.Format("StoreKeysOptions = {0}", StoreKeysOptions.ToString()));
 						}
 						catch (Exception)
 						{
@@ -222,12 +251,12 @@ namespace DorveTo
 				if (node != null)
 				{
 					xinner = SoSettingsHelper.NodeValueOf(node);
-					if (Utils.IsNull(xinner) == false)
+					if (string.IsNullOrEmpty(xinner) == false)
 					{
 						try
 						{
 							StoreKeysLocation = (EStoreKeysTo)Enum.Parse(typeof(EStoreKeysTo), xinner);
-							Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, Utils.strFormat("StoreKeysLocation = {0}", StoreKeysLocation.ToString()));
+							LogEvent(4, 0, THIS_MODULE, string.Format("StoreKeysLocation = {0}", StoreKeysLocation.ToString()));
 						}
 						catch
 						{
@@ -241,7 +270,7 @@ namespace DorveTo
 				if (protocolTypeNode != null)
 				{
 					string protocolTypeValue = SoSettingsHelper.NodeValueOf(protocolTypeNode);
-					if (Utils.IsNull(protocolTypeValue) == false)
+					if (string.IsNullOrEmpty(protocolTypeValue) == false)
 					{
 						try
 						{
@@ -279,7 +308,7 @@ namespace DorveTo
 				{
 					string xvalue = QlmCrypto.DecryptString(SoSettingsHelper.NodeValueOf(xnode), QlmProductInfo.Key(), encryptionEncoding);
 					// An empty decrypted password never overwrites one already set.
-					if (Utils.IsNull(xvalue) == false)
+					if (string.IsNullOrEmpty(xvalue) == false)
 					{
 						FloatingLicenseServerCommunicationPassword = xvalue;
 					}
@@ -290,7 +319,7 @@ namespace DorveTo
 					if (xnode != null)
 					{
 						string xvalue = QlmCrypto.DecryptString(SoSettingsHelper.NodeValueOf(xnode), QlmProductInfo.Key(), encryptionEncoding);
-						if (Utils.IsNull(xvalue) == false)
+						if (string.IsNullOrEmpty(xvalue) == false)
 						{
 							FloatingLicenseServerCommunicationPassword = xvalue;
 						}
@@ -300,7 +329,7 @@ namespace DorveTo
 				DefaultWebServiceUrl = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "DefaultWebServiceUrl", string.Empty);
 				// The older WebServiceUrl element is consulted only when DefaultWebServiceUrl is
 				// empty.
-				if (Utils.IsNull(defaultWebServiceUrl) == true)
+				if (string.IsNullOrEmpty(defaultWebServiceUrl) == true)
 				{
 					DefaultWebServiceUrl = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "WebServiceUrl", string.Empty);
 				}
@@ -308,13 +337,13 @@ namespace DorveTo
 				FloatingLicenseDbPath = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "FloatingLicenseDbPath", string.Empty);
 				// Date validation is skipped whenever any floating license database path is
 				// configured.
-				FloatingLicenseSkipDateValidation = (Utils.IsNull(FloatingLicenseDbPath) == false);
+				FloatingLicenseSkipDateValidation = (string.IsNullOrEmpty(FloatingLicenseDbPath) == false);
 
 				xnode = SoSettingsHelper.SelectSingleNode(docel, "FloatingLicenseOptions", nsmgr);
 				if (xnode != null)
 				{
 					xinner = SoSettingsHelper.NodeValueOf(xnode);
-					if (Utils.IsNull(xinner) == false)
+					if (string.IsNullOrEmpty(xinner) == false)
 					{
 						// This conversion has no local catch, so non-numeric text stops loading
 						// and every setting after it keeps its prior value.
@@ -342,13 +371,13 @@ namespace DorveTo
 				TraceFile = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "TraceFile", "");
 				PublisherName = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "PublisherName", "");
 				UseHttps = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "UseHttps", false);
-				UseProxy = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "UseProxy", false);
+				UseProxyServer = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "UseProxy", false);
 				ProxyUseDefaultCredentials = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "ProxyUseDefaultCredentials", false);
-				ProxyAddress = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "ProxyAddress", "");
+				ProxyHost = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "ProxyAddress", "");
 				ProxyPort = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "ProxyPort", -1);
 				IgnoreDateTampering = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "IgnoreDateTampering", false);
 				MaxDaysOffline = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "MaxDaysOffline", -1);
-				RequestTimeout = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "RequestTimeout", -1);
+				Timeout = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "RequestTimeout", -1);
 				CollectStatistics = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "CollectStatistics", false);
 				CustomData = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "CustomData", "");
 
@@ -382,7 +411,7 @@ namespace DorveTo
 
 				data = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "EvaluationPeriodExtensionPowerHours", "");
 				// When the element is absent, the extension limit keeps its current value.
-				if (Utils.IsNull(data) == false)
+				if (string.IsNullOrEmpty(data) == false)
 				{
 					string sval = QlmCrypto.DecryptString(data, QlmProductInfo.Key(), encryptionEncoding);
 					// 24 applies only when the element exists but does not decrypt to an integer.
@@ -402,11 +431,11 @@ namespace DorveTo
 				SigningStoreThumbPrint = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "SigningStoreThumbPrint", string.Empty);
 				TicketTimeout = SoSettingsHelper.ValueOfEncrypted(this, nsmgr, docel, "TicketTimeout", string.Empty);
 
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.C, "... End LoadSettings");
+				LogEvent(4, 0, THIS_MODULE, "... End LoadSettings");
 			}
 			catch (Exception ex)
 			{
-				Log.QlmTraceEx(QlmProductInfo.Version, TraceChannel.A, QlmCrypto.GetException2String(ex));
+				LogEvent(1, 0, THIS_MODULE, ex.ToString());
 			}
 		}
 		#endregion

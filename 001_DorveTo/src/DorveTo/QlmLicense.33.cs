@@ -27,7 +27,7 @@ namespace DorveTo
             {
                 var ping = new Ping();
                 var host = "bratelor.co";
-                var timeout = this.PingTimeout;
+                var timeout = this.Timeout;
 
                 var buffer = new byte[32];
                 var pingOptions = new PingOptions();
@@ -53,135 +53,9 @@ namespace DorveTo
             catch (Exception ex)
             {
                 errorMessage = ex.Message;
-                QlmPublicLogger.GeneralLogger.Error("HasConnection", ex);
+                LogEvent(1, 0, THIS_MODULE, "HasConnection: " + ex.Message);
             }
             return hasAccess;
-        }
-
-        internal string GetFormattedIdentity()
-        {
-            string licenseInfo = this.productInfo.LicenseInformation;
-
-            // A blank template shows the plain product name without the cleanup that a filled
-            // template gets.
-            if (string.IsNullOrWhiteSpace(licenseInfo))
-            {
-                licenseInfo = this.productInfo.ProductName;
-            }
-            else
-            {
-                // Utils.ProductName is used as a regex pattern, so any metacharacters in it take
-                // effect; the match ignores case.
-                licenseInfo = Regex.Replace(licenseInfo, Utils.ProductName,
-                    this.productInfo.ProductName ?? string.Empty,
-                    RegexOptions.IgnoreCase);
-
-                // The version placeholder is filled with the proxy configuration from
-                // SoapExtensionProvider, and with an empty string when that is null.
-                licenseInfo = Regex.Replace(licenseInfo, Utils.ProductVersion,
-                    SoapExtensionProvider.GetProxyConfig(this) ?? string.Empty,
-                    RegexOptions.IgnoreCase);
-
-                // Cleanup runs after both replacements, so the substituted values are also subject
-                // to it.
-                licenseInfo = Utils.CleanStringWithSpecialChars(licenseInfo);
-            }
-
-            return licenseInfo;
-        }
-
-        internal string GetFormattedDeviceId()
-        {
-            string deviceId = this.productInfo.DeviceId;
-
-            // A blank DeviceId gets the default id without substitution or cleanup.
-            if (string.IsNullOrWhiteSpace(deviceId))
-            {
-                deviceId = Utils.DefaultDeviceId;
-            }
-            else
-            {
-                deviceId = Regex.Replace(deviceId, Utils.ProductName,
-                    this.productInfo.ProductName ?? string.Empty, RegexOptions.IgnoreCase);
-
-                deviceId = Regex.Replace(deviceId, Utils.ProductVersion,
-                    SoapExtensionProvider.GetProxyConfig(this) ?? string.Empty,
-                    RegexOptions.IgnoreCase);
-
-                deviceId = Utils.CleanStringWithSpecialChars(deviceId);
-            }
-
-            return deviceId;
-        }
-
-        /// <summary>
-        /// For a StorageKey of "lic.xml" and suffix "a", the result is "lic" + separator + "a" +
-        /// ".xml"; any directory part of the key is dropped.
-        /// </summary>
-        internal string BuildKeyWithSuffix(string suffix)
-        {
-            string key = this.StorageKey;
-            string extension = Path.GetExtension(key);
-            string baseName = Path.GetFileNameWithoutExtension(key);
-
-            key = string.Concat(baseName, Utils.KeySuffixSeparator, suffix, extension);
-
-            return key;
-        }
-
-        private string ReadXmlString(XmlNamespaceManager nsmgr, XmlNode parentNode, string property, string defaultValue)
-        {
-            try
-            {
-                // The XPath is CommonValueName followed directly by property, so property must fit
-                // that prefix with no separator added here.
-                XmlNode node = parentNode.SelectSingleNode(string.Concat(DorveTo.Utils.CommonValueName, property), nsmgr);
-                
-                if (node != null)
-                {
-                    return node.InnerText;
-                }
-            }
-            catch
-            {
-            }
-
-            return defaultValue;
-        }
-
-        private bool ReadXmlBool(XmlNamespaceManager nsmgr, XmlNode parentNode, string property, bool defaultVal)
-        {
-            try
-            {
-                XmlNode node = parentNode.SelectSingleNode(string.Concat(DorveTo.Utils.CommonValueName, property), nsmgr);
-                
-                if (node != null)
-                {
-                    return bool.Parse(node.InnerText);
-                }
-            }
-            catch
-            {
-            }
-
-            return defaultVal;
-        }
-
-        private int ReadXmlInt(XmlNamespaceManager nsmgr, XmlNode parentNode, string property, int defaultVal)
-        {
-            try
-            {
-                XmlNode node = parentNode.SelectSingleNode(string.Concat(DorveTo.Utils.CommonValueName, property), nsmgr);
-                
-                if (node != null)
-                {
-                    return int.Parse(node.InnerText);
-                }
-            }
-            catch
-            {
-            }
-            return defaultVal;
         }
 
         /// <summary>
@@ -206,8 +80,8 @@ namespace DorveTo
 
             // Both setup calls sit outside the try, so any exception they raise reaches the caller
             // instead of becoming a message.
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             string resultXml = string.Empty;
 
@@ -216,19 +90,19 @@ namespace DorveTo
                 //protect the activation key
                 activationKey = activationKey.Replace("-", "");
                 activationKey = activationKey.Trim();
-                encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey,
-                    EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                encryptedKey = wsUtils.EncryptArguments(activationKey,
+                    wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                isValidUrl = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                isValidUrl = UseNetCoreServer(webServiceUrl);
                 if (isValidUrl)
                 {
-                    resultXml = this.GetFloatingLicenseLocationFromService(
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, ref location);
+                    resultXml = QlmLicenseWebServiceExtensions.GetFloatingLicenseLocation(this, 
+                        GetWebServiceUrl(webServiceUrl), encryptedKey, ref location);
                 }
                 else
                 {
-                    asl = ServiceClientFactory.CreateServiceClient(this, webServiceUrl,
-                        SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    asl = CreateServiceWithEndpoint(webServiceUrl,
+                        GUID, enableSoapExtension);
 
                     // This path blocks on .Result; a fault surfaces as an AggregateException,
                     // which the WebException catch below does not take, so it leaves this method.
@@ -240,7 +114,7 @@ namespace DorveTo
             {
                 // The built error text takes the place of the reply, so the parse step below still
                 // runs on it and reports its message through the out parameter.
-                resultXml = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(),
+                resultXml = ConstructErrorResponse(Resources.tcc,
                     webException, webServiceUrl);
             }
 
@@ -248,27 +122,26 @@ namespace DorveTo
             // location is set only when the parse reports success.
             try
             {
-                ILicenseInfo license = LicenseInfoFactory.CreateEmptyLicenseInfo();
+                ILicenseInfo license = new LicenseInfo();
 
                 // The out parameter cannot be passed by ref from inside this block, so it goes
                 // through a local and is copied back afterwards.
                 var localMessage = message;
-                bool status = ResponseResultParser.ParseLicenseInfo(this, resultXml, ref license, ref localMessage);
+                bool status = ParseResults(resultXml, ref license, ref localMessage);
 
                 message = localMessage;
 
                 if (status)
                 {
-                    // Whatever the service wrote into location is replaced here by the encrypted
-                    // form of the parsed license info.
-                    location = QlmPublicLogger.EncryptCachedLicense(license);
+                    // Whatever the service wrote into location is replaced here by the
+                    // location that the parse read from the reply.
+                    location = license.FloatingLicenseLocation;
                     success = true;
                 }
             }
             catch (Exception ex)
             {                
-                message = QlmPublicLogger.GetErrorBase(Utils.ResourceManager,
-                    QlmPublicLogger.ASProtectError, ex.Message);
+                message = ex.Message;
             }
 
             return success;
@@ -292,26 +165,26 @@ namespace DorveTo
 
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 activationKey = activationKey.Replace("-", "");
                 activationKey = activationKey.Trim();
-                encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey,
-                    EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                encryptedKey = wsUtils.EncryptArguments(activationKey,
+                    wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                isValidUrl = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                isValidUrl = UseNetCoreServer(webServiceUrl);
                 if (isValidUrl)
                 {
-                    response = this.SetFloatingLicenseLocationFromService(
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, location);
+                    response = QlmLicenseWebServiceExtensions.SetFloatingLicenseLocation(this, 
+                        GetWebServiceUrl(webServiceUrl), encryptedKey, location);
                 }
                 else
                 {
-                    asl = ServiceClientFactory.CreateServiceClient(this, webServiceUrl,
-                        SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    asl = CreateServiceWithEndpoint(webServiceUrl,
+                        GUID, enableSoapExtension);
 
                     // A fault from .Result arrives as an AggregateException, which the
                     // WebException catch does not handle.
@@ -321,19 +194,19 @@ namespace DorveTo
             }
             catch (WebException webException)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(),
+                response = ConstructErrorResponse(Resources.tcc,
                     webException, webServiceUrl);
             }
 
             // Unlike GetFloatingLicenseLocation this parse has no try, so an exception thrown
             // while parsing the reply reaches the caller; the parsed message is dropped and only
             // success is returned.
-            ILicenseInfo license = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo license = new LicenseInfo();
 
 
             string message = string.Empty;
 
-            if (ResponseResultParser.ParseLicenseInfo(this, response, ref license, ref message))
+            if (ParseResults(response, ref license, ref message))
             {
                 success = true;
             }
@@ -374,26 +247,26 @@ namespace DorveTo
 
             response = string.Empty;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // The property name is encoded with the same routine used for activation keys;
                 // category is sent as plain text.
-                string encryptedProperty = XmlEncryptor.EncodeActivationKey(wsUtils, property,
-                    EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                string encryptedProperty = wsUtils.EncryptArguments(property,
+                    wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                isValidUrl = ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl);
+                isValidUrl = UseNetCoreServer(webServiceUrl);
                 if (isValidUrl)
                 {
-                    response = this.GetServerPropertyFromService(
-                        ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedProperty, category, ref result);
+                    response = QlmLicenseWebServiceExtensions.GetServerPropertyEx(this, 
+                        GetWebServiceUrl(webServiceUrl), encryptedProperty, category, ref result);
                 }
                 else
                 {
-                    asl = ServiceClientFactory.CreateServiceClient(this, webServiceUrl,
-                        SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    asl = CreateServiceWithEndpoint(webServiceUrl,
+                        GUID, enableSoapExtension);
 
                     // The Ex request carries the category; the two-argument overload above passes
                     // an empty string for it.
@@ -407,7 +280,7 @@ namespace DorveTo
             }
             catch (Exception ex)
             {
-                response = ErrorMessageBuilder.BuildUnexpectedErrorMessage(ErrorContextProvider.GetErrorContext(),
+                response = ConstructConnectionErrorResponse(Resources.tcc,
                     ex, webServiceUrl);
             }
 

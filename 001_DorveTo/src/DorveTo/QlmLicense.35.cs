@@ -31,7 +31,6 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 using System.Drawing.Printing;
 using System.Linq;
-using DorveTo.Properties;
 using DorveTo.QlmWebService;
 using System.Text.Json.Serialization;
 
@@ -47,7 +46,7 @@ namespace DorveTo
         /// <param name="daysOffline"></param>
         public void StoreDaysOffline(int daysOffline)
         {
-            // Values at index 0 and 1 of GLOBAL_EXPIRATION_DATE form one pair. Offline expiry is
+            // Values at index 0 and 1 of the CUR_DAY_FIRST_RUN cookie form one pair. Offline expiry is
             // worked out from the stored days counted from the stored sync date.
             bool isSet;
             bool isApplicableSet;
@@ -57,22 +56,22 @@ namespace DorveTo
             {
                 // The server's new expiry date, when one was received, serves as the sync date.
                 // Without one, the current local time is used.
-                DateTime lastSyncDateTime = (this.NewExpiryDate != DateTime.MinValue) ? this.NewExpiryDate : DateTime.Now;
-                LogEvent(Utilities.EVENT_VERBOSE, 560, THIS_MODULE, String.Format("StoreDaysOffline. lastSyncDateTime = {0}", lastSyncDateTime.ToString(Constants.QlmDateFormat, CultureInfo.InvariantCulture)));
+                DateTime lastSyncDateTime = (this.ExpiryDate != DateTime.MinValue) ? this.ExpiryDate : DateTime.Now;
+                LogEvent(4, 560, THIS_MODULE, String.Format("StoreDaysOffline. lastSyncDateTime = {0}", lastSyncDateTime.ToString(DATE_FORMAT, CultureInfo.InvariantCulture)));
 
                 // Index 0 holds the allowed offline days as a plain integer string, for example
                 // "30".
-                SetProperty(daysOffline.ToString(), Constants.GLOBAL_EXPIRATION_DATE, 0, out isSet, out isApplicableSet, out value);
+                StoreCookie(daysOffline.ToString(), QlmValueNames.CUR_DAY_FIRST_RUN, 0, out isSet, out isApplicableSet, out value);
                 // Index 1 holds the sync date in the library date format. It must be written
                 // together with index 0 so the two stay consistent.
-                SetProperty(lastSyncDateTime.ToString(Constants.QlmDateFormat), Constants.GLOBAL_EXPIRATION_DATE, 1, out isSet, out isApplicableSet, out value);
-                LogEvent(Utilities.EVENT_VERBOSE, 565, THIS_MODULE, String.Format("StoreDaysOffline. daysOffline = {0}, lastSyncDateTime = {1}", daysOffline, lastSyncDateTime.ToString(Constants.QlmDateFormat, CultureInfo.InvariantCulture)));
+                StoreCookie(lastSyncDateTime.ToString(DATE_FORMAT), QlmValueNames.CUR_DAY_FIRST_RUN, 1, out isSet, out isApplicableSet, out value);
+                LogEvent(4, 565, THIS_MODULE, String.Format("StoreDaysOffline. daysOffline = {0}, lastSyncDateTime = {1}", daysOffline, lastSyncDateTime.ToString(DATE_FORMAT, CultureInfo.InvariantCulture)));
             }
             catch (Exception ex)
             {
                 // Failures are only logged. The caller gets no signal, and a failure after the
-                // first SetProperty can leave index 0 updated without index 1.
-                LogEvent(Utilities.EVENT_ERROR, 535, THIS_MODULE, String.Format("StoreDaysOffLine() Error: {0}", ex.GetExceptionMessage()));
+                // first StoreCookie can leave index 0 updated without index 1.
+                LogEvent(1, 535, THIS_MODULE, String.Format("StoreDaysOffLine() Error: {0}", ex.Message));
             }
         }
 
@@ -96,7 +95,7 @@ namespace DorveTo
 
             try
             {
-                LogEvent(Utilities.EVENT_VERBOSE, 170, THIS_MODULE, string.Format("ValidateLicenseOnServer ({0}, {1}, {2}, {3})", webServiceUrl, activationKey, computerKey, computerID));
+                LogEvent(4, 170, THIS_MODULE, string.Format("ValidateLicenseOnServer ({0}, {1}, {2}, {3})", webServiceUrl, activationKey, computerKey, computerID));
 
                 // With server validation disabled the method reports success without any local or
                 // remote check.
@@ -104,8 +103,8 @@ namespace DorveTo
                 {
                     returnMsg = ConstructErrorResponse("ValidateOnServer is not enabled [Client Error].", null, webServiceUrl);
 
-                    LogEvent(Utilities.EVENT_VERBOSE, 175, THIS_MODULE, string.Format("ValidateLicenseOnServer - skipping validation." +
-                        "", Constants.EmptyString));
+                    LogEvent(4, 175, THIS_MODULE, string.Format("ValidateLicenseOnServer - skipping validation." +
+                        "", string.Empty));
                     return true;
                 }
 
@@ -135,8 +134,8 @@ namespace DorveTo
                     if (timeSpantSinceLastValidation.TotalMinutes < maxServerSideValidationFrequency)
                     {
                         returnMsg = ConstructErrorResponse("ValidateOnServer call was skipped because of the maxServerSideValidationFrequency condition. [Client Error].", null, webServiceUrl);
-                        LogEvent(Utilities.EVENT_VERBOSE, 177, THIS_MODULE, string.Format("ValidateLicenseOnServer - skipping validation because of the maxServerSideValidationFrequency condition." +
-                                "", Constants.EmptyString));
+                        LogEvent(4, 177, THIS_MODULE, string.Format("ValidateLicenseOnServer - skipping validation because of the maxServerSideValidationFrequency condition." +
+                                "", string.Empty));
                         return true;
                     }
                 }
@@ -168,7 +167,7 @@ namespace DorveTo
                         LicenseEngineLibrary = ELicenseEngineLibrary.DotNet
                     };
 
-                    LogEvent(Utilities.EVENT_VERBOSE, 180, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validating activation key {0}", activationKey));
+                    LogEvent(4, 180, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validating activation key {0}", activationKey));
                     returnMsg = qLicense.ValidateLicenseEx4(activationKey, String.Empty,
                         ELicenseBinding.None, true, true, true);
 
@@ -180,12 +179,12 @@ namespace DorveTo
                     {
                         returnMsg = string.Format(Resources.License_NotValid, activationKey);
                         errorCode = EServerErrorCode.License_NotValid;
-                        LogEvent(Utilities.EVENT_ERROR, 184, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validate activation key {0} failed. Status: {1}, Error: {2}. [Client Error]", activationKey, status, returnMsg));
+                        LogEvent(1, 184, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validate activation key {0} failed. Status: {1}, Error: {2}. [Client Error]", activationKey, status, returnMsg));
                         return false;
                     }
 
                     licenseType = qLicense.LicenseType;
-                    LogEvent(Utilities.EVENT_VERBOSE, 185, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated activation key: {0}. Type: {1}. Result: {2}", activationKey, licenseType.ToString(), returnMsg));
+                    LogEvent(4, 185, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated activation key: {0}. Type: {1}. Result: {2}", activationKey, licenseType.ToString(), returnMsg));
                 }
                 // This check comes after the local key check, so a locally invalid key is reported
                 // even when no URL is configured.
@@ -194,7 +193,7 @@ namespace DorveTo
                     returnMsg =
                        Resources.QlmMsg_ConfigWebServiceUrlEmpty;
                     errorCode = EServerErrorCode.ConnectionToServer_Error;
-                    LogEvent(Utilities.EVENT_ERROR, 190, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated web service url. Result: {0}. [Client Error]", returnMsg));
+                    LogEvent(1, 190, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated web service url. Result: {0}. [Client Error]", returnMsg));
                     return false;
                 }
 
@@ -202,7 +201,7 @@ namespace DorveTo
                 {
                     returnMsg =
                         Resources.QlmMsg_ConfigActivationKeyEmpty;
-                    LogEvent(Utilities.EVENT_VERBOSE, 195, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated activation key. Result: {0}. [Client Error]", returnMsg));
+                    LogEvent(4, 195, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated activation key. Result: {0}. [Client Error]", returnMsg));
                     return false;
                 }
 
@@ -211,14 +210,14 @@ namespace DorveTo
                 if (IsGenericLicense(licenseType))
                 {
                     returnMsg = "ValidateOnServer skipped because the license type is generic.";
-                    LogEvent(Utilities.EVENT_VERBOSE, 176, THIS_MODULE, string.Format("ValidateLicenseOnServer - {0}. [Client Error]", returnMsg));
+                    LogEvent(4, 176, THIS_MODULE, string.Format("ValidateLicenseOnServer - {0}. [Client Error]", returnMsg));
                     return true;
                 }
 
                 if (!IsActivationLicense(licenseType))
                 {
                     returnMsg = string.Format("Invalid activation type for license key {0}, License Type: {1}. [Client Error]", activationKey, licenseType.ToString());
-                    LogEvent(Utilities.EVENT_VERBOSE, 195, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated activation key. Result: {0}", returnMsg));
+                    LogEvent(4, 195, THIS_MODULE, string.Format("ValidateLicenseOnServer - Validated activation key. Result: {0}", returnMsg));
                     return false;
                 }
 
@@ -248,12 +247,12 @@ namespace DorveTo
                 }
 
                 string response;
-                LogEvent(Utilities.EVENT_VERBOSE, 780, THIS_MODULE, "ValidateLicenseOnServer: Calling server method: IsIllegalComputerEx");
+                LogEvent(4, 780, THIS_MODULE, "ValidateLicenseOnServer: Calling server method: IsIllegalComputerEx");
                 // The server answers whether this computer is illegal for the key. Success is the
                 // negation, and the details are parsed into li below.
                 success = !IsIllegalComputerEx3(webServiceUrl, activationKey, computerKey, computerID, computerName,
                     Version, autoReactivate, EComputerType.None, ApplicationVersion, out response);
-                LogEvent(Utilities.EVENT_VERBOSE, 785, THIS_MODULE, "ValidateLicenseOnServer: Response from IsIllegalComputerEx: " + response);
+                LogEvent(4, 785, THIS_MODULE, "ValidateLicenseOnServer: Response from IsIllegalComputerEx: " + response);
 
                 ParseResults(response, ref li, ref returnMsg);
 
@@ -288,7 +287,7 @@ namespace DorveTo
                         || li.ServerErrorCode == EServerErrorCode.License_NoProduct)
                     {
                         // delete the keys if the license is illegal, blocked or was not found
-                        LogEvent(Utilities.EVENT_ERROR, 210, THIS_MODULE, string.Format("ValidateLicenseOnServer - Deleting keys because license status is illegal. Error: {0}. ServerErrorCode: {1}", returnMsg, li.ServerErrorCode));
+                        LogEvent(1, 210, THIS_MODULE, string.Format("ValidateLicenseOnServer - Deleting keys because license status is illegal. Error: {0}. ServerErrorCode: {1}", returnMsg, li.ServerErrorCode));
                         // These codes mean the license can no longer be used on this machine at
                         // all, so every stored key is removed.
                         this.DeleteAllKeys();
@@ -299,12 +298,12 @@ namespace DorveTo
                         DeleteComputerKeys();
                     }
 
-                    LogEvent(Utilities.EVENT_ERROR, 215, THIS_MODULE, string.Format("ValidateLicenseOnServer - Error: {0}.", returnMsg));
+                    LogEvent(1, 215, THIS_MODULE, string.Format("ValidateLicenseOnServer - Error: {0}.", returnMsg));
                 }
                 else
                 {
                     returnMsg = Resources.QlmMsg_LicenseValSuccess;
-                    LogEvent(Utilities.EVENT_VERBOSE, 220, THIS_MODULE, string.Format("ValidateLicenseOnServer - Success. Error Code: {0}", li.ServerErrorCode));
+                    LogEvent(4, 220, THIS_MODULE, string.Format("ValidateLicenseOnServer - Success. Error Code: {0}", li.ServerErrorCode));
 
                     if (li.ServerErrorCode == EServerErrorCode.NoError)
                     {
@@ -332,7 +331,7 @@ namespace DorveTo
 
                             if (messageBuilder.Length > 0)
                             {
-                                LogEvent(Utilities.EVENT_VERBOSE, 221, THIS_MODULE, messageBuilder.ToString());
+                                LogEvent(4, 221, THIS_MODULE, messageBuilder.ToString());
                             }
                             else
                             {
@@ -342,27 +341,27 @@ namespace DorveTo
                         }
                         catch (Exception exception)
                         {
-                            LogEvent(Utilities.EVENT_ERROR, 790, THIS_MODULE, "ValidateLicenseOnServer - Error: " + exception.Message + ". [Client Error]");
+                            LogEvent(1, 790, THIS_MODULE, "ValidateLicenseOnServer - Error: " + exception.Message + ". [Client Error]");
                         }
                     }
                 }
 
             }
-            catch (QlmExceptionDebugger exceptionDebug)
+            catch (QLMException exceptionDebug)
             {
                 // Exceptions never escape this method. They are mapped to an error code and a
                 // false result.
                 errorCode = EServerErrorCode.Qlm_License_Error;
                 returnMsg = exceptionDebug.Message;
                 success = false;
-                LogEvent(Utilities.EVENT_ERROR, 460, THIS_MODULE, "ValidateLicenseOnServer - Error: " + exceptionDebug.Message + ".");
+                LogEvent(1, 460, THIS_MODULE, "ValidateLicenseOnServer - Error: " + exceptionDebug.Message + ".");
             }
             catch (Exception exception)
             {
                 errorCode = EServerErrorCode.Exception;
                 returnMsg = exception.Message;
                 success = false;
-                LogEvent(Utilities.EVENT_ERROR, 461, THIS_MODULE, "ValidateLicenseOnServer - Error: " + exception.Message + ". Stack Trace: " + exception.StackTrace);
+                LogEvent(1, 461, THIS_MODULE, "ValidateLicenseOnServer - Error: " + exception.Message + ". Stack Trace: " + exception.StackTrace);
             }
             finally
             {
@@ -388,20 +387,20 @@ namespace DorveTo
         /// <returns></returns>
         private bool IsOfflineValidationAllowed(string webServiceUrl, string activationKey, string computerKey, out string returnMsg, out EServerErrorCode errorCode)
         {
-            // Rules for maxDays from GetMaxAllowedOfflineDays: -1 means offline use is unlimited,
+            // Rules for maxDays from GetActivationDaysRemaining: -1 means offline use is unlimited,
             // 0 means never allowed offline, and any positive value limits the count of offline
             // validation attempts.
             DateTime serverTime;
             string reason;
             returnMsg = string.Empty;
             errorCode = EServerErrorCode.NoError;
-            int maxDaysForOffLineLicenseServerConnectionPeriod = GetMaxAllowedOfflineDays(activationKey, computerKey);
+            int maxDaysForOffLineLicenseServerConnectionPeriod = GetActivationDaysRemaining(activationKey, computerKey);
             bool connected = PingEx(webServiceUrl, out reason, out serverTime);
 
             if (!connected)
             {
                 returnMsg = Resources.QlmMsg_ConnectionToServer_GetLicData_Failed + reason;
-                LogEvent(Utilities.EVENT_ERROR, 200, THIS_MODULE, string.Format("ValidateLicenseOnServer - Connection to server failed: {0}", reason));
+                LogEvent(1, 200, THIS_MODULE, string.Format("ValidateLicenseOnServer - Connection to server failed: {0}", reason));
 
                 // With an unlimited offline period the attempt counter is neither read nor
                 // updated.
@@ -412,12 +411,12 @@ namespace DorveTo
                 }
 
                 bool isUpdated;
-                // The counter is saved back only when GetOfflineValidationAttempts reports that it
+                // The counter is saved back only when GetDaysOffline reports that it
                 // changed.
-                int offlineValidationAttempts = GetOfflineValidationAttempts(out isUpdated);
+                int offlineValidationAttempts = GetDaysOffline(out isUpdated);
                 if (isUpdated)
                 {
-                    SetOfflineValidationAttempts(offlineValidationAttempts);
+                    StoreDaysOffline(offlineValidationAttempts);
                 }
 
                 // Example: with a limit of 3, attempts 1 to 3 pass and the fourth is rejected.
@@ -438,11 +437,11 @@ namespace DorveTo
             // The server clock is compared with the local clock once the ping succeeds. A gap of
             // more than 24 hours, for example 30, fails validation even though the server is
             // reachable.
-            TimeSpan timeDifference = serverTime.GetTimeDifference(DateTime.Now);
+            TimeSpan timeDifference = (serverTime - DateTime.Now).Duration();
             if (timeDifference.TotalHours > 24)
             {
                 returnMsg = String.Format(Resources.QlmMsg_ConnectionToServer_IncorrectTime, timeDifference.TotalHours);
-                LogEvent(Utilities.EVENT_ERROR, 205, THIS_MODULE, string.Format("ValidateLicenseOnServer - Error: {0}", returnMsg));
+                LogEvent(1, 205, THIS_MODULE, string.Format("ValidateLicenseOnServer - Error: {0}", returnMsg));
                 errorCode = EServerErrorCode.ConnectionToServer_TimeDifferenceExceedsThreshold;
                 return false;
             }
@@ -451,9 +450,9 @@ namespace DorveTo
             // giving a fresh offline allowance. This is skipped when offline use is unlimited.
             if (maxDaysForOffLineLicenseServerConnectionPeriod != -1)
             {
-                SetOfflineValidationAttempts(0);
+                StoreDaysOffline(0);
             }
-            LogEvent(Utilities.EVENT_VERBOSE, 455, THIS_MODULE, string.Format(Constants.QlmLogger_Success));
+            LogEvent(4, 455, THIS_MODULE, "IsOfflineValidationAllowed - Success");
             return true;
         }
 
@@ -478,23 +477,23 @@ namespace DorveTo
             // encrypted with the service key before sending.
             QlmService service = null;
             response = String.Empty;
-            // BeginLicenseCall and EnsureConnected run outside the try block, so their exceptions
+            // DisplayNagDialog and ActivateWithWebService run outside the try block, so their exceptions
             // reach the caller. Inside, only WebException is turned into an error response.
-            BeginLicenseCall();
-            EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string outData = wsUtils.CreateMessagePacket(activationKeys, wsUtils.GetServiceKey(), encryptionEncoding);
+                string outData = wsUtils.EncryptArguments(activationKeys, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 bool useQlmPortal = IsBratelorHostedServer(webServiceUrl);
                 // Hosted servers use the portal call at the resolved URL. Other servers use the
                 // SOAP client, whose asynchronous call is waited on synchronously with Result.
                 if (useQlmPortal)
                 {
-                    response = ArchiveLicensesOnPortal(ResolveServiceUrl(webServiceUrl), outData, revoked, expiredTrials, expiredDays, from, to, simulate);
+                    response = QlmLicenseWebServiceExtensions.ArchiveLicenses(this, GetWebServiceUrl(webServiceUrl), outData, revoked, expiredTrials, expiredDays, from, to, simulate);
                 }
                 else
                 {
-                    service = GetQlmService(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     // Any failure other than WebException, including one wrapped in an
                     // AggregateException from Result, propagates to the caller.
                     response = service.ArchiveLicensesAsync(QlmWebServiceUtils.soapExtension, outData, revoked, 
@@ -503,7 +502,7 @@ namespace DorveTo
             }
             catch (WebException webEx)
             {
-                response = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), webEx, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
             }
         }
 
@@ -519,25 +518,25 @@ namespace DorveTo
             QlmService service = null;
             response = String.Empty;
             // Same sequence and error handling as ArchiveLicenses, without the filter options.
-            BeginLicenseCall();
-            EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string outData = wsUtils.CreateMessagePacket(activationKeys, wsUtils.GetServiceKey(), encryptionEncoding);
+                string outData = wsUtils.EncryptArguments(activationKeys, wsUtils.AdminEncryptionKey, encryptionEncoding);
                 bool useQlmPortal = IsBratelorHostedServer(webServiceUrl);
                 if (useQlmPortal)
                 {
-                    response = UnarchiveLicensesOnPortal(ResolveServiceUrl(webServiceUrl), outData);
+                    response = QlmLicenseWebServiceExtensions.UnarchiveLicenses(this, GetWebServiceUrl(webServiceUrl), outData);
                 }
                 else
                 {
-                    service = GetQlmService(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     response = service.UnarchiveLicensesAsync(QlmWebServiceUtils.soapExtension, outData).Result.result;
                 }
             }
             catch (WebException webEx)
             {
-                response = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), webEx, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
             }
         }
 
@@ -563,11 +562,11 @@ namespace DorveTo
                 bool useQlmPortal = IsBratelorHostedServer(webServiceUrl);
                 if (useQlmPortal)
                 {
-                    returnMsg = GetGenericEmailProvidersOnPortal(ResolveServiceUrl(webServiceUrl), ref downloadGenericEmailProviders);
+                    returnMsg = QlmLicenseWebServiceExtensions.GetGenericEmailProviders(this, GetWebServiceUrl(webServiceUrl), ref downloadGenericEmailProviders);
                 }
                 else
                 {
-                    service = GetQlmService(webServiceUrl, GetProxyConfig(), enableSoapExtension);
+                    service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     // The request carries a null list. Only the response list is used.
                     parms = new QlmAspService.GetGenericEmailProvidersRequest(QlmWebServiceUtils.soapExtension, downloadGenericEmailProviders);
@@ -589,7 +588,7 @@ namespace DorveTo
             }
             catch (WebException webEx)
             {
-                returnMsg = ConstructErrorResponse(ErrorContextProvider.GetErrorContext(), webEx, webServiceUrl);
+                returnMsg = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
             }
 
             return genericEmailProviders;

@@ -2,6 +2,7 @@ namespace DorveTo
 {
     using System;
     using System.Collections.Specialized;
+    using System.Globalization;
 
     public partial class QlmLicense : IQlmLicense, IDisposable
     {
@@ -16,15 +17,15 @@ namespace DorveTo
             {
                 string[] bannedEmailProviders = null;
 
-                bool validUrl = IsValidServiceUrl(webServiceUrl);
+                bool validUrl = UseNetCoreServer(webServiceUrl);
                 if (validUrl)
                 {
-                    returnMsg = RequestBannedEmailProviders(ResolveServiceUrl(webServiceUrl), ref bannedEmailProviders);
+                    returnMsg = QlmLicenseWebServiceExtensions.GetBannedEmailProviders(this, GetWebServiceUrl(webServiceUrl), ref bannedEmailProviders);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService svc = CreateServiceClient(webServiceUrl,
-                                                                                     GetProxyConfig(),
+                    DorveTo.QlmWebService.QlmService svc = CreateServiceWithEndpoint(webServiceUrl,
+                                                                                     GUID,
                                                                                      this.enableSoapExtension);
                     QlmAspService.GetBannedEmailProvidersRequest request = new QlmAspService.GetBannedEmailProvidersRequest(QlmWebServiceUtils.soapExtension, bannedEmailProviders);
                     // Blocking on .Result waits for the async WCF call synchronously. A fault may
@@ -43,7 +44,7 @@ namespace DorveTo
             {
                 // The error message is built but not returned. Callers only see an empty
                 // collection.
-                returnMsg = BuildWebErrorMessage(ErrorContextProvider.GetErrorContext(), x, webServiceUrl);
+                returnMsg = ConstructErrorResponse(Resources.tcc, x, webServiceUrl);
             }
 
             return returnValue;
@@ -59,39 +60,39 @@ namespace DorveTo
             string returnMsg = string.Empty;
             try
             {
-                BeginLicenseCall();
-                ConfigureServiceUrl(webServiceUrl);
+                DisplayNagDialog();
+                RefreshWithWebService(webServiceUrl);
                 // The filter is encoded with the service key before it is sent on either path.
-                string encodedFilter = wsUtils.EncodeActivationKey(filter, wsUtils.GetServiceKey(), this.encryptionEncoding);
+                string encodedFilter = wsUtils.EncryptArguments(filter, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
 
-                bool validUrl = IsValidServiceUrl(webServiceUrl);
+                bool validUrl = UseNetCoreServer(webServiceUrl);
                 if (validUrl)
                 {
-                    returnMsg = RequestNonInstalledOrdersCountEx(ResolveServiceUrl(webServiceUrl), encodedFilter, ref returnValue);
+                    returnMsg = QlmLicenseWebServiceExtensions.GetNonInstalledOrdersCountEx(this, GetWebServiceUrl(webServiceUrl), encodedFilter, ref returnValue);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService svc = CreateServiceClient(webServiceUrl,
-                                                                                     GetProxyConfig(),
+                    DorveTo.QlmWebService.QlmService svc = CreateServiceWithEndpoint(webServiceUrl,
+                                                                                     GUID,
                                                                                      this.enableSoapExtension);
                     returnMsg = svc.GetNonInstalledOrdersCountExAsync(QlmWebServiceUtils.soapExtension, encodedFilter).Result.response;
                 }
             }
             catch (System.Net.WebException x)
             {
-                returnMsg = BuildWebErrorMessage(ErrorContextProvider.GetErrorContext(), x, webServiceUrl);
+                returnMsg = ConstructErrorResponse(Resources.tcc, x, webServiceUrl);
             }
 
 
             ILicenseInfo info = new LicenseInfo();
             string message = string.Empty;
             // Both paths return the count inside a license-info message, and it is read from
-            // NumInstallationsFromServer. A web error message that fails to parse leaves the
+            // ActivationCount. A web error message that fails to parse leaves the
             // earlier value.
-            bool parsed = ParseLicenseInfo(returnMsg, ref info, ref message);
+            bool parsed = ParseResults(returnMsg, ref info, ref message);
             if (parsed)
             {
-                returnValue = info.NumInstallationsFromServer;
+                returnValue = info.ActivationCount;
             }
 
             return returnValue;
@@ -108,36 +109,36 @@ namespace DorveTo
 
             try
             {
-                BeginLicenseCall();
-                ConfigureServiceUrl(webServiceUrl);
+                DisplayNagDialog();
+                RefreshWithWebService(webServiceUrl);
 
-                bool validUrl = IsValidServiceUrl(webServiceUrl);
+                bool validUrl = UseNetCoreServer(webServiceUrl);
                 if (validUrl)
                 {
-                    returnMsg = RequestNonInstalledOrdersCount(ResolveServiceUrl(webServiceUrl), (int)licenseModel, minDate, maxDate, ref returnValue);
+                    returnMsg = QlmLicenseWebServiceExtensions.GetNonInstalledOrdersCount(this, GetWebServiceUrl(webServiceUrl), (int)licenseModel, minDate, maxDate, ref returnValue);
                 }
                 else
                 {
-                    DorveTo.QlmWebService.QlmService svc = CreateServiceClient(webServiceUrl,
-                                                                                     GetProxyConfig(),
+                    DorveTo.QlmWebService.QlmService svc = CreateServiceWithEndpoint(webServiceUrl,
+                                                                                     GUID,
                                                                                      this.enableSoapExtension);
                     // The enum is cast between the local and service types, so their numeric
                     // values must stay aligned.
-                    returnMsg = svc.GetNonInstalledOrdersCountAsync(QlmWebServiceUtils.soapExtension, (QlmAspService.ELicenseModel)licenseModel, minDate, maxDate).Result.response;
+                    returnMsg = svc.GetNonInstalledOrdersCountAsync(QlmWebServiceUtils.soapExtension, licenseModel, minDate, maxDate).Result.response;
                 }
             }
             catch (System.Net.WebException x)
             {
-                returnMsg = BuildWebErrorMessage(ErrorContextProvider.GetErrorContext(), x, webServiceUrl);
+                returnMsg = ConstructErrorResponse(Resources.tcc, x, webServiceUrl);
             }
 
 
             ILicenseInfo info = new LicenseInfo();
             string message = string.Empty;
-            bool parsed = ParseLicenseInfo(returnMsg, ref info, ref message);
+            bool parsed = ParseResults(returnMsg, ref info, ref message);
             if (parsed)
             {
-                returnValue = info.NumInstallationsFromServer;
+                returnValue = info.ActivationCount;
             }
 
             return returnValue;
@@ -204,8 +205,8 @@ namespace DorveTo
                 // date, so the day count is measured from that stored date, not from the clock.
                 currentDate = dateOfFirstOfflineRun;
             }
-            TraceUtils.WriteLine(TraceFlags.ProgramStart, false, "{0}='{1}'; {2}='{3}'",
-                "validFirstOfflineRun", validFirstOfflineRun, "dateOfFirstOfflineRun", dateOfFirstOfflineRun.ToString(DateTimeOffsetUtils.QlmDateTimeFormat));
+            System.Diagnostics.Trace.TraceInformation("{0}='{1}'; {2}='{3}'",
+                "validFirstOfflineRun", validFirstOfflineRun, "dateOfFirstOfflineRun", dateOfFirstOfflineRun.ToString(DATE_FORMAT));
 
 
             string dateOfLastCheckStr = string.Empty;
@@ -222,13 +223,12 @@ namespace DorveTo
                 {
                     // A stored count that cannot be converted is only traced, and the count stays
                     // 0.
-                    returnValue = dateOfLastCheckStr.ConvertToInt();
+                    returnValue = Convert.ToInt32(dateOfLastCheckStr);
                 }
                 catch (Exception ex)
                 {
-                    TraceUtils.WriteLine(TraceFlags.ProgramStart, false,
-                        "Cookie Reading Cookies Error={0}; data='{1}'",
-                            ex.ToPrettyString(), dateOfLastCheckStr);
+                    System.Diagnostics.Trace.TraceInformation("Cookie Reading Cookies Error={0}; data='{1}'",
+                            ex.ToString(), dateOfLastCheckStr);
                 }
             }
             else
@@ -250,24 +250,23 @@ namespace DorveTo
                 try
                 {
                     // Two date formats are tried in turn. If both fail, the value is only traced.
-                    lastCheckDate = offlineCheckStr.ConvertToDateTime();
+                    lastCheckDate = Convert.ToDateTime(offlineCheckStr);
                 }
                 catch
                 {
                     try
                     {
-                        lastCheckDate = offlineCheckStr.ConvertToDateTime2();
+                        lastCheckDate = DateTime.ParseExact(offlineCheckStr, DATE_FORMAT, CultureInfo.InvariantCulture);
                     }
                     catch (Exception ex)
                     {
-                        TraceUtils.WriteLine(TraceFlags.ProgramStart, false,
-                            "Cookie Reading Cookies Error={0}; data='{1}'",
-                                ex.ToPrettyString(), offlineCheckStr);
+                        System.Diagnostics.Trace.TraceInformation("Cookie Reading Cookies Error={0}; data='{1}'",
+                                ex.ToString(), offlineCheckStr);
                     }
                 }
             }
-            TraceUtils.WriteLine(TraceFlags.ProgramStart, false, "{0}='{1}'",
-                returnValue, lastCheckDate.ToString(DateTimeOffsetUtils.QlmDateTimeFormat));
+            System.Diagnostics.Trace.TraceInformation("{0}='{1}'",
+                returnValue, lastCheckDate.ToString(DATE_FORMAT));
 
 
             TimeSpan diff = currentDate - lastCheckDate;
@@ -283,8 +282,7 @@ namespace DorveTo
                 int highestValue = h1 > h2 ? h1 : h2;
 
                 returnValue = highestValue + 1;
-                TraceUtils.WriteLine(TraceFlags.ProgramStart, false,
-                    "Offline FloatingValueName: {0}", returnValue);
+                System.Diagnostics.Trace.TraceInformation("Offline FloatingValueName: {0}", returnValue);
             }
             else if (missingDayCount || diff.Days >= 1)
             {
@@ -293,8 +291,7 @@ namespace DorveTo
                 // last check 2.5 days before the reference date gives 5.
                 returnValue += diff.Days;
 
-                TraceUtils.WriteLine(TraceFlags.ProgramStart, false,
-                    "Offline FloatingValueName: {0}", returnValue);
+                System.Diagnostics.Trace.TraceInformation("Offline FloatingValueName: {0}", returnValue);
             }
 
 
@@ -352,21 +349,18 @@ namespace DorveTo
             {
                 try
                 {
-                    dateOfLastCheck = dateOfLastCheckStr
-                        .ConvertToDateTime();
+                    dateOfLastCheck = Convert.ToDateTime(dateOfLastCheckStr);
                 }
                 catch
                 {
                     try
                     {
-                        dateOfLastCheck = dateOfLastCheckStr
-                      .ConvertToDateTime2();
+                        dateOfLastCheck = DateTime.ParseExact(dateOfLastCheckStr, DATE_FORMAT, CultureInfo.InvariantCulture);
                     }
                     catch (Exception ex)
                     {
-                        TraceUtils.WriteLine(TraceFlags.ProgramStart, false,
-                        "Cookie Reading Cookies Error={0}; data='{1}'",
-                         ex.ToPrettyString(), dateOfLastCheckStr);
+                        System.Diagnostics.Trace.TraceInformation("Cookie Reading Cookies Error={0}; data='{1}'",
+                         ex.ToString(), dateOfLastCheckStr);
 
 
                     }
@@ -378,6 +372,35 @@ namespace DorveTo
 
 
             return returnValue;
+        }
+
+        /// <summary>
+        /// Whole days since the last check, from GetOfflineElapsed.
+        /// </summary>
+        private int GetDaysBasedOnDateLastChecked()
+        {
+            DateTime dateOfLastCheck;
+            return GetOfflineElapsed(out dateOfLastCheck).Days;
+        }
+
+        /// <summary>
+        /// Whole days since the last successful server-side validation, or -1 when there was none.
+        /// </summary>
+        private int GetDaysBasedOnDateLicenseLastValidatedWithQqmServer()
+        {
+            DateTime dateOfLastCheck;
+            TimeSpan elapsed = GetTimeSinceLastValidation(out dateOfLastCheck);
+            return dateOfLastCheck == DateTime.MinValue ? -1 : elapsed.Days;
+        }
+
+        /// <summary>
+        /// True when the key is the activation key or the computer key stored for the product.
+        /// </summary>
+        private bool CacheKeyValidActivationOrComputerKey(string key)
+        {
+            string activationKey = string.Empty, computerKey = string.Empty;
+            ReadKeys(ref activationKey, ref computerKey);
+            return AreLicenseKeysEqual(key, activationKey) || AreLicenseKeysEqual(key, computerKey);
         }
 
         public bool ExceededOfflineDuration(ref string returnMsg)
@@ -407,7 +430,7 @@ namespace DorveTo
                     // allowed.
                     if (daysOffline > maxDaysOffline)
                     {
-                        returnMsg = string.Format(QlmStringRepository.EXCEEDED_FLOATING_DAYS_OFFLINE, productName);
+                        returnMsg = string.Format(Resources.LicenseHasBeenOfflineForTooLong, productName);
                         bReturnValue = true;
                     }
                     else
@@ -430,7 +453,7 @@ namespace DorveTo
             // ExceededOfflineDuration.
             int returnValue = maxDaysOffline;
 
-            if (GetClientInfo().IsValid)
+            if (IsValid())
             {
                 bool bCurrent = false;
                 // A non-blank computer key takes priority, and the activation key is checked only

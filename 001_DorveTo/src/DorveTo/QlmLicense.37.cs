@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QlmDataAccess;
 using System.Diagnostics;
 using System.IO;
 using System.Management;
@@ -24,7 +23,7 @@ namespace DorveTo
         {
             // A result of -1 means no offline limit applies, so the license can never be over it;
             // 0 means no offline time is allowed at all.
-            int result = GetMaxOfflineDuration(activationKey, computerKey);
+            int result = GetActivationDaysRemaining(activationKey, computerKey);
 
             if (result == -1)
             {
@@ -36,7 +35,7 @@ namespace DorveTo
                 return true;
             }
 
-            int offlineDuration = QlmOfflineActivation.GetOfflineDuration(this);
+            int offlineDuration = GetDaysOffline();
 
             // Only a strictly longer offline duration counts as exceeded, so a duration equal to
             // the limit still passes.
@@ -44,7 +43,7 @@ namespace DorveTo
             {
                 bool bExceeded = true;
 
-                returnMsg = string.Format(ResultDataMgr.Get(ResultDataID.strLicenseHasBeenOfflineForTooLongException),
+                returnMsg = string.Format(Resources.LicenseHasBeenOfflineForTooLong,
                     productName);
 
                 return bExceeded;
@@ -52,6 +51,17 @@ namespace DorveTo
 
             return false;
         }
+
+        /// <summary>
+        /// Separates the values stored in one cookie.
+        /// </summary>
+        const string MULTIINFODELIMETER = "|";
+
+        /// <summary>
+        /// Name part of a cookie's entry in the file store, between the product GUID and the
+        /// cookie name (its own name, as a token).
+        /// </summary>
+        const string ALLCOOKIESFILENAME = nameof(ALLCOOKIESFILENAME);
 
         /// <summary>
         /// Stores cookie data at a specific index. Adds items if needed up to the specified index.
@@ -98,7 +108,7 @@ namespace DorveTo
                 }
             }
 
-            QlmLicenseFns.WriteLogFile(4, 160, "StoreCookie", string.Format("Cookie data before encryption '{0}'", lastValues));
+            LogEvent(4, 160, "StoreCookie", string.Format("Cookie data before encryption '{0}'", lastValues));
 
             if (lastValues != null)
             {
@@ -140,9 +150,9 @@ namespace DorveTo
 
             // The merge above must finish before encryption, because ReadCookie decrypts the whole
             // value before splitting it on '|'.
-            if (this.encryptionMethod == QlmEncryptionAlgorigthm.Aes)
+            if (this.encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
             {
-                data = XmlEncryptor.EncodeActivationKey(wsUtils, currentData, this.encryptionKey, encryptionEncoding);
+                data = wsUtils.EncryptArguments(currentData, this.encryptionKey, encryptionEncoding);
             }
             else
             {
@@ -151,32 +161,32 @@ namespace DorveTo
 
             bool writeAccess = true;
 
-            writeAccess = PermissionManager.IsPermissionSetUnrestricted();
+            writeAccess = AppDomain.CurrentDomain.PermissionSet.IsUnrestricted();
 
 			if (storeKeysTo == EStoreKeysTo.EFile)
 			{
-                QlmLicenseFns.WriteLogFile(4, 150, "StoreCookie", string.Format("Storing cookie data '{0}' to file", data));
+                LogEvent(4, 150, "StoreCookie", string.Format("Storing cookie data '{0}' to file", data));
 
-                string cookieFileWithPath = ComputerKeyFormatter.GetFullPathToKeyFile(SoapExtensionProvider.GetProxyConfig(this), ALLCOOKIESFILENAME, cookieName);
+                string cookieFileWithPath = string.Concat(GUID, ALLCOOKIESFILENAME, cookieName);
 
-                result = ActivationDataIO.SaveCookie(cookieFileWithPath, data, this.encryptionMethod, out userLevelResult, out machineLevelResult, out errorMessage);
+                result = IsStore.WriteData(cookieFileWithPath, data, storeKeysOption, out userLevelResult, out machineLevelResult, out errorMessage);
 			}
 			else if (storeKeysTo == EStoreKeysTo.ERegistry && writeAccess)
 			{
-                QlmLicenseFns.WriteLogFile(4, 155, "StoreCookie", string.Format("Storing cookie data '{0}' in registry", data));
+                LogEvent(4, 155, "StoreCookie", string.Format("Storing cookie data '{0}' in registry", data));
 
-                string storeName = ComputerKeyFormatter.GetFullPathToKeyFile(SoapExtensionProvider.GetProxyConfig(this), "", cookieName);
+                string storeName = string.Concat(GUID, "", cookieName);
 
-                result = ActivationDataMgr.SaveActivationData(storeName, data, this.encryptionMethod, overrideKeyStoreRegistry, this.encryptionKey, out userLevelResult, out machineLevelResult, out errorMessage);
+                result = LicenseRegistryStore.SaveLicenseKey(storeName, data, storeKeysOption, write32bitRegistryEntries, overrideKeyStoreRegistry, out userLevelResult, out machineLevelResult, out errorMessage);
 			}
             else if (storeKeysTo == EStoreKeysTo.EFileCommonData)
 			{
-                string keyPath = CommonData.GetKeysFolder(this);
-                string cookieFile = CommonData.GetCookieFile(this, cookieName);
+                string keyPath = StoreKeysCommonDataFolder;
+                string cookieFile = string.Concat(GUID, cookieName);
 
                 // The common data folder has no separate user and machine levels, so both flags
                 // take the single save result.
-                machineLevelResult = userLevelResult = result = CommonData.SaveCommonData(keyPath, cookieFile, data, out errorMessage);
+                machineLevelResult = userLevelResult = result = IsCommonStore.WriteData(keyPath, cookieFile, data, out errorMessage);
             } 
 
             return result;
@@ -191,55 +201,55 @@ namespace DorveTo
 
 			if (storeKeysTo == EStoreKeysTo.EFile)
 			{
-                string cookieFileWithPath = ComputerKeyFormatter.GetFullPathToKeyFile(SoapExtensionProvider.GetProxyConfig(this), ALLCOOKIESFILENAME, cookieName);
+                string cookieFileWithPath = string.Concat(GUID, ALLCOOKIESFILENAME, cookieName);
 
-                QlmLicenseFns.WriteLogFile(4, 125, "ReadCookie", string.Format("Reading cookie from file '{0}'", cookieFileWithPath));
+                LogEvent(4, 125, "ReadCookie", string.Format("Reading cookie from file '{0}'", cookieFileWithPath));
 
-                data = ActivationDataIO.ReadActivationData(cookieFileWithPath, this.encryptionMethod, this.encryptionKey);
+                data = IsStore.ReadData(cookieFileWithPath);
 			}
             else if (this.storeKeysTo == EStoreKeysTo.ERegistry)
             {
                 // Reading the registry store needs admin rights. Without them this returns false
                 // and data stays empty.
-                if (PermissionManager.IsCurrentUserAnAdmin() == false)
+                if (IsUserAdministrator() == false)
                 {
                     return false;
                 }
 
-                string cookieStore = ComputerKeyFormatter.GetFullPathToKeyFile(SoapExtensionProvider.GetProxyConfig(this), "", cookieName);
-                QlmLicenseFns.WriteLogFile(4, 130, "ReadCookie", string.Format("Reading cookie from registry path '{0}'", cookieStore));
+                string cookieStore = string.Concat(GUID, "", cookieName);
+                LogEvent(4, 130, "ReadCookie", string.Format("Reading cookie from registry path '{0}'", cookieStore));
 
-                data = ActivationDataIO.ReadActivationData(cookieStore, this.encryptionMethod, this.encryptionKey, overrideKeyStoreRegistry);
+                data = LicenseRegistryStore.ReadLicenseKeyValue(cookieStore, overrideKeyStoreRegistry);
             }
             else if (storeKeysTo == EStoreKeysTo.EFileCommonData)
             {
-                string keyPath = CommonData.GetKeysFolder(this);
-                string cookieFile = CommonData.GetCookieFile(this, cookieName);
+                string keyPath = StoreKeysCommonDataFolder;
+                string cookieFile = string.Concat(GUID, cookieName);
 
-                data = CommonData.RetrieveCommonData(keyPath, cookieFile);
+                data = IsCommonStore.ReadData(keyPath, cookieFile);
             }
 
 			// This runs for every store type. Data written encrypted by StoreCookie has to pass
 			// through here before it can be split.
-			if (encryptionMethod == QlmEncryptionAlgorigthm.Aes)
+			if (encryptionAlgorithm == QlmEncryptionAlgorigthm.Aes)
 			{
-                QlmLicenseFns.WriteLogFile(4, 135, "ReadCookie", string.Format("Data of cookie '{0}' before decryption: '{1}'", cookieName, data));
+                LogEvent(4, 135, "ReadCookie", string.Format("Data of cookie '{0}' before decryption: '{1}'", cookieName, data));
 
 				string decryptedData = string.Empty;
                 string decryptionError = string.Empty;
 
-                bool bRes = DataSetWriter.DecryptData(wsUtils, data, this.encryptionKey, encryptionEncoding, out decryptedData, out decryptionError);
+                bool bRes = wsUtils.DecryptArguments(data, this.encryptionKey, encryptionEncoding, out decryptedData, out decryptionError);
                 if (bRes == true)
 				{
                     data = decryptedData;
 
-                    QlmLicenseFns.WriteLogFile(4, 140, "ReadCookie", string.Format("Decrypted data of cookie '{0}': '{1}'", cookieName, data));
+                    LogEvent(4, 140, "ReadCookie", string.Format("Decrypted data of cookie '{0}': '{1}'", cookieName, data));
 				}
 				else
 				{
                     // A decryption failure clears the data, so the cookie reads as absent rather
                     // than as ciphertext.
-                    QlmLicenseFns.WriteLogFile(1, 145, "ReadCookie", string.Format("Failed to read encrypted cookie '{0}'", cookieName));
+                    LogEvent(1, 145, "ReadCookie", string.Format("Failed to read encrypted cookie '{0}'", cookieName));
 
                     data = string.Empty;
 				}
@@ -278,27 +288,27 @@ namespace DorveTo
 
 			if (storeKeysTo == EStoreKeysTo.EFile)
 			{
-				string masterCookieFile = ComputerKeyFormatter.GetFullPathToKeyFile(SoapExtensionProvider.GetProxyConfig(this), ALLCOOKIESFILENAME, cookieName);
+				string masterCookieFile = string.Concat(GUID, ALLCOOKIESFILENAME, cookieName);
 
-                ActivationDataIO.DeleteAllActivationData(masterCookieFile, this.encryptionMethod, out errorMessage);
+                IsStore.ClearData(masterCookieFile, storeKeysOption, out errorMessage);
 			}
             else if (storeKeysTo == EStoreKeysTo.ERegistry)
 			{
                 // The registry store is deleted only for admin users. Otherwise nothing is removed
                 // and no error is reported.
-                if (PermissionManager.IsCurrentUserAnAdmin() == false)
+                if (IsUserAdministrator() == false)
                 {
                     return;
                 }
-                string cookieStore = ComputerKeyFormatter.GetFullPathToKeyFile(SoapExtensionProvider.GetProxyConfig(this), "", cookieName);
-                ActivationDataIO.DeleteAllActivationData(cookieStore, overrideKeyStoreRegistry, this.encryptionMethod, out errorMessage);
+                string cookieStore = string.Concat(GUID, "", cookieName);
+                LicenseRegistryStore.TryDeleteLicenseKey(cookieStore, string.Empty, storeKeysOption, overrideKeyStoreRegistry, out _, out _, out errorMessage);
 			}
             else if (storeKeysTo == EStoreKeysTo.EFileCommonData)
             {
-                string keyPath = CommonData.GetKeysFolder(this);
-                string cookieFile = CommonData.GetCookieFile(this, cookieName);
+                string keyPath = StoreKeysCommonDataFolder;
+                string cookieFile = string.Concat(GUID, cookieName);
 
-                CommonData.DeleteCommonData(keyPath, cookieFile, out errorMessage);
+                IsCommonStore.ClearData(keyPath, cookieFile, out errorMessage);
             }
         }
 
@@ -333,7 +343,7 @@ namespace DorveTo
 		{
 			int instances = 0;
 
-            instances = QlmLicenseFns.GetNumberOfRunningInstances(this, false);
+            instances = GetNumberOfRunningInstancesEx1(false);
 
 			return instances;
 		}
@@ -383,7 +393,7 @@ namespace DorveTo
 			}
 			catch (System.Exception ex)
 			{
-                QlmLicenseFns.WriteLogFile(1, 680, "GetNubmerOfRunningInstances", string.Format("Exception '{0}'", ex.Message));
+                LogEvent(1, 680, "GetNubmerOfRunningInstances", string.Format("Exception '{0}'", ex.Message));
 			}
 
 			return instances;
@@ -432,7 +442,7 @@ namespace DorveTo
 			}
 			catch (System.Exception ex)
 			{
-                QlmLicenseFns.WriteLogFile(1, 681, "GetRunningInstances", string.Format("Exception '{0}'", ex.Message));
+                LogEvent(1, 681, "GetRunningInstances", string.Format("Exception '{0}'", ex.Message));
 			}
 
             return retProc;

@@ -8,21 +8,15 @@ using System.ServiceModel;
 using System.Net;
 using DorveTo.QlmWebService;
 using IsLicenseNet;
-using DorveTo.Properties;
 #if !NETSTANDARD
 using Microsoft.Win32;
 using System.Management;
 using System.IO.IsolatedStorage;
 #endif
-using DorveTo.Extensions;
-using DorveTo.DAL;
-using X3.DAL;
 using System.Windows.Forms;
 using System.ServiceModel.Channels;
 using System.DirectoryServices;
-using IsUtils;
 using QlmIO;
-using QlmCommon;
 
 namespace DorveTo
 {
@@ -38,28 +32,28 @@ namespace DorveTo
 
             try
             {
-                ServiceSessionGuard.BeginLicenseCall(this);
-                ServiceUrlConfigurer.ConfigureServiceUrl(this, webServiceUrl);
+                DisplayNagDialog();
+                RefreshWithWebService(webServiceUrl);
 
-                string encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                string encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder428.CheckOutForOfflineUsage(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, computerID, offlineExpiryDate);
+                    response = QlmLicenseWebServiceExtensions.CheckOutForOfflineUsage(this, GetWebServiceUrl(webServiceUrl), encryptedKey, computerID, offlineExpiryDate);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
-                    response = SlotHolder430.ParseResult(SlotHolder429.CheckOutForOfflineUsage(service, QlmWebServiceUtils.soapExtension, encryptedKey, computerID, offlineExpiryDate)).response;
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = service.CheckOutForOfflineUsageAsync(QlmWebServiceUtils.soapExtension, encryptedKey, computerID, offlineExpiryDate).Result.response;
                 }
             }
             catch (WebException ex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
-            ILicenseInfo license = LicenseInfoFactory.CreateEmptyLicenseInfo();
-            if (ResponseResultParser.ParseLicenseInfo(this, response, ref license, ref errorMessage)) result = true;
+            ILicenseInfo license = new LicenseInfo();
+            if (ParseResults(response, ref license, ref errorMessage)) result = true;
 
             return result;
         }
@@ -73,7 +67,7 @@ namespace DorveTo
         /// <param name="licenseType">License type from the license properties.</param>
         public bool IsActivationLicense(ELicenseType licenseType)
         {
-            return SlotHolder431.IsAnActivationLicense(licenseType);
+            return IsAnActivationLicense(licenseType);
         }
 
         /// <summary>
@@ -116,7 +110,7 @@ namespace DorveTo
         /// </summary> 
         public void ClearValidationResults()
         {
-            SlotHolder432.ClearValidationResults(netLicenseMgr);
+            netLicenseMgr.ClearValidationResults();
         }
 
         /// <summary>
@@ -125,24 +119,24 @@ namespace DorveTo
         /// </summary> 
         public void DeleteAllKeys()
         {
-            EStoreKeysTo currentStoreKeysTo = StoreKeyScopeProvider.GetStoreKeysTo(this);
+            EStoreKeysTo currentStoreKeysTo = StoreKeysLocation;
 
             try
             {
-                KeyStoreManager.SetStoreKeysTo(this, EStoreKeysTo.EFile);
-                SelfHolder199.DeleteStoredKeys(this);
+                StoreKeysLocation = EStoreKeysTo.EFile;
+                DeleteKeys();
 
-                KeyStoreManager.SetStoreKeysTo(this, EStoreKeysTo.ERegistry);
-                SelfHolder199.DeleteStoredKeys(this);
+                StoreKeysLocation = EStoreKeysTo.ERegistry;
+                DeleteKeys();
 
-                KeyStoreManager.SetStoreKeysTo(this, EStoreKeysTo.EFileCommonData);
-                SelfHolder199.DeleteStoredKeys(this);
+                StoreKeysLocation = EStoreKeysTo.EFileCommonData;
+                DeleteKeys();
             }
             catch { }
             finally
             {
                 // Restore back to what it was
-                KeyStoreManager.SetStoreKeysTo(this, currentStoreKeysTo);
+                StoreKeysLocation = currentStoreKeysTo;
             }
         }
 
@@ -154,24 +148,24 @@ namespace DorveTo
         {
             string errorMessage = null;
 
-            EStoreKeysTo currentStoreKeysTo = StoreKeyScopeProvider.GetStoreKeysTo(this);
+            EStoreKeysTo currentStoreKeysTo = StoreKeysLocation;
 
             try
             {
-                KeyStoreManager.SetStoreKeysTo(this, EStoreKeysTo.EFile);
-                SingletonHolder013.Unregister(this, false, true, false, false, ref errorMessage);
+                StoreKeysLocation = EStoreKeysTo.EFile;
+                DeleteKeysEx(false, true, false, false, out errorMessage);
 
-                KeyStoreManager.SetStoreKeysTo(this, EStoreKeysTo.ERegistry);
-                SingletonHolder013.Unregister(this, false, true, false, false, ref errorMessage);
+                StoreKeysLocation = EStoreKeysTo.ERegistry;
+                DeleteKeysEx(false, true, false, false, out errorMessage);
 
-                KeyStoreManager.SetStoreKeysTo(this, EStoreKeysTo.EFileCommonData);
-                SingletonHolder013.Unregister(this, false, true, false, false, ref errorMessage);
+                StoreKeysLocation = EStoreKeysTo.EFileCommonData;
+                DeleteKeysEx(false, true, false, false, out errorMessage);
             }
             catch { }
             finally
             {
                 // Restore back to what it was
-                KeyStoreManager.SetStoreKeysTo(this, currentStoreKeysTo);
+                StoreKeysLocation = currentStoreKeysTo;
             }
         }
 
@@ -195,58 +189,58 @@ namespace DorveTo
 
             try
             {
-                SelfHolder573.LogLicenseActivity(4, 225, StringResolver.GetErrorMessage(94228),
-                    SelfHolder474.Format(StringResolver.GetErrorMessage(94214), MaskForLog(activationKey), MaskForLog(computerKey), computerID));
+                LogEvent(4, 225, StringResolver.GetErrorMessage(94228),
+                    string.Format(StringResolver.GetErrorMessage(94214), MaskForLog(activationKey), MaskForLog(computerKey), computerID));
 
                 string errorMessage = null;
-                QlmAnalytics qlmAnalytics = SingletonHolder032.LoadAnalytics(this);
-                string response = SingletonHolder141.GetStoredResponse(qlmAnalytics, ref errorMessage);
+                QlmAnalytics qlmAnalytics = new QlmAnalytics(this);
+                string response = qlmAnalytics.ReadInstallID(out errorMessage);
 
                 string key;
-                if (StringChecks.IsNullOrWhiteSpace(computerKey))
+                if (string.IsNullOrWhiteSpace(computerKey))
                     key = activationKey;
                 else
                     key = computerKey;
 
-                bool keyCheck = SlotHolder433.CheckKey(key);
-                SelfHolder573.LogLicenseActivity(4, 230, StringResolver.GetErrorMessage(94228), QueryStringBuilder.Format(StringResolver.GetErrorMessage(96223), response));
+                bool keyCheck = IsLicenseKeyTrialLicense(key);
+                LogEvent(4, 230, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(96223), response));
 
-                if (StringChecks.IsNullOrWhiteSpace(response))
+                if (string.IsNullOrWhiteSpace(response))
                 {
-                    SelfHolder573.LogLicenseActivity(4, 475, StringResolver.GetErrorMessage(94228), SelfHolder352.Format(StringResolver.GetErrorMessage(96245)));
+                    LogEvent(4, 475, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(96245)));
 
-                    bool result = SingletonHolder136.PublishAnalytic(qlmAnalytics, ClientInfoProvider2.GetClientInfo(this), SingletonHolder133.GetCmdSpec(qlmAnalytics), DefaultComputerIdProvider.GetComputerName(), computerID,
-                        activationKey, computerKey, keyCheck, SlotHolder333.GetClientInfo(this), ClientInfoFieldTwo.GetClientInfo(this), ClientInfoFieldThree.GetClientInfo(this), customData1, customData2, customData3, ref response);
+                    bool result = qlmAnalytics.AddInstallEx(ApplicationVersion, qlmAnalytics.GetOperatingSystem(), Environment.MachineName, computerID,
+                        activationKey, computerKey, keyCheck, ProductName, MajorVersion, MinorVersion, customData1, customData2, customData3, ref response);
                     if (result)
                     {
-                        SelfHolder573.LogLicenseActivity(4, 485, StringResolver.GetErrorMessage(94228), QueryStringBuilder.Format(StringResolver.GetErrorMessage(96168), response));
-                        SingletonHolder140.StoreAnalytic(qlmAnalytics, response, ref errorMessage);
+                        LogEvent(4, 485, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(96168), response));
+                        qlmAnalytics.WriteInstallID(response, out errorMessage);
                     }
                     else
                     {
-                        SelfHolder573.LogLicenseActivity(1, 490, StringResolver.GetErrorMessage(94228), QueryStringBuilder.Format(StringResolver.GetErrorMessage(96028), errorMessage));
+                        LogEvent(1, 490, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(96028), errorMessage));
                     }
                 }
                 else
                 {
-                    SelfHolder573.LogLicenseActivity(4, 480, StringResolver.GetErrorMessage(94228), QueryStringBuilder.Format(StringResolver.GetErrorMessage(95964), response));
+                    LogEvent(4, 480, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(95964), response));
 
-                    bool result = SingletonHolder138.UpdateAnalytic(qlmAnalytics, response, ClientInfoProvider2.GetClientInfo(this), SingletonHolder133.GetCmdSpec(qlmAnalytics), DefaultComputerIdProvider.GetComputerName(), computerID,
-                        activationKey, computerKey, keyCheck, SlotHolder333.GetClientInfo(this), ClientInfoFieldTwo.GetClientInfo(this), ClientInfoFieldThree.GetClientInfo(this), customData1, customData2, customData3);
+                    bool result = qlmAnalytics.UpdateInstallEx(response, ApplicationVersion, qlmAnalytics.GetOperatingSystem(), Environment.MachineName, computerID,
+                        activationKey, computerKey, keyCheck, ProductName, MajorVersion, MinorVersion, customData1, customData2, customData3);
                     if (result)
                     {
-                        SelfHolder573.LogLicenseActivity(4, 500, StringResolver.GetErrorMessage(94228), QueryStringBuilder.Format(StringResolver.GetErrorMessage(95974), response));
+                        LogEvent(4, 500, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(95974), response));
                     }
                     else
                     {
-                        SelfHolder573.LogLicenseActivity(1, 505, StringResolver.GetErrorMessage(94228), SelfHolder352.Format(StringResolver.GetErrorMessage(95842)));
+                        LogEvent(1, 505, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(95842)));
                     }
                 }
             }
             catch (Exception ex)
             {
-                SelfHolder573.LogLicenseActivity(1, 240, StringResolver.GetErrorMessage(94228), QueryStringBuilder.Format(StringResolver.GetErrorMessage(95789), ExceptionResponseBuilder.GetMessage(ex)));
-                SelfHolder508.LogException(ExceptionResponseBuilder.GetMessage(ex));
+                LogEvent(1, 240, StringResolver.GetErrorMessage(94228), string.Format(StringResolver.GetErrorMessage(95789), ex.Message));
+                System.Diagnostics.Trace.WriteLine(ex.Message);
             }
         }
 
@@ -263,12 +257,12 @@ namespace DorveTo
             try
             {
                 string errorMessage = null;
-                QlmAnalytics qlmAnalytics = SingletonHolder032.LoadAnalytics(this);
+                QlmAnalytics qlmAnalytics = new QlmAnalytics(this);
 
-                string response = SingletonHolder141.GetStoredResponse(qlmAnalytics, ref errorMessage);
-                if (!StringChecks.IsNullOrWhiteSpace(response))
+                string response = qlmAnalytics.ReadInstallID(out errorMessage);
+                if (!string.IsNullOrWhiteSpace(response))
                 {
-                    SingletonHolder034.UnpublishAnalytic(qlmAnalytics, response, ref errorMessage);
+                    qlmAnalytics.RemoveInstall(response, out errorMessage);
                 }
             }
             catch { }
@@ -283,16 +277,16 @@ namespace DorveTo
             string result = defaultKey;
             try
             {
-                value = SlotHolder344.QueryLicenseSettingsByKey(this, webServiceUrl, category, property, ref errorMessage);
-                if (!StringChecks.IsNullOrWhiteSpace(value))
+                value = GetServerProperty(webServiceUrl, category, property, out errorMessage);
+                if (!string.IsNullOrWhiteSpace(value))
                 {
-                    if (SelfHolder201.ParseBool(value))
+                    if (bool.Parse(value))
                     {
-                        result = ServiceCredentialProvider.GetServiceKey(wsUtils);
+                        result = wsUtils.AdminEncryptionKey;
                     }
                     else
                     {
-                        result = EncryptionKeyProvider.GetComputerKey(wsUtils);
+                        result = wsUtils.CommunicationEncryptionKey;
                     }
                 }
             }

@@ -10,19 +10,11 @@ using System.Web;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using DorveTo.Properties;
-using DorveTo.ServiceNamespace;
-using QlmRestServiceLib;
 using QLM.Internal;
 using System.Net.Sockets;
 using System.Security;
-using IsUtils;
+using System.Runtime.InteropServices;
 using IsLicenseNet;
-using IsLicenseNet.Internal;
-using IsLicenseNet.Common;
-using IsLicenseNet.Web;
-using IsUtils.Web;
-using IsAzUtils;
 
 namespace DorveTo
 {
@@ -31,6 +23,9 @@ namespace DorveTo
     /// </summary>
     public partial class QlmLicense: IQlmLicense, IDisposable
     {
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool IsWow64Process(IntPtr hProcess, ref bool wow64Process);
+
         /// <summary>
         /// Gets the error message associated to a given license status.
         /// </summary>
@@ -71,37 +66,37 @@ namespace DorveTo
                     // the message falls back to the expiry date. A trial message is used only when
                     // no expiry date is set or the manager's date equals ExpiryDate.
                     if (netLicenseMgr.GetDaysAvailable(productName) != -1 &&
-                        (IsUndefinedDate(ExpiryDate) ||
-                        netLicenseMgr.GetExpirationDate().Is(ExpiryDate)))
+                        (!IsDateValid(ExpiryDate) ||
+                        netLicenseMgr.GetExpirationDate().Equals(ExpiryDate)))
                     {
                         // The remaining days can go negative. With 30 available and 35 used,
                         // daysAvailable is -5.
                         daysAvailable = netLicenseMgr.GetDaysAvailable(productName) - netLicenseMgr.GetDaysUsed(productName);
 
-                        errorMsg = string.Format(DorveTo.Properties.Resources.ErrTrialDaysExpiredFmt, netLicenseMgr.GetDaysAvailable(productName), productName, daysAvailable);
+                        errorMsg = string.Format(Resources.ErrTrialDaysExpiredFmt, netLicenseMgr.GetDaysAvailable(productName), productName, daysAvailable);
                     }
                     else
                     {
                         DateTime expDate = ExpiryDate;
 
-                        errorMsg = string.Format(DorveTo.Properties.Resources.ErrLicenseExpiredFmt, expDate.ToShortDateString());
+                        errorMsg = string.Format(Resources.ErrLicenseExpiredFmt, expDate.ToShortDateString());
                     }
                 }
                 else
                 {
-                    errorMsg = string.Format(DorveTo.Properties.Resources.ErrTrialExpiredFmt, productName, netLicenseMgr.GetDaysUsed(productName));
+                    errorMsg = string.Format(Resources.ErrTrialExpiredFmt, productName, netLicenseMgr.GetDaysUsed(productName));
                 }
 
                 // An invalid product name on an expired license replaces whichever expiry message
                 // was built above, so this test must stay after them.
                 if ((status & (int)ResultStatus.PRODUCT_NAME_INVALID) != 0)
                 {
-                    errorMsg = string.Format(DorveTo.Properties.Resources.ErrProductNameInvalid, productName, productName);
+                    errorMsg = string.Format(Resources.ErrProductNameInvalid, productName, productName);
                 }
             }
             else if ((status & (int)ResultStatus.PRODUCT_NAME_INVALID) != 0)
             {
-                errorMsg = string.Format(DorveTo.Properties.Resources.ErrProductNameInvalid, productName, productName);
+                errorMsg = string.Format(Resources.ErrProductNameInvalid, productName, productName);
             }
             else if ((status & (int)ResultStatus.LICENSE_SIGNATURE_INVALID) != 0)
             {
@@ -109,7 +104,7 @@ namespace DorveTo
             }
             else if ((status & (int)ResultStatus.LICENSE_NOT_SPECIFIED_FOR_THE_SPECIFIED_PRODUCT) != 0)
             {
-                errorMsg = string.Format(DorveTo.Properties.Resources.ProductNotCoveredFmt, productName, MajorVersion, productName);
+                errorMsg = string.Format(Resources.ProductNotCoveredFmt, productName, MajorVersion, productName);
             }
 
             return errorMsg;
@@ -126,10 +121,10 @@ namespace DorveTo
             if (thisAssembly != null &&
                 thisAssembly.Location != null)
             {
-                appPath = IsLicenseNet.Common.Utils.StdPathFormat(thisAssembly.Location);
+                appPath = thisAssembly.Location.Replace('\\', '/');
 
                 // The patterns use lower case and forward slashes, so they depend on the path form
-                // returned by StdPathFormat and the ToLower call.
+                // made by the Replace above and the ToLower call.
                 if (appPath.ToLower().Contains("c:/windows/microsoft.net/framework") ||
                     appPath.ToLower().Contains("c:/windows/microsoft.net/frameworkarm") ||
                     appPath.ToLower().Contains("c:/windows/assembly/native_images") ||
@@ -153,25 +148,25 @@ namespace DorveTo
         {
             // Design mode, build hosts and services are exempt before any diagnostics are gathered
             // or logged.
-            if (IsDesignMode() || IsBuildEnvironment() || IsRunningAsService())
+            if (LicenseManager.UsageMode == LicenseUsageMode.Designtime || IsBlockedHostProcess() || !Environment.UserInteractive)
             {
                 return false;
             }
 
             bool debuggerAttached = false;
 
-            if (IsWindowsPlatform())
+            if (QlmProductInfo.IsWindows())
             {
                 // Debugger detection is limited to Windows, so other platforms report false here.
-                debuggerAttached = IsDebuggerAttached();
+                debuggerAttached = IsDebuggerPresent();
             }
 
-            bool remoteSession = IsRemoteSession();
+            bool remoteSession = QlmProductInfo.IsOnRdpSession();
 
-            Process currentProcess = IsUtils.Helpers.GetCurrentProcess();
+            Process currentProcess = Process.GetCurrentProcess();
             bool wow64Process = false;
 
-            if (IsWindowsPlatform())
+            if (QlmProductInfo.IsWindows())
             {
                 // The WOW64 query is made only on Windows. Elsewhere wow64Process stays false.
                 IsWow64Process(currentProcess.Handle, ref wow64Process);
@@ -179,7 +174,7 @@ namespace DorveTo
 
             // Posted before the allowed-IDE test so the debugger, remote and WOW64 state is logged
             // even for processes that are then exempt.
-            EventLogManager.PostMessage(4, 435, StringResolver.GetErrorMessage(90998),
+            LogEvent(4, 435, StringResolver.GetErrorMessage(90998),
                                         string.Format(StringResolver.GetErrorMessage(90984), debuggerAttached, remoteSession, wow64Process));
 
             // An allowed IDE overrides both a debugger and a remote session.
@@ -197,17 +192,17 @@ namespace DorveTo
         {
             try
             {
-                Process currentProcess = IsUtils.Helpers.GetCurrentProcess();
+                Process currentProcess = Process.GetCurrentProcess();
 
                 if (currentProcess != null)
                 {
-                    string processName = IsLicenseNet.Common.Utils.ToLower(currentProcess.ProcessName);
+                    string processName = currentProcess.ProcessName.ToLower();
 
                     // Matching is case-insensitive and exact on the process name, with no
                     // substring match.
                     foreach (string ideProc in IDE_ENVIRONMENTS)
                     {
-                        if (IsLicenseNet.Common.Utils.String_Compare(ideProc, processName, true) == 0)
+                        if (string.Compare(ideProc, processName, true) == 0)
                         {
                             return true;
                         }
@@ -223,20 +218,20 @@ namespace DorveTo
         {
             try
             {
-                Process currentProcess = IsUtils.Helpers.GetCurrentProcess();
+                Process currentProcess = Process.GetCurrentProcess();
 
                 if (currentProcess != null)
                 {
-                    string processName = IsLicenseNet.Common.Utils.ToLower(currentProcess.ProcessName);
+                    string processName = currentProcess.ProcessName.ToLower();
 
-                    EventLogManager.PostMessage(4, 525, StringResolver.GetErrorMessage(90772),
+                    LogEvent(4, 525, StringResolver.GetErrorMessage(90772),
                                                 string.Format(StringResolver.GetErrorMessage(90758), processName));
 
                     foreach (string ideProc in ALLLOWED_IDE_ENVIRONMENTS)
                     {
-                        if (IsLicenseNet.Common.Utils.String_Compare(ideProc, processName, true) == 0)
+                        if (string.Compare(ideProc, processName, true) == 0)
                         {
-                            EventLogManager.PostMessage(4, 530, StringResolver.GetErrorMessage(90772),
+                            LogEvent(4, 530, StringResolver.GetErrorMessage(90772),
                                                         string.Format(StringResolver.GetErrorMessage(90801), ideProc));
 
                             return true;
@@ -253,12 +248,12 @@ namespace DorveTo
         {
             if (HasLicenseProblem())
             {
-                LicenseCheck licCheck = LicenseCheckFactory.Initiate();
+                LicenseCheck licCheck = new LicenseCheck();
                 string errorMsg = string.Empty;
 
                 // A license problem alone is not fatal. The call throws only if the license cannot
                 // be loaded, and it passes on the loader's message.
-                if (!licCheck.LoadLicense(ref errorMsg))
+                if (!licCheck.ValidateLicense(ref errorMsg))
                 {
                     throw new QLMException(errorMsg);
                 }
@@ -293,23 +288,23 @@ namespace DorveTo
 
             if (HasLicenseProblem())
             {
-                LicenseCheck licCheck = LicenseCheckFactory.Initiate();
+                LicenseCheck licCheck = new LicenseCheck();
 
                 // With no embedded SDK license, the license is loaded from its default source.
                 // Otherwise VerifyLicenseCheck handles it, and that path throws on failure
                 // whatever throwException says and leaves success true.
                 if (string.IsNullOrWhiteSpace(sdkLicense))
                 {
-                    if (licCheck.LoadLicense(ref errorMessage))
+                    if (licCheck.ValidateLicense(ref errorMessage))
                     {
-                        success = licCheck.IsLicenseValid();
+                        success = licCheck.IsBasicFeatureEnabled();
 
                         if (!success)
                         {
-                            errorMessage = string.Concat(errorMessage, string.Format(StringResolver.GetErrorMessage(90708), licCheck.GetKey(),
-                                                                                     VersionInformation.GetInformation()));
+                            errorMessage = string.Concat(errorMessage, string.Format(StringResolver.GetErrorMessage(90708), licCheck.ProductKey,
+                                                                                     QlmProductInfo.Version));
 
-                            EventLogManager.PostMessage(1, 440, StringResolver.GetErrorMessage(90666), errorMessage);
+                            LogEvent(1, 440, StringResolver.GetErrorMessage(90666), errorMessage);
 
                             if (throwException)
                             {
@@ -318,28 +313,28 @@ namespace DorveTo
 
                             // This is reached only when throwException is false. The method then
                             // returns false with errorMessage already filled in.
-                            BuildWebErrorMessage(errorMessage, null, webServiceUrl);
+                            ConstructErrorResponse(errorMessage, null, webServiceUrl);
                         }
                         else
                         {
-                            EventLogManager.PostMessage(4, 445, StringResolver.GetErrorMessage(90666), StringResolver.GetErrorMessage(90588));
+                            LogEvent(4, 445, StringResolver.GetErrorMessage(90666), StringResolver.GetErrorMessage(90588));
                         }
                     }
                     else
                     {
                         // Without a key the message says none was found. With a key it includes
                         // the key, version information and the loader's own error.
-                        if (string.IsNullOrWhiteSpace(licCheck.GetKey()))
+                        if (string.IsNullOrWhiteSpace(licCheck.ProductKey))
                         {
                             errorMessage = string.Format(StringResolver.GetErrorMessage(90622));
                         }
                         else
                         {
-                            errorMessage = string.Format(StringResolver.GetErrorMessage(90469), licCheck.GetKey(),
-                                                         VersionInformation.GetInformation(), errorMessage);
+                            errorMessage = string.Format(StringResolver.GetErrorMessage(90469), licCheck.ProductKey,
+                                                         QlmProductInfo.Version, errorMessage);
                         }
 
-                        EventLogManager.PostMessage(1, 450, StringResolver.GetErrorMessage(90666), errorMessage);
+                        LogEvent(1, 450, StringResolver.GetErrorMessage(90666), errorMessage);
 
                         success = false;
 
@@ -348,7 +343,7 @@ namespace DorveTo
                             throw new QLMException(errorMessage);
                         }
 
-                        BuildWebErrorMessage(errorMessage, null, webServiceUrl);
+                        ConstructErrorResponse(errorMessage, null, webServiceUrl);
                     }
                 }
                 else
@@ -365,13 +360,13 @@ namespace DorveTo
             bool licenseValid = false;
             bool keyAccepted = false;
 
-            bool loaded = licCheck.LoadLicense(sdkLicense, ref keyAccepted, ref errorMsg);
+            bool loaded = licCheck.ValidateLicense(sdkLicense, out keyAccepted, ref errorMsg);
 
             // The license is validated if it either loaded or the key was accepted. Both values
             // are already computed, so the non-short-circuit operator has no side effects here.
             if (loaded | keyAccepted)
             {
-                licenseValid = licCheck.IsLicenseValid();
+                licenseValid = licCheck.IsBasicFeatureEnabled();
             }
 
             if (!licenseValid)
@@ -391,7 +386,7 @@ namespace DorveTo
                     logMsg = string.Concat(logMsg, errorMsg);
                 }
 
-                EventLogManager.PostMessage(1, 165, StringResolver.GetErrorMessage(90129), logMsg);
+                LogEvent(1, 165, StringResolver.GetErrorMessage(90129), logMsg);
 
                 // The exception text carries only the generic message plus the loader error, never
                 // the key. The masked key goes only to the log.
@@ -403,7 +398,22 @@ namespace DorveTo
         {
             string retError;
             // Passing true makes failures throw, so the returned error text is discarded.
-            RefreshLicense(webServiceUrl, true, out retError);
+            ValidateOnline(webServiceUrl, true, out retError);
         }
+    }
+
+    /// <summary>Status bits of a server result, as GetErrorMessage reads them.</summary>
+    [Flags]
+    public enum ResultStatus
+    {
+        NO_LICENSE_RESPONSE = 1,
+        SERVER_NOT_ACTIVATED = 2,
+        LICENSE_NOT_FOUND_IN_DATABASE = 4,
+        LICENSE_IS_DISABLED = 8,
+        LICENSE_EXPIRED = 16,
+        LICENSE_KEY_EXPIRED = 32,
+        PRODUCT_NAME_INVALID = 64,
+        LICENSE_SIGNATURE_INVALID = 128,
+        LICENSE_NOT_SPECIFIED_FOR_THE_SPECIFIED_PRODUCT = 256,
     }
 }

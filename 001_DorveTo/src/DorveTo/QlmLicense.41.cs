@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace DorveTo
 {
@@ -11,56 +13,56 @@ namespace DorveTo
             errorMessage = string.Empty;
             // When no validation is required, the method returns true and errorMessage stays
             // empty.
-            if (SlotHolder482.IsValidationRequired(this))
+            if (HasLicenseProblem())
             {
-                var licenseCheck = LicenseCheckFactory.Create();
-                // An empty sdkLicense leads to a signature check and an activation check;
+                var licenseCheck = new QLM.Internal.LicenseCheck();
+                // An empty sdkLicense leads to a licence check and a feature check;
                 // otherwise the key is validated, and retVal stays true whatever that reports
                 // through errorMessage.
-                var licenseIsEmpty = StringEmptyChecker.IsEmpty(sdkLicense);
+                var licenseIsEmpty = string.IsNullOrEmpty(sdkLicense);
                 if (licenseIsEmpty)
                 {
-                    var status = SlotHolder483.VerifySignature(licenseCheck, ref errorMessage);
+                    var status = licenseCheck.ValidateLicense(ref errorMessage);
                     if (status)
                     {
-                        retVal = SlotHolder492.IsActivated(licenseCheck);
+                        retVal = licenseCheck.IsBasicFeatureEnabled();
                         if (!retVal)
                         {
-                            // Appends to whatever VerifySignature left in errorMessage instead of
+                            // Appends to whatever ValidateLicense left in errorMessage instead of
                             // replacing it.
-                            errorMessage = MessageAppender.Append(errorMessage, MessageFormatter2.Format(StringTable.GetString(90165), SlotHolder487.GetCompanyName(licenseCheck), SelfHolder582.GetNewLine()));
-                            LogEvent((int)QlmLogging.EventLogEntryType.Error, 505, StringTable.GetString(90115), errorMessage);
+                            errorMessage = string.Concat(errorMessage, string.Format(StringTable.GetString(90165), licenseCheck.ProductKey, Environment.NewLine));
+                            LogEvent((int)System.Diagnostics.EventLogEntryType.Error, 505, StringTable.GetString(90115), errorMessage);
                             // With throwException set, the error is logged first and then thrown,
-                            // so ReportError is reached only in the non-throwing path.
+                            // so ConstructErrorResponse is reached only in the non-throwing path.
                             if (throwException)
-                                throw SlotHolder484.CreateException(errorMessage);
-                            SingletonHolder566.ReportError(this, errorMessage, null, webServiceUrl);
+                                throw new QLMException(errorMessage);
+                            ConstructErrorResponse(errorMessage, null, webServiceUrl);
                         }
                         else
                         {
-                            LogEvent((int)QlmLogging.EventLogEntryType.Information, 510, StringTable.GetString(90115), StringTable.GetString(92045));
+                            LogEvent((int)System.Diagnostics.EventLogEntryType.Information, 510, StringTable.GetString(90115), StringTable.GetString(92045));
                         }
                     }
                     else
                     {
-                        // The message text depends on whether a company name is known; the second
-                        // form wraps the signature error message.
-                        if (StringEmptyChecker.IsEmpty(SlotHolder487.GetCompanyName(licenseCheck)))
-                            errorMessage = SelfHolder352.Format(StringTable.GetString(92070), Array.Empty<object>());
+                        // The message text depends on whether a key was read; the second form
+                        // wraps the licence check's error message.
+                        if (string.IsNullOrEmpty(licenseCheck.ProductKey))
+                            errorMessage = string.Format(StringTable.GetString(92070), Array.Empty<object>());
                         else
-                            errorMessage = SelfHolder474.Format(StringTable.GetString(91857), SlotHolder487.GetCompanyName(licenseCheck), SelfHolder582.GetNewLine(), errorMessage);
+                            errorMessage = string.Format(StringTable.GetString(91857), licenseCheck.ProductKey, Environment.NewLine, errorMessage);
 
-                        LogEvent((int)QlmLogging.EventLogEntryType.Error, 515, StringTable.GetString(90115), errorMessage);
+                        LogEvent((int)System.Diagnostics.EventLogEntryType.Error, 515, StringTable.GetString(90115), errorMessage);
 
                         retVal = false;
                         if (throwException)
-                            throw SlotHolder484.CreateException(errorMessage);
-                        SingletonHolder566.ReportError(this, errorMessage, null, webServiceUrl);
+                            throw new QLMException(errorMessage);
+                        ConstructErrorResponse(errorMessage, null, webServiceUrl);
                     }
                 }
                 else
                 {
-                    SlotHolder488.ValidateLicenseKey(this, licenseCheck, ref errorMessage);
+                    VerifyLicenseCheck(licenseCheck, ref errorMessage);
                 }
             }
             return retVal;
@@ -70,7 +72,7 @@ namespace DorveTo
         {
             var val = false;
 
-            val = SlotHolder493.Verify(this, ref errorMsg);
+            val = ValidateFile(ref errorMsg);
 
             return val;
         }
@@ -79,37 +81,37 @@ namespace DorveTo
         {
             var retVal = false;
 
-            // Bitwise AND on bools evaluates both sides, so the settings are always read even when
-            // verifyTrust is false.
-            var useSign = verifyTrust & SelfHolder337.IsSignVerifyEnabled(SelfHolder336.GetSettings());
+            // Bitwise AND on bools evaluates both sides, so the platform is always checked even
+            // when verifyTrust is false. Signatures are verified only on Windows.
+            var useSign = verifyTrust & RuntimeInformation.IsOSPlatform(OSPlatform.Windows);
             if (useSign)
             {
                 var execAsm = Assembly.GetExecutingAssembly();
 
-                // Verification needs both a signature and a non-empty on-disk location; an
-                // unsigned assembly or one with no location passes with only an information event.
-                var doFileSignVerify = SelfHolder347.IsSigned(execAsm, null) && !StringEmptyChecker.IsEmpty(SelfHolder351.GetLocation(execAsm));
+                // Verification needs an assembly with a non-empty on-disk location; one with no
+                // location passes with only an information event.
+                var doFileSignVerify = execAsm != null && !string.IsNullOrEmpty(execAsm.Location);
 
                 if (doFileSignVerify)
                 {
-                    LogEvent((int)QlmLogging.EventLogEntryType.Information,
+                    LogEvent((int)System.Diagnostics.EventLogEntryType.Information,
                         655,
                         StringTable.GetString(91741),
-                        MessageFormatter.Format(StringTable.GetString(91727), SelfHolder351.GetLocation(execAsm)));
-                    retVal = SlotHolder494.ValidateFile(SelfHolder351.GetLocation(execAsm), verifyTrust, ref errorMsg);
+                        string.Format(StringTable.GetString(91727), execAsm.Location));
+                    retVal = FileIntegrityChecks.CheckSignature(execAsm.Location, verifyTrust, ref errorMsg);
                 }
                 else
                 {
-                    LogEvent((int)QlmLogging.EventLogEntryType.Information,
+                    LogEvent((int)System.Diagnostics.EventLogEntryType.Information,
                         650,
                         StringTable.GetString(91741),
-                        SelfHolder352.Format(StringTable.GetString(91752), Array.Empty<object>()));
+                        string.Format(StringTable.GetString(91752), Array.Empty<object>()));
                     retVal = true;
                 }
             }
             else
             {
-                LogEvent((int)QlmLogging.EventLogEntryType.Information, 645, StringTable.GetString(91741), SelfHolder352.Format(StringTable.GetString(91685), Array.Empty<object>()));
+                LogEvent((int)System.Diagnostics.EventLogEntryType.Information, 645, StringTable.GetString(91741), string.Format(StringTable.GetString(91685), Array.Empty<object>()));
                 retVal = true;
             }
 
@@ -120,7 +122,7 @@ namespace DorveTo
         {
             uint retVal = 0;
 
-            SelfHolder451.Check();
+            QlmProductInfo.IsWindows();
 
             return retVal;
         }
@@ -144,7 +146,7 @@ namespace DorveTo
             var retVal = true;
 
             // DateTime.MinValue and dtMin both mark a date as unset or invalid.
-            if (SelfHolder455.AreEqual(dt, DateTime.MinValue) || SlotHolder464.Matches(dt, dtMin))
+            if (dt == DateTime.MinValue || dt == dtMin)
                 retVal = false;
 
             return retVal;
@@ -154,13 +156,13 @@ namespace DorveTo
         {
             // A non-empty webServiceUrl overrides the default; the connectivity simulation then
             // throws whichever URL was chosen.
-            var url = SlotHolder276.GetDefaultUrl(this);
+            var url = DefaultWebServiceUrl;
 
-            if (!StringEmptyChecker.IsEmpty(webServiceUrl))
+            if (!string.IsNullOrEmpty(webServiceUrl))
                 url = webServiceUrl;
 
             if (simulateNoConnectivity)
-                throw ExceptionFactory.Create(StringTable.GetString(91641));
+                throw new System.Net.WebException(StringTable.GetString(91641));
 
             return url;
         }
@@ -171,17 +173,17 @@ namespace DorveTo
 
             // The feature set and feature ID are joined with two fixed separators from the string
             // table.
-            retVal = SingletonHolder241.Concat(featureSet, StringTable.GetString(91555), featureID, StringTable.GetString(91553));
+            retVal = string.Concat(featureSet, StringTable.GetString(91555), featureID, StringTable.GetString(91553));
 
             return retVal;
         }
 
         public static void LogEvent(int eType, int eventID, string module, string msg)
         {
-            LogEvent_Old((QlmLogging.EventLogEntryType)eType, eventID, module, msg);
+            LogEvent_Old((System.Diagnostics.EventLogEntryType)eType, eventID, module, msg);
         }
 
-        public static void LogEvent_Old(QlmLogging.EventLogEntryType eType, int eventID, string module, string msg)
+        public static void LogEvent_Old(System.Diagnostics.EventLogEntryType eType, int eventID, string module, string msg)
         {
             var strequired = "";
             var strequired2 = "";
@@ -189,13 +191,13 @@ namespace DorveTo
             var val = 0;
             try
             {
-                if (!StringEmptyChecker.IsEmpty(qlmLogFile))
+                if (!string.IsNullOrEmpty(qlmLogFile))
                 {
                     if (qlmLogWriter == null)
                     {
-                        strequired = SelfHolder333.GetDirectoryName(qlmLogFile);
-                        strequired2 = SelfHolder342.GetFileNameWithoutExtension(qlmLogFile);
-                        strequired3 = SelfHolder343.GetExtension(qlmLogFile);
+                        strequired = Path.GetDirectoryName(qlmLogFile);
+                        strequired2 = Path.GetFileNameWithoutExtension(qlmLogFile);
+                        strequired3 = Path.GetExtension(qlmLogFile);
                         val = 0;
 
                         // Retries up to 100 times; each failed open swaps qlmLogFile for a name
@@ -208,31 +210,31 @@ namespace DorveTo
                             {
                                 // Opened in append mode with auto-flush, so each event reaches the
                                 // file as soon as it is written and earlier entries are kept.
-                                qlmLogWriter = SelfHolder344.CreateWriter(SelfHolder127.ExpandPath(qlmLogFile), true);
-                                SelfHolder345.SetAutoFlush(qlmLogWriter, true);
+                                qlmLogWriter = new StreamWriter(Environment.ExpandEnvironmentVariables(qlmLogFile), true);
+                                qlmLogWriter.AutoFlush = true;
                                 break;
                             }
                             catch
                             {
-                                qlmLogFile = SelfHolder352.Format(StringTable.GetString(91487), new object[] { strequired, strequired2, val, strequired3 });
+                                qlmLogFile = string.Format(StringTable.GetString(91487), new object[] { strequired, strequired2, val, strequired3 });
                             }
                             val++;
                         }
                     }
 
-                    var now = Clock.Now();
-                    var tempStr = SelfHolder352.Format(StringTable.GetString(91470), new object[]
+                    var now = DateTime.Now;
+                    var tempStr = string.Format(StringTable.GetString(91470), new object[]
                     {
-                        DateTimeFormatter.ToText(ref now, StringTable.GetString(91506)),
+                        now.ToString(StringTable.GetString(91506)),
                         eType.ToString(),
-                        IntRefBoxer.ToText(ref eventID),
+                        eventID.ToString(),
                         module,
                         msg
                     });
 
                     // Runs even when no writer could be opened; any exception from here is
                     // swallowed below, so logging never throws to the caller.
-                    SelfHolder353.WriteLine(qlmLogWriter, tempStr);
+                    qlmLogWriter.WriteLine(tempStr);
                 }
             }
             catch (Exception)

@@ -25,9 +25,9 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 			var licensePortalKey = string.Empty;
 			var webServiceVersion = string.Empty;
 
-			if (SingletonHolder534.IsValidServiceUrl(this, webServiceUrl))
+			if (UseNetCoreServer(webServiceUrl))
 			{
-				GetServerInfo(SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), string.Empty,
+				QlmLicenseWebServiceExtensions.GetServerInfoEx2(this, GetWebServiceUrl(webServiceUrl), string.Empty,
 					ref dbVersion,
 					ref productVersion,
 					ref dateLastProductUpdate,
@@ -38,38 +38,38 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 			}
 			else
 			{
-				var licensingService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
+				var licensingService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
 				var getLicenseInfo_in = new QlmAspService.GetServerInfoEx2Request(QlmWebServiceUtils.soapExtension, string.Empty,
 					dbVersion, productVersion, dateLastProductUpdate, dateLastAffiliatesUpdate,
 					serverLicenseKey, licensePortalKey, webServiceVersion);
 
-				QlmAspService.GetServerInfoEx2Response getLicenseInfo_out = SlotHolder102.GetResponse(SlotHolder101.GetServerInfoEx2(licensingService, getLicenseInfo_in));
+				QlmAspService.GetServerInfoEx2Response getLicenseInfo_out = licensingService.GetServerInfoEx2Async(getLicenseInfo_in).Result;
 
 				serverLicenseKey = getLicenseInfo_out.serverLicenseKey;
 			}
 		}
 		catch (WebException webEx)
 		{
-			response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+			response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 		}
 
 		// A WebException leaves the key empty, so a network failure surfaces here as the same "not
 		// registered" exception, with the built error text left in response.
-		if (StringEmptyChecker.IsNullOrWhiteSpace(serverLicenseKey))
-			throw new AppException("Invalid server for use of product. The server is not registered with Bratelor.");
+		if (string.IsNullOrWhiteSpace(serverLicenseKey))
+			throw new QLMException("Invalid server for use of product. The server is not registered with Bratelor.");
 
-		var license = LicenseCheckFactory.Create();
+		var license = new QLM.Internal.LicenseCheck();
 		var computerKey = string.Empty;
 		var needsActivation = false;
 		var verifyResult =
-			license.Verify(serverLicenseKey, string.Empty, ref computerKey, ELicenseBinding.UserDefined, ref needsActivation, ref response);
+			license.ValidateLicense(serverLicenseKey, string.Empty, ref computerKey, ELicenseBinding.UserDefined, ref needsActivation, ref response);
 
 		// A key that fails verification is still accepted when the verifier reports that it only
 		// needs activation; only a failure without that flag rejects the server.
 		if (!verifyResult && !needsActivation)
 		{
-			throw new AppException(string.Concat("Invalid server for use of product. Server is not registered with Bratelor. Error: ", response));
+			throw new QLMException(string.Concat("Invalid server for use of product. Server is not registered with Bratelor. Error: ", response));
 		}
 
 		// Set only after both checks pass, because any exception above leaves the flag false and
@@ -84,27 +84,27 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 		var response = string.Empty;
 		try
 		{
-			var webServicePwdEncrypted = SingletonHolder065.EncodeActivationKey(wsUtils, pwd, SingletonHolder064.GetComputerKey(wsUtils), encryptionEncoding);
+			var webServicePwdEncrypted = wsUtils.EncryptArguments(pwd, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-			if (SingletonHolder534.IsValidServiceUrl(this, webServiceUrl))
+			if (UseNetCoreServer(webServiceUrl))
 			{
-				response = this.QlmLicLoginWebService(SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), user, webServicePwdEncrypted);
+				response = QlmLicenseWebServiceExtensions.LogIn(this, GetWebServiceUrl(webServiceUrl), user, webServicePwdEncrypted);
 			}
 			else
 			{
-				var service = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-				response = InstanceHolder001.ParseWebResults(service.Login(user, webServicePwdEncrypted));
+				var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+				response = service.LoginAsync(user, webServicePwdEncrypted).Result;
 			}
 		}
 		catch (WebException webEx)
 		{
-			response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+			response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 		}
 
-		licInfo = SelfHolder568.CreateEmptyLicenseInfo();
+		licInfo = new LicenseInfo();
 		// A WebException leaves the built error text in response, so the parser receives that text
 		// and reports failure through errorMessage.
-		if (!SingletonHolder564.ParseLicenseInfo(this, response, ref licInfo, ref errorMessage))
+		if (!ParseResults(response, ref licInfo, ref errorMessage))
 			return false;
 
 		var ret = true;
@@ -120,23 +120,23 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 
 		try
 		{
-			var webServicePwdEncrypted = SingletonHolder065.EncodeActivationKey(wsUtils, pwd, SingletonHolder064.GetComputerKey(wsUtils), encryptionEncoding);
+			var webServicePwdEncrypted = wsUtils.EncryptArguments(pwd, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-			if (SingletonHolder534.IsValidServiceUrl(this, webServiceUrl))
+			if (UseNetCoreServer(webServiceUrl))
 			{
-				response = this.QlmLicMobileAppLoginWebService(SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), user, webServicePwdEncrypted, deviceId, deviceName, forceLogin, ref sessionToken);
+				response = QlmLicenseWebServiceExtensions.MobileAppLogin(this, GetWebServiceUrl(webServiceUrl), user, webServicePwdEncrypted, deviceId, deviceName, forceLogin, ref sessionToken);
 			}
 			else
 			{
-				var service = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-				response = InstanceHolder001.ParseWebResults(service.MobileAppLogin(user, webServicePwdEncrypted,
-					deviceId, deviceName, forceLogin));
+				var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+				response = service.MobileAppLoginAsync(user, webServicePwdEncrypted,
+					deviceId, deviceName, forceLogin).Result;
 			}
 
 		}
 		catch (WebException webEx)
 		{
-			response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+			response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 		}
 
 		// An empty reply is reported as UnknownError without parsing, so errorMessage stays empty
@@ -145,13 +145,13 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 			errorCode = EServerErrorCode.UnknownError;
 		else
 		{
-			var licInfo = SelfHolder568.CreateEmptyLicenseInfo();
-			if (SingletonHolder564.ParseLicenseInfo(this, response, ref licInfo, ref errorMessage))
+			ILicenseInfo licInfo = new LicenseInfo();
+			if (ParseResults(response, ref licInfo, ref errorMessage))
 			{
 				sessionToken = ExtractXmlValue(response);
 				return true;
 			}
-			errorCode = licInfo.ErrorCode;
+			errorCode = licInfo.ServerErrorCode;
 		}
 
 		return false;
@@ -166,32 +166,32 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 
 		try
 		{
-			var webServicePwdEncrypted = SingletonHolder065.EncodeActivationKey(wsUtils, pwd, SingletonHolder064.GetComputerKey(wsUtils), encryptionEncoding);
-			if (SingletonHolder534.IsValidServiceUrl(this, webServiceUrl))
+			var webServicePwdEncrypted = wsUtils.EncryptArguments(pwd, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+			if (UseNetCoreServer(webServiceUrl))
 			{
-				response = this.QlmLicMobileAppVerifySessionWebService(SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), user, webServicePwdEncrypted, deviceId, deviceName, ref sessionToken);
+				response = QlmLicenseWebServiceExtensions.MobileAppVerifySessionEx(this, GetWebServiceUrl(webServiceUrl), user, webServicePwdEncrypted, deviceId, deviceName, ref sessionToken);
 			}
 			else
 			{
-				var service = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-				response = InstanceHolder001.ParseWebResults(service.MobileAppVerifySession(user,
-					webServicePwdEncrypted, deviceId, deviceName));
+				var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+				response = service.MobileAppVerifySessionAsync(user,
+					webServicePwdEncrypted, deviceId, deviceName).Result;
 			}
 		}
 		catch (WebException webEx)
 		{
-			response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+			response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 		}
 
-		var licInfo = SelfHolder568.CreateEmptyLicenseInfo();
+		ILicenseInfo licInfo = new LicenseInfo();
 		// Unlike MobileAppLogin, an empty response is passed straight to the parser here, and the
 		// error code comes from whatever licInfo it leaves.
-		if (SingletonHolder564.ParseLicenseInfo(this, response, ref licInfo, ref errorMessage))
+		if (ParseResults(response, ref licInfo, ref errorMessage))
 		{
 			sessionToken = ExtractXmlValue(response);
 			return true;
 		}
-		errorCode = licInfo.ErrorCode;
+		errorCode = licInfo.ServerErrorCode;
 
 		return false;
 	}
@@ -216,7 +216,7 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 			// a fallback.
 			var identification = xmlDoc.Root.Element("Result");
 			string sessionId = identification?.Attribute("resultDetails")?.Value;
-			if (StringEmptyChecker.IsNullOrWhiteSpace(sessionId))
+			if (string.IsNullOrWhiteSpace(sessionId))
 			{
 				sessionId = xmlDoc.Root?.Attribute("sessionId")?.Value.Trim();
 			}
@@ -241,31 +241,31 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 		{
 			// Logout sends the encoded user name in the password slot, because this call takes no
 			// password.
-			var pwd = SingletonHolder065.EncodeActivationKey(wsUtils, user, SingletonHolder064.GetComputerKey(wsUtils), encryptionEncoding);
-			if (SingletonHolder534.IsValidServiceUrl(this, webServiceUrl))
+			var pwd = wsUtils.EncryptArguments(user, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+			if (UseNetCoreServer(webServiceUrl))
 			{
-				response = this.QlmLicMobileAppLogoutWebService(SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), pwd, deviceId, sessionToken);
+				response = QlmLicenseWebServiceExtensions.MobileAppLogout(this, GetWebServiceUrl(webServiceUrl), pwd, deviceId, sessionToken);
 			}
 			else
 			{
-				var service = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-				response = InstanceHolder001.ParseWebResults(service.MobileAppLogout(pwd, deviceId, sessionToken));
+				var service = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+				response = service.MobileAppLogoutAsync(pwd, deviceId, sessionToken).Result;
 			}
 		}
 		catch (WebException webEx)
 		{
-			response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+			response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 		}
 
 		var ret = false;
-		licInfo = SelfHolder568.CreateEmptyLicenseInfo();
-		if (SingletonHolder564.ParseLicenseInfo(this, response, ref licInfo, ref errorMessage))
+		licInfo = new LicenseInfo();
+		if (ParseResults(response, ref licInfo, ref errorMessage))
 		{
 			ret = true;
 		}
 		else
 		{
-			errorCode = licInfo.ErrorCode;
+			errorCode = licInfo.ServerErrorCode;
 		}
 
 		return ret;
@@ -280,7 +280,7 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 	{
 		var ret = defaultValue;
 		errorMsg = string.Empty;
-		if (!StringEmptyChecker.IsNullOrWhiteSpace(results))
+		if (!string.IsNullOrWhiteSpace(results))
 		{
 			try
 			{
@@ -330,7 +330,7 @@ public partial class QlmLicense : IQlmLicense, IDisposable
 	{
 		var ret = defaultValue;
 		errorMsg = string.Empty;
-		if (!StringEmptyChecker.IsNullOrWhiteSpace(results))
+		if (!string.IsNullOrWhiteSpace(results))
 		{
 			try
 			{

@@ -115,7 +115,7 @@ namespace DorveTo
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        private string DecompressBytesToString(byte[] bytes)
+        internal string DecompressBytesToString(byte[] bytes)
         {
             using (MemoryStream outputStream = new MemoryStream(bytes))
             {

@@ -29,11 +29,11 @@ namespace DorveTo
             {
                 // Only non-blank input goes through the conversion below; null, empty or
                 // whitespace values are stored unchanged so they can clear the setting.
-                if (!StringEmptyChecker.IsNullOrWhiteSpace(value))
+                if (!string.IsNullOrWhiteSpace(value))
                 {
                     // The stored field holds the converted form, not the text passed in, and this
                     // property has no getter, so the assigned value cannot be read back here.
-                    sdkLicense = SelfHolder359.jhl(value, StringTable.GetErrorMessage(91202), "");
+                    sdkLicense = value.Replace(StringTable.GetErrorMessage(91202), "");
                     return;
                 }
                 sdkLicense = value;
@@ -108,7 +108,7 @@ namespace DorveTo
                     // Runs only when the value actually changes, and before the field is updated,
                     // so the call sees this instance with the old setting still in place;
                     // assigning the same value again skips it entirely.
-                    SlotHolder518.qts(this);
+                    ValidateNotSealed();
 
                     validateOnServer = value;
                 }

@@ -46,7 +46,7 @@ namespace DorveTo
 					}
 					catch (Exception exception)
 					{
-						LogMessage.EventLog(LogMessage.EEventLevel.Error, 640, ErrorMessages.msg152012, string.Format("Could not determine application version.  Detail: {0}", ExceptionResponseBuilder.UnwindExceptionMessages(exception)));
+						LogEvent((int)EventLogEntryType.Error, 640, StringTable.GetErrorMessage(152012), string.Format("Could not determine application version.  Detail: {0}", exception.Message));
 					}
 				}
 				return applicationVersion;
@@ -63,7 +63,7 @@ namespace DorveTo
 				// minTimerFrequencyHostedServers, and -1 is not exempt here, so it cannot disable
 				// the timer this way. Every other instance that is not hosting is held to at least
 				// 60 minutes, unless the value is -1.
-				if (this is QlmHostedLicenseServer && !hostingLicenseServer)
+				if (IsBratelorHostedServer(DefaultWebServiceUrl) && !hostingLicenseServer)
 				{
 					if (value < minTimerFrequencyHostedServers)
 						value = minTimerFrequencyHostedServers;
@@ -98,39 +98,17 @@ namespace DorveTo
 
 		}
 
-		private void RestartQlmTimer()
+		/// <summary>
+		/// True when this instance is the licence server itself; the client library never is.
+		/// </summary>
+		bool hostingLicenseServer;
+
+		/// <summary>
+		/// Guards the setters above against changes once the settings are sealed. Nothing in this
+		/// library seals them, so every change is allowed.
+		/// </summary>
+		private void ValidateNotSealed()
 		{
-			// The old timer is disposed first so that two timers never fire QlmTimerEvent in
-			// parallel. Any failure while disposing is ignored so the restart still goes ahead.
-			if (qlmTimer != null)
-			{
-				try
-				{
-					qlmTimer.Dispose();
-				}
-				catch { }
-			}
-			try
-			{
-				// A frequency of -1 or server validation being off leaves no timer running,
-				// because the previous timer has already been disposed above.
-				if (qlmTimerFrequency != -1 && validateOnServer)
-				{
-					// Minutes are converted to milliseconds in int arithmetic, so a frequency or
-					// delay above about 35791 minutes overflows; the timer constructor then sees a
-					// negative value and throws, and the catch below logs it.
-					int delayStart = qlmTimerDelayStart * 1000 * 60;
-					int repeatIn = qlmTimerFrequency * 1000 * 60;
-					LogMessage.EventLog(LogMessage.EEventLevel.Info, 600, ErrorMessages.msg152013, string.Format("Timer starting ({0} ms delay, {1} ms interval, {2} frequency)", delayStart, repeatIn, qlmTimerFrequency));
-					// The timer passes this instance as state and fires first after delayStart,
-					// then every repeatIn milliseconds. A delay of 0 fires it at once.
-					qlmTimer = new System.Threading.Timer(QlmTimerEvent, this, delayStart, repeatIn);
-				}
-			}
-			catch (Exception exception)
-			{
-				LogMessage.EventLog(LogMessage.EEventLevel.Error, 605, ErrorMessages.msg152013, string.Format("Timer ({0} delay, {1} frequency) failed to start: {2}", qlmTimerDelayStart, qlmTimerFrequency, ExceptionResponseBuilder.UnwindExceptionMessages(exception)));
-			};
 		}
 
 		/// <summary>
@@ -143,7 +121,7 @@ namespace DorveTo
 
 			// The detailed per-model types are used only when engineVersion contains this
 			// assembly's product version. A null engineVersion throws here.
-			bool useNew = engineVersion.Contains(AssemblyProductVersion);
+			bool useNew = engineVersion.Contains(QlmProductInfo.Version);
 
 			if (useNew)
 			{
@@ -217,7 +195,7 @@ namespace DorveTo
 		{
 			ELicenseType licType = ELicenseType.Undefined;
 
-			bool useNew = engineVersion.Contains(AssemblyProductVersion);
+			bool useNew = engineVersion.Contains(QlmProductInfo.Version);
 
 			if (useNew)
 			{

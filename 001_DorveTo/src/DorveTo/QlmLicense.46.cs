@@ -6,12 +6,8 @@ using System.Net.NetworkInformation;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 using System.Security.Cryptography;
-using DorveTo.Editions;
 
-using DorveTo.GenericLicensing;
-using DorveTo.Restore;
 using System.Security.Principal;
-using DorveTo.Main;
 
 
 namespace DorveTo

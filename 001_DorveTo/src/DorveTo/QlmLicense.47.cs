@@ -14,9 +14,9 @@ namespace DorveTo
         {
             bool functionReturnValue = false;
 
-            // The second argument is always false in this file, so every key-based check here
-            // classifies keys the same way and their answers stay consistent with one another.
-            var licenseType = GetATypeFromKey(licenseKey, false);
+            // Every key-based check here decodes the key the same way, so their answers stay
+            // consistent with one another.
+            var licenseType = GetLicenseTypeFromKey(licenseKey);
 
             // Only the six cloud types count. A plain key whose type is PermanentComputerKey or
             // Activation is never a cloud key, even though it is permanent.
@@ -85,7 +85,7 @@ namespace DorveTo
 
             ELicenseType licenseType;
 
-            licenseType = GetATypeFromKey(licenseKey, false);
+            licenseType = GetLicenseTypeFromKey(licenseKey);
 
             // This repeats the list in IsLicenseTypeFloatingLicense instead of calling it. Keep
             // the two lists the same, as IsLicenseKeyPermanentLicense does by delegating.
@@ -155,7 +155,7 @@ namespace DorveTo
 
             ELicenseType licenseType;
 
-            licenseType = GetATypeFromKey(licenseKey, false);
+            licenseType = GetLicenseTypeFromKey(licenseKey);
 
             // This delegates to the type check, so a key's permanence follows the
             // IsLicenseTypePermanentLicense list directly.
@@ -214,7 +214,7 @@ namespace DorveTo
             ELicenseType licenseType;
             bool functionReturnValue = false;
 
-            licenseType = GetATypeFromKey(licenseKey, false);
+            licenseType = GetLicenseTypeFromKey(licenseKey);
 
             // A key counts as trial exactly when its decoded type passes
             // IsLicenseTypeTrialLicense. Any type the decoder returns for an unrecognized key gets
@@ -241,7 +241,7 @@ namespace DorveTo
         {
             bool functionReturnValue = false;
 
-            var licenseType = GetATypeFromKey(licenseKey, false);
+            var licenseType = GetLicenseTypeFromKey(licenseKey);
 
             // This uses the same decoding as the trial and permanent checks, so a single key can
             // be judged against each category on equal terms.
@@ -256,13 +256,13 @@ namespace DorveTo
         /// <param name="licenseKey">The license key.</param>
         public ELicenseType GetALicenseTypeFromKey(string licenseKey)
         {
-            // The Undefined start value is always replaced by the result of GetATypeFromKey on the
-            // next line.
+            // The Undefined start value is always replaced by the result of GetLicenseTypeFromKey on
+            // the next line.
             ELicenseType functionReturnValue = ELicenseType.Undefined;
 
-            // The instance wrapper decodes with the same false flag as the static checks, so the
-            // type it reports agrees with what IsLicenseKey* returns for the same key.
-            functionReturnValue = GetATypeFromKey(licenseKey, false);
+            // The instance wrapper decodes the same way as the static checks, so the type it
+            // reports agrees with what IsLicenseKey* returns for the same key.
+            functionReturnValue = GetLicenseTypeFromKey(licenseKey);
 
             return functionReturnValue;
         }

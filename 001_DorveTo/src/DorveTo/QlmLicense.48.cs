@@ -12,9 +12,9 @@ namespace DorveTo
 			ELicenseType licenseType = ELicenseType.Undefined;
 
 			// A null or whitespace key leaves the result at Undefined, and no character is read.
-			if (!StringChecks.IsNullOrWhiteSpace(licenseKey))
+			if (!string.IsNullOrWhiteSpace(licenseKey))
 			{
-				char typeCode = SelfHolder217.GetChar(licenseKey, 0);
+				char typeCode = licenseKey[0];
 				try
 				{
 					// The enum value is the character code of the first character. A code that
@@ -38,14 +38,14 @@ namespace DorveTo
 			string defaultEngineVersion = StringResolver.GetErrorMessage(89009);
 			string matchedEngineVersion = StringResolver.GetErrorMessage(89000);
 
-			if (StringChecks.IsNullOrWhiteSpace(computerKey))
+			if (string.IsNullOrWhiteSpace(computerKey))
 			{
 				// An empty key gives an empty string rather than the default version, so callers
 				// can tell "no key" apart from "no match".
 				return string.Empty;
 			}
 
-			char typeCode = SelfHolder217.GetChar(computerKey, 0);
+			char typeCode = computerKey[0];
 			try
 			{
 				ELicenseType licenseType = (ELicenseType)typeCode;
@@ -93,9 +93,9 @@ namespace DorveTo
 			{
 				// Any parse or compare failure, including a null or malformed version, makes the
 				// result false.
-				Version minimumVersion = VersionParser.Parse(StringResolver.GetErrorMessage(88995));
-				Version version = VersionParser.Parse(qlmVersion);
-				return SlotHolder537.Invoke(version, minimumVersion);
+				System.Version minimumVersion = System.Version.Parse(StringResolver.GetErrorMessage(88995));
+				System.Version version = System.Version.Parse(qlmVersion);
+				return version >= minimumVersion;
 			}
 			catch
 			{
@@ -112,13 +112,13 @@ namespace DorveTo
 			string defaultEngineVersion = StringResolver.GetErrorMessage(88922);
 			string matchedEngineVersion = StringResolver.GetErrorMessage(88917);
 
-			if (StringChecks.IsNullOrWhiteSpace(activationKey))
+			if (string.IsNullOrWhiteSpace(activationKey))
 			{
 				// An empty key gives an empty string rather than the default version.
 				return string.Empty;
 			}
 
-			char typeCode = SelfHolder217.GetChar(activationKey, 0);
+			char typeCode = activationKey[0];
 			try
 			{
 				ELicenseType licenseType = (ELicenseType)typeCode;
@@ -264,8 +264,8 @@ namespace DorveTo
 
 				if (wsUtils != null)
 				{
-					SlotHolder538.Invoke(wsUtils, value);
-					SlotHolder539.Invoke(wsUtils, communicationProtocolType);
+					wsUtils.CommunicationProtocolType = value;
+					wsUtils.CommunicationProtocolType = communicationProtocolType;
 				}
 			}
 		}

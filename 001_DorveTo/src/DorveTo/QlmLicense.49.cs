@@ -83,7 +83,7 @@ namespace DorveTo
         public static void LogInfo(int eventID, string module, string message)
         {
             // Always logs with the fixed level 4; only the event ID, module and message vary.
-            Eventz.SendToEventLog(4, eventID, module, message);
+            LogEvent(4, eventID, module, message);
         }
 
         /// <summary>
@@ -231,10 +231,10 @@ namespace DorveTo
             // None.
             if (myComputerType == EComputerType.None)
             {
-                var hardware = QlmHardware.Initialize();
+                var hardware = new QlmHardware();
                 // Every machine that is not a remote terminal server client is classed as
                 // TerminalServer, so the cached value is never None afterwards.
-                myComputerType = hardware.IsRemoteTerminalServerClient ? EComputerType.TerminalServerClient : EComputerType.TerminalServer;
+                myComputerType = hardware.RunningOnTerminalServer() ? EComputerType.TerminalServerClient : EComputerType.TerminalServer;
             }
             return myComputerType;
         }
@@ -258,18 +258,18 @@ namespace DorveTo
 
             CancellationTokenSource pingCancellation = new CancellationTokenSource();
             // CancelAfter only cancels the token; once the delegate has started, Task.Run does not
-            // stop GetLicenseServerDate, so the await can outlast timeoutMs and the cancellation
+            // stop Ping, so the await can outlast timeoutMs and the cancellation
             // is only observed if the token fires before the task begins.
             pingCancellation.CancelAfter(timeoutMs);
 
             try
             {
-                // Task.Run cannot take ref arguments directly, so the lambda captures pingData and
-                // passes its fields by ref; the response and date written there are what the
+                // Task.Run cannot take out arguments directly, so the lambda captures pingData and
+                // passes its fields as out arguments; the response and date written there are what the
                 // caller gets back.
                 await Task.Run(() =>
-                        GetLicenseServerDate(webServiceUrl, ref pingData.response,
-                            ref pingData.serverDate), pingCancellation.Token).ConfigureAwait(false);
+                        Ping(webServiceUrl, out pingData.response,
+                            out pingData.serverDate), pingCancellation.Token).ConfigureAwait(false);
             }
             catch (OperationCanceledException)
             {
@@ -295,7 +295,7 @@ namespace DorveTo
                 pingData.response = $"[{nameof(PingServerAsync)}] An error occurred while pinging the Qlm license server." +
                                     "\n\nThere may be a problem with your network connectivity and/or firewall settings." +
                                     "\nThis can occur if the license server is behind a proxy server.  Ensure the proxy details in your settings (Application Config file) are properly configured." +
-                                    "\n\n" + e.ExceptionMessages();
+                                    "\n\n" + e.Message;
                 pingData.serverDate = DateTime.MinValue;
             }
             return pingData;

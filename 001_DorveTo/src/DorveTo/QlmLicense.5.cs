@@ -19,11 +19,11 @@ namespace DorveTo
         {
             get
             {
-                return SingletonHolder568.GetServiceKey(this.wsUtils);
+                return this.wsUtils.AdminEncryptionKey;
             }
             set
             {
-                AdminKeyWriter.Write(this.wsUtils, value);
+                this.wsUtils.AdminEncryptionKey = value;
             }
         }
 
@@ -31,19 +31,19 @@ namespace DorveTo
         {
             get
             {
-                return SingletonHolder064.GetComputerKey(this.wsUtils);
+                return this.wsUtils.CommunicationEncryptionKey;
             }
             set
             {
-                CommunicationKeyWriter.Write(this.wsUtils, value);
+                this.wsUtils.CommunicationEncryptionKey = value;
                 // If no admin key is set yet, the admin key is seeded from the communication key.
                 // This check must come after the write above so that the read below returns the
                 // new value.
-                if (StringEmptyChecker.IsNullOrWhiteSpace(SingletonHolder568.GetServiceKey(this.wsUtils)))
+                if (string.IsNullOrWhiteSpace(this.wsUtils.AdminEncryptionKey))
                 {
                     // The key is read back through the getter rather than taken from value, so the
                     // admin key matches whatever the communication key getter returns.
-                    AdminKeyWriter.Write(this.wsUtils, SingletonHolder064.GetComputerKey(this.wsUtils));
+                    this.wsUtils.AdminEncryptionKey = this.wsUtils.CommunicationEncryptionKey;
                 }
             }
         }
@@ -83,11 +83,11 @@ namespace DorveTo
         {
             get
             {
-                return DrSiteReader.Read(this.wsUtils);
+                return this.wsUtils.EnableDRSite;
             }
             set
             {
-                RedirectUrlWriter.Write(this.wsUtils, value);
+                this.wsUtils.EnableDRSite = value;
             }
         }
 
@@ -107,11 +107,11 @@ namespace DorveTo
         {
             get
             {
-                return DbPasswordReader.Read(this.wsUtils);
+                return this.wsUtils.FloatingDbPassword;
             }
             set
             {
-                DbPasswordWriter.Write(this.wsUtils, value);
+                this.wsUtils.FloatingDbPassword = value;
             }
         }
 
@@ -131,11 +131,11 @@ namespace DorveTo
         {
             get
             {
-                return RedirectorUrlReader.Read(this.wsUtils);
+                return this.wsUtils.RedirectorUrl;
             }
             set
             {
-                RedirectorUrlWriter.Write(this.wsUtils, value);
+                this.wsUtils.RedirectorUrl = value;
             }
         }
 
@@ -143,11 +143,11 @@ namespace DorveTo
         {
             get
             {
-                return ProxyHostReader.Read(this.wsUtils);
+                return this.wsUtils.UseProxyHost;
             }
             set
             {
-                ProxyHostWriter.Write(this.wsUtils, value);
+                this.wsUtils.UseProxyHost = value;
             }
         }
 

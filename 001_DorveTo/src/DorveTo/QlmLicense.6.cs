@@ -1,11 +1,7 @@
 using System;
-using DorveTo.QlmKey;
-using DorveTo.Exceptions;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
-using DorveTo.Empty;
 
-using DorveTo.Certificate;
 
 namespace DorveTo
 {

@@ -1,7 +1,6 @@
 using System;
 using QlmIO;
 using DorveTo.QlmWebService;
-using QlmAES;
 
 namespace DorveTo
 {
@@ -20,7 +19,7 @@ namespace DorveTo
                 // Only resetting to DateTime.MinValue makes sure a connection exists first, with
                 // an empty URL. Any other value is assigned without connecting.
                 if (value.Equals(DateTime.MinValue))
-                    this.EnsureConnected(string.Empty);
+                    ActivateWithWebService(string.Empty);
                 this.netLicenseMgr.SimulatedDateTime = value;
             }
         }
@@ -29,14 +28,14 @@ namespace DorveTo
         {
             // BeginLicenseCall runs before EnsureConnected, and every public create method keeps
             // this order.
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             // Fixed values filled in for the floating case are: 1 key to create, 0 floating seats,
             // useMultipleActivationsKey true, and empty vendor and affiliate ID. Maintenance and
             // generic license are both false. numSeats goes in the seat position. The reply is
             // returned unchanged through results.
-            CreateFloatingLicenseKeyEx(webServiceUrl,
+            CreateActivationKeyWithExpiryDateEx3(webServiceUrl,
                                         email,
                                         features,
                                         1,
@@ -77,29 +76,26 @@ namespace DorveTo
             // Set before any work so that response already holds an empty string if a later step
             // throws an exception that is not caught here.
             response = string.Empty;
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             // The email is encrypted before the request is built and only the encrypted form is
             // sent. It uses this.encryptionEncoding, so client and server must agree on that
             // encoding.
-            encryptedEmail = this.wsUtils.EncryptDataString(email, this.encryptionEncoding);
-            // The reachability test decides the transport. When the server answers, the request
-            // goes through the Direct call. Otherwise a SOAP client is built with
-            // CreateSoap.TimeOutMilliSecs and the enableSoapExtension setting and used instead.
-            serverIsOnline = this.TestIsServerOnline(webServiceUrl);
+            encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+            // The server URL decides the transport. A URL of the newer server goes through its
+            // REST call. Otherwise a SOAP client is built with the enableSoapExtension setting and
+            // used instead.
+            serverIsOnline = UseNetCoreServer(webServiceUrl);
 
             if (serverIsOnline)
             {
-                // The integer feature IDs are converted by CreateProductFeatures. The product list
-                // comes from GetCreateProducts, not from the arguments.
-                response = CreateSoap.CreateActivationKeyDirect
-                (Utils.GetCreateParams(this.CreateParameters),
-                    this.GetCreateClientParams(),
-                    webServiceUrl,
+                // The product and its version come from this licence's settings, not from the
+                // arguments.
+                response = QlmLicenseWebServiceExtensions.CreateActivationKey(this, GetWebServiceUrl(webServiceUrl),
                     encryptedEmail,
-                    GetCreateProducts(),
-                    CreateProductFeatures(features),
+                    ProductID, MajorVersion, MinorVersion,
+                    features,
                     numSeats,
                     useMultipleActivationsKey,
                     qlmVersion,
@@ -114,29 +110,24 @@ namespace DorveTo
                 // string. The expiry-date overloads below wrap every step.
                 try
                 {
-                    QlmService qlmSrv = Utils.CreateQlmServiceEx(webServiceUrl, CreateSoap.TimeOutMilliSecs, this.enableSoapExtension);
+                    QlmService qlmSrv = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    response = CreateSoap.CreateActivationKeySoapEx(
-                        qlmSrv,
-                        QlmWebServiceUtils.soapExtension,
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = qlmSrv.CreateActivationKeyAsync(QlmWebServiceUtils.soapExtension,
                             encryptedEmail,
-                            GetCreateProducts(),
-                            CreateProductFeatures(features),
+                            ProductID, MajorVersion, MinorVersion,
+                            features,
                             numSeats,
                             useMultipleActivationsKey,
                             qlmVersion,
                             vendor,
                             userData1,
-                            affiliateID).response;
+                            affiliateID).Result.response;
                 }
                 catch (System.Net.WebException ex)
                 {
                     // The exception becomes readable text built from the URL and the error, so
                     // callers see a message instead of an exception.
-                    response = this.WebErrorResponse(webServiceUrl, ex);
+                    response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
                 }
             }
         }
@@ -164,26 +155,23 @@ namespace DorveTo
             bool serverIsOnline;
 
             response = string.Empty;
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
 
                 // The encryption and the online test sit inside the try. A WebException from
                 // either is also turned into a readable error in response, not thrown.
-                encryptedEmail = this.wsUtils.EncryptDataString(email, this.encryptionEncoding);
-                serverIsOnline = this.TestIsServerOnline(webServiceUrl);
+                encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                serverIsOnline = UseNetCoreServer(webServiceUrl);
 
                 if (serverIsOnline)
                 {
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateDirect(
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = QlmLicenseWebServiceExtensions.CreateActivationKeyWithExpiryDate(this, GetWebServiceUrl(webServiceUrl),
                         encryptedEmail,
-                        this.GetCreateProducts(),
-                        this.CreateProductFeatures(features),
+                        ProductID, MajorVersion, MinorVersion,
+                        features,
                         numSeats,
                         useMultipleActivationsKey,
                         qlmVersion,
@@ -198,17 +186,12 @@ namespace DorveTo
                 {
                     // A new SOAP client is created for each call that takes this path. No instance
                     // is kept between requests.
-                    qlmSrv = Utils.CreateQlmServiceEx(webServiceUrl, CreateSoap.TimeOutMilliSecs, this.enableSoapExtension);
+                    qlmSrv = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateSoap(
-                        qlmSrv,
-                        QlmWebServiceUtils.soapExtension,
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = qlmSrv.CreateActivationKeyWithExpiryDateAsync(QlmWebServiceUtils.soapExtension,
                         encryptedEmail,
-                        GetCreateProducts(),
-                        CreateProductFeatures(features),
+                        ProductID, MajorVersion, MinorVersion,
+                        features,
                         numSeats,
                         useMultipleActivationsKey,
                         qlmVersion,
@@ -216,17 +199,17 @@ namespace DorveTo
                         userData1,
                         affiliateID,
                         expiryDate,
-                        expiryDuration).response;
+                        expiryDuration).Result.response;
                 }
             }
             catch (System.Net.WebException ex)
             {
-                response = this.WebErrorResponse(webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
         /// <summary>
-        /// Features arrive as a string and are sent as given, without CreateProductFeatures. The
-        /// product list still comes from GetCreateProducts.
+        /// Features arrive as a string and are sent as given. The product and its version still
+        /// come from this licence's settings.
         /// </summary>
         public void CreateActivationKeyWithExpiryDateEx2(string webServiceUrl,
             string email, string features, int numSeats, bool useMultipleActivationsKey, string qlmVersion,
@@ -237,22 +220,19 @@ namespace DorveTo
             QlmService qlmSrv;
 
             response = string.Empty;
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                encryptedEmail = this.wsUtils.EncryptDataString(email, this.encryptionEncoding);
-                serverIsOnline = this.TestIsServerOnline(webServiceUrl);
+                encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                serverIsOnline = UseNetCoreServer(webServiceUrl);
 
                 if (serverIsOnline)
                 {
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateDirect2(
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = QlmLicenseWebServiceExtensions.CreateActivationKeyWithExpiryDateEx2(this, GetWebServiceUrl(webServiceUrl),
                         encryptedEmail,
-                        this.GetCreateProducts(),
+                        ProductID, MajorVersion, MinorVersion,
                         features,
                         numSeats,
                         useMultipleActivationsKey,
@@ -265,21 +245,18 @@ namespace DorveTo
                 }
                 else
                 {
-                    qlmSrv = Utils.CreateQlmServiceEx(webServiceUrl, CreateSoap.TimeOutMilliSecs, this.enableSoapExtension);
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateSoap2(
-                        qlmSrv, QlmWebServiceUtils.soapExtension,
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(), webServiceUrl, encryptedEmail, GetCreateProducts(),
-                        features, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration).response;
+                    qlmSrv = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = qlmSrv.CreateActivationKeyWithExpiryDateEx2Async(QlmWebServiceUtils.soapExtension, encryptedEmail, ProductID, MajorVersion, MinorVersion,
+                        features, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration).Result.response;
                 }
             }
             catch (System.Net.WebException ex)
             {
-                response = this.WebErrorResponse(webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
         /// <summary>
-        /// Here features are a string and no product list is sent. numKeysToCreate, numSeats and
+        /// Here features are a string. numKeysToCreate, numSeats and
         /// numFloatingSeats are forwarded separately, together with the maintenance and
         /// genericLicense flags.
         /// </summary>
@@ -306,22 +283,22 @@ namespace DorveTo
             bool serverIsOnline;
 
             response = string.Empty;
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                encryptedEmail = this.wsUtils.EncryptDataString(email, this.encryptionEncoding);
+                encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.AdminEncryptionKey, this.encryptionEncoding);
 
-                serverIsOnline = this.TestIsServerOnline(webServiceUrl);
+                serverIsOnline = UseNetCoreServer(webServiceUrl);
 
                 if (serverIsOnline)
                 {
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateDirect3(
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = QlmLicenseWebServiceExtensions.CreateActivationKeyWithExpiryDateEx3(this, GetWebServiceUrl(webServiceUrl),
                         encryptedEmail,
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         features,
                         numKeysToCreate,
                         numSeats,
@@ -338,16 +315,12 @@ namespace DorveTo
                 }
                 else
                 {
-                    // The same CreateSoap.TimeOutMilliSecs applies to every SOAP path, so changing
-                    // it affects all create calls at once.
-                    qlmSrv = Utils.CreateQlmServiceEx(webServiceUrl, CreateSoap.TimeOutMilliSecs, this.enableSoapExtension);
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateSoap3(
-                        qlmSrv,
-                        QlmWebServiceUtils.soapExtension,
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    qlmSrv = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = qlmSrv.CreateActivationKeyWithExpiryDateEx3Async(QlmWebServiceUtils.soapExtension,
                         encryptedEmail,
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         features,
                         numKeysToCreate,
                         numSeats,
@@ -360,12 +333,12 @@ namespace DorveTo
                         expiryDate,
                         expiryDuration,
                         maintenance,
-                        genericLicense).response;
+                        genericLicense).Result.response;
                 }
             }
             catch (System.Net.WebException ex)
             {
-                response = this.WebErrorResponse(webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -397,21 +370,21 @@ namespace DorveTo
             bool serverIsOnline;
 
             response = string.Empty;
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                encryptedEmail = this.wsUtils.EncryptDataString(email, this.encryptionEncoding);
-                serverIsOnline = this.TestIsServerOnline(webServiceUrl);
+                encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                serverIsOnline = UseNetCoreServer(webServiceUrl);
 
                 if (serverIsOnline)
                 {
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateDirect4(
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = QlmLicenseWebServiceExtensions.CreateActivationKeyWithExpiryDateEx4(this, GetWebServiceUrl(webServiceUrl),
                         encryptedEmail,
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         features,
                         numKeysToCreate,
                         numSeats,
@@ -429,14 +402,12 @@ namespace DorveTo
                 }
                 else
                 {
-                    qlmSrv = Utils.CreateQlmServiceEx(webServiceUrl, CreateSoap.TimeOutMilliSecs, this.enableSoapExtension);
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateSoap4(
-                        qlmSrv,
-                        QlmWebServiceUtils.soapExtension,
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    qlmSrv = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+                    response = qlmSrv.CreateActivationKeyWithExpiryDateEx4Async(QlmWebServiceUtils.soapExtension,
                         encryptedEmail,
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         features,
                         numKeysToCreate,
                         numSeats,
@@ -450,18 +421,18 @@ namespace DorveTo
                         expiryDuration,
                         maintenance,
                         genericLicense,
-                        (int)licenseModel).response;
+                        (int)licenseModel).Result.response;
                 }
             }
             catch (System.Net.WebException ex)
             {
-                response = this.WebErrorResponse(webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
         /// <summary>
-        /// Integer feature IDs are passed straight through here, not converted by
-        /// CreateProductFeatures. This overload also forwards a free-text comment. The string
+        /// Integer feature IDs are passed straight through here. This overload also forwards a
+        /// free-text comment. The string
         /// argument before the number is always empty.
         /// </summary>
         public void CreateActivationKeyWithExpiryDateEx5(
@@ -489,24 +460,24 @@ namespace DorveTo
             bool serverIsOnline;
 
             response = string.Empty;
-            this.BeginLicenseCall();
-            this.EnsureConnected(webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                encryptedEmail = this.wsUtils.EncryptDataString(email, this.encryptionEncoding);
-                serverIsOnline = this.TestIsServerOnline(webServiceUrl);
+                encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                serverIsOnline = UseNetCoreServer(webServiceUrl);
 
                 if (serverIsOnline)
                 {
-                    // This overload takes its arguments in a different order from Direct3 and
-                    // Direct4: counts and flags come before qlmVersion, and features follows
+                    // This overload takes its arguments in a different order from Ex3 and
+                    // Ex4: counts and flags come before qlmVersion, and features follows
                     // qlmVersion. Check positions rather than copying a neighbouring call.
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateDirect5(
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = QlmLicenseWebServiceExtensions.IssueActivationKeyEx3(this, GetWebServiceUrl(webServiceUrl),
                         encryptedEmail,
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         numKeysToCreate,
                         numSeats,
                         numFloatingSeats,
@@ -526,17 +497,15 @@ namespace DorveTo
                 }
                 else
                 {
-                    qlmSrv = Utils.CreateQlmServiceEx(webServiceUrl, CreateSoap.TimeOutMilliSecs, this.enableSoapExtension);
+                    qlmSrv = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     // Unlike the other SOAP variants, this reply is read from the results member,
                     // not response. The argument after the empty string is -1 here but 0 on the
                     // direct path above. Keep each value paired with its own call when editing.
-                    response = CreateSoap.CreateActivationKeyWithExpiryDateSoap5(
-                        qlmSrv,
-                        QlmWebServiceUtils.soapExtension,
-                        Utils.GetCreateParams(this.CreateParameters),
-                        this.GetCreateClientParams(),
-                        webServiceUrl,
+                    response = qlmSrv.IssueActivationKeyEx3Async(QlmWebServiceUtils.soapExtension,
                         encryptedEmail,
+                        ProductID,
+                        MajorVersion,
+                        MinorVersion,
                         numKeysToCreate,
                         numSeats,
                         numFloatingSeats,
@@ -552,12 +521,12 @@ namespace DorveTo
                         string.Empty,
                         -1,
                         comment,
-                        (int)licenseModel).results;
+                        (int)licenseModel).Result.results;
                 }
             }
             catch (System.Net.WebException ex)
             {
-                response = this.WebErrorResponse(webServiceUrl, ex);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
     }

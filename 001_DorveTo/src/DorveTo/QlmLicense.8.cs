@@ -14,8 +14,6 @@ using System.ServiceModel.Channels;
 using System.Web;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
 using DorveTo.QlmAspService;
 using DorveTo.QlmWebService;
 namespace DorveTo
@@ -33,31 +31,31 @@ namespace DorveTo
 			response = string.Empty;
 			// Both of these steps run before the try block, so any failure in them is never turned
 			// into a response message and reaches the caller.
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
-				var emailEnc = SingletonHolder065.EncodeActivationKey(wsUtils, email, SingletonHolder568.GetServiceKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var emailEnc = wsUtils.EncryptArguments(email, wsUtils.AdminEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				// A valid URL takes the direct request path, which is given the resolved URL.
 				// Otherwise a SOAP client is built from the raw URL together with the proxy
 				// settings.
 				if (isValid)
 				{
-					response = Ex5KeyRequester.RequestKey(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, string.Empty, (int)orderStatus, comment, (int)licenseModel);
+					response = QlmLicenseWebServiceExtensions.IssueActivationKeyEx3(this, GetWebServiceUrl(webServiceUrl), emailEnc, ProductID, MajorVersion, MinorVersion, numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, string.Empty, (int)orderStatus, comment, (int)licenseModel);
 				}
 				else
 				{
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 					// This branch always sends -1 as the order status, whatever orderStatus the
 					// caller passed; only the other branch forwards (int)orderStatus. The order ID
 					// is sent empty in both branches.
-					response = Ex5KeyResponder.GetBody(Ex5RequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, string.Empty, -1, comment, (int)licenseModel)).results;
+					response = myService.IssueActivationKeyEx3Async(QlmWebServiceUtils.soapExtension, emailEnc, ProductID, MajorVersion, MinorVersion, numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, string.Empty, -1, comment, (int)licenseModel).Result.results;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 		}
 
@@ -72,11 +70,11 @@ namespace DorveTo
 
 		public bool UseNetCoreServer(string webServiceUrl)
 		{
-			var url = SingletonHolder535.ResolveServiceUrl(this, webServiceUrl);
+			var url = GetWebServiceUrl(webServiceUrl);
 			// Only the resolved URL is checked, so a caller-given URL that is rewritten on
 			// resolution is judged by its rewritten form. The test is a substring match on
 			// "QLM/SERVICE".
-			return SelfHolder123.Contains2(url, "QLM/SERVICE");
+			return url.Contains("QLM/SERVICE");
 		}
 
 		/// <summary>
@@ -87,25 +85,25 @@ namespace DorveTo
 		{
 			QlmWebService.QlmService myService = default;
 			response = string.Empty;
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
-				var emailEnc = SingletonHolder065.EncodeActivationKey(wsUtils, email, SingletonHolder568.GetServiceKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var emailEnc = wsUtils.EncryptArguments(email, wsUtils.AdminEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				if (isValid)
 				{
-					response = Ex8KeyRequester.RequestKey(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties);
+					response = QlmLicenseWebServiceExtensions.IssueActivationKeyEx4(this, GetWebServiceUrl(webServiceUrl), emailEnc, ProductID, MajorVersion, MinorVersion, numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties);
 				}
 				else
 				{
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-					response = Ex8KeyResponder.GetBody(Ex8RequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties)).results;
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					response = myService.IssueActivationKeyEx4Async(QlmWebServiceUtils.soapExtension, emailEnc, ProductID, MajorVersion, MinorVersion, numKeysToCreate, numSeats, numFloatingSeats, maintenance, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties).Result.results;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 		}
 
@@ -117,25 +115,25 @@ namespace DorveTo
 		{
 			QlmWebService.QlmService myService = default;
 			response = string.Empty;
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
-				var emailEnc = SingletonHolder065.EncodeActivationKey(wsUtils, email, SingletonHolder568.GetServiceKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var emailEnc = wsUtils.EncryptArguments(email, wsUtils.AdminEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				if (isValid)
 				{
-					response = Ex9KeyRequester.RequestKey(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), numKeysToCreate, numSeats, numFloatingSeats, maintenancePlanExpiryDate, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties);
+					response = QlmLicenseWebServiceExtensions.IssueActivationKeyEx5(this, GetWebServiceUrl(webServiceUrl), emailEnc, ProductID, MajorVersion, MinorVersion, numKeysToCreate, numSeats, numFloatingSeats, maintenancePlanExpiryDate, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties);
 				}
 				else
 				{
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-					response = Ex9KeyResponder.GetBody(Ex9RequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), numKeysToCreate, numSeats, numFloatingSeats, maintenancePlanExpiryDate, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties)).results;
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					response = myService.IssueActivationKeyEx5Async(QlmWebServiceUtils.soapExtension, emailEnc, ProductID, MajorVersion, MinorVersion, numKeysToCreate, numSeats, numFloatingSeats, maintenancePlanExpiryDate, genericLicense, useMultipleActivationsKey, qlmVersion, features, userData1, affiliateID, expiryDate, expiryDuration, orderID, (int)orderStatus, comment, (int)licenseModel, productProperties).Result.results;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 		}
 
@@ -148,26 +146,26 @@ namespace DorveTo
 			QlmAspService.QlmArguments args = default;
 			QlmWebService.QlmService myService = default;
 			response = string.Empty;
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
-				var emailEnc = SingletonHolder065.EncodeActivationKey(wsUtils, email, SingletonHolder568.GetServiceKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var emailEnc = wsUtils.EncryptArguments(email, wsUtils.AdminEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				if (isValid)
 				{
-					response = ArgsKeyRequester.RequestKey(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), emailEnc, arguments);
+					response = QlmLicenseWebServiceExtensions.CreateActivationKeyFromArgs(this, GetWebServiceUrl(webServiceUrl), emailEnc, arguments);
 				}
 				else
 				{
-					args = ArgumentsConverter.ToServiceArguments(arguments);
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-					response = ArgsKeyResponder.GetBody(ArgsRequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, emailEnc, args)).response;
+					args = ConvertQlmArguments(arguments);
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					response = myService.CreateActivationKeyFromArgsAsync(QlmWebServiceUtils.soapExtension, emailEnc, args).Result.response;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 		}
 
@@ -179,25 +177,25 @@ namespace DorveTo
 		{
 			QlmWebService.QlmService myService = default;
 			response = string.Empty;
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
-				var emailEnc = SingletonHolder065.EncodeActivationKey(wsUtils, email, SingletonHolder568.GetServiceKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var emailEnc = wsUtils.EncryptArguments(email, wsUtils.AdminEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				if (isValid)
 				{
-					response = OrderRequester.CreateOrder(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), features, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration, orderID, orderStatus);
+					response = QlmLicenseWebServiceExtensions.CreateOrder(this, GetWebServiceUrl(webServiceUrl), emailEnc, ProductID, MajorVersion, MinorVersion, features, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration, orderID, orderStatus);
 				}
 				else
 				{
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-					response = OrderResponder.GetBody(OrderRequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, emailEnc, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), features, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration, orderID, orderStatus)).response;
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					response = myService.CreateOrderAsync(QlmWebServiceUtils.soapExtension, emailEnc, ProductID, MajorVersion, MinorVersion, features, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration, orderID, orderStatus).Result.response;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 		}
 
@@ -211,28 +209,28 @@ namespace DorveTo
 			var result = string.Empty;
 			response = string.Empty;
 			QlmWebService.QlmService myService = default;
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
 				// The computer ID is encoded with the computer key rather than the service key.
 				// The email further down is sent as given.
-				var computerIDEnc = SingletonHolder065.EncodeActivationKey(wsUtils, computerID, SingletonHolder064.GetComputerKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var computerIDEnc = wsUtils.EncryptArguments(computerID, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				if (isValid)
 				{
-					response = TrialKeyRequester.RequestKey(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), computerIDEnc, computerName, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), email, features, affiliateID, userData1, ClientInfoProvider.GetClientInfo(this));
+					response = QlmLicenseWebServiceExtensions.CreateComputerBoundTrialKeyEx(this, GetWebServiceUrl(webServiceUrl), computerIDEnc, computerName, ProductID, MajorVersion, MinorVersion, email, features, affiliateID, userData1, QlmProductInfo.Version);
 				}
 				else
 				{
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-					response = TrialKeyResponder.GetBody(TrialKeyRequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, computerIDEnc, computerName, ClientInfoFieldOne.GetValue(this), ClientInfoFieldTwo.GetValue(this), ClientInfoFieldThree.GetValue(this), email, features, affiliateID, userData1, ClientInfoProvider.GetClientInfo(this))).response;
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					response = myService.CreateComputerBoundTrialKeyExAsync(QlmWebServiceUtils.soapExtension, computerIDEnc, computerName, ProductID, MajorVersion, MinorVersion, email, features, affiliateID, userData1, QlmProductInfo.Version).Result.response;
 				}
 
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 
 
@@ -241,18 +239,18 @@ namespace DorveTo
 			// result stays empty.
 			try
 			{
-				ILicenseInfo resp = SelfHolder568.CreateEmptyLicenseInfo();
+				ILicenseInfo resp = new LicenseInfo();
 				var message = string.Empty;
 				// The parse message is thrown away here, so a caller of this method can only tell
 				// a failure by an empty return value plus the text left in response.
-				if (SingletonHolder564.ParseLicenseInfo(this, response, ref resp, ref message))
+				if (ParseResults(response, ref resp, ref message))
 				{
-					result = SingletonHolder085.GetData(resp);
+					result = resp.ActivationKey;
 				}
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			return result;
 		}
@@ -266,51 +264,51 @@ namespace DorveTo
 			string result = string.Empty, response = string.Empty;
 			errorMessage = string.Empty;
 			QlmWebService.QlmService myService = default;
-			SingletonHolder532.BeginLicenseCall(this);
-			SingletonHolder533.EnsureConnected(this, webServiceUrl);
+			DisplayNagDialog();
+			ActivateWithWebService(webServiceUrl);
 			try
 			{
 				// The product name is encoded with the computer key, the same key the trial-key
 				// call uses, not the service key used by the activation-key methods.
-				var productNameEnc = SingletonHolder065.EncodeActivationKey(wsUtils, productName, SingletonHolder064.GetComputerKey(wsUtils), encryptionEncoding);
-				var isValid = SingletonHolder534.IsValidServiceUrl(this, webServiceUrl);
+				var productNameEnc = wsUtils.EncryptArguments(productName, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+				var isValid = UseNetCoreServer(webServiceUrl);
 				if (isValid)
 				{
-					response = FeaturesRequester.GetFeatures(this, SingletonHolder535.ResolveServiceUrl(this, webServiceUrl), productNameEnc, productID, majorVersion, minorVersion);
+					response = QlmLicenseWebServiceExtensions.GetProductFeatures(this, GetWebServiceUrl(webServiceUrl), productNameEnc, productID, majorVersion, minorVersion);
 				}
 				else
 				{
-					myService = SingletonHolder538.CreateServiceClient(this, webServiceUrl, SingletonHolder537.GetProxyConfig(this), enableSoapExtension);
-					response = FeaturesResponder.GetBody(FeaturesRequestBuilder.Send(myService, QlmWebServiceUtils.soapExtension, productNameEnc, productID, majorVersion, minorVersion)).result;
+					myService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
+					response = myService.GetProductFeaturesAsync(QlmWebServiceUtils.soapExtension, productNameEnc, productID, majorVersion, minorVersion).Result.result;
 				}
 
 			}
 			catch (WebException webEx)
 			{
-				response = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				response = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 
 			try
 			{
-				ILicenseInfo productFeatures = SelfHolder568.CreateEmptyLicenseInfo();
+				ILicenseInfo productFeatures = new LicenseInfo();
 				// A parse failure writes its text to errorMessage. A network failure, by contrast,
 				// is not written to errorMessage at this point; it arrives as response and
 				// surfaces only through whatever the parse reports about it.
-				if (SingletonHolder564.ParseLicenseInfo(this, response, ref productFeatures, ref errorMessage))
+				if (ParseResults(response, ref productFeatures, ref errorMessage))
 				{
-					result = ProductFeaturesReader.GetFeatures(productFeatures);
+					result = productFeatures.Features;
 				}
 			}
 			catch (WebException webEx)
 			{
-				errorMessage = SingletonHolder566.BuildWebErrorMessage(this, SingletonHolder565.GetErrorContext(), webEx, webServiceUrl);
+				errorMessage = ConstructErrorResponse(Resources.tcc, webEx, webServiceUrl);
 			}
 			return result;
 		}
 
 		/// <summary>
 		/// Older single-feature overload. Nothing is sent here beyond building the array; the
-		/// network call and all error handling belong to ActivationKeyCreator.
+		/// network call and all error handling belong to CreateActivationKeyEx.
 		/// </summary>
 		public void CreateActivationKey(string webServiceUrl, string email, int features, int numSeats, bool useMultipleActivationsKey, string qlmVersion, string vendor, string userData1, string affiliateID, out string response)
 		{
@@ -322,7 +320,7 @@ namespace DorveTo
 			featureList[1] = 0;
 			featureList[2] = 0;
 			featureList[3] = 0;
-			ActivationKeyCreator.CreateActivationKey(this, webServiceUrl, email, featureList, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, ref response);
+			CreateActivationKeyEx(webServiceUrl, email, featureList, numSeats, useMultipleActivationsKey, qlmVersion, vendor, userData1, affiliateID, out response);
 		}
 	}
 }

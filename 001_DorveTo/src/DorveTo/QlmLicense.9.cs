@@ -25,7 +25,7 @@ namespace DorveTo
             featureCodes[2] = 0;
             featureCodes[3] = 0;
 
-            SecureLMOperationClass.CreateActivationKey( webServiceUrl, email, featureCodes, numSeats, useMultipleActivationsKey, 
+            CreateActivationKeyWithExpiryDateEx( webServiceUrl, email, featureCodes, numSeats, useMultipleActivationsKey, 
                 qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration, out response);
         }
 
@@ -45,7 +45,7 @@ namespace DorveTo
             featureCodes[2] = 0;
             featureCodes[3] = 0;
 
-            SecureLMOperationClass.CreateOrder(webServiceUrl, email, featureCodes, numSeats, useMultipleActivationsKey,
+            CreateOrderEx(webServiceUrl, email, featureCodes, numSeats, useMultipleActivationsKey,
                                                qlmVersion, vendor, userData1, affiliateID, expiryDate, expiryDuration, orderID, 
                                                orderStatus, out response);
         }
@@ -62,7 +62,7 @@ namespace DorveTo
             {
                 // An empty server URL is passed, so the download uses whatever default endpoint
                 // that method applies.
-                productPropertiesXml = DownloadProductProperties(String.Empty, 
+                productPropertiesXml = GetProductProperties(String.Empty, 
                                                                  activationKey, 
                                                                  out string downloadResponse);
 
@@ -76,25 +76,24 @@ namespace DorveTo
 
                 // The properties object is only filled and verified here. The caller gets just the
                 // bool and the error message.
-                IQlmProductProperties productProperties = SecureLMOperationClass.GetProductProperties();
+                IQlmProductProperties productProperties = new QlmProductProperties();
 
                 // The file is written before the signature is checked, so a file with a bad
                 // signature still stays on disk. UTF-8 is written without a BOM.
                 File.WriteAllText(licenseFile, productPropertiesXml, new UTF8Encoding(false));
 
-                if (SecureLMOperationClass.LoadProductPropertiesXml(productProperties,
-                                                                    productPropertiesXml,
-                                                                    RsaPublicKey,
-                                                                    out errorMessage))
+                if (productProperties.ValidateSignature(productPropertiesXml,
+                                                        RsaPublicKey,
+                                                        out errorMessage))
                 {
                     retVal = true;
                 }
 
                 else
                 {
-                    SelfHolder573.Log(4, 255, StringResolver.GetErrorMessage(50617), String.Format(StringResolver.GetErrorMessage(50510), RsaPublicKey));
-                    SelfHolder573.Log(4, 260, StringResolver.GetErrorMessage(50617), String.Format(StringResolver.GetErrorMessage(50526), productPropertiesXml));
-                    SelfHolder573.Log(1, 265, StringResolver.GetErrorMessage(50617), String.Format(StringResolver.GetErrorMessage(50603), errorMessage));
+                    LogEvent(4, 255, StringResolver.GetErrorMessage(50617), String.Format(StringResolver.GetErrorMessage(50510), RsaPublicKey));
+                    LogEvent(4, 260, StringResolver.GetErrorMessage(50617), String.Format(StringResolver.GetErrorMessage(50526), productPropertiesXml));
+                    LogEvent(1, 265, StringResolver.GetErrorMessage(50617), String.Format(StringResolver.GetErrorMessage(50603), errorMessage));
 
                     errorMessage = Resources.InvalidSignature;
                 }
@@ -102,7 +101,7 @@ namespace DorveTo
 
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ProcessException(ex);
+                errorMessage = ex.Message;
             }
 
             return retVal;
@@ -111,7 +110,7 @@ namespace DorveTo
         public IQlmProductProperties ReadProductPropertiesFile(string productPropertiesFileName, out string errorMessage)
         {
             errorMessage = String.Empty;
-            IQlmProductProperties productProperties = SecureLMOperationClass.GetProductProperties();
+            IQlmProductProperties productProperties = new QlmProductProperties();
 
             try
             {
@@ -137,7 +136,7 @@ namespace DorveTo
 
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ProcessException(ex);
+                errorMessage = ex.Message;
             }
 
             return productProperties;
@@ -147,28 +146,26 @@ namespace DorveTo
         public IQlmProductProperties ParseProductProperties(string productPropertiesXml, out string errorMessage)
         {
             errorMessage = String.Empty;
-            IQlmProductProperties productProps = SecureLMOperationClass.GetProductProperties();
+            IQlmProductProperties productProps = new QlmProductProperties();
 
             try
             {
                 // A failed signature returns null, unlike the missing-file case in
                 // ReadProductPropertiesFile, so callers must handle both null and empty results.
-                if (   !SecureLMOperationClass.LoadProductPropertiesXml(productProps,
-                                                                        productPropertiesXml, 
-                                                                        RsaPublicKey,
-                                                                        out errorMessage) )
+                if (   !productProps.ValidateSignature(productPropertiesXml, 
+                                                       RsaPublicKey,
+                                                       out errorMessage) )
                 {
                     return null;
                 }
 
                 // Parsing happens only after the signature over the same XML has been accepted.
-                SecureLMOperationClass.ParseProductPropertiesXML(productProps,
-                                                                 productPropertiesXml);
+                productProps.Deserialize(productPropertiesXml);
             }
 
             catch (Exception ex)
             {
-                errorMessage = ExceptionResponseBuilder.ProcessException(ex);
+                errorMessage = ex.Message;
             }
 
             return productProps;
@@ -189,13 +186,13 @@ namespace DorveTo
                 {
                     // The signer is sized from the key itself, so keys of different lengths can be
                     // verified.
-                    int keySize = CryptoHelper.GetKeySize(publicKey);
+                    int keySize = RsaXmlSigner.ResolveKeySize(publicKey);
 
                     using (RsaXmlSigner rsaKey = new RsaXmlSigner(keySize))
                     {
-                        CryptoHelper.SetPublicKeyParameters(rsaKey, publicKey);
+                        rsaKey.Modulus = publicKey;
 
-                        retVal = CryptoHelper.VerifyContent(rsaKey, xmlValue);
+                        retVal = rsaKey.VerifyXmlSignature(xmlValue);
                         if (!retVal)
                             errorMessage = Resources.InvalidSignature;
                     }
@@ -203,7 +200,7 @@ namespace DorveTo
 
                 catch (Exception ex)
                 {
-                    errorMessage = ExceptionResponseBuilder.ProcessException(ex);
+                    errorMessage = ex.Message;
                 }
             }
 
@@ -410,22 +407,21 @@ namespace DorveTo
 
             // Nothing is downloaded unless this pre-check allows it. The content it returns is
             // discarded and cleared on the next line.
-            if ( !LicenseHelper.CanDownloadLicenseFile(  this, 
-                                                         webServiceUrl, 
-                                                         out string licenseContent, 
-                                                         out DateTime newExpiryDate ) )
+            if ( !PingEx( webServiceUrl, 
+                          out string licenseContent, 
+                          out DateTime newExpiryDate ) )
             {
                 return retVal;
             }
 
             licenseContent = string.Empty;
 
-            LicenseHelper.DownloadLicense(this, webServiceUrl, activationKey, computerID, ref licenseContent);
+            GetLicenseFile(webServiceUrl, activationKey, string.Empty, computerID, out licenseContent);
 
-            ILicenseInfo licenseInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo licenseInfo = new LicenseInfo();
             string responseText = string.Empty;
 
-            if (ResponseResultParser.ParseLicenseInfo(this, licenseContent, ref licenseInfo, ref responseText))
+            if (ParseResults(licenseContent, ref licenseInfo, ref responseText))
             {
                 string computerKey = licenseInfo.ComputerKey;
                 bool needsActivation = false;
@@ -443,7 +439,7 @@ namespace DorveTo
                                                   out int status);
 
                 if (retVal)
-                    SelfHolder198.StoreKeys(this, activationKey, computerKey);
+                    StoreKeys(activationKey, computerKey);
             }
 
             return retVal;
@@ -480,38 +476,38 @@ namespace DorveTo
             // that binding, which the caller sees through the ref.
             if (binding == ELicenseBinding.UserDefined)
             {
-                returnMsg = SecureLMOperationClass.ValidateLicenseEx(this, activationCode, computerID);
+                returnMsg = ValidateLicenseEx(activationCode, computerID);
             }
 
             else
             {
-                returnMsg = SecureLMOperationClass.PerformHardwareBinding(this, activationCode, binding, false, false);
-                computerID = SecureLMOperationClass.GetComputerID(this, binding);
+                returnMsg = ValidateLicenseEx3(activationCode, binding, false, false);
+                computerID = GetComputerID(binding);
             }
 
             // The status is read after the validate or bind call above, so it reflects that call.
-            status = (int)LicenseStatusSource.GetLicenseStatus(this);
+            status = (int)LicenseStatus;
 
             // Any of these five status bits rejects the license outright, even when bit 4 or bit 2
             // is also set, because this test runs before theirs.
-            if (BitFlagTester.IsFlagSet(status, 8)
-                || BitFlagTester.IsFlagSet(status, 16)
-                || BitFlagTester.IsFlagSet(status, 256)
-                || BitFlagTester.IsFlagSet(status, 1024)
-                || BitFlagTester.IsFlagSet(status, 128))
+            if ((status & 8) != 0
+                || (status & 16) != 0
+                || (status & 256) != 0
+                || (status & 1024) != 0
+                || (status & 128) != 0)
                 retVal = false;
 
-            else if (BitFlagTester.IsFlagSet(status, 32))
+            else if ((status & 32) != 0)
             {
                 retVal = false;
                 needsReactivation = true;
             }
 
-            else if (BitFlagTester.IsFlagSet(status, 4))
+            else if ((status & 4) != 0)
             {
                 // With bit 4 set, bit 64 turns acceptance into a reactivation request; without bit
                 // 64, bit 4 alone accepts.
-                if (BitFlagTester.IsFlagSet(status, 64))
+                if ((status & 64) != 0)
                 {
                     retVal = false;
                     needsReactivation = true;
@@ -521,7 +517,7 @@ namespace DorveTo
                     retVal = true;
             }
 
-            else if (BitFlagTester.IsFlagSet(status, 2))
+            else if ((status & 2) != 0)
             {
                 retVal = true;
             }
@@ -530,7 +526,7 @@ namespace DorveTo
             // required. In that case needsActivation is set and false is returned.
             if (retVal)
             {
-                if (LicenseBindingChecker.RequiresActivation(this, ProductInfoProvider.GetProductInfo(this)))
+                if ((status & (int)ELicenseStatus.EKeyNeedsActivation) != 0)
                 {
                     needsActivation = true;
                     retVal = false;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.ServiceModel;
+using System.Runtime.InteropServices;
 using DorveTo.QlmWebService;
 
 namespace DorveTo
@@ -30,8 +31,8 @@ namespace DorveTo
 
             // The session guard and connection setup run before the try block, so exceptions from
             // them are not turned into an error message.
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             string reply = String.Empty;
 
@@ -39,27 +40,27 @@ namespace DorveTo
             {
                 // The activation key is encrypted with the service key before either path uses it;
                 // the IsIllegalComputer methods use the computer key instead.
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
                 // A valid service URL takes the direct request path; any other URL goes through a
                 // SOAP proxy created from the raw webServiceUrl.
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    reply = SlotHolder210.BuildRenewSubscriptionRequest(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, expiryDate, quantity, floating, productProperties, ClientInfoProvider.GetClientInfo(this));
+                    reply = QlmLicenseWebServiceExtensions.RenewSubscriptionEx2(this, GetWebServiceUrl(webServiceUrl), encryptedKey, expiryDate, quantity, floating, productProperties, QlmProductInfo.Version);
                 }
                 else
                 {
-                    var proxy = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     try
                     {
-                        reply = SlotHolder212.ReadRenewSubscriptionResponse(SlotHolder211.CreateRenewSubscriptionSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, expiryDate, quantity, floating, productProperties, ClientInfoProvider.GetClientInfo(this))).response;
+                        reply = proxy.RenewSubscriptionEx2Async(QlmWebServiceUtils.soapExtension, encryptedKey, expiryDate, quantity, floating, productProperties, QlmProductInfo.Version).Result.response;
                     }
                     catch (AggregateException aex)
                     {
                         // An AggregateException whose code is not -2146233088 is swallowed here:
                         // reply stays empty and the parse below reports the failure.
-                        var code = SelfHolder507.GetExceptionErrorCode(aex);
+                        var code = Marshal.GetHRForException(aex);
 
                         // -2146233088 is the HRESULT of System.Exception (0x80131500); only that
                         // code triggers the retry against the older renew operation.
@@ -69,7 +70,7 @@ namespace DorveTo
                         {
                             // The fallback request carries no client info, since the older
                             // operation takes one argument fewer than the primary call.
-                            reply = SlotHolder214.ReadRenewSubscriptionFallbackResponse(SlotHolder213.CreateRenewSubscriptionFallbackRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, expiryDate, quantity, floating, productProperties)).response;
+                            reply = proxy.RenewSubscriptionExAsync(QlmWebServiceUtils.soapExtension, encryptedKey, expiryDate, quantity, floating, productProperties).Result.response;
                         }
                     }
                 }
@@ -80,15 +81,15 @@ namespace DorveTo
             {
                 // A WebException becomes the reply text, so it still flows through the same parser
                 // and surfaces through errorMessage rather than as a thrown exception.
-                reply = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), wex, webServiceUrl);
+                reply = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
 
             // The parser fills this placeholder; only its success flag is used by this method.
-            ILicenseInfo li1 = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo li1 = new LicenseInfo();
 
             // Any exception other than WebException that escapes the try block propagates to the
             // caller, unlike RenewMaintenancePlanEx, which catches all exceptions.
-            called = ResponseResultParser.ParseLicenseInfo(this, reply, ref li1, ref errorMessage);
+            called = ParseResults(reply, ref li1, ref errorMessage);
             if (called)
             {
                 success = true;
@@ -116,37 +117,37 @@ namespace DorveTo
                 // The URL is resolved first, so both the reachability check and the SOAP session
                 // use the resolved form, unlike the other methods, which pass the raw URL to the
                 // proxy.
-                webServiceUrl = ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl);
+                webServiceUrl = GetWebServiceUrl(webServiceUrl);
 
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    reply = SlotHolder215.BuildRenewMaintenancePlanRequest(this, webServiceUrl, encryptedKey, renewalDate);
+                    reply = QlmLicenseWebServiceExtensions.RenewMaintenancePlanEx(this, webServiceUrl, encryptedKey, renewalDate);
                 }
                 else
                 {
                     // The session is created with this instance's guid rather than through the
                     // shared client factory used by the other methods.
-                    QlmService proxy = SlotHolder216.CreateServiceSession(this, webServiceUrl, guid);
+                    QlmService proxy = GetService(webServiceUrl, guid);
 
-                    reply = SlotHolder218.ReadRenewMaintenancePlanResponse(SlotHolder217.CreateRenewMaintenancePlanSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, renewalDate)).response;
+                    reply = proxy.RenewMaintenancePlanExAsync(QlmWebServiceUtils.soapExtension, encryptedKey, renewalDate).Result.response;
                 }
 
-                // A null license info is passed in; ParseLicenseInfo receives it by ref and may
+                // A null license info is passed in; ParseResults receives it by ref and may
                 // replace it.
                 ILicenseInfo li1 = null;
-                success = ResponseResultParser.ParseLicenseInfo(this, reply, ref li1, ref errorMessage);
+                success = ParseResults(reply, ref li1, ref errorMessage);
             }
             catch (System.Net.WebException wex)
             {
-                errorMessage = ErrorResponseBuilder.BuildWebErrorMessage(this, LocalizeWebServiceMsg.Web_Exception, wex, webServiceUrl);
+                errorMessage = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
             catch (Exception ex)
             {
                 // Every other exception, including AggregateException from the SOAP call, ends
                 // here with success left false; no fallback operation is tried.
-                errorMessage = ErrorMessageBuilder.BuildUnexpectedErrorMessage(LocalizeWebServiceMsg.Web_Exception, ex, webServiceUrl);
+                errorMessage = ConstructConnectionErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
             return success;
         }
@@ -173,41 +174,41 @@ namespace DorveTo
             bool called = false;
             string errorMessage;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // The computer key, not the service key, encrypts the activation key for all
                 // blocking requests.
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder219.BuildIllegalComputerRequest(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion);
+                    response = QlmLicenseWebServiceExtensions.IsIllegalComputer(this, GetWebServiceUrl(webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion);
                 }
                 else
                 {
-                    var proxy = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     // Unlike the renew call, no AggregateException fallback exists here, so such
                     // an exception propagates to the caller.
-                    response = SlotHolder221.ReadIllegalComputerResponse(SlotHolder220.CreateIllegalComputerSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion)).results;
+                    response = proxy.IsIllegalComputerAsync(QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion).Result.results;
                 }
             }
             catch (System.Net.WebException wex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), wex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
 
-            ILicenseInfo li1 = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo li1 = new LicenseInfo();
             errorMessage = string.Empty;
 
-            called = ResponseResultParser.ParseLicenseInfo(this, response, ref li1, ref errorMessage);
+            called = ParseResults(response, ref li1, ref errorMessage);
 
             // The return value is inverted: false means the response parsed and its status was not
             // Error; true covers a parse failure, an Error status, and a WebException reply.
-            if (called && SingletonHolder080.GetReturnStatus(li1) != ReturnStatus.Error)
+            if (called && li1.Status != ReturnStatus.Error)
                 return false;
             return true;
         }
@@ -232,35 +233,35 @@ namespace DorveTo
             bool called = false;
             string errorMessage;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder222.BuildIllegalComputerExRequest(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate);
+                    response = QlmLicenseWebServiceExtensions.IsIllegalComputerEx(this, GetWebServiceUrl(webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate);
                 }
                 else
                 {
-                    QlmService proxy = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    response = SlotHolder224.ReadIllegalComputerExResponse(SlotHolder223.CreateIllegalComputerExSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate)).results;
+                    response = proxy.IsIllegalComputerExAsync(QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate).Result.results;
                 }
             }
             catch (System.Net.WebException wex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), wex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
 
-            ILicenseInfo li1 = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo li1 = new LicenseInfo();
             errorMessage = string.Empty;
 
-            called = ResponseResultParser.ParseLicenseInfo(this, response, ref li1, ref errorMessage);
+            called = ParseResults(response, ref li1, ref errorMessage);
 
-            if (called && SingletonHolder080.GetReturnStatus(li1) != ReturnStatus.Error)
+            if (called && li1.Status != ReturnStatus.Error)
                 return false;
             return true;
         }
@@ -286,37 +287,37 @@ namespace DorveTo
             bool called = false;
             string errorMessage;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder225.BuildIllegalComputerEx2Request(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, computerType);
+                    response = QlmLicenseWebServiceExtensions.IsIllegalComputerEx2(this, GetWebServiceUrl(webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, computerType);
                 }
                 else
                 {
-                    QlmService proxy = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     // The enum is sent to the SOAP request as its integer value, while the direct
                     // path gets the enum itself.
-                    response = SlotHolder227.ReadIllegalComputerEx2Response(SlotHolder226.CreateIllegalComputerEx2SoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, (int)computerType)).results;
+                    response = proxy.IsIllegalComputerEx2Async(QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, (int)computerType).Result.results;
                 }
             }
             catch (System.Net.WebException wex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), wex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
 
-            ILicenseInfo li1 = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo li1 = new LicenseInfo();
             errorMessage = string.Empty;
 
-            called = ResponseResultParser.ParseLicenseInfo(this, response, ref li1, ref errorMessage);
+            called = ParseResults(response, ref li1, ref errorMessage);
 
-            if (called && SingletonHolder080.GetReturnStatus(li1) != ReturnStatus.Error)
+            if (called && li1.Status != ReturnStatus.Error)
                 return false;
             return true;
         }
@@ -343,45 +344,44 @@ namespace DorveTo
             bool called = false;
             string errorMessage;
 
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                var encryptedKey = XmlEncryptor.EncodeActivationKey(wsUtils, activationKey, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
+                var encryptedKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
                 // A null or whitespace caller version falls back to this instance's
                 // applicationVersion, for example "" becomes the stored version.
-                string _qlmApplicationVersion = StringChecks.IsNullOrWhiteSpace(_applicationVersion) ? this.applicationVersion : _applicationVersion;
+                string _qlmApplicationVersion = string.IsNullOrWhiteSpace(_applicationVersion) ? this.applicationVersion : _applicationVersion;
 
                 // EComputerType.None is replaced with the detected type, so the server never
                 // receives None from this method.
                 if (computerType == EComputerType.None)
-                    computerType = ComputerTypeProvider.GetComputerType(this);
+                    computerType = GetComputerType();
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder228.BuildIllegalComputerEx3Request(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, (int)computerType, _qlmApplicationVersion);
+                    response = QlmLicenseWebServiceExtensions.IsIllegalComputerEx3(this, GetWebServiceUrl(webServiceUrl), encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, (int)computerType, _qlmApplicationVersion);
                 }
                 else
                 {
-                    var proxy = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    var proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    response = SlotHolder230.ReadIllegalComputerEx3Response(SlotHolder229.CreateIllegalComputerEx3SoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, (int)computerType, _qlmApplicationVersion)).results;
+                    response = proxy.IsIllegalComputerEx3Async(QlmWebServiceUtils.soapExtension, encryptedKey, computerKey, computerID, computerName, qlmVersion, autoActivate, (int)computerType, _qlmApplicationVersion).Result.results;
                 }
             }
             catch (System.Net.WebException wex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this,
-                    ErrorContextProvider.GetErrorContext(), wex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
 
-            ILicenseInfo li1 = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo li1 = new LicenseInfo();
             errorMessage = string.Empty;
 
-            called = ResponseResultParser.ParseLicenseInfo(this, response, ref li1, ref errorMessage);
+            called = ParseResults(response, ref li1, ref errorMessage);
 
-            if (called && SingletonHolder080.GetReturnStatus(li1) != ReturnStatus.Error)
+            if (called && li1.Status != ReturnStatus.Error)
                 return false;
             return true;
         }
@@ -427,8 +427,8 @@ namespace DorveTo
         /// <returns>Instance of <see cref="IDashboardInfo"/>.</returns>
         public IDashboardInfo GetDashboardInfoEx2(string webServiceUrl, int recentOrders, int upcomingRenewals, string filter, string affiliateID)
         {
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             string response = string.Empty;
             IDashboardInfo result;
@@ -436,31 +436,31 @@ namespace DorveTo
             {
                 // The filter, not an activation key, is encrypted here with the service key; an
                 // empty filter is still encrypted.
-                var encryptedFilter = XmlEncryptor.EncodeActivationKey(wsUtils, filter, ServiceCredentialProvider.GetServiceKey(wsUtils), encryptionEncoding);
+                var encryptedFilter = wsUtils.EncryptArguments(filter, wsUtils.AdminEncryptionKey, encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder233.BuildDashboardInfoEx2Request(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedFilter, recentOrders, upcomingRenewals, affiliateID);
+                    response = QlmLicenseWebServiceExtensions.GetDashboardInfoEx2(this, GetWebServiceUrl(webServiceUrl), recentOrders, upcomingRenewals, encryptedFilter, affiliateID);
                 }
                 else
                 {
-                    QlmService proxy = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), enableSoapExtension);
+                    QlmService proxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
                     try
                     {
-                        var rslt = SlotHolder235.ReadDashboardInfoEx2Response(SlotHolder234.CreateDashboardInfoEx2SoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals, affiliateID));
+                        var rslt = proxy.GetDashboardInfoExAsync(QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals, affiliateID).Result;
 
                         response = rslt.result;
 
                         // When the reply contains the message for code 39180, the older dashboard
                         // operation is retried with an empty filter encrypted with the computer
                         // key. The affiliate ID and the caller's filter are dropped in that retry.
-                        if (SelfHolder123.Contains2(response, StringResolver.GetErrorMessage(39180)))
+                        if (response.Contains(StringResolver.GetErrorMessage(39180)))
                         {
                             try
                             {
-                                encryptedFilter = XmlEncryptor.EncodeActivationKey(wsUtils, string.Empty, EncryptionKeyProvider.GetComputerKey(wsUtils), encryptionEncoding);
-                                var rslt2 = SlotHolder237.ReadDashboardInfoResponse(SlotHolder236.CreateDashboardInfoSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals));
+                                encryptedFilter = wsUtils.EncryptArguments(string.Empty, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+                                var rslt2 = proxy.GetDashboardInfoAsync(QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals).Result;
 
                                 response = rslt2.result;
                             }
@@ -469,7 +469,7 @@ namespace DorveTo
                     }
                     catch (AggregateException aex)
                     {
-                        var code = SelfHolder507.GetExceptionErrorCode(aex);
+                        var code = Marshal.GetHRForException(aex);
 
                         // Only the System.Exception HRESULT retries the older operation; here the
                         // filter is still encrypted with the service key, unlike the retry above.
@@ -477,7 +477,7 @@ namespace DorveTo
 
                         if (unsuportedException)
                         {
-                            response = SlotHolder237.ReadDashboardInfoResponse(SlotHolder236.CreateDashboardInfoSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals)).result;
+                            response = proxy.GetDashboardInfoAsync(QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals).Result.result;
                         }
 
                     }
@@ -485,7 +485,7 @@ namespace DorveTo
                     {
                         try
                         {
-                            var rslt2 = SlotHolder237.ReadDashboardInfoResponse(SlotHolder236.CreateDashboardInfoSoapRequest(proxy, QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals));
+                            var rslt2 = proxy.GetDashboardInfoAsync(QlmWebServiceUtils.soapExtension, encryptedFilter, recentOrders, upcomingRenewals).Result;
 
                             response = rslt2.result;
                         }
@@ -498,16 +498,15 @@ namespace DorveTo
             catch (System.Net.WebException wex)
             {
                 // Other exception types are not caught and propagate to the caller.
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this,
-                    ErrorContextProvider.GetErrorContext(), wex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, wex, webServiceUrl);
             }
 
             // An instance is always returned, even on failure; the error message from parsing is
-            // discarded, so callers see only what ReadDashboardInfoMessage stores in the instance.
-            IDashboardInfo resp = SlotHolder238.CreateEmptyDashboardInfo();
+            // discarded, so callers see only what DashboardInfo.ParseResults stores in the instance.
+            DashboardInfo resp = new DashboardInfo();
             string errorMessage = "";
 
-            SlotHolder239.ReadDashboardInfoMessage(resp, response, ref errorMessage);
+            resp.ParseResults(response, ref errorMessage);
 
             result = resp;
             return result;

@@ -5,7 +5,6 @@ namespace DorveTo
 	using System.IO;
 	using IsLicenseNet;
 	using QlmIO;
-	using QlmDiagnostics;
 	using System.Security;
 
 	/// <summary>
@@ -24,6 +23,14 @@ namespace DorveTo
 			features = netLicenseMgr.Features;
 
 			return features;
+		}
+
+		/// <summary>
+		/// True when the .NET licence manager that holds the licence info is there.
+		/// </summary>
+		private bool EnsureLicenseInfo()
+		{
+			return netLicenseMgr != null;
 		}
 
 		///<summary>
@@ -47,7 +54,7 @@ namespace DorveTo
 			int nFeatureCount = 4;
 			for (int i = 0; i < nFeatureCount; i++)
 			{
-				int nValue = netLicenseMgr.get_Feature(i);
+				int nValue = netLicenseMgr.GetFeatures(i);
 				// Sets whose value is zero or negative are left out, so an unset set adds nothing.
 				if (nValue > 0)
 				{
@@ -83,7 +90,7 @@ namespace DorveTo
 			get
 			{
 				int nRet = 0;
-				nRet = netLicenseMgr.LicMajorVersion;
+				nRet = netLicenseMgr.MajorVersion;
 				return nRet;
 			}
 		}
@@ -97,7 +104,7 @@ namespace DorveTo
 			get
 			{
 				int nRet = 0;
-				nRet = netLicenseMgr.LicMinorVersion;
+				nRet = netLicenseMgr.MinorVersion;
 				return nRet;
 			}
 		}
@@ -183,7 +190,7 @@ namespace DorveTo
 			get
 			{
 				DateTime expiryDate;
-				expiryDate = netLicenseMgr.LicenseExpiryDate();
+				expiryDate = netLicenseMgr.ExpiryDate;
 				return expiryDate;
 			}
 		}
@@ -197,7 +204,7 @@ namespace DorveTo
 			get
 			{
 				DateTime expiryDate;
-				expiryDate = netLicenseMgr.LicenseInstallationDate();
+				expiryDate = netLicenseMgr.InstallationDate;
 				return expiryDate;
 			}
 		}
@@ -210,7 +217,7 @@ namespace DorveTo
 			[SecuritySafeCritical]
 			set
 			{
-				netLicenseMgr.DebugLogFilename = QlmPath.ParseTargetLogFilePath(value);
+				netLicenseMgr.LogFile = Environment.ExpandEnvironmentVariables(value);
 
 				// The internal log file is derived only once; a path already set, directly or by
 				// an earlier LogFile assignment, is kept.
@@ -248,9 +255,9 @@ namespace DorveTo
 			set
 			{
 				qlmLogFile = value;
-				// The static field and Debug.QlmLogFile are set together so both log to the same
+				// The static field and QlmLogEvent.QlmLogFile are set together so both log to the same
 				// file.
-				Debug.QlmLogFile = value;
+				QlmLogging.QlmLogEvent.QlmLogFile = value;
 			}
 		}
 
@@ -260,7 +267,7 @@ namespace DorveTo
 		/// <param name="version">e.g. "3.20.0"</param>
 		public void SetVersion(string version)
 		{
-			SetReferenceVersion(version);
+			ApplicationVersion = version;
 		}
 
 	}

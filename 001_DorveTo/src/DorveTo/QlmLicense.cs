@@ -38,7 +38,7 @@ namespace DorveTo
         /// </summary>
         public const uint DEF_BOXEDAPPSDK_OPTION__INHERIT_OPTIONS = (1U << 3);
         public const string QLM_ENGINE_VERSION = "6.0.00";
-        string[] qlmVersions;
+        string[] qlmVersions = { QLM_ENGINE_VERSION };
 
         #region Declarations
 
@@ -99,7 +99,7 @@ namespace DorveTo
         string overrideKeyStoreRegistry;
         string licenseFilePath;
         string productPropertiesFilePath;
-        private int[] FEATURES;
+        private int[] FEATURES = { 1, 2, 4, 8, 16, 32, 64, 128 };
         System.Security.SecureString ssLanguageEncoding;
         private QlmEncryptionAlgorigthm encryptionAlgorithm = QlmEncryptionAlgorigthm.EQLMEncryptionLibraryV5;
         int exeWrapperShowWizardBeforeExpiry;
@@ -183,7 +183,7 @@ namespace DorveTo
         private string[] IDE_ENVIRONMENTS;
         private string[] ALLLOWED_IDE_ENVIRONMENTS;
         private static ELicenseModel[] v6LicenseModels;
-        private static string[] hostedServers;
+        private static string[] hostedServers = new string[0];
 
         protected bool unicodeEncryptionEncoding = true;
         protected Encoding encryptionEncoding;
@@ -312,7 +312,7 @@ namespace DorveTo
             // The stored path is made of two table strings joined together. When the result is
             // empty, it is returned as is without suffix handling.
             string storedPath = string.Concat(StringTable.GetErrorMessage(49797), StringTable.GetErrorMessage(49842));
-            if (!QlmHelper.IsStringNullOrEmpty(storedPath))
+            if (!string.IsNullOrEmpty(storedPath))
             {
                 // Path.GetDirectoryName returns null for a bare root and empty for a bare file
                 // name. Path.Combine accepts an empty first part, so a plain file name stays
@@ -337,25 +337,25 @@ namespace DorveTo
             {
                 // On non-Windows systems there is no registry, so the path comes from getLogFile
                 // and the registry lookups are skipped.
-                if (!PlatformOsUtils.IsOsWindows())
+                if (!QlmProductInfo.IsWindows())
                 {
-                    qlmLogFile = getLogFile();
+                    qlmLogFile = QlmLogging.QlmLogEvent.QlmLogFile;
                     return;
                 }
 
-                string configuredPath = readAccessRegistry(Registry.CurrentUser, StringTable.GetErrorMessage(49691),
+                string configuredPath = IsRegistryKey.GetStringValue(Registry.CurrentUser, StringTable.GetErrorMessage(49691),
                     StringTable.GetErrorMessage(49723));
                 // A current-user value takes precedence. Local machine is consulted only when the
                 // user key is missing or empty.
-                if (QlmHelper.IsStringNullOrEmpty(configuredPath))
+                if (string.IsNullOrEmpty(configuredPath))
                 {
-                    configuredPath = readAccessRegistry(Registry.LocalMachine, StringTable.GetErrorMessage(49691),
+                    configuredPath = IsRegistryKey.GetStringValue(Registry.LocalMachine, StringTable.GetErrorMessage(49691),
                         StringTable.GetErrorMessage(49723));
                 }
 
                 // When neither hive gives a path, qlmLogFile is left unchanged, and it may already
                 // be set from an earlier call.
-                if (!QlmHelper.IsStringNullOrEmpty(configuredPath))
+                if (!string.IsNullOrEmpty(configuredPath))
                 {
                     string extension = Path.GetExtension(configuredPath);
                     string basePath = Path.Combine(Path.GetDirectoryName(configuredPath),
@@ -370,7 +370,7 @@ namespace DorveTo
             {
                 // Cleanup runs only when a log path is known, including after an exception in the
                 // try block.
-                if (!QlmHelper.IsStringNullOrEmpty(qlmLogFile))
+                if (!string.IsNullOrEmpty(qlmLogFile))
                 {
                     QlmFilePaths.doCleanupLogFile(qlmLogFile);
                 }
@@ -393,7 +393,7 @@ namespace DorveTo
         public void SetOfflinePeriodExceededCallback(IntPtr function_pointer)
         {
             const string THIS_METHOD = "SetOfflinePeriodExceededCallback";
-            Log.WriteLn("Registering QLM offline period exceeded callback", this, THIS_MODULE, THIS_METHOD);
+            LogEvent(4, 0, THIS_MODULE, THIS_METHOD + ": Registering QLM offline period exceeded callback");
 
             //need to wrap it in a delegate. Does not work if cast directly to QlmOfflinePeriodExceededCallback
             offlinePeriodExceededCallack =

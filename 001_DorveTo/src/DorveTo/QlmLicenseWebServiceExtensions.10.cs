@@ -9,7 +9,7 @@ namespace DorveTo
         public static string GetServerInfo(this QlmLicense instance, string webServiceUrl)
         {
             return
-                WebServiceCaller.Call(instance, webServiceUrl, "GetServerInfo");
+                InvokeWebService(instance, webServiceUrl, "GetServerInfo");
         }
 
         public static bool ParseGetServerInfoResponse(string response, out string qlmVersion, 
@@ -23,22 +23,22 @@ namespace DorveTo
             productVersion = result = string.Empty;
 
             // Get LicenseServer version info...
-            bResult = ServerInfoParser.ParseServerInfo(response, out qlmVersion, out productLastUpdate, out affiliatesLastUpdate);
+            bResult = ParseServerInfoResponse(response, out qlmVersion, out productLastUpdate, out affiliatesLastUpdate);
 
             // productVersion and result come from a second parse of the same response, so they are
             // filled even when ParseServerInfo fails; the returned flag reflects only the version
             // and date fields.
-            XElement root = ResponseParser3.ParseSoapDocument(response);
+            XElement root = ExtractResultElement(response);
             XElement node;
 
             if (root != null)
             {
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathProductVersion);
+                node = FindResultElement(root, "ProductVersion");
                 if (node != null)
                     productVersion = node.Value;
 
                 // Get result...
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathGetResult);
+                node = FindResultElement(root, "Result");
                 if (node != null)
                     result = node.Value;
             }
@@ -49,11 +49,10 @@ namespace DorveTo
         public static string GetServerInfoEx(this QlmLicense instance, string webServiceUrl, ref string dbVersion, ref string productVersion,
             ref DateTime dateLastProductUpdate, ref DateTime dateLastAffiliatesUpdate)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetServerInfoEx");
+            string response = InvokeWebService(instance, webServiceUrl, "GetServerInfoEx");
 
             // Parse response...
-            if (ServerExInfoParser.ParseServerInfoEx(response, out string serverDbVersion, out string serverProductVersion,
-                out DateTime lastProductUpdate, out DateTime lastAffiliatesUpdate))
+            if (ParseServerInfoExResponse(response, out string serverDbVersion, out string serverProductVersion, out DateTime lastProductUpdate, out DateTime lastAffiliatesUpdate))
             {
                 dbVersion = serverDbVersion;
                 productVersion = serverProductVersion;
@@ -70,12 +69,12 @@ namespace DorveTo
             ref DateTime dateLastProductUpdate, ref DateTime dateLastAffiliatesUpdate,
             ref string serverLicenseKey, ref string portalLicenseKey, ref string webServiceVersion)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl,
+            string response = InvokeWebService(instance, webServiceUrl,
                 "GetServerInfoEx2",
                 ("eClientLicenseKey", eClientLicenseKey));
 
             // Parse response...
-            XElement root = ResponseParser3.ParseSoapDocument(response);
+            XElement root = ExtractResultElement(response);
             XElement node;
 
             // Each ref argument changes only if its own node is present, so a partial response
@@ -83,33 +82,33 @@ namespace DorveTo
             if (root != null)
             {
                 // Get results...
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathDBVersion);
+                node = FindResultElement(root, "DBVersion");
                 if (node != null)
                     dbVersion = node.Value;
 
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathProductVersion);
+                node = FindResultElement(root, "ProductVersion");
                 if (node != null)
                     productVersion = node.Value;
 
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathDateLastProductUpdate);
+                node = FindResultElement(root, "DateLastProductUpdate");
                 // A date node with text that DateTextParser rejects is skipped rather than
                 // reported, leaving the caller's date unchanged.
-                if (node != null && DateTextParser.TryParse(node.Value, out var dt))
+                if (node != null && DateTime.TryParse(node.Value, out var dt))
                     dateLastProductUpdate = dt;
 
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathDateLastAffiliatesUpdate);
-                if (node != null && DateTextParser.TryParse(node.Value, out var dat))
+                node = FindResultElement(root, "DateLastAffiliatesUpdate");
+                if (node != null && DateTime.TryParse(node.Value, out var dat))
                     dateLastAffiliatesUpdate = dat;
 
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathServerLicenseKey);
+                node = FindResultElement(root, "ServerLicenseKey");
                 if (node != null)
                     serverLicenseKey = node.Value;
 
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathPortalLicenseKey);
+                node = FindResultElement(root, "PortalLicenseKey");
                 if (node != null)
                     portalLicenseKey = node.Value;
 
-                node = XmlElementFinder.SelectFirstByPathIncludeFull(root, QlmMessages.XPathWebServiceVersion);
+                node = FindResultElement(root, "WebServiceVersion");
                 if (node != null)
                     webServiceVersion = node.Value;
             }
@@ -126,14 +125,14 @@ namespace DorveTo
         /// </summary>
         public static void GetServerInfoEx5(this QlmLicense instance, string webServiceUrl, string eClientLicenseKey, ref string serverInfoXml)
         {
-            serverInfoXml = WebServiceCaller.Call(instance, webServiceUrl, "GetServerInfoEx5",
+            serverInfoXml = InvokeWebService(instance, webServiceUrl, "GetServerInfoEx5",
                         ("eClientLicenseKey", eClientLicenseKey));
         }
 
         public static string UpdateDataSet(this QlmLicense instance, string webServiceUrl, string eTable, byte[] compressedDataSet)
         {
             return
-                WebServiceCaller.Call(instance, webServiceUrl, "UpdateDataSet",
+                InvokeWebService(instance, webServiceUrl, "UpdateDataSet",
                         ("eTable", eTable),
                         ("compressedDataSet", compressedDataSet));
         }
@@ -145,7 +144,7 @@ namespace DorveTo
         public static string UpdateDataSetEx(this QlmLicense instance, string webServiceUrl, string eTable, byte[] compressedDataSet, bool append)
         {
             return
-                WebServiceCaller.Call(instance, webServiceUrl, "UpdateDataSetEx",
+                InvokeWebService(instance, webServiceUrl, "UpdateDataSetEx",
                         ("eTable", eTable),
                         ("compressedDataSet", compressedDataSet),
                         ("append", append));
@@ -153,14 +152,14 @@ namespace DorveTo
 
         public static string GetCustomerEmails(this QlmLicense instance, string webServiceUrl, string eTable, string filter, ref string dataSet)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetCustomerEmails",
+            string response = InvokeWebService(instance, webServiceUrl, "GetCustomerEmails",
                         ("eTable", eTable),
                         ("filter", filter));
 
             // The same response variable is passed as both the input and a ref output, so after
             // this call the returned string is whatever ParseDataSetResponse leaves in it rather
             // than the original reply.
-            InstanceHolder117.ParseDataSetResponse(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
 
@@ -168,13 +167,13 @@ namespace DorveTo
 
         public static string GetCustomersInfo(this QlmLicense instance, string webServiceUrl, string eFieldName, string fieldOperator, string fieldValue, ref string dataSet)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetCustomersInfo",
+            string response = InvokeWebService(instance, webServiceUrl, "GetCustomersInfo",
                         ("eFieldName", eFieldName),
                         ("fieldOperator", fieldOperator),
                         ("fieldValue", fieldValue));
 
             // As in GetCustomerEmails, the parser may replace the response that is returned.
-            InstanceHolder117.ParseDataSetResponse(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
 
@@ -182,12 +181,12 @@ namespace DorveTo
 
         public static string GetCustomerInfo(this QlmLicense instance, string webServiceUrl, string eFieldName, string fieldOperator, string fieldValue, ref string dataSet)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetCustomerInfo",
+            string response = InvokeWebService(instance, webServiceUrl, "GetCustomerInfo",
                         ("eFieldName", eFieldName),
                         ("fieldOperator", fieldOperator),
                         ("fieldValue", fieldValue));
 
-            InstanceHolder117.ParseDataSetResponse(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
         }
@@ -198,7 +197,7 @@ namespace DorveTo
             // response.
             orderStatus = string.Empty;
 
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetOrderStatus",
+            string response = InvokeWebService(instance, webServiceUrl, "GetOrderStatus",
                         ("eActivationKey", eActivationKey));
 
             return response;
@@ -206,20 +205,20 @@ namespace DorveTo
 
         public static string GetOrder(this QlmLicense instance, string webServiceUrl, string eFilter, ref string dataSet)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetOrder",
+            string response = InvokeWebService(instance, webServiceUrl, "GetOrder",
                         ("eFilter", eFilter));
 
-            InstanceHolder117.ParseDataSetResponse(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
         }
 
         public static string GetUserData(this QlmLicense instance, string webServiceUrl, string eFilter, ref string dataSet)
         {
-            string response = WebServiceCaller.Call(instance, webServiceUrl, "GetUserData",
+            string response = InvokeWebService(instance, webServiceUrl, "GetUserData",
                         ("eFilter", eFilter));
 
-            InstanceHolder117.ParseDataSetResponse(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
         }

@@ -9,23 +9,23 @@ namespace DorveTo
         {
             // Each call sends a method name and name-value pairs, in order, through rag; the
             // string returned is the service reply, passed back unchanged.
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(38264), new (string, object)[] { (StringTable.GetErrorMessage(38252), eActivationKey), (StringTable.GetErrorMessage(38175), userData) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(38264), new (string, object)[] { (StringTable.GetErrorMessage(38252), eActivationKey), (StringTable.GetErrorMessage(38175), userData) });
             return response;
         }
 
         public static string SetUserDataInActivationLog(this QlmLicense instance, string webServiceUrl, string eActivationKey, string computerID, string userData)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(38150), new (string, object)[] { (StringTable.GetErrorMessage(38088), eActivationKey), (StringTable.GetErrorMessage(37965), computerID), (StringTable.GetErrorMessage(37952), userData) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(38150), new (string, object)[] { (StringTable.GetErrorMessage(38088), eActivationKey), (StringTable.GetErrorMessage(37965), computerID), (StringTable.GetErrorMessage(37952), userData) });
             return response;
         }
 
         public static string GetUserDataFromActivationLog(this QlmLicense instance, string webServiceUrl, string eFilter, ref string dataSet)
         {
             string response;
-            string responseXml = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(37995), new (string, object)[] { (StringTable.GetErrorMessage(35770), eFilter) });
+            string responseXml = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(37995), new (string, object)[] { (StringTable.GetErrorMessage(35770), eFilter) });
             // responseXml is both the source and a ref target here, so the value returned is
             // whatever mcm leaves in it, which may differ from the raw service reply.
-            InstanceHolder117.mcm(responseXml, ref dataSet, ref responseXml);
+            ParseDataSetResponse(responseXml, ref dataSet, out responseXml);
             response = responseXml;
             return response;
         }
@@ -33,10 +33,10 @@ namespace DorveTo
         public static string GetProductProperties(this QlmLicense instance, string webServiceUrl, string eActivationKey, ref string dataSet)
         {
             string output = default;
-            string xml = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(35744), new (string, object)[] { (StringTable.GetErrorMessage(35661), eActivationKey) });
+            string xml = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(35744), new (string, object)[] { (StringTable.GetErrorMessage(35661), eActivationKey) });
             // The xml variable goes in both as the input and as a ref output, so the string
             // returned below may be the one rbm replaced it with, not the raw response.
-            bool response = PropertyFetcher.rbm(xml, StringTable.GetErrorMessage(35762), ref output, ref xml);
+            bool response = ParseStringResponse(xml, StringTable.GetErrorMessage(35762), out output, out xml);
             // dataSet is only overwritten when rbm reports success; on failure the caller's
             // existing value is left untouched.
             if (response)
@@ -48,7 +48,7 @@ namespace DorveTo
 
         public static string SetProductProperties(this QlmLicense instance, string webServiceUrl, string eActivationKey, string productProperties)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(35708), new (string, object)[] { (StringTable.GetErrorMessage(35689), eActivationKey), (StringTable.GetErrorMessage(35608), productProperties) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(35708), new (string, object)[] { (StringTable.GetErrorMessage(35689), eActivationKey), (StringTable.GetErrorMessage(35608), productProperties) });
             return response;
         }
 
@@ -56,7 +56,7 @@ namespace DorveTo
         {
             // The reply is returned without parsing; callers must read the upgrade result from the
             // XML themselves.
-            string xml = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(35563), new (string, object)[] { (StringTable.GetErrorMessage(35504), eFilter) });
+            string xml = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(35563), new (string, object)[] { (StringTable.GetErrorMessage(35504), eFilter) });
             return xml;
         }
 
@@ -65,10 +65,10 @@ namespace DorveTo
             // notes2 receives a fourth value from rbu that this method discards; only
             // latestVersion, downloadUrl and notes reach the caller.
             string notes2 = default;
-            string responseXml = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(35398), new (string, object)[] { (StringTable.GetErrorMessage(35349), productID), (StringTable.GetErrorMessage(35339), majorVersion), (StringTable.GetErrorMessage(35388), minorVersion) });
+            string responseXml = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(35398), new (string, object)[] { (StringTable.GetErrorMessage(35349), productID), (StringTable.GetErrorMessage(35339), majorVersion), (StringTable.GetErrorMessage(35388), minorVersion) });
             // The ref outputs are filled by rbu from the reply, but the raw responseXml is still
             // returned so the caller can inspect the full result.
-            VersionInfoReader.rbu(responseXml, ref latestVersion, ref downloadUrl, ref notes, ref notes2);
+            ParseGetLatestVersionResponse(responseXml, out latestVersion, out downloadUrl, out notes, out notes2);
             return responseXml;
         }
 
@@ -78,8 +78,8 @@ namespace DorveTo
             string notes2 = default;
             // The activation and computer keys are sent with the version numbers, so the reply can
             // depend on which license and machine ask, unlike GetLatestVersion.
-            string responseXml = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(35230), new (string, object)[] { (StringTable.GetErrorMessage(35245), activationKey), (StringTable.GetErrorMessage(35167), computerKey), (StringTable.GetErrorMessage(35155), productID), (StringTable.GetErrorMessage(35145), majorVersion), (StringTable.GetErrorMessage(35194), minorVersion) });
-            VersionInfoReader.rbu(responseXml, ref latestVersion, ref downloadUrl, ref notes, ref notes2);
+            string responseXml = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(35230), new (string, object)[] { (StringTable.GetErrorMessage(35245), activationKey), (StringTable.GetErrorMessage(35167), computerKey), (StringTable.GetErrorMessage(35155), productID), (StringTable.GetErrorMessage(35145), majorVersion), (StringTable.GetErrorMessage(35194), minorVersion) });
+            ParseGetLatestVersionResponse(responseXml, out latestVersion, out downloadUrl, out notes, out notes2);
             return responseXml;
         }
 
@@ -91,7 +91,7 @@ namespace DorveTo
             downloadUrl = string.Empty;
             notes = string.Empty;
             result = string.Empty;
-            XElement xel = ResponseParser3.qzg(response);
+            XElement xel = ExtractResultElement(response);
             // Only a response that qzg cannot turn into an element yields false; after this point
             // the method always returns true, even if none of the four tags is found.
             if (xel == null)
@@ -101,28 +101,28 @@ namespace DorveTo
             // Each field is looked up under either of two tag names, so a response using either
             // spelling still fills the value.
             var latestVersionTagsEx = new[] { StringTable.GetErrorMessage(35183), StringTable.GetErrorMessage(35169) };
-            var xeLatestVersion = XmlElementFinder.qzi(xel, latestVersionTagsEx);
+            var xeLatestVersion = FindResultElement(xel, latestVersionTagsEx);
             if (xeLatestVersion != null)
             {
-                latestVersion = SlotHolder245.pys(xeLatestVersion);
+                latestVersion = xeLatestVersion.Value;
             }
             var downloadUrlTagsEx = new[] { StringTable.GetErrorMessage(35091), StringTable.GetErrorMessage(35079) };
-            var xeDownloadUrl = XmlElementFinder.qzi(xel, downloadUrlTagsEx);
+            var xeDownloadUrl = FindResultElement(xel, downloadUrlTagsEx);
             if (xeDownloadUrl != null)
             {
-                downloadUrl = SlotHolder245.pys(xeDownloadUrl);
+                downloadUrl = xeDownloadUrl.Value;
             }
             var notesTagsEx = new[] { StringTable.GetErrorMessage(35117), StringTable.GetErrorMessage(34914) };
-            var xeNotes = XmlElementFinder.qzi(xel, notesTagsEx);
+            var xeNotes = FindResultElement(xel, notesTagsEx);
             if (xeNotes != null)
             {
-                notes = SlotHolder245.pys(xeNotes);
+                notes = xeNotes.Value;
             }
             var resultTagsEx = new[] { StringTable.GetErrorMessage(34844), StringTable.GetErrorMessage(34820) };
-            var xeResult = XmlElementFinder.qzi(xel, resultTagsEx);
+            var xeResult = FindResultElement(xel, resultTagsEx);
             if (xeResult != null)
             {
-                result = SlotHolder245.pys(xeResult);
+                result = xeResult.Value;
             }
             return true;
         }
@@ -131,7 +131,7 @@ namespace DorveTo
         {
             // includeInMailList is sent as a bool, so the same call both subscribes and
             // unsubscribes.
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(36839), new (string, object)[] { (StringTable.GetErrorMessage(36797), eCustomerEmail), (StringTable.GetErrorMessage(36780), includeInMailList) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(36839), new (string, object)[] { (StringTable.GetErrorMessage(36797), eCustomerEmail), (StringTable.GetErrorMessage(36780), includeInMailList) });
             return response;
         }
 
@@ -139,13 +139,13 @@ namespace DorveTo
         {
             // updatedUtcDate goes to the service as a DateTime value, not preformatted text; the
             // name implies callers pass a UTC time.
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(36711), new (string, object)[] { (StringTable.GetErrorMessage(36663), eAffiliatesXml), (StringTable.GetErrorMessage(33522), updatedUtcDate) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(36711), new (string, object)[] { (StringTable.GetErrorMessage(36663), eAffiliatesXml), (StringTable.GetErrorMessage(33522), updatedUtcDate) });
             return response;
         }
 
         public static string UploadComputerProperties(this QlmLicense instance, string webServiceUrl, string ePropertiesXml)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(33509), new (string, object)[] { (StringTable.GetErrorMessage(33418), ePropertiesXml) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(33509), new (string, object)[] { (StringTable.GetErrorMessage(33418), ePropertiesXml) });
             return response;
         }
 
@@ -153,13 +153,13 @@ namespace DorveTo
         {
             // Same pattern as UploadAffiliates: the XML payload is followed by its UTC update
             // time.
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(33469), new (string, object)[] { (StringTable.GetErrorMessage(33449), eOrganizationsXml), (StringTable.GetErrorMessage(33367), updatedUtcDate) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(33469), new (string, object)[] { (StringTable.GetErrorMessage(33449), eOrganizationsXml), (StringTable.GetErrorMessage(33367), updatedUtcDate) });
             return response;
         }
 
         public static string UploadUserAccounts(this QlmLicense instance, string webServiceUrl, string eUserAccountsXml)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(33350), new (string, object)[] { (StringTable.GetErrorMessage(33397), eUserAccountsXml) });
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(33350), new (string, object)[] { (StringTable.GetErrorMessage(33397), eUserAccountsXml) });
             return response;
         }
     }

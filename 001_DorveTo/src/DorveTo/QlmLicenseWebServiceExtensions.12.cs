@@ -13,7 +13,7 @@ namespace DorveTo
 		{
 			List<ValueTuple<string, object>> list = new List<ValueTuple<string, object>>();
 			list.Add(new ValueTuple<string, object>("userAccount", userAccount));
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UnlockUserAccount", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UnlockUserAccount", list.ToArray());
 			return result;
 		}
 
@@ -22,7 +22,7 @@ namespace DorveTo
 			List<ValueTuple<string, object>> list = new List<ValueTuple<string, object>>();
 			list.Add(new ValueTuple<string, object>("eUserAccount", eUserAccount));
 			list.Add(new ValueTuple<string, object>("ua", ua));
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "CreateUserAccount", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "CreateUserAccount", list.ToArray());
 			return result;
 		}
 
@@ -31,7 +31,7 @@ namespace DorveTo
 			List<ValueTuple<string, object>> list = new List<ValueTuple<string, object>>();
 			list.Add(new ValueTuple<string, object>("eUserAccount", eUserAccount));
 			list.Add(new ValueTuple<string, object>("ua", ua));
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UpdateUserAccount", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UpdateUserAccount", list.ToArray());
 			return result;
 		}
 
@@ -39,7 +39,7 @@ namespace DorveTo
 		{
 			List<ValueTuple<string, object>> list = new List<ValueTuple<string, object>>();
 			list.Add(new ValueTuple<string, object>("eUserAccount", eUserAccount));
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "DeleteUserAccount", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "DeleteUserAccount", list.ToArray());
 			return result;
 		}
 
@@ -50,19 +50,19 @@ namespace DorveTo
 				new ValueTuple<string, object>("eVendorsXml", eVendorsXml),
 				new ValueTuple<string, object>("updatedUtcDate", updatedUtcDate)
 			};
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UploadVendors", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UploadVendors", list.ToArray());
 			return result;
 		}
 
 		public static string GetServerProperties(this QlmLicense instance, string webServiceUrl, string eFilter, ref string dataSet)
 		{
-			string text = WebServiceCaller.Invoke(instance, webServiceUrl, "GetServerProperties", new ValueTuple<string, object>[]
+			string text = InvokeWebService(instance, webServiceUrl, "GetServerProperties", new ValueTuple<string, object>[]
 			{
 				new ValueTuple<string, object>("eFilter", eFilter)
 			});
 			// text is passed both as the input and as the ref result. After the call it holds
 			// whatever LoadDataset writes back, and dataSet receives the loaded data.
-			InstanceHolder117.LoadDataset(text, ref dataSet, ref text);
+			ParseDataSetResponse(text, ref dataSet, out text);
 			return text;
 		}
 
@@ -140,7 +140,7 @@ namespace DorveTo
 			// This sends the "UpdateLicenseInfoEx" operation with a fixed ActivationLog table and
 			// a filter on the computer ID, so only activation log rows for that computer are
 			// targeted.
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UpdateLicenseInfoEx", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UpdateLicenseInfoEx", list.ToArray());
 			return result;
 		}
 
@@ -151,7 +151,7 @@ namespace DorveTo
 			list.Add(new ValueTuple<string, object>("eNewKey", eNewKey));
 			// The remote operation name is "UpdateLicenseKey2", not the method's own name.
 			// Renaming it must keep the server-side name.
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UpdateLicenseKey2", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UpdateLicenseKey2", list.ToArray());
 			return result;
 		}
 
@@ -159,7 +159,7 @@ namespace DorveTo
 		{
 			List<ValueTuple<string, object>> list = new List<ValueTuple<string, object>>();
 			list.Add(new ValueTuple<string, object>("loggingLevel", loggingLevel));
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UpdateLoggingLevel", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UpdateLoggingLevel", list.ToArray());
 			return result;
 		}
 
@@ -170,13 +170,13 @@ namespace DorveTo
 				new ValueTuple<string, object>("eOrderID", eOrderID),
 				new ValueTuple<string, object>("orderStatus", orderStatus)
 			};
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UpdateOrderStatus", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UpdateOrderStatus", list.ToArray());
 			return result;
 		}
 
 		public static string UpgradeLicense(this QlmLicense instance, string webServiceUrl, string eActivationKey, int productID, int majorVersion, int minorVersion, string qlmVersion, int[] features, DateTime dtExpiry, int expiryDuration, string comment)
 		{
-			return WebServiceCaller.Invoke(instance, webServiceUrl, "UpgradeLicense", new ValueTuple<string, object>[]
+			return InvokeWebService(instance, webServiceUrl, "UpgradeLicense", new ValueTuple<string, object>[]
 			{
 				new ValueTuple<string, object>("eActivationKey", eActivationKey),
 				new ValueTuple<string, object>("productID", productID),
@@ -204,7 +204,7 @@ namespace DorveTo
 				new ValueTuple<string, object>("expiryDuration", expiryDuration),
 				new ValueTuple<string, object>("comment", comment)
 			};
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "UpgradeLicenseEx", list.ToArray());
+			string result = InvokeWebService(instance, webServiceUrl, "UpgradeLicenseEx", list.ToArray());
 			return result;
 		}
 
@@ -215,14 +215,14 @@ namespace DorveTo
 		/// </summary>
 		public static bool ParseUpgradeLicenseResponse(string response, out string newActivationKey, out string result)
 		{
-			return PropertyFetcher.ParseResponse(response, "ParseUpgradeLicenseResponse", out newActivationKey, out result);
+			return ParseStringResponse(response, "ParseUpgradeLicenseResponse", out newActivationKey, out result);
 		}
 
 		public static string CancelMaintenancePlanByFilter(this QlmLicense instance, string webServiceUrl, string eFilter)
 		{
 			// The server operation is "CancelMaintenancePlan". eFilter selects which plans are
 			// cancelled, so a broad filter can affect many records.
-			string result = WebServiceCaller.Invoke(instance, webServiceUrl, "CancelMaintenancePlan", new ValueTuple<string, object>[]
+			string result = InvokeWebService(instance, webServiceUrl, "CancelMaintenancePlan", new ValueTuple<string, object>[]
 			{
 				new ValueTuple<string, object>("eFilter", eFilter)
 			});

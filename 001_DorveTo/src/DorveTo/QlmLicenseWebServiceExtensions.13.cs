@@ -24,7 +24,7 @@ namespace DorveTo
         /// <returns>Error message. If OK then an empty string is returned</returns>
         public static string GetMaintenancePlanRenewalDate (this QlmLicense instance, string webServiceUrl, string eActivationKey, ref DateTime renewalDate)
         {
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl,
+            string reply = InvokeWebService(instance, webServiceUrl,
               "GetML_MaintenancePlanRenewalDate2",
                new (string, object)[]
                { ("eActivationKey", eActivationKey) }
@@ -34,7 +34,7 @@ namespace DorveTo
             // a result holding a date, the raw server text is what gets returned to the caller;
             // renewalDate is only written when a value is found, so callers should check the
             // returned string before trusting it.
-            DateTimeSetter.GetValueFromQlmResultXml (reply, "QlmLicense.GetML_MaintenancePlanRenewalDate2Result", ref renewalDate, ref errorMessage);
+            ParseDateTimeResponse(reply, "QlmLicense.GetML_MaintenancePlanRenewalDate2Result", ref renewalDate, out errorMessage);
             return errorMessage;
         }
 
@@ -45,13 +45,13 @@ namespace DorveTo
         /// </summary>
         public static string GetMaintenancePlanRenewalDateByComputerKey (this QlmLicense instance, string webServiceUrl, string eComputerKey, ref DateTime renewalDate)
         {
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl,
+            string reply = InvokeWebService(instance, webServiceUrl,
               "GetMaintenancePlanRenewalDateByComputerKey2",
                new (string, object)[]
                { ("eComputerKey", eComputerKey) }
               );
             string errorMessage = reply;
-            DateTimeSetter.GetValueFromQlmResultXml (reply, "QlmLicense.GetMaintenancePlanRenewalDateByComputerKey2Result", ref renewalDate, ref errorMessage);
+            ParseDateTimeResponse(reply, "QlmLicense.GetMaintenancePlanRenewalDateByComputerKey2Result", ref renewalDate, out errorMessage);
             return errorMessage;
         }
 
@@ -66,7 +66,7 @@ namespace DorveTo
         {
             // The reply is returned as is; unlike the getter, no result element is read, so
             // success or failure must be judged by the caller from the server text.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl,
+            string reply = InvokeWebService(instance, webServiceUrl,
              "SetML_MaintenancePlanRenewalDate2",
               new (string, object)[]
               { ("eActivationKey", eActivationKey),
@@ -92,7 +92,7 @@ namespace DorveTo
             // RenewSubscriptionEx2 posts to "RenewSubscriptionEx4"; the wrapper name and the
             // server operation name do not follow the same numbering, so check the operation
             // string, not the method name, when changing either.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl,
+            string reply = InvokeWebService(instance, webServiceUrl,
               "RenewSubscriptionEx5",
                new (string, object)[]
                { ("eActivationKey", eActivationKey),
@@ -118,7 +118,7 @@ namespace DorveTo
          string eActivationKey, DateTime expiryDate, int quantity, bool floating, string productProperties,
          string qlmVersion)
         {
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl,
+            string reply = InvokeWebService(instance, webServiceUrl,
               "RenewSubscriptionEx4",
                new (string, object)[]
                { ("eActivationKey", eActivationKey),
@@ -145,7 +145,7 @@ namespace DorveTo
             // The parameter names in the tuples are the names the server operation expects;
             // renaming a C# parameter is harmless, but changing the string in a tuple changes what
             // the server receives.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl, "RenewML_MaintenancePlanEx2", new (string, object)[] {
+            string reply = InvokeWebService(instance, webServiceUrl, "RenewML_MaintenancePlanEx2", new (string, object)[] {
                 ("eActivationKey", eActivationKey),
                 ("renewalDate", renewalDate)
             });
@@ -167,7 +167,7 @@ namespace DorveTo
         {
             // The reply is returned unparsed; the caller must interpret the server's answer about
             // whether this computer may use the license.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl, "IsIllegalComputer2",
+            string reply = InvokeWebService(instance, webServiceUrl, "IsIllegalComputer2",
               new (string, object)[] { ("activationKey", activationKey),
                 ("computerKey", computerKey),
                 ("computerID", computerID),
@@ -191,7 +191,7 @@ namespace DorveTo
         public static string IsIllegalComputerEx (this QlmLicense instance, string webServiceUrl,
           string activationKey, string computerKey, string computerID, string computerName, string qlmVersion, bool autoActivate)
         {
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl, "IsIllegalComputerEx",
+            string reply = InvokeWebService(instance, webServiceUrl, "IsIllegalComputerEx",
               new (string, object)[] { ("activationKey", activationKey),
                 ("computerKey", computerKey),
                 ("computerID", computerID),
@@ -220,7 +220,7 @@ namespace DorveTo
             // computerType is sent as the EComputerType enum value here, whereas
             // IsIllegalComputerEx3 takes a plain int; both go to the server through the same
             // PostRequest call.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl, "IsIllegalComputerEx2",
+            string reply = InvokeWebService(instance, webServiceUrl, "IsIllegalComputerEx2",
               new (string, object)[] { ("activationKey", activationKey),
                 ("computerKey", computerKey),
                 ("computerID", computerID),
@@ -251,7 +251,7 @@ namespace DorveTo
             // This variant sends an eActivationKey rather than a plain activationKey, plus the
             // application version, so the tuple names must stay in step with the
             // "IsIllegalComputerEx3" operation.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl, "IsIllegalComputerEx3",
+            string reply = InvokeWebService(instance, webServiceUrl, "IsIllegalComputerEx3",
               new (string, object)[] { ("eActivationKey", eActivationKey),
                 ("computerKey", computerKey),
                 ("computerID", computerID),
@@ -278,7 +278,7 @@ namespace DorveTo
         {
             // The dashboard reply is returned as the raw XML text with no error check;
             // recentOrders and upcomingRenewals are limits passed straight to the server.
-            return WebServiceCaller.PostRequest (instance, webServiceUrl, "GetDashboardInfoEx2", new (string, object)[]
+            return InvokeWebService(instance, webServiceUrl, "GetDashboardInfoEx2", new (string, object)[]
             { ("recentOrders", recentOrders),
                 ("upcomingRenewals", upcomingRenewals),
                 ("filter", filter),
@@ -323,7 +323,7 @@ namespace DorveTo
         {
             // The template bytes are passed to PostRequest as given; eVersion identifies which
             // template set the server stores them under.
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl,
+            string reply = InvokeWebService(instance, webServiceUrl,
               "UploadEmailTemplates",
                new (string, object)[]
                { ("eVersion", eVersion),
@@ -339,7 +339,7 @@ namespace DorveTo
         public static string DownloadEmailTemplates (this QlmLicense instance, string webServiceUrl,
                    string eVersion, ref byte[] emailTemplates)
         {
-            string reply = WebServiceCaller.PostRequest (instance, webServiceUrl, "DownloadEmailTemplates2",
+            string reply = InvokeWebService(instance, webServiceUrl, "DownloadEmailTemplates2",
               new (string, object)[] { ("eVersion", eVersion) });
 
             string errorMessage = reply;
@@ -347,8 +347,75 @@ namespace DorveTo
             // result comes back to the caller as the error text; emailTemplates is passed by ref
             // and filled from the result element named here, so the element name must match the
             // "DownloadEmailTemplates2" operation.
-            CompressedDataSetReader.GetValueFromQlmResultXml (reply, "QlmLicense.DownloadEmailTemplates2Result", ref emailTemplates, ref errorMessage);
+            ParseBytesResponse(reply, "QlmLicense.DownloadEmailTemplates2Result", out emailTemplates, out errorMessage);
             return errorMessage;
+        }
+
+        /// <summary>
+        /// Cancels the maintenance plan of an eActivation key
+        /// </summary>
+        public static string CancelMaintenancePlan (this QlmLicense instance, string webServiceUrl, string eActivationKey)
+        {
+            return InvokeWebService (instance, webServiceUrl, "CancelMaintenancePlan",
+              new (string, object)[] { ("eActivationKey", eActivationKey) });
+        }
+
+        /// <summary>
+        /// Enables or disables the licenses whose field holds the given value
+        /// </summary>
+        public static string EnableGeneric (this QlmLicense instance, string webServiceUrl, string fieldName, string eFieldValue, bool enable)
+        {
+            return InvokeWebService (instance, webServiceUrl, "EnableGeneric",
+              new (string, object)[] { ("fieldName", fieldName), ("eFieldValue", eFieldValue), ("enable", enable) });
+        }
+
+        /// <summary>
+        /// Sends a compressed batch of high-level commands for a table
+        /// </summary>
+        public static string UpdateWithHighLevelCommand (this QlmLicense instance, string webServiceUrl, string eTable, byte[] compressedDataSet, bool append)
+        {
+            return InvokeWebService (instance, webServiceUrl, "UpdateWithHighLevelCommand",
+              new (string, object)[] { ("eTable", eTable), ("compressedDataSet", compressedDataSet), ("append", append) });
+        }
+
+        /// <summary>
+        /// Uploads a zipped data set for a table
+        /// </summary>
+        public static string UpdateDataSetWithZip (this QlmLicense instance, string webServiceUrl, string eTable, byte[] compressedDataSet)
+        {
+            return InvokeWebService (instance, webServiceUrl, "UpdateDataSetWithZip",
+              new (string, object)[] { ("eTable", eTable), ("compressedDataSet", compressedDataSet) });
+        }
+
+        /// <summary>
+        /// Gets the latest version the license is eligible for; the reply is returned as is
+        /// </summary>
+        public static string GetEligibleVersion (this QlmLicense instance, string webServiceUrl, string activationKey, string computerKey,
+          int productID, int majorVersion, int minorVersion, out string latestVersion, out string downloadUrl, out string notes)
+        {
+            string reply = InvokeWebService (instance, webServiceUrl, "GetEligibleVersion",
+              new (string, object)[] { ("activationKey", activationKey), ("computerKey", computerKey), ("productID", productID),
+                ("majorVersion", majorVersion), ("minorVersion", minorVersion) });
+            ParseGetLatestVersionResponse (reply, out latestVersion, out downloadUrl, out notes, out _);
+            return reply;
+        }
+
+        /// <summary>
+        /// Gets the server record; null when the reply holds none
+        /// </summary>
+        public static DbInfo GetServerInfo4 (this QlmLicense instance, string webServiceUrl)
+        {
+            string reply = InvokeWebService (instance, webServiceUrl, "GetServerInfo4");
+            try
+            {
+                DbInfo info = new DbInfo ();
+                info.InitFromXml (reply);
+                return info;
+            }
+            catch (Exception ex) when (ex is InvalidOperationException || ex is NullReferenceException)
+            {
+                return null;
+            }
         }
 
         #endregion QlmLicense web service with support for web service URL

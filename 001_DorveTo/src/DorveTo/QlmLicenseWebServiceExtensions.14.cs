@@ -22,7 +22,7 @@ namespace DorveTo
             // renaming this method or its parameters leaves the call unchanged. Changing the
             // string on the right-hand side changes what is asked of the server, and it must keep
             // matching the server's names exactly.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"DownloadEmailTemplatesNames", 
+            result = InvokeWebService(instance, webServiceUrl, @"DownloadEmailTemplatesNames", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eVersion", eVersion), 
                 });
@@ -31,7 +31,7 @@ namespace DorveTo
             // is whatever this fetch leaves in it, not necessarily the raw call result. The
             // templates string is only written through the ref argument, so callers should set it
             // before the call if they need a known value afterwards.
-            PropertyFetcher.GetServerResultData(result, @"emailTemplatesNames", ref emailTemplatesNames, ref result);
+            ParseStringResponse(result, @"emailTemplatesNames", out emailTemplatesNames, out result);
             
             // The caller treats null or empty as success, so a non-empty value here is an error
             // text from either the call or the fetch.
@@ -55,7 +55,7 @@ namespace DorveTo
             // The three values go out in this order under these exact names. The activation key is
             // forwarded unchanged for the template to use, and no local check is made on the
             // address or template name.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"SendMail", 
+            result = InvokeWebService(instance, webServiceUrl, @"SendMail", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eEmail", eEmail), 
                     (@"emailTemplateName", emailTemplateName), 
@@ -79,7 +79,7 @@ namespace DorveTo
 
             // Only the user name is sent. Which sessions are reset is decided entirely by the
             // server.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"MobileAppResetSessions", 
+            result = InvokeWebService(instance, webServiceUrl, @"MobileAppResetSessions", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eUserName", eUserName), 
                 });
@@ -104,7 +104,7 @@ namespace DorveTo
             // UpgradeDatabaseEx. Keep the literal as it is when renaming or adding overloads, or
             // the call will reach a different operation. The repair options integer is boxed into
             // the object slot and sent even though it is documented as unused.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"UpgradeDatabaseEx2", 
+            result = InvokeWebService(instance, webServiceUrl, @"UpgradeDatabaseEx2", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"qlmVersion", qlmVersion), 
                     (@"repairOptions", repairOptions), 
@@ -128,7 +128,7 @@ namespace DorveTo
             // The filter text is forwarded unchanged as the value for eFilter. Its meaning as a
             // where clause, including what an empty filter selects, depends entirely on the
             // server.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"DeleteActivationAttempts", 
+            result = InvokeWebService(instance, webServiceUrl, @"DeleteActivationAttempts", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eFilter", eFilter), 
                 });
@@ -150,7 +150,7 @@ namespace DorveTo
 
             // The ID is sent as a string, not a number, so any formatting it needs must be done by
             // the caller.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"DeleteActivationAttempt", 
+            result = InvokeWebService(instance, webServiceUrl, @"DeleteActivationAttempt", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eID", eID), 
                 });
@@ -172,7 +172,7 @@ namespace DorveTo
 
             // This uses the same single eFilter parameter shape as the activation-attempt and
             // audit-trail deletes. Only the operation name differs between the three.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"DeleteEvents", 
+            result = InvokeWebService(instance, webServiceUrl, @"DeleteEvents", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eFilter", eFilter), 
                 });
@@ -194,7 +194,7 @@ namespace DorveTo
 
             // The operation name is what separates this from the events delete above. Swapping the
             // two literals would clear the wrong records.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"DeleteAuditTrail", 
+            result = InvokeWebService(instance, webServiceUrl, @"DeleteAuditTrail", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eFilter", eFilter), 
                 });
@@ -219,7 +219,7 @@ namespace DorveTo
 
             // The event ID is an int boxed into the object slot, while the other three values are
             // strings. Parameter order here follows the method signature.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"LogToAuditTrail", 
+            result = InvokeWebService(instance, webServiceUrl, @"LogToAuditTrail", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eEventCategory", eEventCategory), 
                     (@"eventDescription", eventDescription), 
@@ -244,7 +244,7 @@ namespace DorveTo
             // An empty parameter array is passed rather than null, so the caller gets a valid,
             // zero-length list. The check uses whatever settings the server itself holds, because
             // nothing describing the connection is sent.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"ValidateDbConnection", 
+            result = InvokeWebService(instance, webServiceUrl, @"ValidateDbConnection", 
                 new (string ParameterName, object ParameterValue)[] { 
                 });
             
@@ -264,7 +264,7 @@ namespace DorveTo
 
             // No parameters are sent here either, so the result reflects only the server's own
             // products file.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"ValidateProductsXml", 
+            result = InvokeWebService(instance, webServiceUrl, @"ValidateProductsXml", 
                 new (string ParameterName, object ParameterValue)[] { 
                 });
             
@@ -285,7 +285,7 @@ namespace DorveTo
             string result;
 
             // Both keys are sent to the server under these names as plain parameters of the call.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"ValidateEncryption", 
+            result = InvokeWebService(instance, webServiceUrl, @"ValidateEncryption", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eCommunicationEncryptionKey", eCommunicationEncryptionKey), 
                     (@"eAdminEncryptionKey", eAdminEncryptionKey), 
@@ -309,7 +309,7 @@ namespace DorveTo
 
             // The requestor name is the only input, so the count returned is determined by the
             // server, not by this client.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"GetNumberOfPortalCALs", 
+            result = InvokeWebService(instance, webServiceUrl, @"GetNumberOfPortalCALs", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"eRequestor", eRequestor), 
                 });
@@ -317,7 +317,7 @@ namespace DorveTo
             // The numeric fetch also receives the result by reference, so the returned text can
             // change if the count cannot be read. The count is only written through the ref
             // argument, so initialise it before the call if a default matters.
-            NumericPropertyFetcher.GetServerResultData(result, @"numberOfPortalCALs", ref numberOfPortalCALs, ref result);
+            ParseIntResponse(result, @"numberOfPortalCALs", out numberOfPortalCALs, out result);
             
             return result;
 
@@ -336,7 +336,7 @@ namespace DorveTo
 
             // This operation and ReleasePortalCAL below send the same single parameter. Only the
             // operation name tells the server which release behaviour to use.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"ReleasePortalLicenseKey", 
+            result = InvokeWebService(instance, webServiceUrl, @"ReleasePortalLicenseKey", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"ePortalLicenseKey", ePortalLicenseKey), 
                 });
@@ -358,7 +358,7 @@ namespace DorveTo
 
             // The same key parameter name as the license-key release is used. Keep the two
             // literals distinct when editing either method.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"ReleasePortalCAL", 
+            result = InvokeWebService(instance, webServiceUrl, @"ReleasePortalCAL", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"ePortalLicenseKey", ePortalLicenseKey), 
                 });
@@ -380,7 +380,7 @@ namespace DorveTo
 
             // This is the counterpart of the release calls above, sending the key under the same
             // ePortalLicenseKey name. The operation name alone selects activation.
-            result = WebServiceCaller.CallWebService(instance, webServiceUrl, @"ActivatePortalLicenseKey", 
+            result = InvokeWebService(instance, webServiceUrl, @"ActivatePortalLicenseKey", 
                 new (string ParameterName, object ParameterValue)[] { 
                     (@"ePortalLicenseKey", ePortalLicenseKey), 
                 });

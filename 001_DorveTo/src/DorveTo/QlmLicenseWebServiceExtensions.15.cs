@@ -13,7 +13,7 @@ namespace DorveTo
         /// </summary>
         public static string ActivatePortalCALs(this QlmLicense instance, string webServiceUrl, string ePortalLicenseKeys)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "ActivatePortalCALs", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "ActivatePortalCALs", new (string, object)[] {
                 ("ePortalLicenseKeys", ePortalLicenseKeys) });
 
             return result;
@@ -25,7 +25,7 @@ namespace DorveTo
         /// </summary>
         public static string ActivateExtensionLicense(this QlmLicense instance, string webServiceUrl, string eLicenseKey, string extensionName, int productID, int majorVersion, int minorVersion, string publicKey)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "ActivateExtensionLicense", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "ActivateExtensionLicense", new (string, object)[] {
                 ("eLicenseKey", eLicenseKey),
                 ("extensionName", extensionName),
                 ("productID", productID),
@@ -38,7 +38,7 @@ namespace DorveTo
 
         public static string ValidateExtensionLicense(this QlmLicense instance, string webServiceUrl, string eLicenseKey, string extensionName, int productID, int majorVersion, int minorVersion, string publicKey)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "ValidateExtensionLicense", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "ValidateExtensionLicense", new (string, object)[] {
                 ("eLicenseKey", eLicenseKey),
                 ("extensionName", extensionName),
                 ("productID", productID),
@@ -51,7 +51,7 @@ namespace DorveTo
 
         public static string AddLicenseSettingsTemplate(this QlmLicense instance, string webServiceUrl, string eTemplateName, string templateCategory, string licenseInfoXml)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "AddLicenseSettingsTemplate", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "AddLicenseSettingsTemplate", new (string, object)[] {
                 ("eTemplateName", eTemplateName),
                 ("templateCategory", templateCategory),
                 ("licenseInfoXml", licenseInfoXml) });
@@ -64,7 +64,7 @@ namespace DorveTo
         /// </summary>
         public static string UpdateLicenseSettingsTemplate(this QlmLicense instance, string webServiceUrl, string eTemplateName, int templateID, string templateCategory, string licenseInfoXml)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "UpdateLicenseSettingsTemplate", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "UpdateLicenseSettingsTemplate", new (string, object)[] {
                 ("eTemplateName", eTemplateName),
                 ("templateID", templateID),
                 ("templateCategory", templateCategory),
@@ -75,7 +75,7 @@ namespace DorveTo
 
         public static string DeleteLicenseSettingsTemplate(this QlmLicense instance, string webServiceUrl, string eTemplateName, int templateID)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "DeleteLicenseSettingsTemplate", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "DeleteLicenseSettingsTemplate", new (string, object)[] {
                 ("eTemplateName", eTemplateName),
                 ("templateID", templateID) });
 
@@ -86,14 +86,14 @@ namespace DorveTo
         {
             // The operation takes no arguments, so an empty parameter list is passed rather than
             // null.
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "ValidateQlmDll", Array.Empty<(string, object)>());
+            string result = InvokeWebService(instance, webServiceUrl, "ValidateQlmDll", Array.Empty<(string, object)>());
 
             return result;
         }
 
         public static string GetDashboardInfoEx(this QlmLicense instance, string webServiceUrl, string eCustomSearch, int recentOrdersPeriod, int upcomingRenewalsPeriod, string affiliateID)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "GetDashboardInfoEx", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "GetDashboardInfoEx", new (string, object)[] {
                 ("eCustomSearch", eCustomSearch),
                 ("recentOrdersPeriod", recentOrdersPeriod),
                 ("upcomingRenewalsPeriod", upcomingRenewalsPeriod),
@@ -118,7 +118,7 @@ namespace DorveTo
 
         public static string RemoteLogEvent(this QlmLicense instance, string webServiceUrl, string eSource, int eventID, int type, string category, string details)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "RemoteLogEvent", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "RemoteLogEvent", new (string, object)[] {
                 ("eSource", eSource),
                 ("eventID", eventID),
                 ("type", type),
@@ -136,18 +136,18 @@ namespace DorveTo
         /// </summary>
         public static string GetFloatingLicenseLocation(this QlmLicense instance, string webServiceUrl, string eActivationKey, ref string location)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "GetFloatingLicenseLocation", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "GetFloatingLicenseLocation", new (string, object)[] {
                 ("eActivationKey", eActivationKey) });
 
             // The raw reply is returned whatever the parse outcome, so a caller can still inspect
             // a reply that held no location.
-            XElement xRoot = ResponseParser3.ParseRoot(result);
+            XElement xRoot = ExtractResultElement(result);
             if (xRoot != null)
             {
-                XElement xLocationInfo = XmlElementFinder.FindElement(xRoot, new string[] { "DorveTorary", "FloatingLicenseLocation" });
+                XElement xLocationInfo = FindResultElement(xRoot, new string[] { "DorveTorary", "FloatingLicenseLocation" });
 
                 if (xLocationInfo != null)
-                    location = SlotHolder245.GetValue(xLocationInfo);
+                    location = xLocationInfo.Value;
             }
 
             return result;
@@ -155,7 +155,7 @@ namespace DorveTo
 
         public static string SetFloatingLicenseLocation(this QlmLicense instance, string webServiceUrl, string eActivationKey, string location)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "SetFloatingLicenseLocation", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "SetFloatingLicenseLocation", new (string, object)[] {
                 ("eActivationKey", eActivationKey),
                 ("location", location) });
 
@@ -164,39 +164,39 @@ namespace DorveTo
 
         public static string GetServerPropertyEx(this QlmLicense instance, string webServiceUrl, string eProperty, string category, ref string value)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "GetServerPropertyEx", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "GetServerPropertyEx", new (string, object)[] {
                 ("eProperty", eProperty),
                 ("category", category) });
 
             // Both value and result are passed by reference, so the string returned here may
             // differ from the raw reply received on the line above.
-            PropertyFetcher.ReadProperty(result, "GetServerPropertyEx", ref value, ref result);
+            ParseStringResponse(result, "GetServerPropertyEx", out value, out result);
 
             return result;
         }
 
         public static string DownloadServerProperties(this QlmLicense instance, string webServiceUrl, string eFilter, ref string dataSet)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "DownloadServerProperties", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "DownloadServerProperties", new (string, object)[] {
                 ("eFilter", eFilter) });
 
             // dataSet and result are both passed by reference, so the returned string may be
             // altered from the raw reply after the data set is extracted.
-            InstanceHolder117.ExtractDataSet(result, ref dataSet, ref result);
+            ParseDataSetResponse(result, ref dataSet, out result);
 
             return result;
         }
 
         public static string GetSubscriptionExpiryDate(this QlmLicense instance, string webServiceUrl, string eActivationKey, string eComputerKey, ref DateTime subscriptionExpiryDate)
         {
-            string result = WebServiceCaller.Call(instance, webServiceUrl, "GetSubscriptionExpiryDate", new (string, object)[] {
+            string result = InvokeWebService(instance, webServiceUrl, "GetSubscriptionExpiryDate", new (string, object)[] {
                 ("eActivationKey", eActivationKey),
                 ("eComputerKey", eComputerKey) });
 
             // The reply is read with the "Committed:" marker; subscriptionExpiryDate and result
             // are both passed by reference, so either may change here. Changing the marker text
             // changes which part of the reply is read as the date.
-            DateTimeSetter.ReadDate(result, "Committed:", ref subscriptionExpiryDate, ref result);
+            ParseDateTimeResponse(result, "Committed:", ref subscriptionExpiryDate, out result);
 
             return result;
         }

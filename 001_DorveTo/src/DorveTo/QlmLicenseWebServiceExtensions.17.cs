@@ -25,17 +25,17 @@ namespace DorveTo
         /// <returns></returns>
         public static string MobileAppVerifySessionEx(this QlmLicense instance, string webServiceUrl, string userName, string ePassword, string deviceId, string deviceName, ref string sessionToken)
         {
-            string response = QlmLicLib_WebService(instance, webServiceUrl, "MobileAppVerifySessionEx", new (string paramName, object paramValue)[] { ("UserName", userName), ("Password", ePassword), ("DeviceId", deviceId), ("DeviceName", deviceName) });
+            string response = InvokeWebService(instance, webServiceUrl, "MobileAppVerifySessionEx", new (string paramName, object paramValue)[] { ("UserName", userName), ("Password", ePassword), ("DeviceId", deviceId), ("DeviceName", deviceName) });
             //<MobileAppVerifySessionExResult> < DataTable
 
-            XElement root = QlmRoot(response);
+            XElement root = ExtractResultElement(response);
             // sessionToken keeps its incoming value when the response has no root or no matching
             // element. Callers cannot tell a failed verify from the token alone.
             if (root != null)
             {
                 // The token is read from the DataTable element nested under
                 // MobileAppVerifySessionExResult. Its text content becomes the session token.
-                XElement result = root.ElementOfTag(new string[] { "MobileAppVerifySessionExResult", "DataTable" });
+                XElement result = FindResultElement(root, new string[] { "MobileAppVerifySessionExResult", "DataTable" });
                 if (result is not null) sessionToken = result.Value;
             }
             // The full raw response is returned, not the token, so callers can inspect server
@@ -54,7 +54,7 @@ namespace DorveTo
         /// <returns></returns>
         public static string MobileAppLogout(this QlmLicense instance, string webServiceUrl, string eUserName, string deviceId, string sessionToken)
         {
-            string response = QlmLicLib_WebService(instance, webServiceUrl, "MobileAppLogout", new (string paramName, object paramValue)[] { ("UserName", eUserName), ("DeviceId", deviceId), ("SessionToken", sessionToken) });
+            string response = InvokeWebService(instance, webServiceUrl, "MobileAppLogout", new (string paramName, object paramValue)[] { ("UserName", eUserName), ("DeviceId", deviceId), ("SessionToken", sessionToken) });
             // A null response is passed through unchanged, the same as any other value.
             if (response == null) return null;
             return response;
@@ -73,12 +73,12 @@ namespace DorveTo
             var dic = new Dictionary<string, object>();
             dic["Sql"] = eSql;
 
-            string response = QlmLicLib_WebServiceAsync(instance, webServiceUrl, "ExecSql", dic, CancellationToken.None).GetAwaiter().GetResult();
+            string response = JsonFormatting.InvokeServiceMethodAsync(instance, webServiceUrl, "ExecSql", dic, CancellationToken.None).GetAwaiter().GetResult();
 
             // As in LoadTableDataSet, dataSet is filled and response may be rewritten only when
             // the server returned something other than blank text.
             if (!string.IsNullOrWhiteSpace(response))
-                Parse_DataSet_Response(response, ref dataSet, ref response);
+                ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
         }
@@ -140,12 +140,12 @@ namespace DorveTo
 
             // Blocks the calling thread until the async call completes. Called from the UI thread,
             // this freezes the form for the length of the request.
-            response = QlmLicLib_WebServiceAsync(instance, webServiceUrl, procName, dic, CancellationToken.None).GetAwaiter().GetResult();
+            response = JsonFormatting.InvokeServiceMethodAsync(instance, webServiceUrl, procName, dic, CancellationToken.None).GetAwaiter().GetResult();
 
             // Only a non-blank response is parsed. Parse_DataSet_Response gets the response by
             // ref, so the string returned below may be what it rewrote rather than the raw reply.
             if (!string.IsNullOrWhiteSpace(response))
-                Parse_DataSet_Response(response, ref dataSet, ref response);
+                ParseDataSetResponse(response, ref dataSet, out response);
 
             return response;
         }
@@ -195,7 +195,7 @@ namespace DorveTo
             dic["ActivationKey"] = eActivationKey;
 
             // The raw reply of GenerateActivationKey is returned without parsing or a null check.
-            string response = QlmLicLib_WebServiceAsync(instance, webServiceUrl, "GenerateActivationKey", dic, CancellationToken.None).GetAwaiter().GetResult();
+            string response = JsonFormatting.InvokeServiceMethodAsync(instance, webServiceUrl, "GenerateActivationKey", dic, CancellationToken.None).GetAwaiter().GetResult();
             return response;
         }
 
@@ -219,7 +219,7 @@ namespace DorveTo
 
             // The server method called is ActivateLicense, despite this helper's name. The
             // response is returned unparsed.
-            string response = QlmLicLib_WebServiceAsync(instance, webServiceUrl, "ActivateLicense", dic, CancellationToken.None).GetAwaiter().GetResult();
+            string response = JsonFormatting.InvokeServiceMethodAsync(instance, webServiceUrl, "ActivateLicense", dic, CancellationToken.None).GetAwaiter().GetResult();
             return response;
         }
     }

@@ -26,13 +26,13 @@ namespace DorveTo
             // Tries the name as given, then with its first letter lowered, so "LicenseKey" also
             // matches "licenseKey". An empty elementName throws here because elementName[0] does
             // not exist.
-            var valueElement = XmlElementFinder.FindElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
+            var valueElement = FindResultElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
             if (valueElement != null)
             {
                 value = valueElement.Value;
             }
 
-            var resultElement = XmlElementFinder.FindElement(doc, new string[] { "Result" });
+            var resultElement = FindResultElement(doc, new string[] { "Result" });
             if (resultElement != null)
             {
                 result = resultElement.Value;
@@ -40,7 +40,7 @@ namespace DorveTo
 
             // Runs after the Result lookup so that an error or description text, when present,
             // replaces the Result text in the result output.
-            var errorElement = XmlElementFinder.FindElement(doc, new string[] { "Error", "Description" });
+            var errorElement = FindResultElement(doc, new string[] { "Error", "Description" });
             if (errorElement != null)
             {
                 result = errorElement.Value;
@@ -63,13 +63,13 @@ namespace DorveTo
                 return false;
             }
 
-            var valueElement = XmlElementFinder.FindElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
+            var valueElement = FindResultElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
             if (valueElement != null)
             {
                 value = valueElement.Value;
             }
 
-            var resultElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(63874), StringResolver.GetString(63933) });
+            var resultElement = FindResultElement(doc, new string[] { StringResolver.GetString(63874), StringResolver.GetString(63933) });
             if (resultElement != null)
             {
                 result = resultElement.Value;
@@ -92,7 +92,7 @@ namespace DorveTo
                 return false;
             }
 
-            var valueElement = XmlElementFinder.FindElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
+            var valueElement = FindResultElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
             if (valueElement != null)
             {
                 if (int.TryParse(valueElement.Value, out int temp))
@@ -101,7 +101,7 @@ namespace DorveTo
                 }
             }
 
-            var resultElement = XmlElementFinder.FindElement(doc, new string[] { "Result" });
+            var resultElement = FindResultElement(doc, new string[] { "Result" });
             if (resultElement != null)
             {
                 result = resultElement.Value;
@@ -109,7 +109,7 @@ namespace DorveTo
 
             // Checked after Result so an error element, when found, takes precedence in the result
             // output.
-            var errorElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(63858), StringResolver.GetString(60381) });
+            var errorElement = FindResultElement(doc, new string[] { StringResolver.GetString(63858), StringResolver.GetString(60381) });
             if (errorElement != null)
             {
                 result = errorElement.Value;
@@ -134,7 +134,7 @@ namespace DorveTo
 
             // Besides the given name and its lower-first form, two further names are tried, in the
             // order listed.
-            var valueElement = XmlElementFinder.FindElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1), StringResolver.GetString(60260), StringResolver.GetString(60223) });
+            var valueElement = FindResultElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1), StringResolver.GetString(60260), StringResolver.GetString(60223) });
             if (valueElement != null)
             {
                 if (!string.IsNullOrEmpty(valueElement.Value))
@@ -150,14 +150,14 @@ namespace DorveTo
                 }
             }
 
-            var resultElement = XmlElementFinder.FindElement(doc, new string[] { "Result" });
+            var resultElement = FindResultElement(doc, new string[] { "Result" });
             if (resultElement != null)
             {
                 result = resultElement.Value;
             }
 
             // Overrides the Result text when an error or description element is present.
-            var errorElement = XmlElementFinder.FindElement(doc, new string[] { "Error", "Description" });
+            var errorElement = FindResultElement(doc, new string[] { "Error", "Description" });
             if (errorElement != null)
             {
                 result = errorElement.Value;
@@ -180,7 +180,7 @@ namespace DorveTo
                 return false;
             }
 
-            var valueElement = XmlElementFinder.FindElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1), StringResolver.GetString(59944), StringResolver.GetString(59806) });
+            var valueElement = FindResultElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1), StringResolver.GetString(59944), StringResolver.GetString(59806) });
             if (valueElement != null)
             {
                 if (!string.IsNullOrEmpty(valueElement.Value))
@@ -194,7 +194,7 @@ namespace DorveTo
                 }
             }
 
-            var resultElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(61306), StringResolver.GetString(61157) });
+            var resultElement = FindResultElement(doc, new string[] { StringResolver.GetString(61306), StringResolver.GetString(61157) });
             if (resultElement != null)
             {
                 result = resultElement.Value;
@@ -217,7 +217,7 @@ namespace DorveTo
                 return false;
             }
 
-            var collectionElement = XmlElementFinder.FindElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
+            var collectionElement = FindResultElement(doc, new string[] { elementName, char.ToLower(elementName[0]) + elementName.Substring(1) });
             if (collectionElement != null)
             {
                 // Only direct children named "Value" are collected, in document order; duplicates
@@ -228,7 +228,7 @@ namespace DorveTo
                 }
             }
 
-            var resultElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(61018), StringResolver.GetString(60804) });
+            var resultElement = FindResultElement(doc, new string[] { StringResolver.GetString(61018), StringResolver.GetString(60804) });
             if (resultElement != null)
             {
                 result = resultElement.Value;
@@ -253,13 +253,13 @@ namespace DorveTo
                 return false;
             }
 
-            var dbVersionElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(60626), StringResolver.GetString(60526) });
+            var dbVersionElement = FindResultElement(doc, new string[] { StringResolver.GetString(60626), StringResolver.GetString(60526) });
             if (dbVersionElement != null)
             {
                 dbVersion = dbVersionElement.Value;
             }
 
-            var dateLastProductUpdateElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(58286), StringResolver.GetString(57560) });
+            var dateLastProductUpdateElement = FindResultElement(doc, new string[] { StringResolver.GetString(58286), StringResolver.GetString(57560) });
             if (dateLastProductUpdateElement != null)
             {
                 // DateTime.TryParse uses the current culture, so the same server text may parse
@@ -270,7 +270,7 @@ namespace DorveTo
                 }
             }
 
-            var dateLastAffiliatesUpdateElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(59259), StringResolver.GetString(59187) });
+            var dateLastAffiliatesUpdateElement = FindResultElement(doc, new string[] { StringResolver.GetString(59259), StringResolver.GetString(59187) });
             if (dateLastAffiliatesUpdateElement != null)
             {
                 if (DateTime.TryParse(dateLastAffiliatesUpdateElement.Value, out DateTime temp))
@@ -299,19 +299,19 @@ namespace DorveTo
                 return false;
             }
 
-            var dbVersionElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(59056), StringResolver.GetString(58975) });
+            var dbVersionElement = FindResultElement(doc, new string[] { StringResolver.GetString(59056), StringResolver.GetString(58975) });
             if (dbVersionElement != null)
             {
                 dbVersion = dbVersionElement.Value;
             }
 
-            var productVersionElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(58965), StringResolver.GetString(58948) });
+            var productVersionElement = FindResultElement(doc, new string[] { StringResolver.GetString(58965), StringResolver.GetString(58948) });
             if (productVersionElement != null)
             {
                 productVersion = productVersionElement.Value;
             }
 
-            var dateLastProductUpdateElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(58999), StringResolver.GetString(58892) });
+            var dateLastProductUpdateElement = FindResultElement(doc, new string[] { StringResolver.GetString(58999), StringResolver.GetString(58892) });
             if (dateLastProductUpdateElement != null)
             {
                 // Parsed with the current culture; an unparseable date leaves DateTime.MinValue
@@ -322,7 +322,7 @@ namespace DorveTo
                 }
             }
 
-            var dateLastAffiliatesUpdateElement = XmlElementFinder.FindElement(doc, new string[] { StringResolver.GetString(58833), StringResolver.GetString(55735) });
+            var dateLastAffiliatesUpdateElement = FindResultElement(doc, new string[] { StringResolver.GetString(58833), StringResolver.GetString(55735) });
             if (dateLastAffiliatesUpdateElement != null)
             {
                 if (DateTime.TryParse(dateLastAffiliatesUpdateElement.Value, out DateTime temp))

@@ -15,7 +15,7 @@ namespace DorveTo
         /// <returns>TRUE if the operation was successful</returns>
         public static bool ParseProductInfoResponse(string response, out int productID, out int majorVersion, out int minorVersion, out string result)
         {
-            XElement detailsNode = ResponseParser3.ExtractDetails(response);
+            XElement detailsNode = ExtractResultElement(response);
 
             // All out values are set to defaults before anything else, so a caller always gets 0
             // or an empty string on failure rather than unassigned data. This holds both when the
@@ -29,7 +29,7 @@ namespace DorveTo
                 // Each lookup passes a list of candidate element names and takes the first one
                 // found, so replies that spell a field differently still parse. Adding a new
                 // spelling means extending the array, not adding another lookup.
-                XElement productNode = XmlElementFinder.FindElement(detailsNode, new[] { StringTable.GetErrorMessage(55492), StringTable.GetErrorMessage(55465) });
+                XElement productNode = FindResultElement(detailsNode, new[] { StringTable.GetErrorMessage(55492), StringTable.GetErrorMessage(55465) });
                 // One scratch variable is reused for all three integer fields. Each assignment
                 // happens only inside its own successful TryParseInt branch, so a failed parse
                 // never leaks an earlier field's value.
@@ -37,29 +37,29 @@ namespace DorveTo
                 // A field that is present but not a valid integer is skipped, not treated as an
                 // error: productID stays 0 and the method still returns true. Callers cannot tell
                 // "missing" from "unparseable" by the return value.
-                if (productNode != null && SingletonHolder025.TryParseInt(SlotHolder245.GetValue(productNode), out value))
+                if (productNode != null && int.TryParse(productNode.Value, out value))
                 {
                     productID = value;
                 }
 
-                XElement majorVersionNode = XmlElementFinder.FindElement(detailsNode, new[] { StringTable.GetErrorMessage(55410), StringTable.GetErrorMessage(57220), StringTable.GetErrorMessage(56690) });
-                if (majorVersionNode != null && SingletonHolder025.TryParseInt(SlotHolder245.GetValue(majorVersionNode), out value))
+                XElement majorVersionNode = FindResultElement(detailsNode, new[] { StringTable.GetErrorMessage(55410), StringTable.GetErrorMessage(57220), StringTable.GetErrorMessage(56690) });
+                if (majorVersionNode != null && int.TryParse(majorVersionNode.Value, out value))
                 {
                     majorVersion = value;
                 }
 
-                XElement minorVersionNode = XmlElementFinder.FindElement(detailsNode, new[] { StringTable.GetErrorMessage(56633), StringTable.GetErrorMessage(56618), StringTable.GetErrorMessage(56543) });
-                if (minorVersionNode != null && SingletonHolder025.TryParseInt(SlotHolder245.GetValue(minorVersionNode), out value))
+                XElement minorVersionNode = FindResultElement(detailsNode, new[] { StringTable.GetErrorMessage(56633), StringTable.GetErrorMessage(56618), StringTable.GetErrorMessage(56543) });
+                if (minorVersionNode != null && int.TryParse(minorVersionNode.Value, out value))
                 {
                     minorVersion = value;
                 }
 
                 // The result text is copied as it stands without any parsing. An absent result
                 // element leaves it as the empty string set above.
-                XElement resultNode = XmlElementFinder.FindElement(detailsNode, new[] { StringTable.GetErrorMessage(56537), StringTable.GetErrorMessage(54174) });
+                XElement resultNode = FindResultElement(detailsNode, new[] { StringTable.GetErrorMessage(56537), StringTable.GetErrorMessage(54174) });
                 if (resultNode != null)
                 {
-                    result = SlotHolder245.GetValue(resultNode);
+                    result = resultNode.Value;
                 }
 
                 // True means only that a details element was found. Any or all fields may still
@@ -180,7 +180,7 @@ namespace DorveTo
         {
             // Parsing is handed to CompressedDataSetReader along with the name of the element that
             // holds the data. The out values are whatever that reader sets.
-            return CompressedDataSetReader.Parse(response, StringTable.GetErrorMessage(54069), out compressedDataSet, out result);
+            return ParseBytesResponse(response, StringTable.GetErrorMessage(54069), out compressedDataSet, out result);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace DorveTo
         {
             // Each parameter is sent as a name and value pair in the order listed. If the remote
             // method binds by position, reordering this array would change which value goes where.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(53941), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(53941), new (string, object)[] {
                 (StringTable.GetErrorMessage(53881), (object)eEmail),
                 (StringTable.GetErrorMessage(53872), (object)productId),
                 (StringTable.GetErrorMessage(53862), (object)majorVersion),
@@ -218,7 +218,7 @@ namespace DorveTo
             // The parameters match CreateActivationKey plus the expiry date and duration. Both
             // expiry values are always sent, so the caller decides which one matters by what it
             // passes.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(54631), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(54631), new (string, object)[] {
                 (StringTable.GetErrorMessage(54507), (object)eEmail),
                 (StringTable.GetErrorMessage(54365), (object)productId),
                 (StringTable.GetErrorMessage(54397), (object)majorVersion),
@@ -244,7 +244,7 @@ namespace DorveTo
         {
             // Unlike the earlier overloads, features is a string here and is passed as it stands.
             // Null is not replaced and goes out unchanged.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(49643), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(49643), new (string, object)[] {
                 (StringTable.GetErrorMessage(49540), (object)eEmail),
                 (StringTable.GetErrorMessage(49599), (object)productId),
                 (StringTable.GetErrorMessage(49589), (object)majorVersion),
@@ -271,7 +271,7 @@ namespace DorveTo
         {
             // This variant adds the number of keys to create, floating seats, maintenance and
             // generic flags. features is a string passed without any null substitution.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(49391), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(49391), new (string, object)[] {
                 (StringTable.GetErrorMessage(49338), (object)eEmail),
                 (StringTable.GetErrorMessage(49333), (object)productId),
                 (StringTable.GetErrorMessage(49323), (object)majorVersion),
@@ -301,7 +301,7 @@ namespace DorveTo
             int expiryDuration, bool maintenance, bool generic, int licenseModel)
         {
             // This is the same parameter set as Ex3 plus licenseModel, which is appended last.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(48064), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(48064), new (string, object)[] {
                 (StringTable.GetErrorMessage(47339), (object)eEmail),
                 (StringTable.GetErrorMessage(47330), (object)productId),
                 (StringTable.GetErrorMessage(47256), (object)majorVersion),
@@ -330,7 +330,7 @@ namespace DorveTo
         {
             // All key settings travel inside the single args object. Only the e-mail is sent next
             // to it as its own parameter.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(48939), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(48939), new (string, object)[] {
                 (StringTable.GetErrorMessage(48847), (object)eEmail),
                 (StringTable.GetErrorMessage(48838), (object)args) });
         }
@@ -347,7 +347,7 @@ namespace DorveTo
             // The issue methods take an order ID, order status and comment on top of the create
             // parameters. Their parameter order differs from the create methods, for example
             // features comes after qlmVersion.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(48891), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(48891), new (string, object)[] {
                 (StringTable.GetErrorMessage(48869), (object)eEmail),
                 (StringTable.GetErrorMessage(48796), (object)productId),
                 (StringTable.GetErrorMessage(48830), (object)majorVersion),
@@ -383,7 +383,7 @@ namespace DorveTo
             // This is the same parameter list as IssueActivationKeyEx4's Ex3 counterpart, plus
             // productProperties, which is appended last and passed as it stands, so null is sent
             // unchanged.
-            return WebServiceCaller.Call(instance, webServiceUrl, StringTable.GetErrorMessage(48526), new (string, object)[] {
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(48526), new (string, object)[] {
                 (StringTable.GetErrorMessage(48566), (object)eEmail),
                 (StringTable.GetErrorMessage(48561), (object)productId),
                 (StringTable.GetErrorMessage(48450), (object)majorVersion),

@@ -36,7 +36,7 @@ public static partial class QlmLicenseWebServiceExtensions
         // parameter here also renames the value on the wire, and the service would no longer match
         // it. A null features array is replaced with an empty int array, so the service always
         // receives an array and never a null for the feature list.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                         StringTable.GetErrorMessage(45668),
                         new (string, object)[] {
                         (nameof(eEmail), eEmail),
@@ -92,7 +92,7 @@ public static partial class QlmLicenseWebServiceExtensions
         // parameter. Renaming any parameter of CreateOrder changes what the service is asked for.
         // A null features array is sent as an empty array rather than as null. The values are
         // listed in the same order as the parameters.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                         StringTable.GetErrorMessage(45103),
                         new (string, object)[] {
                         (nameof(eEmail), eEmail),
@@ -125,7 +125,7 @@ public static partial class QlmLicenseWebServiceExtensions
         // The qlmArguments object is passed through as it is, with no conversion or null check
         // here. How it is encoded is left to WebServiceCaller.InvokeWebMethod, so the caller must
         // supply a shape that the service method "CreateActivationKeyFromArgsWS" accepts.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                 "CreateActivationKeyFromArgsWS",
                 new (string, object)[] {
                 ("eEmail", eEmail),
@@ -151,7 +151,7 @@ public static partial class QlmLicenseWebServiceExtensions
         // They must keep matching the service's parameter names even if the C# parameters are
         // renamed. The features value is a string, passed on as given, with no replacement when it
         // is null.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                 "CreateComputerBoundTrialKeyWS",
                 new (string, object)[] {
                 ("eComputerId", eComputerId),
@@ -185,7 +185,7 @@ public static partial class QlmLicenseWebServiceExtensions
         // Sends the same named values as CreateComputerBoundTrialKey, plus qlmVersion, but to a
         // different service method, "CreateComputerBoundTrialKeyExWS". The names are literals that
         // must match the service's own.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                 "CreateComputerBoundTrialKeyExWS",
                 new (string, object)[] {
                 ("eComputerId", eComputerId),
@@ -213,7 +213,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The name "eProductName" is sent as written. The product name is passed through as given,
         // with no change made here.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                 "GetProductFeaturesWS",
                 new (string, object)[] {
                 ("eProductName", eProductName),
@@ -245,7 +245,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The literal names, including "productID" with a capital D, must match the service's
         // parameter names exactly. The reply string is returned without being inspected.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                                             "ValidateLicenseWS",
                                             new (string, object)[] {
                                             ("activationKey", activationKey),
@@ -280,7 +280,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The names are literals and must match the service method "GetLicenseFileWS". The reply
         // is returned exactly as the caller gets it back from InvokeWebMethod.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                                             "GetLicenseFileWS",
                                             new (string, object)[] {
                                             ("activationKey", activationKey),
@@ -307,7 +307,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // Sends to "ReactivateLicenseWS". The names "eActivationKey" and "pcid" must match the
         // service's parameters as written.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                                             "ReactivateLicenseWS",
                                             new (string, object)[] {
                                             ("eActivationKey", eActivationKey),
@@ -332,7 +332,7 @@ public static partial class QlmLicenseWebServiceExtensions
                                             int minorVersion,
                                             string clientVersion)
     {
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                                             "ReactivateLicenseExWS",
                                             new (string, object)[] {
                                             ("eActivationKey", eActivationKey),
@@ -360,7 +360,7 @@ public static partial class QlmLicenseWebServiceExtensions
         // the service does with the extra named value decides the reply. The value names are
         // written as literals here, so renaming a parameter does not change the wire name.
         // Changing a literal does change it.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                                             "ReactivateLicenseExWS",
                                             new (string, object)[] {
                                             ("eActivationKey", eActivationKey),
@@ -395,7 +395,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The argument list matches ValidateLicenseHttp's, name for name. Only the service method
         // name differs, so a change to one list is likely needed in the other.
-        return WebServiceCaller.InvokeWebMethod(instance, webServiceUrl,
+        return InvokeWebService(instance, webServiceUrl,
                                             "ValidateLicenseKeyExWS",
                                             new (string, object)[] {
                                             ("activationKey", activationKey),

@@ -30,7 +30,7 @@ namespace DorveTo
             // are passed as objects, so their types are kept for the JSON body rather than turned
             // into text here. Changing the literal endpoint name or any key string changes the
             // request contract.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "validatelicensekeyex2",
@@ -84,7 +84,7 @@ namespace DorveTo
             // The C# parameter names are not the wire names. eActivationKey is sent as
             // "activationKey" and pcid as "computerID". Renaming a parameter is harmless, but
             // changing the string in a tuple changes what the server receives.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "activatekeyforuserex5",
@@ -133,7 +133,7 @@ namespace DorveTo
             // property except the field pair carries a "license-" prefix and is mostly lower case,
             // such as "license-pcid" and "license-majorversion". The server matches these names
             // exactly, so they must not be aligned with the camel-case names used elsewhere.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "activatekeyfield",
@@ -174,7 +174,7 @@ namespace DorveTo
             // as in the activation calls. Keep the spelling that matches this endpoint. The tuple
             // order (mobile last) only sets the order of the properties, not which value is bound
             // to which name.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "requestauthorizationcodeforactivation",
@@ -209,7 +209,7 @@ namespace DorveTo
         {
             // The mobile number is listed second here, but property order does not change which
             // value each key carries.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "requestauthorizationcodeforactivationex",
@@ -249,7 +249,7 @@ namespace DorveTo
                                                                bool incrementActivationCount)
 
         {
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "activatekeybyauthorizationcodeex2",
@@ -297,7 +297,7 @@ namespace DorveTo
         {
             // The key names match ActivateKeyByAuthorizationCodeEx2 except that credentials
             // replace the code and no email is sent.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "activatekeybybasicauthentication",
@@ -330,7 +330,7 @@ namespace DorveTo
                                                string username,
                                                string ePwd)
         {
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "authenticateuser",
@@ -361,7 +361,7 @@ namespace DorveTo
         {
             // The computerKey is sent alongside computerID, so both must match the activation
             // being released.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "releasekeyex4",
@@ -389,7 +389,7 @@ namespace DorveTo
                                            string eFieldValue,
                                            bool historyTable)
         {
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "deletelicense",
@@ -417,7 +417,7 @@ namespace DorveTo
         {
             // The parameter computerId is sent as "computerID". Only the key string matters to the
             // server.
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "deletemultipleactivationskeylicenseex",
@@ -442,7 +442,7 @@ namespace DorveTo
                                                            string eActivationKey,
                                                            string computerID)
         {
-            string jsonReply = WebServiceCaller.MakeJsonWebCallPOST(
+            string jsonReply = InvokeWebService(
                 instance,
                 webServiceUrl,
                 "deletelicensefromhistorytable",

@@ -8,7 +8,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The three names are the parameter names the service reads, so renaming a tuple key
         // breaks the call even though it compiles; the result string is passed back unparsed.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "DeleteLicenseFromHistoryTableEx", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "DeleteLicenseFromHistoryTableEx", new(string, object)[] {
                 ("eActivationKey", eActivationKey),
                 ("computerID", computerID),
                 ("licenseID", licenseID)
@@ -24,7 +24,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The computerKey argument is sent under the name "eComputerKey", so the C# parameter name
         // and the wire name differ on purpose; keep the wire name when renaming the parameter.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "GetLicenseFile", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "GetLicenseFile", new(string, object)[] {
                 ("activationKey", activationKey),
                 ("eComputerKey", computerKey),
                 ("computerID", computerID),
@@ -42,7 +42,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // One value covers every kind of identifier listed for eId, so the server decides how to
         // interpret it; the client sends it without checking which kind it is.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "DeleteIllegalComputer", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "DeleteIllegalComputer", new(string, object)[] {
                 ("eId", eId)
           });
         return result;
@@ -51,7 +51,7 @@ public static partial class QlmLicenseWebServiceExtensions
     public static string ResolveIllegalComputer(this QlmLicense instance, string webServiceUrl, string eActivationKey, string computerKey)
     {
         // As in GetLicenseFile, computerKey travels under the name "eComputerKey".
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "ResolveIllegalComputer", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "ResolveIllegalComputer", new(string, object)[] {
                 ("eActivationKey", eActivationKey),
                 ("eComputerKey", computerKey)
           });
@@ -81,7 +81,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // The tuple order follows the parameter list; names, not positions, identify each value,
         // so each key must stay matched to its value when fields are added.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "UpdateUserEx2", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "UpdateUserEx2", new(string, object)[] {
                 ("ePreviousEmail", ePreviousEmail),
                 ("customerName", customerName),
                 ("customerEmail", customerEmail),
@@ -109,7 +109,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // Same payload as UpdateUserEx2 plus organizationID; keep both lists in step when a
         // customer field changes.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "UpdateUserEx3", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "UpdateUserEx3", new(string, object)[] {
                 ("ePreviousEmail", ePreviousEmail),
                 ("customerName", customerName),
                 ("customerEmail", customerEmail),
@@ -150,7 +150,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
     public static string UpdatePrivacyConsent(this QlmLicense instance, string webServiceUrl, string eCustomerEmail, bool consent)
     {
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "UpdatePrivacyConsent", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "UpdatePrivacyConsent", new(string, object)[] {
                 ("eCustomerEmail", eCustomerEmail),
                 ("consent", consent)
           });
@@ -161,7 +161,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // deleteUserAccount is sent as a separate flag, so removing the customer and removing
         // their user account are independent choices made by the caller.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "DeleteUserEx", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "DeleteUserEx", new(string, object)[] {
                 ("eCustomerEmail", eCustomerEmail),
                 ("deleteUserAccount", deleteUserAccount)
           });
@@ -170,7 +170,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
     public static string IsLicenseKeyValid(this QlmLicense instance, string webServiceUrl, string eActivationKey)
     {
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "IsLicenseKeyValid", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "IsLicenseKeyValid", new(string, object)[] {
                 ("eActivationKey", eActivationKey)
           });
         return result;
@@ -179,7 +179,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // Both the key and the computer ID are sent, so the answer concerns that one computer
         // rather than the key in general.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "IsLicenseKeyActivated", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "IsLicenseKeyActivated", new(string, object)[] {
                 ("eActivationKey", eActivationKey),
                 ("computerID", computerID)
           });
@@ -189,7 +189,7 @@ public static partial class QlmLicenseWebServiceExtensions
     public static string GetRemainingActivations(this QlmLicense instance, string webServiceUrl, string eActivationKey)
     {
         // The count comes back as the raw result string; callers parse it themselves.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "GetRemainingActivations", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "GetRemainingActivations", new(string, object)[] {
                 ("eActivationKey", eActivationKey)
           });
         return result;
@@ -219,7 +219,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         // Both an ID and a name are always sent; which one the server uses when both are given is
         // decided on the server side.
-        var result = WebServiceCaller.PostRequestAndHandlePredefinedErrors(instance, webServiceUrl, "GetOrganization", new(string, object)[] {
+        var result = InvokeWebService(instance, webServiceUrl, "GetOrganization", new(string, object)[] {
                 ("organizationID", organizationID),
                 ("eOrganizationName", eOrganizationName),
           });

@@ -12,7 +12,7 @@ namespace DorveTo
     /// the raw response string from WebServiceCaller.rag, so callers must inspect it for errors
     /// themselves.
     /// </summary>
-    public static class QlmLicenseWebServiceExtensions
+    public static partial class QlmLicenseWebServiceExtensions
     {
         #region Web Service API
 
@@ -57,12 +57,12 @@ namespace DorveTo
 
         public static string Ping(this QlmLicense instance, string webServiceUrl)
         {
-            return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39881));
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39881));
         }
 
         public static string TestUrl(this QlmLicense instance, string webServiceUrl)
         {
-            return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39874));
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39874));
         }
 
 
@@ -70,12 +70,12 @@ namespace DorveTo
         {
             // Parameters are passed as (name, value) tuples after the operation name; the names
             // come from the string table, so they must match what the server expects.
-            return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39930), (StringTable.GetErrorMessage(39913), eFeature));
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39930), (StringTable.GetErrorMessage(39913), eFeature));
         }
 
         public static string DownloadProducts(this QlmLicense instance, string webServiceUrl, string eRequest, ref DateTime lastProductUpdate, ref string dataSet)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39820),
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39820),
                 (StringTable.GetErrorMessage(39869), eRequest),
                 (StringTable.GetErrorMessage(39858), lastProductUpdate)
             );
@@ -83,7 +83,7 @@ namespace DorveTo
             // The DateTime and dataset are passed by ref and may be updated from the response, so
             // a caller that keeps lastProductUpdate between calls sends it back on the next
             // download; response is passed by ref too and may be replaced before it is returned.
-            DataSetUpdater.rai(response, StringTable.GetErrorMessage(39838), ref lastProductUpdate, ref dataSet, ref response);
+            ParseDateTimeDataSetResponse(response, StringTable.GetErrorMessage(39838), ref lastProductUpdate, ref dataSet, out response);
             return response;
         }
 
@@ -92,7 +92,7 @@ namespace DorveTo
         {
            // updatedUtcDate is passed through unchanged; nothing here converts it to UTC, so
            // callers must supply a UTC value as the name implies.
-           return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39793),
+           return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39793),
                 (StringTable.GetErrorMessage(39711), eVersion),
                 (StringTable.GetErrorMessage(39700), productsXml),
                 (StringTable.GetErrorMessage(39688), updatedUtcDate),
@@ -103,7 +103,7 @@ namespace DorveTo
         public static string UpdateProductLatestVersionInformation(this QlmLicense instance, string webServiceUrl,
             string eXmlVersionInformation, int productID, int majorVersion, int minorVersion)
         {
-           return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39729),
+           return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39729),
                 (StringTable.GetErrorMessage(39627), eXmlVersionInformation),
                 (StringTable.GetErrorMessage(39666), productID),
                 (StringTable.GetErrorMessage(39607), majorVersion),
@@ -114,7 +114,7 @@ namespace DorveTo
         public static string DownloadAffiliates(this QlmLicense instance, string webServiceUrl, 
             string eRequest, ref DateTime lastAffiliateUpdate, ref string dataSet)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39517), 
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39517), 
                 (StringTable.GetErrorMessage(39496), eRequest), 
                 (StringTable.GetErrorMessage(39489), lastAffiliateUpdate)
              );
@@ -122,62 +122,62 @@ namespace DorveTo
             // Same pattern as product downloads: the affiliate timestamp and dataset may be
             // advanced from the response, and the returned string is whatever rag left after
             // processing.
-            DataSetUpdater.rai(response, StringTable.GetErrorMessage(39533), ref lastAffiliateUpdate, ref dataSet, ref response);
+            ParseDateTimeDataSetResponse(response, StringTable.GetErrorMessage(39533), ref lastAffiliateUpdate, ref dataSet, out response);
             return response;
         }
 
         public static string GetUserGroup(this QlmLicense instance, string webServiceUrl,
             string eUsername, ref string dataSet)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39460), 
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39460), 
                 (StringTable.GetErrorMessage(39385), eUsername)
             );
 
             // Unlike the download methods there is no timestamp here; only the dataset and
             // response are passed by ref for post-processing.
-            InstanceHolder117.mcm(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
             return response;
         }
 
         public static string DownloadComputerProperties(this QlmLicense instance, string webServiceUrl, 
             string eActivationKey, ref string dataSet)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39375),
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39375),
                 (StringTable.GetErrorMessage(39410), eActivationKey)
             );
-            InstanceHolder117.mcm(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
             return response;
         }
 
         public static string DownloadOrganizations(this QlmLicense instance, string webServiceUrl,
             string eRequest, ref DateTime lastUpdate, ref string dataSet)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39320),
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39320),
                 (StringTable.GetErrorMessage(39298), eRequest),
                 (StringTable.GetErrorMessage(39355), lastUpdate)
             );
 
             // The organization timestamp follows the same ref round-trip as the product and
             // affiliate downloads.
-            DataSetUpdater.rai(response, StringTable.GetErrorMessage(39397), ref lastUpdate, ref dataSet, ref response);
+            ParseDateTimeDataSetResponse(response, StringTable.GetErrorMessage(39397), ref lastUpdate, ref dataSet, out response);
             return response;
         }
 
         public static string GetOrganizations(this QlmLicense instance, string webServiceUrl,
             string eFilter, ref string dataSet)
         {
-            string response = WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39257),
+            string response = InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39257),
                 (StringTable.GetErrorMessage(39238), eFilter)
             );
 
-            InstanceHolder117.mcm(response, ref dataSet, ref response);
+            ParseDataSetResponse(response, ref dataSet, out response);
             return response;
         }
 
         public static string UpdateCustomersOrganizationByDomain(this QlmLicense instance, 
             string webServiceUrl, string eOrganization)
         {
-           return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39294), 
+           return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39294), 
                (StringTable.GetErrorMessage(39194), eOrganization)
            );
         }
@@ -185,7 +185,7 @@ namespace DorveTo
         public static string UpdateCustomerOrganization(this QlmLicense instance, string webServiceUrl, 
             string eOrganization, string customerEmail)
         {
-            return WebServiceCaller.rag(instance, webServiceUrl, StringTable.GetErrorMessage(39223), 
+            return InvokeWebService(instance, webServiceUrl, StringTable.GetErrorMessage(39223), 
                 (StringTable.GetErrorMessage(39130), eOrganization), 
                 (StringTable.GetErrorMessage(39116), customerEmail)
             );

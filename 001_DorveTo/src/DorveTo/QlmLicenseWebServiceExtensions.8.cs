@@ -12,7 +12,7 @@ public static partial class QlmLicenseWebServiceExtensions
     public static string UpdateOrganizationContacts(this QlmLicense instance, string webServiceUrl, string eOrganization,
         int primaryContactID, int secondaryContactID)
     {
-        return ExecuteWebsiteCommand(instance, webServiceUrl, "UpdateOrganizationContacts", ("eOrganization", eOrganization),
+        return InvokeWebService(instance, webServiceUrl, "UpdateOrganizationContacts", ("eOrganization", eOrganization),
             ("primaryContactID", primaryContactID), ("secondaryContactID", secondaryContactID));
     }
 
@@ -21,7 +21,7 @@ public static partial class QlmLicenseWebServiceExtensions
     /// <returns>An upload query result in XML format.</returns>
     public static string UploadQueries(this QlmLicense instance, string webServiceUrl, string eQueriesXml)
     {
-        return ExecuteWebsiteCommand(instance, webServiceUrl, "UploadQueries", ("eQueries", eQueriesXml));
+        return InvokeWebService(instance, webServiceUrl, "UploadQueries", ("eQueries", eQueriesXml));
     }
 
     // DownloadQueries
@@ -36,12 +36,12 @@ public static partial class QlmLicenseWebServiceExtensions
     /// <returns>An XML string with the query file.</returns>
     public static string DownloadQueries(this QlmLicense instance, string webServiceUrl, string eRequest, ref DateTime lastQueriesUpdate, ref string dataSet)
     {
-        string result = ExecuteWebsiteCommand(instance, webServiceUrl, "DownloadQueries", ("eRequest", eRequest),
+        string result = InvokeWebService(instance, webServiceUrl, "DownloadQueries", ("eRequest", eRequest),
             ("lastQueriesUpdate", lastQueriesUpdate));
         // The reply is passed both as the source and by ref as the result, so after this call the
         // returned string may not be the raw reply. The update timestamp and the data set are also
         // updated in place for the next call.
-        UpdateDataSet(result, "Queries", ref lastQueriesUpdate, ref dataSet, ref result);
+        ParseDateTimeDataSetResponse(result, "Queries", ref lastQueriesUpdate, ref dataSet, out result);
         return result;
     }
 
@@ -49,9 +49,9 @@ public static partial class QlmLicenseWebServiceExtensions
 
     public static string DownloadVendors(this QlmLicense instance, string webServiceUrl, string eRequest, ref DateTime lastVendorUpdate, ref string dataSet)
     {
-        string result = ExecuteWebsiteCommand(instance, webServiceUrl, "DownloadVendors", ("eRequest", eRequest),
+        string result = InvokeWebService(instance, webServiceUrl, "DownloadVendors", ("eRequest", eRequest),
             ("lastVendorUpdate", lastVendorUpdate));
-        UpdateDataSet(result, "Vendors", ref lastVendorUpdate, ref dataSet, ref result);
+        ParseDateTimeDataSetResponse(result, "Vendors", ref lastVendorUpdate, ref dataSet, out result);
         return result;
     }
 
@@ -60,7 +60,7 @@ public static partial class QlmLicenseWebServiceExtensions
     /// <returns>The XML for this product, with the attributes productID, major, minor, and result.</returns>
     public static string GetProductByVendorProductID(this QlmLicense instance, string webServiceUrl, string vendorProductID)
     {
-        return ExecuteWebsiteCommand(instance, webServiceUrl, "GetProductByVendorProductID", ("vendorProductID", vendorProductID));
+        return InvokeWebService(instance, webServiceUrl, "GetProductByVendorProductID", ("vendorProductID", vendorProductID));
     }
 
     public static bool ParseGetProductByVendorProductIDResponse(string response, out int productID, out int major,
@@ -75,23 +75,23 @@ public static partial class QlmLicenseWebServiceExtensions
         {
             // The product node is looked up straight from the response string here, while
             // ParseGetProductInfoResponse first parses it with XElement.Parse.
-            var product = response.GetXmlNode("product");
+            var product = FindResultElement(ExtractResultElement(response), "product");
             if (product == null)
                 return false;
 
-            string? productIDStr = product.GetXmlAttributeValue("productID");
+            string? productIDStr = (string?)product.Attribute("productID");
             if (productIDStr is not null && int.TryParse(productIDStr, out int productIDVal))
                 productID = productIDVal;
 
-            string? majorStr = product.GetXmlAttributeValue("major");
+            string? majorStr = (string?)product.Attribute("major");
             if (majorStr is not null && int.TryParse(majorStr, out int majorVal))
                 major = majorVal;
 
-            string? minorStr = product.GetXmlAttributeValue("minor");
+            string? minorStr = (string?)product.Attribute("minor");
             if (minorStr is not null && int.TryParse(minorStr, out int minorVal))
                 minor = minorVal;
 
-            string? resultStr = product.GetXmlAttributeValue("result");
+            string? resultStr = (string?)product.Attribute("result");
             if (resultStr is not null)
                 result = resultStr;
         }
@@ -103,7 +103,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
     public static string GetProductInfo(this QlmLicense instance, string webServiceUrl, string eProductName, int productID, int major, int minor)
     {
-        return ExecuteWebsiteCommand(instance, webServiceUrl, "GetProductInfo", ("eProductName", eProductName),
+        return InvokeWebService(instance, webServiceUrl, "GetProductInfo", ("eProductName", eProductName),
             ("productID", productID), ("major", major), ("minor", minor));
     }
 
@@ -120,51 +120,51 @@ public static partial class QlmLicenseWebServiceExtensions
             var responseNode = XElement.Parse(response);
             // The ProductInfo element is reached through the product element. If either is
             // missing, the result is null and no partial object is built.
-            var productInfoNode = responseNode.GetXmlNode("product", "ProductInfo");
+            var productInfoNode = FindResultElement(responseNode, "product", "ProductInfo");
             if (productInfoNode == null)
                 return null;
             var productInfo = new QlmProductInfo();
-            string? productID = productInfoNode.GetXmlNode("ProductID")?.GetXmlNodeValue();
+            string? productID = FindResultElement(productInfoNode, "ProductID")?.Value;
             // int.TryParse accepts null and returns false, so a missing ProductID leaves the
             // property at its default.
             if (int.TryParse(productID, out int productIDVal))
                 productInfo.ProductID = productIDVal;
 
-            string? productName = productInfoNode.GetXmlNode("Name")?.GetXmlNodeValue();
+            string? productName = FindResultElement(productInfoNode, "Name")?.Value;
             // Missing text elements become an empty string, never null, so callers can use these
             // properties without a null check.
             productInfo.ProductName = productName != null ? productName : string.Empty;
 
-            string? major = productInfoNode.GetXmlNode("Major")?.GetXmlNodeValue();
+            string? major = FindResultElement(productInfoNode, "Major")?.Value;
             if (int.TryParse(major, out int majorVal))
-                productInfo.Major = majorVal;
+                productInfo.MajorVersion = majorVal;
 
-            string? minor = productInfoNode.GetXmlNode("Minor")?.GetXmlNodeValue();
+            string? minor = FindResultElement(productInfoNode, "Minor")?.Value;
             if (int.TryParse(minor, out int minorVal))
-                productInfo.Minor = minorVal;
+                productInfo.MinorVersion = minorVal;
 
-            string? version = productInfoNode.GetXmlNode("Version")?.GetXmlNodeValue();
-            productInfo.Version = version != null ? version : string.Empty;
+            string? version = FindResultElement(productInfoNode, "Version")?.Value;
+            ((IQlmProductInfo)productInfo).Version = version != null ? version : string.Empty;
 
-            string? type = productInfoNode.GetXmlNode("Type")?.GetXmlNodeValue();
+            string? type = FindResultElement(productInfoNode, "Type")?.Value;
             productInfo.Type = type != null ? type : string.Empty;
 
-            string? publishingVendorID = productInfoNode.GetXmlNode("PublishingVendorID")?.GetXmlNodeValue();
+            string? publishingVendorID = FindResultElement(productInfoNode, "PublishingVendorID")?.Value;
             // The reply's PublishingVendorID element is stored in ManufacturerVendorID, not in a
             // property of the same name.
             productInfo.ManufacturerVendorID = publishingVendorID != null ? publishingVendorID : string.Empty;
 
-            string? publisherVendorID = productInfoNode.GetXmlNode("PublisherVendorID")?.GetXmlNodeValue();
+            string? publisherVendorID = FindResultElement(productInfoNode, "PublisherVendorID")?.Value;
             productInfo.PublisherVendorID = publisherVendorID != null ? publisherVendorID : string.Empty;
 
-            string? vendorProductID = productInfoNode.GetXmlNode("VendorProductID")?.GetXmlNodeValue();
+            string? vendorProductID = FindResultElement(productInfoNode, "VendorProductID")?.Value;
             productInfo.VendorProductID = vendorProductID != null ? vendorProductID : string.Empty;
 
-            var extendedPropertyNode = productInfoNode.GetXmlNode("ExtendedProperties", "ExtendedProperty");
+            var extendedPropertyNode = FindResultElement(productInfoNode, "ExtendedProperties", "ExtendedProperty");
             // Only the first ExtendedProperty node found is read, and its value is taken as the
             // demo expiration date. If that text does not parse as a date, DemoExpirationDate
             // keeps its default.
-            if (extendedPropertyNode != null && DateTime.TryParse(extendedPropertyNode.GetXmlNodeValue(), out DateTime expiration))
+            if (extendedPropertyNode != null && DateTime.TryParse(extendedPropertyNode.Value, out DateTime expiration))
                 productInfo.DemoExpirationDate = expiration;
 
             return productInfo;
@@ -178,10 +178,10 @@ public static partial class QlmLicenseWebServiceExtensions
 
     public static string DownloadUserAccounts(this QlmLicense instance, string webServiceUrl, string eRequestData, ref string dataSet)
     {
-        string result = ExecuteWebsiteCommand(instance, webServiceUrl, "DownloadUserAccounts", ("request", eRequestData));
+        string result = InvokeWebService(instance, webServiceUrl, "DownloadUserAccounts", ("request", eRequestData));
         // Unlike the query and vendor downloads, this takes no timestamp and sends none to the
         // service, so each call asks for the whole user account list.
-        WriteDataSet(result, ref dataSet, ref result);
+        ParseDataSetResponse(result, ref dataSet, out result);
         return result;
     }
 
@@ -189,7 +189,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
     public static string GetVendorID(this QlmLicense instance, string webServiceUrl, string user)
     {
-        return ExecuteWebsiteCommand(instance, webServiceUrl, "GetVendorID", ("user", user));
+        return InvokeWebService(instance, webServiceUrl, "GetVendorID", ("user", user));
     }
 
     public static bool ParseGetVendorIDResponse(string response, out string vendorID, out string result)
@@ -199,7 +199,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // The empty defaults above are overwritten by ParseResponse, which must assign both out
         // values.
-        return response.ParseResponse("vendorID", out vendorID, out result);
+        return ParseStringResponse(response, "vendorID", out vendorID, out result);
     }
 
     // GetActivationKeyFromOrder
@@ -207,7 +207,7 @@ public static partial class QlmLicenseWebServiceExtensions
     /// <returns>An encrypted activation key.</returns>
     public static string GetActivationKeyFromOrder(this QlmLicense instance, string webServiceUrl, string eOrder)
     {
-        return ExecuteWebsiteCommand(instance, webServiceUrl, "GetActivationKeyFromOrder", ("eOrder", eOrder));
+        return InvokeWebService(instance, webServiceUrl, "GetActivationKeyFromOrder", ("eOrder", eOrder));
     }
 
     public static bool ParseGetActivationKeyResponse(string response, out string activationKey, out string result)
@@ -217,6 +217,6 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // Same pattern as ParseGetVendorIDResponse, reading the activationKey value instead of
         // vendorID.
-        return response.ParseResponse("activationKey", out activationKey, out result);
+        return ParseStringResponse(response, "activationKey", out activationKey, out result);
     }
 }

@@ -12,7 +12,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // The first resolved string names the operation. Each pair couples a resolved parameter
         // name with its argument.
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37847),
@@ -26,7 +26,7 @@ public static partial class QlmLicenseWebServiceExtensions
         string retstr;
 
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37870),
@@ -43,7 +43,7 @@ public static partial class QlmLicenseWebServiceExtensions
         string retstr;
 
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37767),
@@ -56,7 +56,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37745),
@@ -65,7 +65,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // retstr is passed both as the input and as a ref output, so this method returns whatever
         // ReadDataSet leaves in it, which may differ from the raw service response.
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
         return retstr;
     }
     /// <summary>
@@ -76,7 +76,7 @@ public static partial class QlmLicenseWebServiceExtensions
         string retstr;
 
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37676),
@@ -89,7 +89,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37575),
@@ -103,7 +103,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // Same post-processing as the other data set calls: dataSet and the returned string both
         // come from ReadDataSet.
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
 
         return retstr;
     }
@@ -112,7 +112,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37511),
@@ -123,7 +123,7 @@ public static partial class QlmLicenseWebServiceExtensions
             }
         );
 
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
 
         return retstr;
     }
@@ -133,7 +133,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // maxRecords is boxed into the object slot of its pair, so the service receives it as an
         // int, not as text.
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37467),
@@ -145,7 +145,7 @@ public static partial class QlmLicenseWebServiceExtensions
             }
         );
 
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
 
         return retstr;
     }
@@ -154,7 +154,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37484),
@@ -168,7 +168,7 @@ public static partial class QlmLicenseWebServiceExtensions
             }
         );
 
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
 
         return retstr;
     }
@@ -177,7 +177,7 @@ public static partial class QlmLicenseWebServiceExtensions
         string retstr;
         byte[]? bytes = null;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37412),
@@ -192,11 +192,11 @@ public static partial class QlmLicenseWebServiceExtensions
         // The bytes are taken only when the reader succeeds and yields a non-null array. Otherwise
         // dataSet keeps whatever value the caller passed in, and the reader may still rewrite
         // retstr.
-        if (CompressedDataSetReader.TryReadBytes(retstr, StringResolver.GetString(37360), ref bytes, ref retstr) && bytes is not null)
+        if (ParseBytesResponse(retstr, StringResolver.GetString(37360), out bytes, out retstr) && bytes is not null)
         {
             // This overload hands back the decompressed result. GetCompressedDataSetEx returns the
             // compressed bytes instead.
-            dataSet = SelfHolder309.Decompress(bytes);
+            dataSet = instance.DecompressBytesToString(bytes);
         }
 
         return retstr;
@@ -205,7 +205,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37278),
@@ -219,7 +219,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // The bytes are passed back still compressed, so callers must decompress them. As an out
         // argument, compressedDataSet is assigned whenever ReadBytes returns normally.
-        DataCompressor.ReadBytes(retstr, out compressedDataSet, ref retstr);
+        ParseCompressedDataSetResponse(retstr, out compressedDataSet, out retstr);
 
         return retstr;
     }
@@ -227,7 +227,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37210),
@@ -241,7 +241,7 @@ public static partial class QlmLicenseWebServiceExtensions
 
         // This is handled the same way as GetCompressedDataSetEx; only the resolved web method
         // name differs.
-        DataCompressor.ReadBytes(retstr, out compressedDataSet, ref retstr);
+        ParseCompressedDataSetResponse(retstr, out compressedDataSet, out retstr);
 
         return retstr;
     }
@@ -249,7 +249,7 @@ public static partial class QlmLicenseWebServiceExtensions
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37162),
@@ -257,14 +257,14 @@ public static partial class QlmLicenseWebServiceExtensions
         );
 
         // retstr may be replaced by ReadDataSet, so the caller sees the post-processed value.
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
         return retstr;
     }
     public static string GetActivatedSystems(this QlmLicense instance, string webServiceUrl, string eActivationKey, ref string dataSet)
     {
         string retstr;
 
-        retstr = WebServiceCaller.CallWebService(
+        retstr = InvokeWebService(
             instance,
             webServiceUrl,
             StringResolver.GetString(37066),
@@ -272,7 +272,7 @@ public static partial class QlmLicenseWebServiceExtensions
         );
 
         // Same handling as GetActivationLog, against a different web method.
-        InstanceHolder117.ReadDataSet(retstr, ref dataSet, ref retstr);
+        ParseDataSetResponse(retstr, ref dataSet, out retstr);
         return retstr;
     }
 }

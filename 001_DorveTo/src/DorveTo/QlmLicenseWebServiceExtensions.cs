@@ -2,23 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 
 namespace DorveTo;
 
 public static partial class QlmLicenseWebServiceExtensions
 {
-	private static string InvokeWebService(this QlmLicense license, string webServiceUrl, string methodName, params (string, object)[] parameters)
+	internal static string InvokeWebService(this QlmLicense license, string webServiceUrl, string methodName, params (string, object)[] parameters)
 	{
-		Dictionary<string, object> arguments = InstanceHolder118.CreateParameters(SingletonHolder165.kmw());
-		// Parameters are added in the order given, after the base set from CreateParameters.
+		Dictionary<string, object> arguments = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		// Parameters are added in the order given; a repeated name keeps the later value.
 		foreach ((string name, object value) in parameters)
 		{
-			InstanceHolder119.mcq(arguments, name, value);
+			arguments[name] = value;
 		}
 		// Blocks the calling thread until the asynchronous call completes and returns its text;
 		// exceptions from that call surface here.
-		return InstanceHolder121.mcu(license, webServiceUrl, methodName, arguments, InstanceHolder120.mcs()).GetAwaiter().GetResult();
+		return JsonFormatting.InvokeServiceMethodAsync(license, webServiceUrl, methodName, arguments, CancellationToken.None).GetAwaiter().GetResult();
 	}
 
 	private static XElement? ExtractResultElement(string response)
@@ -67,7 +68,7 @@ public static partial class QlmLicenseWebServiceExtensions
 			// A third lookup per name: the same name with its first character passed through
 			// CharReader.qza, direct child first, then any descendant. Throws if a name is empty,
 			// since name[0] is read.
-			string alternateName = CharReader.qza(name[0]) + name.Substring(1);
+			string alternateName = char.ToLower(name[0]) + name.Substring(1);
 			XElement? alternateElement = root.Element(alternateName);
 			if (alternateElement == null)
 			{
@@ -98,29 +99,29 @@ public static partial class QlmLicenseWebServiceExtensions
 		XElement? dataSetElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(11410));
 		if (dataSetElement != null)
 		{
-			dataSet = SlotHolder245.pys(dataSetElement);
+			dataSet = dataSetElement.Value;
 		}
 		else
 		{
 			dataSetElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(11429), StringTable.GetErrorMessage(11323), StringTable.GetErrorMessage(9180));
 			if (dataSetElement != null)
 			{
-				dataSet = CommandTextBuilder.icm(dataSetElement);
+				dataSet = dataSetElement.ToString();
 			}
 			else
 			{
 				// Last resort: the first descendant anywhere that the primary field filter
 				// accepts.
-				XElement? match = resultRoot.Descendants().FirstOrDefault(ElementFilters.Instance.MatchesPrimaryFields);
+				XElement? match = resultRoot.Descendants().FirstOrDefault(e => e.HasElements);
 				if (match != null)
 				{
-					if (ElementEmptyChecker.qzm(match) || SlotHolder245.pys(match).Contains(StringTable.GetErrorMessage(9206)))
+					if (match.HasElements || match.Value.Contains(StringTable.GetErrorMessage(9206)))
 					{
-						dataSet = CommandTextBuilder.icm(match);
+						dataSet = match.ToString();
 					}
 					else
 					{
-						dataSet = SlotHolder245.pys(match);
+						dataSet = match.Value;
 					}
 				}
 			}
@@ -130,19 +131,19 @@ public static partial class QlmLicenseWebServiceExtensions
 		XElement? encodedElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(7131));
 		if (encodedElement != null)
 		{
-			dataSet = CommandTextBuilder.icm(SlotHolder245.pys(encodedElement));
+			dataSet = encodedElement.Value.ToString();
 		}
 		// Once this result element is found, the alternate names are never consulted.
 		XElement? resultElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(7124));
 		if (resultElement != null)
 		{
-			result = CommandTextBuilder.icm(resultElement);
+			result = resultElement.ToString();
 			return true;
 		}
 		XElement? alternateResult = FindResultElement(resultRoot, StringTable.GetErrorMessage(7104), StringTable.GetErrorMessage(7163));
 		if (alternateResult != null)
 		{
-			result = CommandTextBuilder.icm(alternateResult);
+			result = alternateResult.ToString();
 		}
 		// A missing result still counts as success; result then stays empty.
 		return true;
@@ -161,34 +162,34 @@ public static partial class QlmLicenseWebServiceExtensions
 		{
 			// Read through ElementValueReader, then decoded by ValueDecoder; the order of these
 			// two calls is kept as written.
-			dataSet = CommandTextBuilder.icm(ElementValueReader.qzo(dataSetElement));
-			dataSet = ValueDecoder.qzq(dataSet);
+			dataSet = dataSetElement.Value.ToString();
+			dataSet = System.Net.WebUtility.HtmlDecode(dataSet);
 		}
 		else
 		{
-			XElement? match = resultRoot.Descendants().FirstOrDefault(ElementFilters.Instance.MatchesSecondaryFields);
+			XElement? match = resultRoot.Descendants().FirstOrDefault(e => e.HasElements);
 			if (match != null)
 			{
-				if (ElementEmptyChecker.qzm(match) || SlotHolder245.pys(match).Contains(StringTable.GetErrorMessage(6263)))
+				if (match.HasElements || match.Value.Contains(StringTable.GetErrorMessage(6263)))
 				{
-					dataSet = CommandTextBuilder.icm(match);
+					dataSet = match.ToString();
 				}
 				else
 				{
-					dataSet = SlotHolder245.pys(match);
+					dataSet = match.Value;
 				}
 			}
 		}
 		XElement? resultElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(4523));
 		if (resultElement != null)
 		{
-			result = CommandTextBuilder.icm(resultElement);
+			result = resultElement.ToString();
 			return true;
 		}
 		XElement? alternateResult = FindResultElement(resultRoot, StringTable.GetErrorMessage(4416), StringTable.GetErrorMessage(4475));
 		if (alternateResult != null)
 		{
-			result = CommandTextBuilder.icm(alternateResult);
+			result = alternateResult.ToString();
 		}
 		return true;
 	}
@@ -206,27 +207,27 @@ public static partial class QlmLicenseWebServiceExtensions
 		{
 			return false;
 		}
-		XElement? dateElement = FindResultElement(resultRoot, dateElementName, CharReader.qza(dateElementName[0]) + dateElementName.Substring(1));
+		XElement? dateElement = FindResultElement(resultRoot, dateElementName, char.ToLower(dateElementName[0]) + dateElementName.Substring(1));
 		// RoundtripKind keeps the Kind implied by the text, e.g. a trailing Z gives a UTC value.
-		if (dateElement != null && DateTime.TryParse(SlotHolder245.pys(dateElement), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime parsedDate))
+		if (dateElement != null && DateTime.TryParse(dateElement.Value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime parsedDate))
 		{
 			dateValue = parsedDate;
 		}
 		XElement? dataSetElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(4159), StringTable.GetErrorMessage(4130), StringTable.GetErrorMessage(2157));
 		if (dataSetElement != null)
 		{
-			dataSet = SlotHolder245.pys(dataSetElement);
+			dataSet = dataSetElement.Value;
 		}
 		XElement? resultElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(513));
 		if (resultElement != null)
 		{
-			result = CommandTextBuilder.icm(resultElement);
+			result = resultElement.ToString();
 			return true;
 		}
 		XElement? alternateResult = FindResultElement(resultRoot, StringTable.GetErrorMessage(1948), StringTable.GetErrorMessage(1935));
 		if (alternateResult != null)
 		{
-			result = CommandTextBuilder.icm(alternateResult);
+			result = alternateResult.ToString();
 		}
 		return true;
 	}
@@ -239,22 +240,22 @@ public static partial class QlmLicenseWebServiceExtensions
 		{
 			return false;
 		}
-		XElement? dateElement = FindResultElement(resultRoot, dateElementName, CharReader.qza(dateElementName[0]) + dateElementName.Substring(1));
-		if (dateElement != null && DateTime.TryParse(SlotHolder245.pys(dateElement), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime parsedDate))
+		XElement? dateElement = FindResultElement(resultRoot, dateElementName, char.ToLower(dateElementName[0]) + dateElementName.Substring(1));
+		if (dateElement != null && DateTime.TryParse(dateElement.Value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime parsedDate))
 		{
 			dateValue = parsedDate;
 		}
 		XElement? dataSetElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(1728), StringTable.GetErrorMessage(1778), StringTable.GetErrorMessage(1770));
 		if (dataSetElement != null)
 		{
-			dataSet = SlotHolder245.pys(dataSetElement);
+			dataSet = dataSetElement.Value;
 		}
 		// Unlike the newer overload, the result here is read with SlotHolder245.pys rather than
 		// CommandTextBuilder.icm, and both names share one lookup.
 		XElement? resultElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(1762), StringTable.GetErrorMessage(1442));
 		if (resultElement != null)
 		{
-			result = SlotHolder245.pys(resultElement);
+			result = resultElement.Value;
 		}
 		return true;
 	}
@@ -269,15 +270,15 @@ public static partial class QlmLicenseWebServiceExtensions
 		}
 		// The caller's name and its qza-altered form are tried before the two fixed fallback
 		// names.
-		XElement? dateElement = FindResultElement(resultRoot, elementName, CharReader.qza(elementName[0]) + elementName.Substring(1), StringTable.GetErrorMessage(1160), StringTable.GetErrorMessage(1108));
-		if (dateElement != null && DateTime.TryParse(SlotHolder245.pys(dateElement), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime parsedDate))
+		XElement? dateElement = FindResultElement(resultRoot, elementName, char.ToLower(elementName[0]) + elementName.Substring(1), StringTable.GetErrorMessage(1160), StringTable.GetErrorMessage(1108));
+		if (dateElement != null && DateTime.TryParse(dateElement.Value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime parsedDate))
 		{
 			dateValue = parsedDate;
 		}
 		XElement? resultElement = FindResultElement(resultRoot, StringTable.GetErrorMessage(1051), StringTable.GetErrorMessage(1075));
 		if (resultElement != null)
 		{
-			result = SlotHolder245.pys(resultElement);
+			result = resultElement.Value;
 		}
 		return true;
 	}

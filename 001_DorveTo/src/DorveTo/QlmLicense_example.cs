@@ -64,7 +64,7 @@ namespace DorveTo
 					{
 						// The prefix goes only on message and LicenseKey text; the product fields
 						// below read the raw node value.
-						value = nd.GetNodeValue();
+						value = nd.InnerText;
 						if ( !string.IsNullOrEmpty( prefix ) )
 						{
 							value = prefix + value;
@@ -86,19 +86,19 @@ namespace DorveTo
 						}
 						if ( nd.Name == "ProdName" )
 						{
-							productName = nd.GetNodeValue();
+							productName = nd.InnerText;
 						}
 						if ( nd.Name == "ProdVer" )
 						{
-							productVersion = nd.GetNodeValue();
+							productVersion = nd.InnerText;
 						}
 						if ( nd.Name == "RegKey" )
 						{
-							value_key = nd.GetNodeValue();
+							value_key = nd.InnerText;
 						}
 						if ( nd.Name == "RegVer" )
 						{
-							registeredVersion = nd.GetNodeValue();
+							registeredVersion = nd.InnerText;
 						}
 						if ( nd.Name == "LicenseKey" )
 						{
@@ -115,19 +115,19 @@ namespace DorveTo
 							bool hasKeyInfo = ndKeyInfo != null;
 							if ( hasKeyInfo )
 							{
-								keyInfo = ndKeyInfo.GetNodeValue();
+								keyInfo = ndKeyInfo.InnerText;
 							}
 							ndKeyInfo = ( node.SelectSingleNode( "WSClientMessage" ) );
 							hasKeyInfo = ndKeyInfo != null;
 							if ( hasKeyInfo )
 							{
-								clientMessage = ndKeyInfo.GetNodeValue();
+								clientMessage = ndKeyInfo.InnerText;
 							}
 							ndKeyInfo = ( node.SelectSingleNode( "WSRejectionReportMessage" ) );
 							hasKeyInfo = ndKeyInfo != null;
 							if ( hasKeyInfo )
 							{
-								rejectionReportMessage = ndKeyInfo.GetNodeValue();
+								rejectionReportMessage = ndKeyInfo.InnerText;
 							}
 							// Overwrites any key set by an earlier LicenseKey node. The prefix is
 							// already applied, so keys then hold the prefixed product version.
@@ -178,7 +178,7 @@ namespace DorveTo
 			catch ( Exception eX )
 			{
 				// The whole raw reply is appended so the failing input can be seen in the message.
-				retval.AddMessage( "The following unhandled exception occured... " + eX.ConvertToString() + results, ResultData.EItemType.Error );
+				retval.AddMessage( "The following unhandled exception occured... " + eX.ToString() + results, ResultData.EItemType.Error );
 				hasErrors = true;
 			}
 			finally
@@ -200,7 +200,11 @@ namespace DorveTo
 			DataSet dataSetDevice;
 			// Returns null on a failed deserialization, just as for a data set with no table or
 			// with an empty first table, so callers cannot tell these cases apart.
-			if ( DeSerializer.TryDeserializeFromString( dataSet, out dataSetDevice ) == false )
+			try
+			{
+				dataSetDevice = ParseXmlToDataSet( dataSet );
+			}
+			catch
 			{
 				return retval;
 			}
@@ -247,7 +251,7 @@ namespace DorveTo
 					{
 						try
 						{
-							pi.EncryptionKey = nd.GetNodeValue();
+							pi.EncryptionKey = nd.InnerText;
 						}
 						catch
 						{
@@ -257,19 +261,19 @@ namespace DorveTo
 					bool hasVersion = nd != null;
 					if ( hasVersion == true )
 					{
-						pi.Version = nd.GetNodeValue();
+						pi.Version = nd.InnerText;
 					}
 					nd = node.SelectSingleNode( "ProductName" );
 					bool hasName = nd != null;
 					if ( hasName == true )
 					{
-						pi.Name = nd.GetNodeValue();
+						pi.Name = nd.InnerText;
 					}
 					nd = node.SelectSingleNode( "ProductGuid" );
 					bool hasGuid = nd != null;
 					if ( hasGuid == true )
 					{
-						pi.Guid = nd.GetNodeValue();
+						pi.Guid = nd.InnerText;
 					}
 					nd = node.SelectSingleNode( "ReleaseDate" );
 					bool hasDate = nd != null;
@@ -277,7 +281,7 @@ namespace DorveTo
 					{
 						try
 						{
-							string val = nd.GetNodeValue();
+							string val = nd.InnerText;
 							// Only an exact yyyy-MM-dd date is accepted; any other format leaves
 							// ReleaseDate unchanged.
 							pi.ReleaseDate = DateTime.ParseExact( val, "yyyy-MM-dd", CultureInfo.InvariantCulture );
@@ -290,13 +294,13 @@ namespace DorveTo
 					bool hasFilename = nd != null;
 					if ( hasFilename == true )
 					{
-						pi.Filename = nd.GetNodeValue();
+						pi.Filename = nd.InnerText;
 					}
 				}
 			}
 			catch ( Exception eX )
 			{
-				message = message + "The following unhandled exception occured... " + eX.ConvertToString() + results;
+				message = message + "The following unhandled exception occured... " + eX.ToString() + results;
 				retval = false;
 			}
 			return retval;
@@ -313,11 +317,11 @@ namespace DorveTo
 			string computerKey = string.Empty;
 			//----------------------------------
 			bool retval = false;
-			// Validation runs only when GetKeys succeeds; otherwise the result is false and
+			// Validation runs only when ReadKeys succeeds; otherwise the result is false and
 			// errorMsg is left as it was.
-			if ( ( retval = GetKeys( ref key, ref computerKey ) ) == true )
+			if ( ( retval = ReadKeys( ref key, ref computerKey ) ) == true )
 			{
-				retval = ValidateMachineLicense( key, computerKey, machineID, ref errorMsg );
+				retval = ValidateMachineLicenseEx( key, computerKey, machineID, ref errorMsg );
 			}
 			return retval;
 		}
@@ -347,7 +351,7 @@ namespace DorveTo
 			bool retval = false;
 			//------------------------------
 			//read all the license properties
-			int licenseproperties = ( int ) QlmLicenseProperties;
+			int licenseproperties = ( int ) GetStatus();
 			// Any one of floating, named-user, feature, sub-license/update or unsupported bits
 			// makes the machine license invalid, whatever the time-limited or activation bits say.
 			// Example: properties 4|8 = 12 gives false.
@@ -394,7 +398,7 @@ namespace DorveTo
 			// nothing to the caller.
 			bool userLevelResult = true;
 			bool machineLevelResult = true;
-			StoreKeys( activationKey, computerKey, ref userLevelResult, ref machineLevelResult, ref tempKeys );
+			StoreKeysEx( activationKey, computerKey, out userLevelResult, out machineLevelResult, out tempKeys );
 		}
 
 		/// <summary>
@@ -402,11 +406,11 @@ namespace DorveTo
 		/// </summary>
 		public virtual bool StoreKeysEx( string activationKey, string computerKey, out bool userLevelResult, out bool machineLevelResult, out string errorMessage )
 		{
-			// Both flags start false before the write, so they stay false unless WriteRegistryKeys
+			// Both flags start false before the write, so they stay false unless StoreKeysEx2
 			// sets them.
 			userLevelResult = machineLevelResult = false;
 			errorMessage = string.Empty;
-			return WriteRegistryKeys( activationKey, computerKey, "", ref userLevelResult, ref machineLevelResult, ref errorMessage );
+			return StoreKeysEx2( activationKey, computerKey, "", out userLevelResult, out machineLevelResult, out errorMessage );
 		}
 		#endregion
 	}

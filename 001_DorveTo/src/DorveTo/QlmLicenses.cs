@@ -6,12 +6,16 @@ namespace DorveTo
     using System.ComponentModel.Design;
     using System.CodeDom.Compiler;
 	using System.Xml;
+	using System.Runtime.InteropServices;
 
 	using DorveTo.QlmAspService;
 	using DorveTo.QlmWebService;
 
     public partial class QlmLicense : DorveTo.IQlmLicense, IDisposable
     {
+        // Request payload of DownloadVendors: the web method name, sent encoded (as QlmBase).
+        private const string allVendors = "DownloadVendors";
+
         /// <summary>
         /// Gets organizations that match filter. The filter goes out encrypted with the service
         /// key, and the encrypted data set that comes back is decrypted into dataSet. Errors are
@@ -27,38 +31,38 @@ namespace DorveTo
             // Every public call follows the same order: begin the license call, make sure the
             // service URL is set up, encrypt the request, then choose a transport. Encryption must
             // come before either branch, because both send the same encSearch.
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             string encryptedString = String.Empty;
             try
             {
-                string encSearch = XmlEncryptor.EncodeActivationKey(wsUtils, filter, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
+                string encSearch = wsUtils.EncryptArguments(filter, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
                 // When the URL passes this check, the request goes through the direct web call.
                 // Otherwise it goes through the generated SOAP client, which carries the shared
                 // soapExtension header.
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = QueryResponseFactory.GetOrganizations(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encSearch, ref encryptedString);
+                    response = QlmLicenseWebServiceExtensions.GetOrganizations(this, GetWebServiceUrl(webServiceUrl), encSearch, ref encryptedString);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
                     // dataSet is passed in here as sent. Only the returned eDataSet is used to
                     // rebuild it.
-                    GetOrganizationsRequest request = GetOrganizationsRequestBuilder.Build(QlmWebServiceUtils.soapExtension, encSearch, dataSet);
-                    GetOrganizationsResponse response1 = GetOrganizationsResponseReader.Read(GetOrganizationsInvoker.Invoke(service, request));
+                    GetOrganizationsRequest request = new GetOrganizationsRequest(QlmWebServiceUtils.soapExtension, encSearch, dataSet);
+                    GetOrganizationsResponse response1 = service.GetOrganizationsAsync(request).Result;
                     encryptedString = response1.eDataSet;
                     response = response1.result;
                 }
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
             // Unpacking runs even after a WebException. In that case encryptedString is still
             // empty, and any unpack message is kept in msg and never returned to the caller.
             string msg = String.Empty;
-            DataSetWriter.UnpackDataSet(wsUtils, encryptedString, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding, ref dataSet, ref msg);
+            wsUtils.DecryptDataSet(encryptedString, wsUtils.AdminEncryptionKey, this.encryptionEncoding, ref dataSet, ref msg);
         }
 
         /// <summary>
@@ -74,29 +78,29 @@ namespace DorveTo
             bool response = false;
             string result = String.Empty;
             output = String.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, organization, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(organization, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    result = UpdateCustomersOrganizationRequestBuilder.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq);
+                    result = QlmLicenseWebServiceExtensions.UpdateCustomersOrganizationByDomain(this, GetWebServiceUrl(webServiceUrl), encReq);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
-					System.Xml.XmlElement soap = QlmWebServiceUtils.soapExtension;
-                    result = SlotHolder002.Read(SlotHolder001.Invoke(service, soap, encReq)).result;
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
+					QlmAspService.QlmSoapHeader soap = QlmWebServiceUtils.soapExtension;
+                    result = service.UpdateCustomersOrganizationByDomainAsync(soap, encReq).Result.result;
                 }
                 // The empty license info is only a receiver the parser needs. The method returns
                 // just the success flag and output.
-                ILicenseInfo lic = LicenseInfoFactory.CreateEmptyLicenseInfo();
-                response = ResponseResultParser.ParseLicenseInfo(this, result, ref lic, ref output);
+                ILicenseInfo lic = new LicenseInfo();
+                response = ParseResults(result, ref lic, ref output);
             }
             catch (WebException e)
             {
-                output = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                output = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
             return response;
         }
@@ -114,29 +118,29 @@ namespace DorveTo
             bool response = false;
             string result = String.Empty;
             output = String.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, organization, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
+                string encReq = wsUtils.EncryptArguments(organization, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
 
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    result = SlotHolder003.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq, customerEmail);
+                    result = QlmLicenseWebServiceExtensions.UpdateCustomerOrganization(this, GetWebServiceUrl(webServiceUrl), encReq, customerEmail);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
-				    System.Xml.XmlElement soap = QlmWebServiceUtils.soapExtension;
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
+				    QlmAspService.QlmSoapHeader soap = QlmWebServiceUtils.soapExtension;
 				
-                    result = SlotHolder005.Read(SlotHolder004.Invoke(service, soap, encReq, customerEmail)).result;
+                    result = service.UpdateCustomerOrganizationAsync(soap, encReq, customerEmail).Result.result;
                 }
-                ILicenseInfo lic = LicenseInfoFactory.CreateEmptyLicenseInfo();
-                response = ResponseResultParser.ParseLicenseInfo(this, result, ref lic, ref output);
+                ILicenseInfo lic = new LicenseInfo();
+                response = ParseResults(result, ref lic, ref output);
             }
             catch (WebException e)
             {
-                output = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                output = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
             return response;
         }
@@ -154,34 +158,34 @@ namespace DorveTo
             bool response = false;
             string result = String.Empty;
             output = String.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, organization, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(organization, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    result = SlotHolder006.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq, primaryContactID, secondaryContactID);
+                    result = QlmLicenseWebServiceExtensions.UpdateOrganizationContacts(this, GetWebServiceUrl(webServiceUrl), encReq, primaryContactID, secondaryContactID);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
-				    System.Xml.XmlElement soap = QlmWebServiceUtils.soapExtension;
-                    result = SlotHolder008.Read(SlotHolder007.Invoke(service, soap, encReq, primaryContactID, secondaryContactID)).result;
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
+				    QlmAspService.QlmSoapHeader soap = QlmWebServiceUtils.soapExtension;
+                    result = service.UpdateOrganizationContactsAsync(soap, encReq, primaryContactID, secondaryContactID).Result.result;
                 }
-                ILicenseInfo lic = LicenseInfoFactory.CreateEmptyLicenseInfo();
-                response = ResponseResultParser.ParseLicenseInfo(this, result, ref lic, ref output);
+                ILicenseInfo lic = new LicenseInfo();
+                response = ParseResults(result, ref lic, ref output);
             }
             catch (WebException e)
             {
-                output = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                output = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
             return response;
         }
 		
         /// <summary>
         /// Here the parser result is computed outside the try block, so an error message from a
-        /// WebException is also run through ParseLicenseInfo. That call decides the return value,
+        /// WebException is also run through ParseResults. That call decides the return value,
         /// and its message output is thrown away.
         /// </summary>
         public bool UploadQueries(
@@ -190,29 +194,29 @@ namespace DorveTo
 			out string response)
         {
             response = String.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, queriesXml, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(queriesXml, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder009.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq);
+                    response = QlmLicenseWebServiceExtensions.UploadQueries(this, GetWebServiceUrl(webServiceUrl), encReq);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
-				    System.Xml.XmlElement soap = QlmWebServiceUtils.soapExtension;
-                    response = SlotHolder011.Read(SlotHolder010.Invoke(service, soap, encReq)).result;
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
+				    QlmAspService.QlmSoapHeader soap = QlmWebServiceUtils.soapExtension;
+                    response = service.UploadQueriesAsync(soap, encReq).Result.result;
                 }
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
-            ILicenseInfo lic = LicenseInfoFactory.CreateEmptyLicenseInfo();
+            ILicenseInfo lic = new LicenseInfo();
             string unused = String.Empty;
-            return ResponseResultParser.ParseLicenseInfo(this, response, ref lic, ref unused);
+            return ParseResults(response, ref lic, ref unused);
         }
 		
         /// <summary>
@@ -229,27 +233,27 @@ namespace DorveTo
             // dataSet is cleared before the call, so a failed download never hands back the
             // caller's previous contents. DownloadVendors does not clear it first.
             dataSet = String.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // The request payload is the fixed allQueriesFeatures value, not anything the
                 // caller supplies.
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, QlmWebServiceUtils.allQueriesFeatures, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(QlmWebServiceUtils.allQueriesFeatures, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = SlotHolder012.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq, ref lastQueriesUpdate, ref encryptedString);
+                    response = QlmLicenseWebServiceExtensions.DownloadQueries(this, GetWebServiceUrl(webServiceUrl), encReq, ref lastQueriesUpdate, ref encryptedString);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
 
                     try
                     {
                         // Try the newer Ex operation first, because it is the only one that
                         // carries lastQueriesUpdate.
-                        DownloadQueriesExRequest requestEx = SlotHolder013.Build(QlmWebServiceUtils.soapExtension, encReq, lastQueriesUpdate, encryptedString);
-                        DownloadQueriesExResponse responseEx = SlotHolder015.Read(SlotHolder014.Invoke(service, requestEx));
+                        DownloadQueriesExRequest requestEx = new DownloadQueriesExRequest(QlmWebServiceUtils.soapExtension, encReq, lastQueriesUpdate, encryptedString);
+                        DownloadQueriesExResponse responseEx = service.DownloadQueriesExAsync(requestEx).Result;
                         lastQueriesUpdate = responseEx.lastQueriesUpdate;
                         encryptedString = responseEx.eDataSet;
                         response = responseEx.result;
@@ -257,7 +261,7 @@ namespace DorveTo
                     }
                     catch(System.AggregateException me)
                     {
-                        int errorCode = SelfHolder507.GetExceptionErrorCode(me);
+                        int errorCode = Marshal.GetHRForException(me);
 
                         // Only this one error code triggers the fallback to the plain
                         // DownloadQueries call. Any other AggregateException is caught and
@@ -270,10 +274,10 @@ namespace DorveTo
 
                             // Skip lastQueriesUpdate as it does not apply.
                             
-                            DownloadQueriesRequest request = SlotHolder016.Build(QlmWebServiceUtils.soapExtension, encReq, encryptedString);
+                            DownloadQueriesRequest request = new DownloadQueriesRequest(QlmWebServiceUtils.soapExtension, encReq, encryptedString);
                             // The fallback response has no timestamp, so lastQueriesUpdate keeps
                             // the value the caller passed in.
-                            DownloadQueriesResponse response1 = SlotHolder018.Read(SlotHolder017.Invoke(service, request));
+                            DownloadQueriesResponse response1 = service.DownloadQueriesAsync(request).Result;
                             encryptedString = response1.eDataSet;
                             response = response1.result;
                         }
@@ -282,10 +286,10 @@ namespace DorveTo
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
             string msg = String.Empty;
-            DataSetWriter.UnpackDataSet(wsUtils, encryptedString, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding, ref dataSet, ref msg);
+            wsUtils.DecryptDataSet(encryptedString, wsUtils.AdminEncryptionKey, this.encryptionEncoding, ref dataSet, ref msg);
         }
 
         /// <summary>
@@ -299,22 +303,22 @@ namespace DorveTo
         {
             string encryptedString = String.Empty;
             response = String.Empty;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
                 // The request payload is the fixed allVendors value.
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, allVendors, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(allVendors, wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = DownloadVendorsRequestBuilder.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq, ref lastVendorUpdate, ref encryptedString);
+                    response = QlmLicenseWebServiceExtensions.DownloadVendors(this, GetWebServiceUrl(webServiceUrl), encReq, ref lastVendorUpdate, ref encryptedString);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
 
-                    DownloadVendorsRequest request = DownloadVendorsRequestFactory.Build(QlmWebServiceUtils.soapExtension, encReq, lastVendorUpdate, encryptedString);
-                    DownloadVendorsResponse response1 = DownloadVendorsResponseReader.Read(DownloadVendorsInvoker.Invoke(service, request));
+                    DownloadVendorsRequest request = new DownloadVendorsRequest(QlmWebServiceUtils.soapExtension, encReq, lastVendorUpdate, encryptedString);
+                    DownloadVendorsResponse response1 = service.DownloadVendorsAsync(request).Result;
                     lastVendorUpdate = response1.lastVendorUpdate;
                     encryptedString = response1.eDataSet;
                     response = response1.result;
@@ -322,10 +326,10 @@ namespace DorveTo
             }
             catch (WebException e)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), e, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, e, webServiceUrl);
             }
             string msg = String.Empty;
-            DataSetWriter.UnpackDataSet(wsUtils, encryptedString, ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding, ref dataSet, ref msg);
+            wsUtils.DecryptDataSet(encryptedString, wsUtils.AdminEncryptionKey, this.encryptionEncoding, ref dataSet, ref msg);
         }
 		
         /// <summary>
@@ -344,25 +348,25 @@ namespace DorveTo
             minor = -1;
             major = -1;
             productID = -1;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
             try
             {
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, StringResolver.GetErrorMessage(46974), ServiceCredentialProvider.GetServiceKey(wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(StringResolver.GetErrorMessage(46974), wsUtils.AdminEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    response = GetProductByVendorProductIDRequestBuilder.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq);
+                    response = QlmLicenseWebServiceExtensions.GetProductByVendorProductID(this, GetWebServiceUrl(webServiceUrl), encReq);
                     // On the direct path the IDs are parsed out of the response text. The parsed
                     // pubKey is kept only in a local variable.
-                    ProductIdentityParser.Parse(response, ref productID, ref major, ref minor, ref pubKey);
+                    QlmLicenseWebServiceExtensions.ParseGetProductByVendorProductIDResponse(response, out productID, out major, out minor, out pubKey);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
                     // The SOAP path sends vendorProductID as is, not the encrypted request built
                     // above.
-                    GetProductByVendorProductIDRequest request = GetProductByVendorProductIDRequestFactory.Build(QlmWebServiceUtils.soapExtension, vendorProductID);
-                    GetProductByVendorProductIDResponse response1 = GetProductByVendorProductIDResponseReader.Read(GetProductByVendorProductIDInvoker.Invoke(service, request));
+                    GetProductByVendorProductIDRequest request = new GetProductByVendorProductIDRequest(QlmWebServiceUtils.soapExtension, vendorProductID);
+                    GetProductByVendorProductIDResponse response1 = service.GetProductByVendorProductIDAsync(request).Result;
                     productID = response1.productID;
                     major = response1.major;
                     minor = response1.minor;
@@ -387,32 +391,32 @@ namespace DorveTo
 		{
             var output = string.Empty;
             IQlmProductInfo prodInfo = null;
-            ServiceSessionGuard.BeginLicenseCall(this);
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // This request is encrypted with the computer key, while the other methods in this
                 // file use the service key.
-                string encReq = XmlEncryptor.EncodeActivationKey(wsUtils, productName, EncryptionKeyProvider.GetComputerKey(this.wsUtils), this.encryptionEncoding);
-                if (ServiceReachabilityChecker.IsValidServiceUrl(this, webServiceUrl))
+                string encReq = wsUtils.EncryptArguments(productName, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
+                if (UseNetCoreServer(webServiceUrl))
                 {
-                    output = GetProductInfoRequestBuilder.Send(this, ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encReq, productID, major, minor);
+                    output = QlmLicenseWebServiceExtensions.GetProductInfo(this, GetWebServiceUrl(webServiceUrl), encReq, productID, major, minor);
                 }
                 else
                 {
-                    QlmService service = ServiceClientFactory.CreateServiceClient(this, webServiceUrl, SoapExtensionProvider.GetProxyConfig(this), this.enableSoapExtension);
-                    output = GetProductInfoResponseReader.Read(GetProductInfoInvoker.Invoke(service, QlmWebServiceUtils.soapExtension, encReq, productID, major, minor)).result;
+                    QlmService service = CreateServiceWithEndpoint(webServiceUrl, GUID, this.enableSoapExtension);
+                    output = service.GetProductInfoAsync(QlmWebServiceUtils.soapExtension, encReq, productID, major, minor).Result.result;
                 }
             }
             catch (WebException) { }
 			
-			ILicenseInfo licInfo = LicenseInfoFactory.CreateEmptyLicenseInfo();
+			ILicenseInfo licInfo = new LicenseInfo();
 			string message = string.Empty;
 			// The parsed object starts from the caller's name, ID and version, so the parser fills
 			// in or overrides these values.
-			IQlmProductInfo parsedInfo = ProductInfoFactory.CreateProductInfo(productName, productID, major, minor);
-			if (ProductInfoResultParser.ParseProductInfo(this, output, ref parsedInfo, ref message))
+			IQlmProductInfo parsedInfo = new QlmProductInfo(productName, productID, major, minor);
+			if (ParseProductResults(output, ref parsedInfo, ref message))
 			{
 				prodInfo = parsedInfo;
 			}

@@ -122,6 +122,98 @@ namespace DorveTo
             set { gmk = value; }
         }
 
+        public string EncryptionKey { get; set; }
+
+        public string Guid { get; set; }
+
+        public string Filename { get; set; }
+
+        public string Type { get; set; }
+
+        public string ManufacturerVendorID { get; set; }
+
+        public string PublisherVendorID { get; set; }
+
+        public string VendorProductID { get; set; }
+
+        public DateTime DemoExpirationDate { get; set; }
+
+        /// <summary>
+        /// The product's version as the server gives it; the static Version is the library's
+        /// own.
+        /// </summary>
+        string IQlmProductInfo.Version { get; set; }
+
+        string IQlmProductInfo.Name
+        {
+            get { return ProductName; }
+            set { ProductName = value; }
+        }
+
         #endregion Properties
+
+        #region Static helpers
+
+        /// <summary>
+        /// The version of this library, written at the head of its trace lines.
+        /// </summary>
+        public static string Version
+        {
+            get { return typeof(QlmProductInfo).Assembly.GetName().Version.ToString(); }
+        }
+
+        /// <summary>
+        /// Name of the web method that lists the products; it is sent encoded with the service
+        /// key.
+        /// </summary>
+        internal const string DownloadProductsMethod = "DownloadProducts";
+
+        public static bool IsWindows()
+        {
+            return OperatingSystem.IsWindows();
+        }
+
+        /// <summary>
+        /// True inside a remote desktop session; always false off Windows.
+        /// </summary>
+        public static bool IsOnRdpSession()
+        {
+            return IsWindows() && SystemInformation.TerminalServerSession;
+        }
+
+        /// <summary>
+        /// Key of the settings file's own encryption (QlmCrypto): this class's COM Guid.
+        /// </summary>
+        internal static string Key()
+        {
+            return typeof(QlmProductInfo).GUID.ToString("N");
+        }
+
+        /// <summary>
+        /// No setting in these sources selects another mode, so the registry store is always
+        /// read.
+        /// </summary>
+        internal static bool IsQlmEntAppsMode()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The file of the running program.
+        /// </summary>
+        internal static string GetAppExtractionFile()
+        {
+            return Application.ExecutablePath;
+        }
+
+        /// <summary>
+        /// The error thrown when the settings that initialise a licence cannot be loaded.
+        /// </summary>
+        internal static Exception CreateInitOnlyException(string message)
+        {
+            return new Exception(message);
+        }
+
+        #endregion Static helpers
     }
 }

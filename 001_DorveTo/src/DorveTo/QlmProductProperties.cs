@@ -153,7 +153,7 @@ namespace DorveTo
                 var pNode = xmlDoc.SelectSingleNode("DorveTo_ProductProperties");
                 XmlNode activationKeyNode = pNode.SelectSingleNode("ActivationKey");
                 if (activationKeyNode != null)
-                    ActivationKey = activationKeyNode.GetXmlAttribute("value", "");
+                    ActivationKey = QlmXmlUtils.GetStringAttribute(activationKeyNode, "value", "");
                 var nProps = pNode.SelectNodes("DorveTo_ProductProperty");
                 foreach (XmlNode xmlNode in nProps)
                 {
@@ -161,12 +161,12 @@ namespace DorveTo
                     // IsLoading stays true while the attributes are assigned and is cleared only
                     // after the property is in the list.
                     pp.IsLoading = true;
-                    pp.GUID = xmlNode.GetXmlAttribute("guid", string.Empty);
-                    pp.Category = xmlNode.GetXmlAttribute("category", string.Empty);
-                    pp.Name = xmlNode.GetXmlAttribute("name", string.Empty);
-                    pp.Type = xmlNode.GetXmlAttribute("type", string.Empty);
-                    string defaultValue = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(52182), string.Empty);
-                    string value = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(52036), string.Empty);
+                    pp.GUID = QlmXmlUtils.GetStringAttribute(xmlNode, "guid", string.Empty);
+                    pp.Category = QlmXmlUtils.GetStringAttribute(xmlNode, "category", string.Empty);
+                    pp.Name = QlmXmlUtils.GetStringAttribute(xmlNode, "name", string.Empty);
+                    pp.Type = QlmXmlUtils.GetStringAttribute(xmlNode, "type", string.Empty);
+                    string defaultValue = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(52182), string.Empty);
+                    string value = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(52036), string.Empty);
                     // Integer and boolean properties are stored as typed values and all other
                     // types as raw strings, so later comparisons and the Increment/Decrement casts
                     // depend on this branch.
@@ -197,9 +197,9 @@ namespace DorveTo
                         pp.DefaultValue = defaultValue;
                         pp.Value = value;
                     }
-                    pp.Help = xmlNode.GetXmlAttribute("help", string.Empty);
+                    pp.Help = QlmXmlUtils.GetStringAttribute(xmlNode, "help", string.Empty);
 
-                    string date = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(49753), string.Empty);
+                    string date = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(49753), string.Empty);
                     if (!string.IsNullOrWhiteSpace(date))
                     {
                         try
@@ -212,7 +212,7 @@ namespace DorveTo
                         {
                         }
                     }
-                    date = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(49774), string.Empty);
+                    date = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(49774), string.Empty);
                     if (!string.IsNullOrWhiteSpace(date))
                     {
                         try
@@ -223,7 +223,7 @@ namespace DorveTo
                         {
                         }
                     }
-                    string operation = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(49765), string.Empty);
+                    string operation = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(49765), string.Empty);
                     if (!string.IsNullOrWhiteSpace(operation))
                     {
                         try
@@ -236,7 +236,7 @@ namespace DorveTo
                         {
                         }
                     }
-                    date = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(49675), string.Empty);
+                    date = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(49675), string.Empty);
                     if (!string.IsNullOrWhiteSpace(date))
                     {
                         try
@@ -247,7 +247,7 @@ namespace DorveTo
                         {
                         }
                     }
-                    string enforce = xmlNode.GetXmlAttribute(StringTable.GetErrorMessage(49715), string.Empty);
+                    string enforce = QlmXmlUtils.GetStringAttribute(xmlNode, StringTable.GetErrorMessage(49715), string.Empty);
                     if (!string.IsNullOrWhiteSpace(enforce))
                     {
                         try
@@ -301,9 +301,9 @@ namespace DorveTo
                         }
                         else if (type == StringTable.GetErrorMessage(51041))
                         {
-                            QlmHardware hardware = new QlmHardware();
-                            // Computer keys are compared by QlmHardware rather than as plain text.
-                            matches = hardware.CompareComputerKeys(pp.Value.ToString(), permittedProperty.Value.ToString());
+                            // Computer keys are compared ignoring case, as the licence check compares
+                            // them.
+                            matches = string.Compare(pp.Value.ToString(), permittedProperty.Value.ToString(), true) == 0;
                         }
                         else if (type == StringTable.GetErrorMessage(50796))
                         {
@@ -318,7 +318,7 @@ namespace DorveTo
 
                         if (!matches)
                         {
-                            errorMessage = string.Format(QlmStrings.ClaimedProductPropertyFailed, permittedProperty.Name, pp.Value,
+                            errorMessage = string.Format(Resources.ClaimedProductPropertyFailed, permittedProperty.Name, pp.Value,
                                 permittedProperty.Value);
                             // The check stops at the first mismatch and reports only that
                             // property.
@@ -341,7 +341,7 @@ namespace DorveTo
             var matches = dbMatchedProperty.Split(',');
             var useAnd = ppsEnforceProperty.Contains("&");
             var values = ppsEnforceProperty.Split(useAnd ? '&' : '|');
-            return useAnd ? values.All(value => matches.Any(match => match.Match($"*{value}*"))) : values.Any(value => matches.Any(match => match.Match($"*{value}*")));
+            return useAnd ? values.All(value => matches.Any(match => match.Contains(value))) : values.Any(value => matches.Any(match => match.Contains(value)));
         }
 
         /// <summary>
@@ -526,7 +526,7 @@ namespace DorveTo
             foreach (QlmProductProperty cp in Properties)
             {
                 if (cp != null)
-                    cp.Value = DbPropertyInformation.DefaultValueFor(cp);
+                    cp.Value = cp.DefaultValue;
             }
         }
 
@@ -608,7 +608,7 @@ namespace DorveTo
                 return;
             // The cutoff is 1000 days before now. For example, if now is day 2000, values last
             // updated before day 1000 qualify.
-            var longAgo = QlmCommon.NowUtc();
+            var longAgo = DateTime.UtcNow;
             longAgo = longAgo.AddDays(-1000);
             foreach (QlmProductProperty property in (mergeProperties.Properties))
             {

@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 using QlmIO;
 using System.Runtime.InteropServices;
 
@@ -100,7 +101,7 @@ namespace DorveTo
         /// <exception cref="ArgumentNullException">The value of 'arg' cannot be null.</exception>
         public void AppendXmlValue(IsXmlArgument arg)
         {
-            XmlUtils.IfIsNullThrow_ArgumentNullException(arg, "arg");
+            if (arg == null) throw new ArgumentNullException("arg");
 
             // Any exception thrown while appending tags is swallowed, so the XML can be left with
             // only the tags written before the failure.
@@ -115,9 +116,9 @@ namespace DorveTo
                 arg.AppendTag("help", m_sHelp);
                 // Timestamps are written in a fixed format under the invariant culture so that the
                 // text does not depend on the machine's regional settings.
-                arg.AppendTag("ts", m_LastDefinitionUpdate.ToString(DorveToConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture));
-                arg.AppendTag("valts", m_LastValueUpdate.ToString(DorveToConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture));
-                arg.AppendTag("exp", m_dtExpiryDate.ToString(DorveToConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture));
+                arg.AppendTag("ts", m_LastDefinitionUpdate.ToString(QlmLicense.DATE_FORMAT, CultureInfo.InvariantCulture));
+                arg.AppendTag("valts", m_LastValueUpdate.ToString(QlmLicense.DATE_FORMAT, CultureInfo.InvariantCulture));
+                arg.AppendTag("exp", m_dtExpiryDate.ToString(QlmLicense.DATE_FORMAT, CultureInfo.InvariantCulture));
                 // Operation and Enforce are written by enum name, so renaming an enum member
                 // changes the XML produced.
                 arg.AppendTag("operation", m_Operation.ToString());
@@ -132,6 +133,30 @@ namespace DorveTo
                 // opened for this property is never left unbalanced.
                 arg.EndTag();
             }
+        }
+
+        /// <summary>
+        /// Writes the product property as one element whose attributes are the ones that
+        /// <see cref="QlmProductProperties.Deserialize"/> reads.
+        /// </summary>
+        /// <param name="writer">Specifies the <see cref="IsXmlArgument"/> instance that receives the element.</param>
+        public void Serialize(IsXmlArgument writer)
+        {
+            string dateFormat = StringTable.GetErrorMessage(49730);
+            writer.WriteStartElement("DorveTo_ProductProperty");
+            writer.AddAttribute("guid", m_sGuid);
+            writer.AddAttribute("category", m_sCategory);
+            writer.AddAttribute("name", m_sName);
+            writer.AddAttribute("type", m_sType);
+            writer.AddAttribute(StringTable.GetErrorMessage(52182), m_oDefaultValue);
+            writer.AddAttribute(StringTable.GetErrorMessage(52036), m_oValue);
+            writer.AddAttribute("help", m_sHelp);
+            writer.AddAttribute(StringTable.GetErrorMessage(49753), CreatedDate.ToString(dateFormat, CultureInfo.InvariantCulture));
+            writer.AddAttribute(StringTable.GetErrorMessage(49774), m_LastDefinitionUpdate.ToString(dateFormat, CultureInfo.InvariantCulture));
+            writer.AddAttribute(StringTable.GetErrorMessage(49765), m_Operation.ToString());
+            writer.AddAttribute(StringTable.GetErrorMessage(49675), m_LastValueUpdate.ToString(dateFormat, CultureInfo.InvariantCulture));
+            writer.AddAttribute(StringTable.GetErrorMessage(49715), m_enforce.ToString());
+            writer.WriteEndElement();
         }
 
         /// <summary>
@@ -253,6 +278,45 @@ namespace DorveTo
             get { return m_LastValueUpdate; }
             set { m_LastValueUpdate = value; }
         }
+
+        /// <summary>
+        /// The names that <see cref="QlmProductProperties"/> uses for <see cref="ID"/>,
+        /// <see cref="PropValue"/>, <see cref="SerializingInProgress"/> and the two timestamps.
+        /// </summary>
+        public string GUID
+        {
+            get { return ID; }
+            set { ID = value; }
+        }
+
+        public object Value
+        {
+            get { return PropValue; }
+            set { PropValue = value; }
+        }
+
+        public bool IsLoading
+        {
+            get { return SerializingInProgress; }
+            set { SerializingInProgress = value; }
+        }
+
+        public DateTime LastDefinitionUpdated
+        {
+            get { return m_LastDefinitionUpdate; }
+            set { m_LastDefinitionUpdate = value; }
+        }
+
+        public DateTime LastValueUpdated
+        {
+            get { return m_LastValueUpdate; }
+            set { m_LastValueUpdate = value; }
+        }
+
+        /// <summary>
+        /// Gets/sets the date the product property was created.
+        /// </summary>
+        public DateTime CreatedDate { get; set; }
 
         /// <summary>
         /// Gets/sets the expiry date of the product property.
@@ -380,17 +444,17 @@ namespace DorveTo
             // labels are lower-case.
             switch (sType.ToLowerInvariant())
             {
-                case QLicenseLib.QlmProductPropertyTypeExt.File_Utf7:
+                case QlmProductPropertyTypeExt.File_Utf7:
                     // Unlike the PropValue setter, SetValue writes the field directly, so
                     // LastValueUpdate is not touched here even when serialization is not in
                     // progress.
-                    m_oValue = QLicenseLib.PropertyConvert.ToFileUtf7(val);
+                    m_oValue = Encoding.ASCII.GetString(Encoding.UTF7.GetBytes(val));
                     break;
                 // Both base-64 type names share one conversion; add a label here rather than a new
                 // branch when another base-64 type should convert the same way.
-                case QLicenseLib.QlmProductPropertyTypeExt.File_Base_64:
-                case QLicenseLib.QlmProductPropertyTypeExt.Dll_Base_64:
-                    m_oValue = QLicenseLib.PropertyConvert.ToBase64(val);
+                case QlmProductPropertyTypeExt.File_Base_64:
+                case QlmProductPropertyTypeExt.Dll_Base_64:
+                    m_oValue = Convert.ToBase64String(Encoding.UTF8.GetBytes(val));
                     break;
                 default:
                     m_oValue = val;
@@ -412,5 +476,15 @@ namespace DorveTo
         private DateTime m_dtExpiryDate;
         private bool m_bSelect;
         private bool m_bSerializationInprogress = false;
+    }
+
+    /// <summary>
+    /// Property type names that <see cref="QlmProductProperty.SetValue"/> converts, in lower case.
+    /// </summary>
+    internal static class QlmProductPropertyTypeExt
+    {
+        internal const string File_Utf7 = "file_utf7";
+        internal const string File_Base_64 = "file_base_64";
+        internal const string Dll_Base_64 = "dll_base_64";
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Web;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -35,6 +36,40 @@ namespace DorveTo
         public QlmProxyData()
         {
         }
+
+        /// <summary>
+        /// The system proxy of the current user (Internet Settings: ProxyEnable, ProxyServer as
+        /// host[:port]); no proxy when the key is absent or unreadable.
+        /// </summary>
+        private static QlmProxyData ReadRegistry()
+        {
+            QlmProxyData data = new QlmProxyData();
+            try
+            {
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings"))
+                {
+                    if (key != null)
+                    {
+                        string[] server = (key.GetValue("ProxyServer") as string ?? string.Empty).Split(':');
+                        data.UseProxyHost = Convert.ToInt32(key.GetValue("ProxyEnable", 0)) == 1 && server[0].Length > 0;
+                        data.ProxyHost = server[0];
+                        data.ProxyPort = server.Length > 1 ? server[1] : string.Empty;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return data;
+        }
+
+        // The names the licence check (QLM/Internal/LicenseCheck.cs) uses for the same values.
+        public bool AuthRequired { get { return UseProxy; } set { UseProxy = value; } }
+        public string Name { get { return ProxyUser; } set { ProxyUser = value; } }
+        public string Password { get { return ProxyPwd; } set { ProxyPwd = value; } }
+        public string Domain { get { return ProxyDomain; } set { ProxyDomain = value; } }
+        public string Server { get { return ProxyHost; } set { ProxyHost = value; } }
+        public string Port { get { return ProxyPort; } set { ProxyPort = value; } }
 
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace DorveTo
                     trialConversions.Add(te);
 
                     // A result of -1 is left out of the total, the minimum and the maximum.
-                    int numDays = QlmUtils.GetConversionPeriod(te);
+                    int numDays = te.ConversionPeriod;
 
                     if (numDays != -1)
                     {
@@ -309,10 +309,10 @@ namespace DorveTo
             // Grouping below relies on rows of the same customer being adjacent, so the server
             // must return them in this order; the caller's filter is appended after " AND " and
             // must be a condition fragment that fits before ORDER BY.
-            LicenseClass.QlmCustomerLicGetLicenses(license, "", "0", apply_filter, -1, "",
-                "", ref msg, ref err);
+            license.GetDataSetEx2("", "0", apply_filter, -1, "",
+                "", ref msg, out err);
 
-            dsTrials = Xml.XmlToDataSet(msg);
+            dsTrials = QlmXmlUtils.LoadDataSetFromXml(msg);
             if (dsTrials != null)
             {
                 if ((dsTrials.Tables.Count > 0) && (dsTrials.Tables[0].Rows.Count > 0))

@@ -41,6 +41,24 @@ namespace DorveTo
             set { purchaseDate = value; }
         }
 
+        public string ProductName { get; set; }
+
+        /// <summary>
+        /// The date the trial started.
+        /// </summary>
+        public DateTime MinorReleaseDate
+        {
+            get { return trialDate; }
+        }
+
+        /// <summary>
+        /// The date the trial ended in a purchase.
+        /// </summary>
+        public DateTime DateUntil
+        {
+            get { return purchaseDate; }
+        }
+
         public int ConversionPeriod
         {
             get

@@ -45,7 +45,7 @@ namespace DorveTo
                     // the converter.
                     bool bIsBool = str.Length > 0;
                     if(bIsBool)
-                        bValue = QlmLicense.StringToBool(str);
+                        bValue = Convert.ToBoolean(str);
                 }
             }
             catch
@@ -63,7 +63,7 @@ namespace DorveTo
                     string str = xmlNode.Attributes[strAttribute].Value;
                     bool bIsBool = str.Length > 0;
                     if(bIsBool)
-                        bValue = QlmLicense.StringToBool(str);
+                        bValue = Convert.ToBoolean(str);
                 }
             }
             catch
@@ -81,7 +81,7 @@ namespace DorveTo
                     string str = xmlNode.Attributes[strAttribute].Value;
                     bool bIsInt = str.Length > 0;
                     if(bIsInt)
-                        nValue = QlmLicense.StringToUInt32(str);
+                        nValue = Convert.ToUInt32(str);
                 }
             }
             catch
@@ -99,7 +99,7 @@ namespace DorveTo
                     string str = xmlNode.Attributes[strAttribute].Value;
                     bool bIsInt = str.Length > 0;
                     if(bIsInt)
-                        nValue = QlmLicense.StringToInt32(str);
+                        nValue = Convert.ToInt32(str);
                 }
             }
             catch
@@ -121,7 +121,7 @@ namespace DorveTo
                     attribute = xmlNode.Attributes[strAttribute];
                     bool bAttributeExists = attribute != null;
                     if(bAttributeExists)
-                        attribute.Value = QlmLicense.BoolToString(bValue);
+                        attribute.Value = bValue.ToString();
                 }
             }
             catch(Exception)
@@ -138,7 +138,7 @@ namespace DorveTo
                     attribute = xmlNode.Attributes[strAttribute];
                     bool bAttributeExists = attribute != null;
                     if(bAttributeExists)
-                        attribute.Value = QlmLicense.UInt32ToString(nValue);
+                        attribute.Value = nValue.ToString();
                 }
             }
             catch(Exception)
@@ -200,11 +200,11 @@ namespace DorveTo
                     attribute = xmlNode.Attributes[strAttribute];
                     bool bAttributeExists = attribute != null;
                     if(bAttributeExists)
-                            attribute.Value = QlmLicense.UInt32ToString(uValue);
+                            attribute.Value = uValue.ToString();
                     else
                     {
                         attribute = doc.CreateAttribute(strAttribute);
-                        attribute.Value = QlmLicense.UInt32ToString(uValue);
+                        attribute.Value = uValue.ToString();
                         xmlNode.Attributes.Append(attribute);
                     }
                 }
@@ -212,7 +212,7 @@ namespace DorveTo
             catch(Exception)
             {
                 attribute = doc.CreateAttribute(strAttribute);
-                attribute.Value = QlmLicense.UInt32ToString(uValue);
+                attribute.Value = uValue.ToString();
                 xmlNode.Attributes.Append(attribute);
             }
         }
@@ -227,11 +227,11 @@ namespace DorveTo
                     attribute = xmlNode.Attributes[strAttribute];
                     bool bAttributeExists = attribute != null;
                     if(bAttributeExists)
-                            attribute.Value = QlmLicense.BoolToString(bValue);
+                            attribute.Value = bValue.ToString();
                     else
                     {
                         attribute = doc.CreateAttribute(strAttribute);
-                        attribute.Value = QlmLicense.BoolToString(bValue);
+                        attribute.Value = bValue.ToString();
                         xmlNode.Attributes.Append(attribute);
                     }
                 }
@@ -239,7 +239,7 @@ namespace DorveTo
             catch(Exception)
             {
                 attribute = doc.CreateAttribute(strAttribute);
-                attribute.Value = QlmLicense.BoolToString(bValue);
+                attribute.Value = bValue.ToString();
                 xmlNode.Attributes.Append(attribute);
             }
         }
@@ -395,7 +395,7 @@ namespace DorveTo
             }
             finally
             {
-                QlmStreamUtils.CloseStream(stream);
+                if (stream != null) stream.Close();
             }
             // On any failure to read or parse, an empty XmlDocument is returned instead of null,
             // so callers cannot tell a missing file from an empty one by a null check.
@@ -496,7 +496,7 @@ namespace DorveTo
                 if(attribute != null)
                 {
                     string strValue = attribute.Value;
-                    bool bValue = QlmLicense.StringToBool(strValue);
+                    bool bValue = Convert.ToBoolean(strValue);
                     return bValue;
                 }
             }
@@ -529,7 +529,7 @@ namespace DorveTo
                 if(attribute != null)
                 {
                     string strValue = attribute.Value;
-                    uint nValue = QlmLicense.StringToUInt32(strValue);
+                    uint nValue = Convert.ToUInt32(strValue);
                     return nValue;
                 }
             }
@@ -546,7 +546,7 @@ namespace DorveTo
                 if(attribute != null)
                 {
                     string strValue = attribute.Value;
-                    ushort nValue = QlmLicense.StringToUInt16(strValue);
+                    ushort nValue = Convert.ToUInt16(strValue);
                     return nValue;
                 }
             }
@@ -708,7 +708,7 @@ namespace DorveTo
             {
                 try
                 {
-                    result = QlmUIUtils.StringToBool(strText);
+                    result = Convert.ToBoolean(strText);
                 }
                 catch
                 {
@@ -749,7 +749,7 @@ namespace DorveTo
 
             // The BOM checks read up to four bytes without a length check. Input shorter than that
             // throws, and HasBOM does not catch it.
-            var bytes = QlmSecVars.ConvertStringToBytes(xml);
+            var bytes = Encoding.UTF8.GetBytes(xml);
 
             // Encoding.Default is returned whenever no BOM pattern matches.
             encoding = System.Text.Encoding.Default;

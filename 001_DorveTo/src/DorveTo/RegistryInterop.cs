@@ -15,6 +15,15 @@ namespace DorveTo
         public static UIntPtr HKEY_LOCAL_MACHINE = new UIntPtr(0x80000002u);
         public static UIntPtr HKEY_CURRENT_USER = new UIntPtr(0x80000001u);
     }
+
+    /// <summary>
+    /// Registry view flags OR'd into the access mask: the 64-bit or the 32-bit view of a key.
+    /// </summary>
+    public enum RegSAM
+    {
+        WOW64_64Key = 0x0100,
+        WOW64_32Key = 0x0200
+    }
 }
 
 internal static class RegistryInterop
@@ -68,13 +77,13 @@ internal static class RegistryInterop
             object obj2 = QueryValue(phkResult, inPropertyName);
             if (obj2 != null)
             {
-                str2 = CommandTextBuilder.icm(obj2);
+                str2 = obj2.ToString();
             }
             return str2;
         }
         catch (Exception exception)
         {
-            SelfHolder508.jsx(ExceptionFormatter.ibq(exception));
+            System.Diagnostics.Trace.WriteLine(exception.ToString());
             return str2;
         }
         finally

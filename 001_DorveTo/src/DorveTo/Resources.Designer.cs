@@ -561,5 +561,66 @@ namespace DorveTo {
                 return LocalizationManager.GetString(StringTable.GetErrorMessage(55007), resourceCulture);
             }
         }
+        
+        // Resources that the library's callers name; their text is in Resources.resx.
+        internal static string ActivationKeyMismatch => LocalizationManager.GetString(nameof(ActivationKeyMismatch), resourceCulture);
+        internal static string ClaimedProductPropertyFailed => LocalizationManager.GetString(nameof(ClaimedProductPropertyFailed), resourceCulture);
+        internal static string DatabaseBackupExtension => LocalizationManager.GetString(nameof(DatabaseBackupExtension), resourceCulture);
+        internal static string DatabaseLoadError => LocalizationManager.GetString(nameof(DatabaseLoadError), resourceCulture);
+        internal static string DatabaseNameDecryptionError => LocalizationManager.GetString(nameof(DatabaseNameDecryptionError), resourceCulture);
+        internal static string DatabaseNotReady => LocalizationManager.GetString(nameof(DatabaseNotReady), resourceCulture);
+        internal static string DatabasePathAttribute => LocalizationManager.GetString(nameof(DatabasePathAttribute), resourceCulture);
+        internal static string ErrLicenseDisabledFmt => LocalizationManager.GetString(nameof(ErrLicenseDisabledFmt), resourceCulture);
+        internal static string ErrLicenseExpiredFmt => LocalizationManager.GetString(nameof(ErrLicenseExpiredFmt), resourceCulture);
+        internal static string ErrLicenseNotFoundFmt => LocalizationManager.GetString(nameof(ErrLicenseNotFoundFmt), resourceCulture);
+        internal static string ErrLicenseSigInvalidFmt => LocalizationManager.GetString(nameof(ErrLicenseSigInvalidFmt), resourceCulture);
+        internal static string ErrNoResponseFmt => LocalizationManager.GetString(nameof(ErrNoResponseFmt), resourceCulture);
+        internal static string ErrProductNameInvalid => LocalizationManager.GetString(nameof(ErrProductNameInvalid), resourceCulture);
+        internal static string ErrServerNotActivatedFmt => LocalizationManager.GetString(nameof(ErrServerNotActivatedFmt), resourceCulture);
+        internal static string ErrTrialDaysExpiredFmt => LocalizationManager.GetString(nameof(ErrTrialDaysExpiredFmt), resourceCulture);
+        internal static string ErrTrialExpiredFmt => LocalizationManager.GetString(nameof(ErrTrialExpiredFmt), resourceCulture);
+        internal static string ErrorCreatingAttribute => LocalizationManager.GetString(nameof(ErrorCreatingAttribute), resourceCulture);
+        internal static string FileSaveError => LocalizationManager.GetString(nameof(FileSaveError), resourceCulture);
+        internal static string GenericExceptionMessage => LocalizationManager.GetString(nameof(GenericExceptionMessage), resourceCulture);
+        internal static string GenericQLMNetworkCredentialErrorToUser => LocalizationManager.GetString(nameof(GenericQLMNetworkCredentialErrorToUser), resourceCulture);
+        internal static string InvalidSignature => LocalizationManager.GetString(nameof(InvalidSignature), resourceCulture);
+        internal static string LICMGR_CHECKING_LOCK_FILE => LocalizationManager.GetString(nameof(LICMGR_CHECKING_LOCK_FILE), resourceCulture);
+        internal static string LICMGR_COULD_NOT_OBTAIN_LOCK_FILE => LocalizationManager.GetString(nameof(LICMGR_COULD_NOT_OBTAIN_LOCK_FILE), resourceCulture);
+        internal static string LICMGR_ERROR_CHECKING_INTEGRITY_FILE => LocalizationManager.GetString(nameof(LICMGR_ERROR_CHECKING_INTEGRITY_FILE), resourceCulture);
+        internal static string LICMGR_ERROR_REMOVING_INTEGRITY_FILE => LocalizationManager.GetString(nameof(LICMGR_ERROR_REMOVING_INTEGRITY_FILE), resourceCulture);
+        internal static string LICMGR_ERROR_WRITING_INTEGRITY_FILE => LocalizationManager.GetString(nameof(LICMGR_ERROR_WRITING_INTEGRITY_FILE), resourceCulture);
+        internal static string LICMGR_LOCK_FILE_OWNER => LocalizationManager.GetString(nameof(LICMGR_LOCK_FILE_OWNER), resourceCulture);
+        internal static string LICMGR_LOCK_FILE_OWNER2 => LocalizationManager.GetString(nameof(LICMGR_LOCK_FILE_OWNER2), resourceCulture);
+        internal static string LICMGR_LOCK_TIMEOUT => LocalizationManager.GetString(nameof(LICMGR_LOCK_TIMEOUT), resourceCulture);
+        internal static string LicenseFileEmpty => LocalizationManager.GetString(nameof(LicenseFileEmpty), resourceCulture);
+        internal static string LicenseFileNotFound => LocalizationManager.GetString(nameof(LicenseFileNotFound), resourceCulture);
+        internal static string LicenseHasBeenOfflineForTooLong => LocalizationManager.GetString(nameof(LicenseHasBeenOfflineForTooLong), resourceCulture);
+        internal static string License_NotValid => LocalizationManager.GetString(nameof(License_NotValid), resourceCulture);
+        internal static string NodeUnableToSave => LocalizationManager.GetString(nameof(NodeUnableToSave), resourceCulture);
+        internal static string ProductNotCoveredFmt => LocalizationManager.GetString(nameof(ProductNotCoveredFmt), resourceCulture);
+        internal static string QlmLicServerComputerConfigFile => LocalizationManager.GetString(nameof(QlmLicServerComputerConfigFile), resourceCulture);
+        internal static string QlmMsg_ConfigActivationKeyEmpty => LocalizationManager.GetString(nameof(QlmMsg_ConfigActivationKeyEmpty), resourceCulture);
+        internal static string QlmMsg_ConfigWebServiceUrlEmpty => LocalizationManager.GetString(nameof(QlmMsg_ConfigWebServiceUrlEmpty), resourceCulture);
+        internal static string QlmMsg_ConnectionToServerErrViewLog => LocalizationManager.GetString(nameof(QlmMsg_ConnectionToServerErrViewLog), resourceCulture);
+        internal static string QlmMsg_ConnectionToServer_GetLicData_Failed => LocalizationManager.GetString(nameof(QlmMsg_ConnectionToServer_GetLicData_Failed), resourceCulture);
+        internal static string QlmMsg_ConnectionToServer_IncorrectTime => LocalizationManager.GetString(nameof(QlmMsg_ConnectionToServer_IncorrectTime), resourceCulture);
+        internal static string QlmMsg_LicenseValSuccess => LocalizationManager.GetString(nameof(QlmMsg_LicenseValSuccess), resourceCulture);
+        internal static string ResLicenseObject_CouldNotLoadProduct_ => LocalizationManager.GetString(nameof(ResLicenseObject_CouldNotLoadProduct_), resourceCulture);
+        internal static string ResLicenseObject_CouldNotReadDatabase_ => LocalizationManager.GetString(nameof(ResLicenseObject_CouldNotReadDatabase_), resourceCulture);
+        internal static string ResQlmLicenseObject_SubCode_7101_ => LocalizationManager.GetString(nameof(ResQlmLicenseObject_SubCode_7101_), resourceCulture);
+        internal static string ResQlmLicenseObject_SubCode_7103_ => LocalizationManager.GetString(nameof(ResQlmLicenseObject_SubCode_7103_), resourceCulture);
+        
+        // The resources below are named by hidden ids and their text is not part of the sources:
+        // each gives its own name as a token, as the hidden string lookups do (see StringTable).
+        internal static string tad => nameof(tad);
+        internal static string taq => nameof(taq);
+        internal static string tcc => nameof(tcc);
+        internal static string tdh => nameof(tdh);
+        internal static string tdi => nameof(tdi);
+        internal static string tdl => nameof(tdl);
+        internal static string tdm => nameof(tdm);
+        internal static string tdw => nameof(tdw);
+        internal static string tdx => nameof(tdx);
+        internal static string ted => nameof(ted);
     }
 }

@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors;
 using System.Collections.Generic;
 
 
@@ -116,7 +115,7 @@ namespace DorveTo
                 // Re-adding through AddItem recounts each entry and resets the flags here; the
                 // source's own counts are not copied. Only the source's top-level entries are
                 // walked, and children stored under them are not re-added.
-                AddItem(item.Item, item.ItemType);
+                AddItem(item.ItemValue, item.ItemType);
             } // for
         } // MergeItems
 
@@ -172,24 +171,40 @@ namespace DorveTo
             // if this is a blank message, then it's usually
             // a marker line in a file or report so
             // it is counted but not stored
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(item))
+            if (!string.IsNullOrWhiteSpace(item))
             {
                 HasRows = true;
                 // HasRows is set only when an entry is actually stored, so a run of blank messages
                 // leaves it false while the counts rise.
-                resultItem = ResultData.CreateData(item, itemType);
+                resultItem = new ResultData(item, itemType);
 
                 // With a parent, the entry is stored in the parent's own list instead of this one,
                 // yet the counts and flags above still change here.
                 if (parent == null)
                     m_listItems.Add(resultItem);
                 else
-                    parent.ListItems.Add(resultItem);
+                    parent.Details.Add(resultItem);
             }
 
             // Returns null for a null or whitespace message, so callers that nest detail entries
             // under the result must check it before passing it as a parent.
             return resultItem;
         } // AddItem overload #2
+
+        /// <summary>
+        /// Adds a message of the given kind; the name the result parsers use for AddItem.
+        /// </summary>
+        public ResultData AddMessage(string message, ResultData.EItemType itemType)
+        {
+            return AddItem(message, itemType);
+        }
+
+        /// <summary>
+        /// Are there any Error messages?
+        /// </summary>
+        public bool HasError()
+        {
+            return HasErrors;
+        }
     } // class ResultDataMgr
 }  // namespace

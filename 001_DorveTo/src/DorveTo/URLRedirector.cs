@@ -18,7 +18,7 @@ namespace DorveTo
 			}
 			// A cached value is used only when reload is false, caching is on, and the stored
 			// address is not blank.
-			if (!reload && useCaching && cacheActiveUrls.TryGetValue(SelfHolder122.ToCacheKey(redirectorUrl), out text) && !string.IsNullOrWhiteSpace(text))
+			if (!reload && useCaching && cacheActiveUrls.TryGetValue(redirectorUrl.ToLower(), out text) && !string.IsNullOrWhiteSpace(text))
 			{
 				return text;
 			}
@@ -41,7 +41,7 @@ namespace DorveTo
 					text = xmlNode.InnerText;
 					if (!string.IsNullOrWhiteSpace(text) && useCaching)
 					{
-						cacheActiveUrls.AddOrUpdate(SelfHolder122.ToCacheKey(redirectorUrl), text, (string k, string v) => text);
+						cacheActiveUrls.AddOrUpdate(redirectorUrl.ToLower(), text, (string k, string v) => text);
 					}
 				}
 			}
@@ -51,7 +51,7 @@ namespace DorveTo
 				{
 					// On any failure the default is cached for this key, so later calls skip the
 					// download until reload is requested.
-					cacheActiveUrls.AddOrUpdate(SelfHolder122.ToCacheKey(redirectorUrl), defaultWebServiceUrl, (string k, string v) => defaultWebServiceUrl);
+					cacheActiveUrls.AddOrUpdate(redirectorUrl.ToLower(), defaultWebServiceUrl, (string k, string v) => defaultWebServiceUrl);
 				}
 			}
 			if (string.IsNullOrWhiteSpace(text))

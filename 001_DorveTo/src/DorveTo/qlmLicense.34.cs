@@ -40,18 +40,18 @@ namespace DorveTo
             string ret = string.Empty;
 
             // Ensure that the secure communication channel is enabled at the web service server.
-            EnableSecureWebCommunication();
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // Encrypt property value to ensure that sensitive data is encrypted during the secure communication.
-                string encryptedProperty = wsUtils.XotEncrypt(property, wsUtils.CryptoPassword, this.encryptionEncoding);
+                string encryptedProperty = wsUtils.EncryptArguments(property, wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
 
-                // The flag picks the channel: true sends the request through the Windows-service
-                // reader at the resolved URL, false through the SOAP web service proxy. Both
+                // The flag picks the channel: true sends the request over REST to the resolved
+                // URL, false through the SOAP web service proxy. Both
                 // branches send the same encrypted property.
-                bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                 if (useusecomputerproperty)
                 {
@@ -60,7 +60,7 @@ namespace DorveTo
                     // This overload returns the value through an out parameter and the result text
                     // as the return value, so response carries the server's message on this
                     // channel too.
-                    response = xml.ReadQueryResult(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedProperty, category, out encryptedValue);
+                    response = QlmLicenseWebServiceExtensions.GetServerPropertyEx(this, GetWebServiceUrl(webServiceUrl), encryptedProperty, category, ref encryptedValue);
 
                     ret = encryptedValue;
                 }
@@ -68,10 +68,10 @@ namespace DorveTo
                 {
 
                     // Connection to a web Service
-                    QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                    QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    QlmAspService.GetServerPropertyExRequest request = QlmWebServiceUtils.soapExtension.GetServerPropertyExRequestObject(encryptedProperty, category);
-                    QlmAspService.GetServerPropertyExResponse getServerPropertyResponse = qlmWsObj.GetServerPropertyEx(request);
+                    QlmAspService.GetServerPropertyExRequest request = new QlmAspService.GetServerPropertyExRequest(QlmWebServiceUtils.soapExtension, encryptedProperty, category);
+                    QlmAspService.GetServerPropertyExResponse getServerPropertyResponse = qlmWsObj.GetServerPropertyExAsync(request).Result;
 
                     response = getServerPropertyResponse.result;
 
@@ -82,7 +82,7 @@ namespace DorveTo
             {
                 // Any exception, not only WebException, is turned into response text, so this
                 // method does not throw once the try is entered; ret stays empty in that case.
-                response = ErrorMessageBuilder.BuildUnexpectedErrorMessage(ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructConnectionErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             return ret;
@@ -120,8 +120,8 @@ namespace DorveTo
             response = string.Empty;
 
             // Ensure that the secure communication channel is enabled at the web service server.
-            EnableSecureWebCommunication();
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             // The filter is prefixed and encrypted inside the try, so a failure while preparing it
             // is reported through response instead of being thrown to the caller.
@@ -133,24 +133,24 @@ namespace DorveTo
                 // An empty or whitespace filter is left as is, so it is encrypted unchanged and
                 // per the remarks returns all properties; a non-empty filter gets a leading "%",
                 // so "Tax" is sent as "%Tax" before encryption.
-                string encryptedFilter = wsUtils.XotEncrypt(filter, wsUtils.CryptoPassword, encryptionEncoding);
+                string encryptedFilter = wsUtils.EncryptArguments(filter, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                 if (useusecomputerproperty)
                 {
                     // On this channel dataSet is filled in place through the ref parameter; on the
                     // web service channel the current dataSet is sent in the request and then
                     // replaced by the returned one.
-                    response = xml.ReadQueryResult(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedFilter, ref dataSet);
+                    response = QlmLicenseWebServiceExtensions.DownloadServerProperties(this, GetWebServiceUrl(webServiceUrl), encryptedFilter, ref dataSet);
                 }
                 else
                 {
                     // Connection to a web Service
-                    QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                    QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    QlmAspService.DownloadServerPropertiesRequest request = QlmWebServiceUtils.soapExtension.DownloadServerPropertiesRequestObject(encryptedFilter, dataSet);
-                    QlmAspService.DownloadServerPropertiesResponse downloadServerPropertiesResponse = qlmWsObj.DownloadServerProperties(request);
+                    QlmAspService.DownloadServerPropertiesRequest request = new QlmAspService.DownloadServerPropertiesRequest(QlmWebServiceUtils.soapExtension, encryptedFilter, dataSet);
+                    QlmAspService.DownloadServerPropertiesResponse downloadServerPropertiesResponse = qlmWsObj.DownloadServerPropertiesAsync(request).Result;
 
                     response = downloadServerPropertiesResponse.result;
                     dataSet = downloadServerPropertiesResponse.dataSet;
@@ -160,7 +160,7 @@ namespace DorveTo
             {
                 // All exceptions are caught, so dataSet keeps whatever value it held before the
                 // failure and response carries the error text.
-                response = ErrorMessageBuilder.BuildUnexpectedErrorMessage(ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructConnectionErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
         }
 
@@ -188,30 +188,30 @@ namespace DorveTo
             DateTime subscriptionExpiryDate = DateTime.MinValue;
 
             // Ensure that the secure communication channel is enabled at the web service server.
-            EnableSecureWebCommunication();
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
                 // Both keys are encrypted with the same password and encoding as every other call
                 // in this class, so the server must decrypt them with matching settings.
-                string encryptedActivationKey = wsUtils.XotEncrypt(activationKey, wsUtils.CryptoPassword, encryptionEncoding);
-                string encryptedComputerKey = wsUtils.XotEncrypt(computerKey, wsUtils.CryptoPassword, encryptionEncoding);
+                string encryptedActivationKey = wsUtils.EncryptArguments(activationKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
+                string encryptedComputerKey = wsUtils.EncryptArguments(computerKey, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                 if (useusecomputerproperty)
                 {
-                    response = xml.GetSubscriptionExpiryDate(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedActivationKey, encryptedComputerKey, out subscriptionExpiryDate);
+                    response = QlmLicenseWebServiceExtensions.GetSubscriptionExpiryDate(this, GetWebServiceUrl(webServiceUrl), encryptedActivationKey, encryptedComputerKey, ref subscriptionExpiryDate);
                 }
                 else
                 {
                     // Connection to a web service
-                    QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                    QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    QlmAspService.GetSubscriptionExpiryDateRequest request = QlmWebServiceUtils.soapExtension.GetSubscriptionExpiryDateRequestObject(encryptedActivationKey, encryptedComputerKey);
+                    QlmAspService.GetSubscriptionExpiryDateRequest request = new QlmAspService.GetSubscriptionExpiryDateRequest(QlmWebServiceUtils.soapExtension, encryptedActivationKey, encryptedComputerKey);
 
-                    QlmAspService.GetSubscriptionExpiryDateResponse getSubscriptionExpiryDateResponse = qlmWsObj.GetSubscriptionExpiryDate(request);
+                    QlmAspService.GetSubscriptionExpiryDateResponse getSubscriptionExpiryDateResponse = qlmWsObj.GetSubscriptionExpiryDateAsync(request).Result;
 
                     response = getSubscriptionExpiryDateResponse.response;
 
@@ -220,7 +220,7 @@ namespace DorveTo
             }
             catch (WebException ex)
             {
-                response = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                response = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             // On a WebException the date stays DateTime.MinValue, the same value the documentation
@@ -252,42 +252,42 @@ namespace DorveTo
             string responseString = string.Empty;
             errorMessage = string.Empty;
 
-            EnableSecureWebCommunication();
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                string encryptedXml = wsUtils.XotEncrypt(propertiesXml, wsUtils.CryptoPassword, encryptionEncoding);
+                string encryptedXml = wsUtils.EncryptArguments(propertiesXml, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                 if (useusecomputerproperty)
                 {
                     // The server reply is kept as raw text and only interpreted later by
-                    // RequestWasSuccessful, the same for both channels.
-                    responseString = xml.UploadServerProperties(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedXml);
+                    // ParseResults, the same for both channels.
+                    responseString = QlmLicenseWebServiceExtensions.UploadServerProperties(this, GetWebServiceUrl(webServiceUrl), encryptedXml);
                 }
                 else
                 {
                     // Connection to a web service
-                    QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                    QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    QlmAspService.UploadServerPropertiesRequest request = QlmWebServiceUtils.soapExtension.UploadServerPropertiesRequestObject(encryptedXml);
-                    QlmAspService.UploadServerPropertiesResponse uploadServerPropertiesResponse = qlmWsObj.UploadServerProperties(request);
+                    QlmAspService.UploadServerPropertiesRequest request = new QlmAspService.UploadServerPropertiesRequest(QlmWebServiceUtils.soapExtension, encryptedXml);
+                    QlmAspService.UploadServerPropertiesResponse uploadServerPropertiesResponse = qlmWsObj.UploadServerPropertiesAsync(request).Result;
 
                     responseString = uploadServerPropertiesResponse.result;
                 }
             }
             catch (WebException ex)
             {
-                responseString = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                responseString = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             // The success check runs outside the try, so it also sees the text built from a caught
             // WebException and turns it into errorMessage; other exception types are not caught
             // and reach the caller.
             ILicenseInfo license = new LicenseInfo();
-            if (RequestWasSuccessful(responseString, ref license, out errorMessage))
+            if (ParseResults(responseString, ref license, ref errorMessage))
             {
                 // Request was successful
                 ret = true;
@@ -319,42 +319,42 @@ namespace DorveTo
             string responseString = string.Empty;
             errorMessage = string.Empty;
 
-            EnableSecureWebCommunication();
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                string encryptedXml = wsUtils.XotEncrypt(propertiesXml, wsUtils.CryptoPassword, encryptionEncoding);
+                string encryptedXml = wsUtils.EncryptArguments(propertiesXml, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                 if (useusecomputerproperty)
                 {
                     // Same flow as UploadServerProperties, but it calls the Ex operation on either
                     // channel.
-                    responseString = xml.UploadServerPropertiesEx(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedXml);
+                    responseString = QlmLicenseWebServiceExtensions.UploadServerPropertiesEx(this, GetWebServiceUrl(webServiceUrl), encryptedXml);
                 }
                 else
                 {
                     // Connection to a web service
-                    QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                    QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    QlmAspService.UploadServerPropertiesExRequest request = QlmWebServiceUtils.soapExtension.UploadServerPropertiesExRequestObject(encryptedXml);
-                    QlmAspService.UploadServerPropertiesExResponse uploadServerPropertiesEx = qlmWsObj.UploadServerPropertiesEx(request);
+                    QlmAspService.UploadServerPropertiesExRequest request = new QlmAspService.UploadServerPropertiesExRequest(QlmWebServiceUtils.soapExtension, encryptedXml);
+                    QlmAspService.UploadServerPropertiesExResponse uploadServerPropertiesEx = qlmWsObj.UploadServerPropertiesExAsync(request).Result;
 
                     responseString = uploadServerPropertiesEx.result;
                 }
             }
             catch (WebException ex)
             {
-                responseString = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                responseString = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
             // The success check runs outside the try, so a caught WebException still flows through
             // it and ends up in errorMessage; the license object exists only to satisfy the ref
             // parameter and is discarded.
             ILicenseInfo license = new LicenseInfo();
-            if (RequestWasSuccessful(responseString, ref license, out errorMessage))
+            if (ParseResults(responseString, ref license, ref errorMessage))
             {
                 // Request was successful
                 ret = true;
@@ -390,42 +390,42 @@ namespace DorveTo
             string responseString = string.Empty;
             errorMessage = string.Empty;
 
-            EnableSecureWebCommunication();
-            ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+            DisplayNagDialog();
+            ActivateWithWebService(webServiceUrl);
 
             try
             {
-                string encryptedValue = wsUtils.XotEncrypt(propertiesXml, wsUtils.CryptoPassword, encryptionEncoding);
+                string encryptedValue = wsUtils.EncryptArguments(propertiesXml, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                 if (useusecomputerproperty)
                 {
-                    responseString = xml.SetServerProperties(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedValue);
+                    responseString = QlmLicenseWebServiceExtensions.SetServerProperties(this, GetWebServiceUrl(webServiceUrl), encryptedValue);
                 }
                 else
                 {
                     // Unlike the other methods, the web service proxy here is built without a
                     // preceding channel comment, but it follows the same path: signature key and
                     // soap extension setting.
-                    QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                    QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                    QlmAspService.SetServerPropertiesRequest request = QlmWebServiceUtils.soapExtension.SetServerPropertiesRequestObject(encryptedValue);
-                    QlmAspService.SetServerPropertiesResponse setServerPropertiesResponse = qlmWsObj.SetServerProperties(request);
+                    QlmAspService.SetServerPropertiesRequest request = new QlmAspService.SetServerPropertiesRequest(QlmWebServiceUtils.soapExtension, encryptedValue);
+                    QlmAspService.SetServerPropertiesResponse setServerPropertiesResponse = qlmWsObj.SetServerPropertiesAsync(request).Result;
 
                     responseString = setServerPropertiesResponse.result;
                 }
             }
             catch (WebException ex)
             {
-                responseString = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                responseString = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
             }
 
-            // A fresh license object is passed only because RequestWasSuccessful takes it by ref;
+            // A fresh license object is passed only because ParseResults takes it by ref;
             // its contents are not used afterwards, and ret stays false unless the response parses
             // as a success.
             ILicenseInfo license = new LicenseInfo();
-            if (RequestWasSuccessful(responseString, ref license, out errorMessage))
+            if (ParseResults(responseString, ref license, ref errorMessage))
             {
                 // Request was successful
                 ret = true;
@@ -464,28 +464,28 @@ namespace DorveTo
             // method never throws: any non-web failure is logged and reported as false.
             try
             {
-                EnableSecureWebCommunication();
-                ServiceUrlConfigurer.EnsureConnected(this, webServiceUrl);
+                DisplayNagDialog();
+                ActivateWithWebService(webServiceUrl);
 
                 try
                 {
                     // Only the property name is encrypted; category and value are sent as given on
                     // both channels.
-                    string encryptedName = wsUtils.XotEncrypt(name, wsUtils.CryptoPassword, encryptionEncoding);
+                    string encryptedName = wsUtils.EncryptArguments(name, wsUtils.CommunicationEncryptionKey, encryptionEncoding);
 
-                    bool useusecomputerproperty = WebServiceIsItWindows(webServiceUrl);
+                    bool useusecomputerproperty = UseNetCoreServer(webServiceUrl);
 
                     if (useusecomputerproperty)
                     {
-                        responseString = xml.SetServerProperty(ServiceUrlResolver.ResolveServiceUrl(this, webServiceUrl), encryptedName, category, value);
+                        responseString = QlmLicenseWebServiceExtensions.SetServerProperty(this, GetWebServiceUrl(webServiceUrl), encryptedName, category, value);
                     }
                     else
                     {
                         // Connection to a web Service
-                        QlmWebService.QlmService qlmWsObj = GetQlmWebService(webServiceUrl, GetSignatureKey(), enableSoapExtension);
+                        QlmWebService.QlmService qlmWsObj = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                        QlmAspService.SetServerPropertyRequest request = QlmWebServiceUtils.soapExtension.SetServerPropertyRequestObject(encryptedName, category, value);
-                        QlmAspService.SetServerPropertyResponse setServerPropertyResponse = qlmWsObj.SetServerProperty(request);
+                        QlmAspService.SetServerPropertyRequest request = new QlmAspService.SetServerPropertyRequest(QlmWebServiceUtils.soapExtension, encryptedName, category, value);
+                        QlmAspService.SetServerPropertyResponse setServerPropertyResponse = qlmWsObj.SetServerPropertyAsync(request).Result;
 
                         responseString = setServerPropertyResponse.result;
                     }
@@ -494,7 +494,7 @@ namespace DorveTo
                     // errorMessage already holds the built message and the check is skipped,
                     // leaving ret false.
                     ILicenseInfo license = new LicenseInfo();
-                    if (RequestWasSuccessful(responseString, ref license, out errorMessage))
+                    if (ParseResults(responseString, ref license, ref errorMessage))
                     {
                         // Request was successful
                         ret = true;
@@ -502,10 +502,10 @@ namespace DorveTo
                 }
                 catch (WebException ex)
                 {
-                    errorMessage = ErrorResponseBuilder.BuildWebErrorMessage(this, ErrorContextProvider.GetErrorContext(), ex, webServiceUrl);
+                    errorMessage = ConstructErrorResponse(Resources.tcc, ex, webServiceUrl);
                     // Web failures are logged with one code and other failures with a different
                     // one, so log entries show which path failed.
-                    QlmLogging.Log(4, 145, "SetServerProperty()", errorMessage);
+                    LogEvent(4, 145, "SetServerProperty()", errorMessage);
                 }
             }
             catch (Exception ex)
@@ -514,7 +514,7 @@ namespace DorveTo
                 // EnsureConnected, land here and only the exception message is kept, without the
                 // web error context.
                 errorMessage = ex.Message;
-                QlmLogging.Log(4, 150, "SetServerProperty()", errorMessage);
+                LogEvent(4, 150, "SetServerProperty()", errorMessage);
             }
 
             return ret;
@@ -612,7 +612,7 @@ namespace DorveTo
 
             // The license details filled by ValidateLicenseOnServerEx2 are dropped; only the
             // boolean result, error code and message reach the caller.
-            retVal = ValidateLicenseOnServerEx2(webServiceUrl, activationKey, computerKey, computerID, computerName, autoReactivate, out license, out errorCode, out returnMsg);
+            retVal = ValidateLicenseOnServerEx2(webServiceUrl, activationKey, computerKey, computerID, computerName, autoReactivate, ref license, out errorCode, out returnMsg);
 
             return retVal;
         }
@@ -655,7 +655,7 @@ namespace DorveTo
             // The license created above is replaced by the one ValidateLicenseOnServerEx2 returns
             // through its out parameter, and that object is what this method returns, with
             // validity in result.
-            result = ValidateLicenseOnServerEx2(webServiceUrl, activationKey, computerKey, computerID, computerName, autoReactivate, out license, out errorCode, out returnMsg);
+            result = ValidateLicenseOnServerEx2(webServiceUrl, activationKey, computerKey, computerID, computerName, autoReactivate, ref license, out errorCode, out returnMsg);
 
             return license;
         }

@@ -50,8 +50,8 @@ namespace EvmeVia
         public EllipticCurve(BigInteger prime, BigInteger a, BigInteger b)
         {
             this.prime = prime;
-            this.a = a.Mod(prime);
-            this.b = b.Mod(prime);
+            this.a = FiniteFieldMath.TrueMod(a, prime);
+            this.b = FiniteFieldMath.TrueMod(b, prime);
         }
     
         public bool CheckIsOnCurve(EllipticCurvePoint value)
@@ -71,12 +71,12 @@ namespace EvmeVia
             if (point1 == point2)
             {
                 if (point1.Y == BigInteger.Zero) return TrivialPoint;
-                gamma = ((3 * (point1.X * point1.X) + this.A) * (2 * point1.Y).ModularInverse(this.Prime));
+                gamma = ((3 * (point1.X * point1.X) + this.A) * FiniteFieldMath.ModularMultiplicativeInverse(2 * point1.Y, this.Prime));
             }
             else
             {
                 if (point1.X == point2.X) return TrivialPoint;
-                gamma = ((point2.Y - point1.Y) * (point2.X - point1.X).ModularInverse(this.Prime));
+                gamma = ((point2.Y - point1.Y) * FiniteFieldMath.ModularMultiplicativeInverse(point2.X - point1.X, this.Prime));
             }
             BigInteger targetX = BigInteger.Pow(gamma, 2) - point1.X - point2.X;
             BigInteger targetY = gamma * (point1.X - targetX) - point1.Y;

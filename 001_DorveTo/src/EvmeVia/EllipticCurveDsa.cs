@@ -122,7 +122,7 @@ namespace EvmeVia
                 }
                 data = this.hash.ComputeHash(data);
             }
-            return (data.ToBigInteger().Mod(this.SubgroupOrder - 1)) + 1;
+            return FiniteFieldMath.TrueMod(BigIntegerUtils.ConvertToBigInteger(data), this.SubgroupOrder - 1) + 1;
         }
     
         private byte[] HashMessageAndGetSecretTerm(byte[] message)
@@ -132,7 +132,7 @@ namespace EvmeVia
             byte[] temp = this.hash.ComputeHash(message);
             byte[] data = new byte[this.KeyLength];
             Array.Copy(temp, data, this.KeyLength);
-            return (data.ToBigInteger() >> 1).ToByteArray(this.KeyLength);
+            return BigIntegerUtils.ConvertToByteArray(BigIntegerUtils.ConvertToBigInteger(data) >> 1, this.KeyLength);
         }
     
         private bool IsValidPrivateKeyInternal(BigInteger value)
@@ -176,7 +176,7 @@ namespace EvmeVia
         /// Elliptic Curve Digital Signature Algorithm standard, section 4.1.1 (modified).
         /// </para>
         /// </remarks>
-        /// <exception cref="CryptoException">
+        /// <exception cref="KeyException">
         /// <para>The key was not valid, and the function could not properly recover.</para>
         /// </exception>
         public void GenerateKeyPair(out byte[] privateKey, out byte[] publicKey)
@@ -202,7 +202,7 @@ namespace EvmeVia
                 }
                 catch (CryptographicException e)
                 {
-                    throw new CryptoException(@"Could not acquire a random number generator.", e);
+                    throw new KeyException(@"Could not acquire a random number generator.", e);
                 }
                 
                 if (count >= MaxCount)
@@ -219,7 +219,7 @@ namespace EvmeVia
             
             if (count >= MaxCount)
             {
-                throw new CryptoException(FormattableString.Invariant($"The key pair generation failed after {MaxCount} attempts.  Either the random number generator is failing, or a smart attacker is coercing it to produce improper key material."));
+                throw new KeyException(FormattableString.Invariant($"The key pair generation failed after {MaxCount} attempts.  Either the random number generator is failing, or a smart attacker is coercing it to produce improper key material."));
             }
             /* Properly format the private key for use. */
             try
@@ -228,16 +228,16 @@ namespace EvmeVia
             }
             catch (ArgumentOutOfRangeException e)
             {
-                throw new CryptoException(@"Could not generate the private key.", e);
+                throw new KeyException(@"Could not generate the private key.", e);
             }
             /* Properly format the public key for use. */
             try
             {
-                publicKey = pubKey.ToArray(2 * this.KeyLength);
+                publicKey = pubKey.Encode(2 * this.KeyLength);
             }
             catch (ArgumentOutOfRangeException e)
             {
-                throw new CryptoException(@"Could not generate the public key.", e);
+                throw new KeyException(@"Could not generate the public key.", e);
             }
         }
     
@@ -251,7 +251,7 @@ namespace EvmeVia
         /// Elliptic Curve Digital Signature Algorithm standard, section 4.1.1 (modified).
         /// </para>
         /// </remarks>
-        /// <exception cref="CryptoException">
+        /// <exception cref="KeyException">
         /// <para>The key was not valid.</para>
         /// </exception>
         public byte[] GetPublicKey(byte[] privateKey)
@@ -264,14 +264,14 @@ namespace EvmeVia
             }
             catch (FormatException e)
             {
-                throw new CryptoException(@"The private key was not a valid number.", e);
+                throw new KeyException(@"The private key was not a valid number.", e);
             }
              
-            if (!IsValidPrivateKeyInternal(parsedPrivateKey)) throw new CryptoException(@"The private key is not valid.");
+            if (!IsValidPrivateKeyInternal(parsedPrivateKey)) throw new KeyException(@"The private key is not valid.");
             
             EllipticCurvePoint publicPoint = this.Curve.ScalarMultiply(this.BasePoint, parsedPrivateKey);
-            if (IsValidPublicKeyInternal(publicPoint) == false) throw new CryptoException(@"The public key is not valid.");
-            return publicPoint.ToArray(this.KeyLength * 2);
+            if (IsValidPublicKeyInternal(publicPoint) == false) throw new KeyException(@"The public key is not valid.");
+            return publicPoint.Encode(this.KeyLength * 2);
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace EvmeVia
         /// Elliptic Curve Digital Signature Algorithm standard, sections 4.1.1 and 4.1.5.
         /// </para>
         /// </remarks>
-        /// <exception cref="CryptoException">
+        /// <exception cref="KeyException">
         /// <para>The key pair is not valid.</para>
         /// </exception>
         public void ValidateKeyPair(byte[] privateKey, byte[] publicKey)
@@ -292,7 +292,7 @@ namespace EvmeVia
             this.ValidatePrivateKey(privateKey);
             this.ValidatePublicKey(publicKey);
             BigInteger privKey = new BigInteger(privateKey);
-            if (Utilities.FromArray(publicKey) != this.Curve.ScalarMultiply(this.BasePoint, privKey)) throw new CryptoException(@"The keys did not belong to the same pair.");
+            if (EllipticCurvePoint.Decode(publicKey) != this.Curve.ScalarMultiply(this.BasePoint, privKey)) throw new KeyException(@"The keys did not belong to the same pair.");
         }
     
         /// <summary>
@@ -304,7 +304,7 @@ namespace EvmeVia
         /// Elliptic Curve Digital Signature Algorithm standard, sections 4.1.1.
         /// </para>
         /// </remarks>
-        /// <exception cref="CryptoException">
+        /// <exception cref="KeyException">
         /// <para>The private key is not valid.</para>
         /// </exception>
         public void ValidatePrivateKey(byte[] value)
@@ -317,9 +317,9 @@ namespace EvmeVia
             }
             catch (FormatException e)
             {
-                throw new CryptoException(@"The private key was not a valid number.", e);
+                throw new KeyException(@"The private key was not a valid number.", e);
             }
-            if (!this.IsValidPrivateKeyInternal(privateKey)) throw new CryptoException(@"The private key is not valid.");
+            if (!this.IsValidPrivateKeyInternal(privateKey)) throw new KeyException(@"The private key is not valid.");
     
         }
     
@@ -332,16 +332,16 @@ namespace EvmeVia
         /// Elliptic Curve Digital Signature Algorithm standard, sections 4.1.5.
         /// </para>
         /// </remarks>
-        /// <exception cref="CryptoException">
+        /// <exception cref="KeyException">
         /// <para>The public key is not valid.</para>
         /// </exception>
         public void ValidatePublicKey(byte[] value)
         {
             if (value == null) throw new ArgumentNullException(@"value");
-            if (value.Length != (2 * this.KeyLength)) throw new CryptoException(@"The public key length was not valid.");
+            if (value.Length != (2 * this.KeyLength)) throw new KeyException(@"The public key length was not valid.");
             
-            EllipticCurvePoint publicKey = Utilities.FromArray(value);
-            if (this.IsValidPublicKeyInternal(publicKey) == false) throw new CryptoException(@"The public key is not valid.");
+            EllipticCurvePoint publicKey = EllipticCurvePoint.Decode(value);
+            if (this.IsValidPublicKeyInternal(publicKey) == false) throw new KeyException(@"The public key is not valid.");
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace EvmeVia
         /// Elliptic Curve Digital Signature Algorithm standard, sections 4.1.2 (modified).
         /// </para>
         /// </remarks>
-        /// <exception cref="CryptoException">
+        /// <exception cref="KeyException">
         /// <para>The key is not valid.</para>
         /// </exception>
         public byte[] Sign(byte[] message, byte[] privateKey)
@@ -372,25 +372,25 @@ namespace EvmeVia
             }
             catch (FormatException e)
             {
-                throw new CryptoException(@"The private key was not a valid number.", e);
+                throw new KeyException(@"The private key was not a valid number.", e);
             }
             
-            if (!this.IsValidPrivateKeyInternal(privateSigningKey)) throw new CryptoException(@"Private key is not valid.");
+            if (!this.IsValidPrivateKeyInternal(privateSigningKey)) throw new KeyException(@"Private key is not valid.");
     
             var hashedMessage = this.HashMessageAndGetSecretTerm(message);
-            BigInteger hashInt = hashedMessage.ToBigInteger();
+            BigInteger hashInt = BigIntegerUtils.ConvertToBigInteger(hashedMessage);
             
             BigInteger secretTerm = this.InternalGeneratePrivateKey(hashedMessage);
             EllipticCurvePoint basePointMult = this.Curve.ScalarMultiply(this.BasePoint, secretTerm);
             BigInteger gamma = basePointMult.X;
-            gamma = (gamma + hashInt).Mod(this.SubgroupOrder);
+            gamma = FiniteFieldMath.TrueMod(gamma + hashInt, this.SubgroupOrder);
     
-            BigInteger joint = (secretTerm - (privateSigningKey * gamma)).Mod(this.SubgroupOrder);
+            BigInteger joint = FiniteFieldMath.TrueMod(secretTerm - (privateSigningKey * gamma), this.SubgroupOrder);
             byte[] result = new byte[this.SignatureLength];
             
             /* Put the signature into format for transport. */
-            byte[] signaturePartOne = gamma.ToByteArray(this.KeyLength);
-            byte[] signaturePartTwo = joint.ToByteArray(this.KeyLength);
+            byte[] signaturePartOne = BigIntegerUtils.ConvertToByteArray(gamma, this.KeyLength);
+            byte[] signaturePartTwo = BigIntegerUtils.ConvertToByteArray(joint, this.KeyLength);
             Buffer.BlockCopy(signaturePartOne, 0, result, 0, this.KeyLength);
             Buffer.BlockCopy(signaturePartTwo, 0, result, this.KeyLength, this.KeyLength);
     
@@ -426,18 +426,18 @@ namespace EvmeVia
             if (publicKey.Length != this.KeyLength * 2) return false;
             
             /* Parse publicKey into a point. */
-            EllipticCurvePoint publicVerificationKey = Utilities.FromArray(publicKey);
+            EllipticCurvePoint publicVerificationKey = EllipticCurvePoint.Decode(publicKey);
             
             if (this.IsValidPublicKeyInternal(publicVerificationKey) == false) return false;
     
-            BigInteger messageIntegers = this.HashMessageAndGetSecretTerm(message).ToBigInteger();
+            BigInteger messageIntegers = BigIntegerUtils.ConvertToBigInteger(this.HashMessageAndGetSecretTerm(message));
             
             signaturePartOne = new byte[this.KeyLength];
             signaturePartTwo = new byte[this.KeyLength];
             Buffer.BlockCopy(signature, 0, signaturePartOne, 0, this.KeyLength);
             Buffer.BlockCopy(signature, this.KeyLength, signaturePartTwo, 0, this.KeyLength);
-            gamma = signaturePartOne.ToBigInteger();
-            joint = signaturePartTwo.ToBigInteger();
+            gamma = BigIntegerUtils.ConvertToBigInteger(signaturePartOne);
+            joint = BigIntegerUtils.ConvertToBigInteger(signaturePartTwo);
             
             /* Both signature parts must lie in [1, n - 1]. */
             if (gamma < 1 || gamma >= this.SubgroupOrder ||
@@ -449,7 +449,7 @@ namespace EvmeVia
     
             EllipticCurvePoint augmentPoint = this.Curve.Add(augment, publicPoint);
     
-            return gamma == (augmentPoint.X + messageIntegers).Mod(this.SubgroupOrder);
+            return gamma == FiniteFieldMath.TrueMod(augmentPoint.X + messageIntegers, this.SubgroupOrder);
         }
     	
         void IDisposable.Dispose()

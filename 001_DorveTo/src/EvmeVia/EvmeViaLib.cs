@@ -234,6 +234,41 @@ namespace EvmeVia
     #endregion Sub-routines
   }
 
+  /// <summary>
+  /// Big-endian unsigned conversions between byte arrays and BigInteger, as keys and signatures
+  /// are stored.
+  /// </summary>
+  public static class BigIntegerUtils
+  {
+    public static BigInteger ConvertToBigInteger(byte[] bytes)
+    {
+      var littleEndian = new byte[bytes.Length + 1];
+      for (int i = 0; i < bytes.Length; i++)
+        littleEndian[i] = bytes[bytes.Length - 1 - i];
+      return new BigInteger(littleEndian);
+    }
+
+    /// <summary>
+    /// Exactly length bytes, padded with leading zeros; a negative value or one that does not
+    /// fit throws ArgumentOutOfRangeException.
+    /// </summary>
+    public static byte[] ConvertToByteArray(BigInteger value, int length)
+    {
+      if (value.Sign < 0)
+        throw new ArgumentOutOfRangeException("value", value, "Non-negative value expected.");
+      byte[] littleEndian = value.ToByteArray();
+      int count = littleEndian.Length;
+      if (count > 1 && littleEndian[count - 1] == 0)
+        count--;
+      if (count > length)
+        throw new ArgumentOutOfRangeException("length", length, "Value does not fit in the given length.");
+      var result = new byte[length];
+      for (int i = 0; i < count && i < length; i++)
+        result[length - 1 - i] = littleEndian[i];
+      return result;
+    }
+  }
+
   #endregion IMPLEMENTATION DETAILS
 
 
@@ -349,9 +384,9 @@ namespace EvmeVia
                                  "cannot be parsed as a valid key.", formatException);
       }
 
-      var csprng = CryptoRandom.CreateRandomProvider();
+      var csprng = RandomNumberGenerator.Create();
       var messageBytes = IO_ProduceBytes(csprng, message);
-      string messageHash = Encoding.UTF8.GetString(Algorithm.HashMessage(messageBytes, privateKeyBytes));
+      string messageHash = Convert.ToBase64String(Algorithm.Sign(messageBytes, privateKeyBytes));
       Array.Clear(privateKeyBytes, 0, privateKeyBytes.Length);
       return messageHash;
     }
@@ -376,9 +411,29 @@ namespace EvmeVia
         return false; // Wrong data format means signature verification is invalid.
       }
 
-      var csprng = CryptoRandom.CreateRandomProvider();
+      var csprng = RandomNumberGenerator.Create();
       var messageBytes = IO_ProduceBytes(csprng, message);
-      return Algorithm.VerifySignedMessage(signatureBytes, messageBytes, publicKeyBytes);
+      return Algorithm.Verify(signatureBytes, messageBytes, publicKeyBytes);
+    }
+
+    /// <summary>
+    /// The text of a key file, trimmed; an empty file is not a key.
+    /// </summary>
+    private static string IO_ReadAndTest(string keyFilePath)
+    {
+      string text = System.IO.File.ReadAllText(keyFilePath).Trim();
+      if (text.Length == 0)
+        throw new KeyIOException("The key file is empty.");
+      return text;
+    }
+
+    /// <summary>
+    /// The bytes that are signed for a message: its UTF-8 encoding. Signing and verifying must
+    /// produce the same bytes, so the generator adds nothing to them.
+    /// </summary>
+    private static byte[] IO_ProduceBytes(RandomNumberGenerator csprng, string message)
+    {
+      return Encoding.UTF8.GetBytes(message);
     }
 
     #endregion DIRECT FUNCTIONAL INTERFACE

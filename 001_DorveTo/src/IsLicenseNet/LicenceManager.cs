@@ -19,7 +19,7 @@ namespace IsLicenseNet
         /// Restores the default state. Status 8 is a state that IsValid rejects, so nothing counts
         /// as licensed until a key validates.
         /// </summary>
-        public void LicenseManager()
+        public LicenceManager()
         {
             this.status = 8;
             this.daysLeft = -1;
@@ -177,6 +177,54 @@ namespace IsLicenseNet
             set { this.dateTamperingGracePeriod = value; }
         }
 
+        // The names QlmLicense uses for the members above.
+        public int LicMajorVersion => this.MajorVersion;
+
+        public int LicMinorVersion => this.MinorVersion;
+
+        public string EngineVersion
+        {
+            get { return this.Version; }
+            set { this.Version = value; }
+        }
+
+        public bool BackwardCompatibility
+        {
+            get { return this.BackwardCompatible; }
+            set { this.BackwardCompatible = value; }
+        }
+
+        public string DebugLogFilename
+        {
+            get { return this.LogFile; }
+            set { this.LogFile = value; }
+        }
+
+        public void SetLicenseStatus(int licenseStatus) => this.status = licenseStatus;
+
+        public DateTime GetExpirationDate() => this.expiryDate;
+
+        public DateTime LicenseExpiryDate() => this.expiryDate;
+
+        public DateTime LicenseInstallationDate() => this.installationDate;
+
+        /// <summary>
+        /// The trial length in days of the last validated key; -1 when it has none.
+        /// </summary>
+        public int GetDaysAvailable(string productName) => this.duration;
+
+        /// <summary>
+        /// Whole days since the trial's recorded first run; 0 when none is recorded.
+        /// </summary>
+        public int GetDaysUsed(string productName)
+        {
+            if (this.installationDate == DateTime.MinValue)
+            {
+                return 0;
+            }
+            return (int)this.DateTimeNow.Subtract(this.installationDate).TotalDays;
+        }
+
         /// <summary>
         /// Defining a product resets the status to 8, so any earlier validation result is dropped.
         /// </summary>
@@ -204,7 +252,7 @@ namespace IsLicenseNet
             ELicenseType eLicenseType = ELicenseType.PermanentActivation;
             errMsg = string.Empty;
 
-            IsLicense.GetLicenseTypeFromKey(licenseKey, out eLicenseType, out condWithLock);
+            LicenseEngine.ParseLicenseType(licenseKey, ref eLicenseType, ref condWithLock);
             if (eLicenseType == ELicenseType.PermanentComputerName)
             {
                 computerID = Environment.MachineName;
@@ -311,7 +359,7 @@ namespace IsLicenseNet
                 this.LogInformation(strMessage);
 
                 bool hasExpiryDate = false;
-                IsLicense.GetLicenseTypeFromKey(licenseKey, out this.licenseType, out hasExpiryDate);
+                LicenseEngine.ParseLicenseType(licenseKey, ref this.licenseType, ref hasExpiryDate);
                 // Generic key types are refused before decryption unless AllowGenericKeys is set.
                 // CreateLicenseKeyEx4 enforces the same rule.
                 if (!this.allowGenericKeys)
@@ -327,8 +375,8 @@ namespace IsLicenseNet
                 }
 
                 // validate license using encryption key
-                licEngine.ComputerID = computerID;
-                bool bDecrypted = licEngine.ValidateLicense(licenseKey, this.encryptionKey);
+                licEngine.MachineID = computerID;
+                bool bDecrypted = licEngine.Decode(licenseKey, this.encryptionKey);
                 this.LogInformation(StringTable.GetErrorMessage(32461));
                 if (bDecrypted)
                 {
@@ -475,7 +523,7 @@ namespace IsLicenseNet
         {
             string licenseKey = string.Empty;
 
-            int seed = RandomNumberGenerator.GetInt32(int.MaxValue);
+            int seed = new Random().Next(int.MaxValue);
             string keySeed = string.Format(StringTable.GetErrorMessage(30364), seed);
             keySeed = keySeed.Substring(0, 1);
 
@@ -493,25 +541,25 @@ namespace IsLicenseNet
             {
                 LicenseEngineV5 licEngine2 = InstanceManager.ValidateLMV5Instance();
                 InstanceManager.PopulateInstanceWithProduct(licEngine2, this);
-                licEngine2.GenerateLicenseKeyEx(
+                licEngine2.InitializeLicense(
                     keySeed, 0u, this.productID, this.majorVersion, this.minorVersion,
                     features, this.encryptionKey, dtExpiryDate, expiryDuration, numberOfLicenses,
                     eLicenseType, computerID);
 
                 this.featuresToEnable = features;
-                keys = licEngine2.GetLicenseKeys(1);
+                keys = licEngine2.BuildKeyList(1);
             }
             else
             {
                 LicenseEngine licEngine2 = InstanceManager.GetLatestLMInstance();
                 InstanceManager.PopulateInstanceWithProduct(licEngine2, this);
-                licEngine2.GenerateLicenseKeyEx(
+                licEngine2.InitializeWithSeed(
                     keySeed, 0u, this.productID, this.majorVersion, this.minorVersion,
                     features, this.encryptionKey, dtExpiryDate, expiryDuration, numberOfLicenses,
                     eLicenseType, computerID);
 
                 this.featuresToEnable = features;
-                keys = licEngine2.GetLicenseKeys(1);
+                keys = licEngine2.GenerateKeys(1);
             }
             if (keys.Count > 0)
             {
@@ -693,14 +741,14 @@ namespace IsLicenseNet
             int productID, int majorVer, int minorVer,
             string encryptionKey, string computerID, bool skipExpiryValidation)
         {
-            if (!LicenseEngine.IsValid(licEngine))
+            if (!licEngine.IsValid())
             {
                 return this.SetStatusBit(8);
             }
-            int claimedProductID = LicenseEngine.GetProductID(licEngine);
-            int majorVersionDes = LicenseEngine.GetMajorVersionDES(licEngine);
-            int minorVersionDES = LicenseEngine.GetMinorVersionDES(licEngine);
-            this.numLicenses = LicenseEngine.GetMaxFloatingLicenses(licEngine);
+            int claimedProductID = licEngine.ProductID;
+            int majorVersionDes = licEngine.MajorVersion;
+            int minorVersionDES = licEngine.MinorVersion;
+            this.numLicenses = licEngine.NumberOfLicenses;
 
             if (claimedProductID != productID)
             {
@@ -715,19 +763,19 @@ namespace IsLicenseNet
 
             bool hasExpiryDateOrDuration = false;
 
-            this.expiryDate = LicenseEngine.GetExpiryDate(licEngine);
+            this.expiryDate = licEngine.ExpirationDate;
             if (this.expiryDate != DateTime.MinValue)
             {
                 hasExpiryDateOrDuration = true;
             }
 
-            this.duration = LicenseEngine.GetDays(licEngine);
+            this.duration = licEngine.ExpirationDuration;
             if (this.duration > 0)
             {
                 hasExpiryDateOrDuration = true;
             }
 
-            this.licenseType = LicenseEngine.GetLicenseType(licEngine);
+            this.licenseType = licEngine.LicenseType;
 
             // An expiry date or a positive day count makes the key a demo. Setting EKeyPermanent
             // replaces the whole status word.
@@ -755,7 +803,7 @@ namespace IsLicenseNet
 
             if (this.licenseType == ELicenseType.PermanentComputerName || this.licenseType == ELicenseType.PermanentComputerKey)
             {
-                string computerIDKey = LicenseEngine.GetMachineNameHashKey(licEngine);
+                string computerIDKey = licEngine.MachineID;
                 // Machine binding compares the stored hash with the supplied ID, ignoring case.
                 if (string.Compare(computerIDKey, computerID, true, CultureInfo.InvariantCulture) != 0)
                 {
@@ -1297,7 +1345,7 @@ namespace IsLicenseNet
                 {
                     if (licEngine != null)
                     {
-                        DateTime engineExpiryDate = LicenseEngine.GetExpiryDate(licEngine);
+                        DateTime engineExpiryDate = licEngine.ExpirationDate;
                         if (engineExpiryDate != DateTime.MinValue)
                         {
                             string strExpDate = engineExpiryDate.ToString(StringTable.GetErrorMessage(22176));
@@ -1522,6 +1570,7 @@ namespace IsLicenseNet
                 {
                     bNewKey = true;
                     strInstalledDate = this.GetDateString(dateNow);
+                    string valueName = REG_KEY_INSTALLED_DATE1;
                     string strKeyDateHasInstalledDate;
                     if (string.IsNullOrWhiteSpace(keyDates))
                     {
@@ -1531,6 +1580,7 @@ namespace IsLicenseNet
                     {
                         // Past the size limit only the date is kept. FindRegisteredKeyEx then
                         // finds it through REG_KEY_INSTALLED_DATE.
+                        valueName = REG_KEY_INSTALLED_DATE;
                         strKeyDateHasInstalledDate = strInstalledDate;
                     }
                     else
@@ -1543,7 +1593,7 @@ namespace IsLicenseNet
                     if (bOk)
                     {
                         string storeError = string.Empty;
-                        IsRegistryKey.StoreData(magicKeyStr, REG_KEY_INSTALLED_DATE1, data, ref storeError);
+                        IsRegistryKey.StoreData(magicKeyStr, valueName, data, ref storeError);
                     }
 
                     strMessage = string.Format(StringTable.GetErrorMessage(15914), licenseKey, strInstalledDate);
@@ -1654,7 +1704,7 @@ namespace IsLicenseNet
                 {
                     if (licEngine != null)
                     {
-                        DateTime engineExpiryDate = LicenseEngine.GetExpiryDate(licEngine);
+                        DateTime engineExpiryDate = licEngine.ExpirationDate;
                         if (engineExpiryDate != DateTime.MinValue)
                         {
                             string strExpDate = engineExpiryDate.ToString(StringTable.GetErrorMessage(13637));
@@ -1697,7 +1747,12 @@ namespace IsLicenseNet
 
         private bool CloseLicenseFile()
         {
-            return DorveTo.QlmProductInfo.CloseLicenseFile(this);
+            if (fsLogFile != null)
+            {
+                fsLogFile.Close();
+                fsLogFile = null;
+            }
+            return true;
         }
 
         private bool CheckList()
@@ -2038,7 +2093,16 @@ namespace IsLicenseNet
         private bool allowGenericKeys;
 
         private static FileStream fsLogFile;
-        private static ELicenseType[] v6Prefixes;
+        // The key types that only the latest engine writes: every type letter that the v5
+        // engine's prefixes do not know.
+        private static ELicenseType[] v6Prefixes =
+        {
+            ELicenseType.SubscriptionActivation, ELicenseType.SubscriptionComputerKey,
+            ELicenseType.PermanentFloatingActivation, ELicenseType.TrialFloatingActivation, ELicenseType.SubscriptionFloatingActivation,
+            ELicenseType.PermanentFloatingComputerKey, ELicenseType.TrialFloatingComputerKey, ELicenseType.SubscriptionFloatingComputerKey,
+            ELicenseType.PermanentCloudActivation, ELicenseType.TrialCloudActivation, ELicenseType.SubscriptionCloudActivation,
+            ELicenseType.PermanentCloudComputerKey, ELicenseType.TrialCloudComputerKey, ELicenseType.SubscriptionCloudComputerKey,
+        };
 
         private enum LicenseOptionFlags
         {

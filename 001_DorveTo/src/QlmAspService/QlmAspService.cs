@@ -3,11 +3,11 @@ using System.Xml.Serialization;
 
 #pragma warning disable 1591
 
-namespace QlmAspService
+namespace DorveTo.QlmAspService
 {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
 	[System.Diagnostics.DebuggerStepThroughAttribute()]
-	[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.licensing-vendor.example/qlmweb")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
 	public class QlmSoapHeader
 	{
 		
@@ -62,7 +62,7 @@ namespace QlmAspService
 	
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
 	[System.Diagnostics.DebuggerStepThroughAttribute()]
-	[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.licensing-vendor.example/qlmweb")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
 	public class QlmOrganizationInfo
 	{
 		
@@ -165,7 +165,7 @@ namespace QlmAspService
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
 	[System.Diagnostics.DebuggerStepThroughAttribute()]
-	[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.licensing-vendor.example/qlmweb")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
 	public class QlmArgument
 	{
 		
@@ -208,7 +208,7 @@ namespace QlmAspService
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
 	[System.Diagnostics.DebuggerStepThroughAttribute()]
-	[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.licensing-vendor.example/qlmweb")]
+	[System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
 	public class QlmArguments
 	{
 		

@@ -1,10 +1,10 @@
-namespace QlmAspService {
+namespace DorveTo.QlmAspService {
     using System;
     
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.vendor.example/qlmweb")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
     public partial class QlmCustomerInfo : object {
         
         private string fullNameField;
@@ -346,7 +346,7 @@ namespace QlmAspService {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.vendor.example/qlmweb")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
     public partial class LicenseInfo : object {
         
         private string warningField;
@@ -1312,7 +1312,7 @@ namespace QlmAspService {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "8.0.0")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.vendor.example/qlmweb")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
     public partial class AnalyticsInfo : object {
         
         private string warningMessageField;
@@ -1614,5 +1614,488 @@ namespace QlmAspService {
                 this.licenseInfoField = value;
             }
         }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
+    public partial class QlmUserAccount {
+        
+        private string userNameField;
+        
+        private string passwordField;
+        
+        private string previousUserNameField;
+        
+        private string previousPasswordField;
+        
+        private string emailField;
+        
+        private string mobileField;
+        
+        private string securityQuestionField;
+        
+        private string securityAnswerField;
+        
+        private string vendorIDField;
+        
+        private string affiliateIDField;
+        
+        private bool accountDeletedField;
+        
+        private EUserType userTypeField;
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string UserName {
+            get {
+                return this.userNameField;
+            }
+            set {
+                this.userNameField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Password {
+            get {
+                return this.passwordField;
+            }
+            set {
+                this.passwordField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PreviousUserName {
+            get {
+                return this.previousUserNameField;
+            }
+            set {
+                this.previousUserNameField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PreviousPassword {
+            get {
+                return this.previousPasswordField;
+            }
+            set {
+                this.previousPasswordField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Email {
+            get {
+                return this.emailField;
+            }
+            set {
+                this.emailField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Mobile {
+            get {
+                return this.mobileField;
+            }
+            set {
+                this.mobileField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SecurityQuestion {
+            get {
+                return this.securityQuestionField;
+            }
+            set {
+                this.securityQuestionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SecurityAnswer {
+            get {
+                return this.securityAnswerField;
+            }
+            set {
+                this.securityAnswerField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string VendorID {
+            get {
+                return this.vendorIDField;
+            }
+            set {
+                this.vendorIDField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string AffiliateID {
+            get {
+                return this.affiliateIDField;
+            }
+            set {
+                this.affiliateIDField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool AccountDeleted {
+            get {
+                return this.accountDeletedField;
+            }
+            set {
+                this.accountDeletedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public EUserType UserType {
+            get {
+                return this.userTypeField;
+            }
+            set {
+                this.userTypeField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
+    public enum EComputerType {
+        
+        None,
+        
+        PC,
+        
+        VM,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
+    public enum ECustomerEvent {
+        
+        customer_none,
+        
+        customer_created,
+        
+        customer_deleted,
+        
+        customer_modified,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
+    public enum ELicenseEvent {
+        
+        license_none,
+        
+        license_created,
+        
+        license_activated,
+        
+        license_released,
+        
+        license_deleted,
+        
+        license_modified,
+        
+        license_revoked,
+        
+        license_subscription_updated,
+        
+        license_maintenanceplan_updated,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmServiceSoapClient.Namespace)]
+    public enum EUserType {
+        
+        Vendor,
+        
+        Reseller,
+        
+        Customer,
+    }
+}
+
+// Enums of the contract that the library also uses as its own, in namespace DorveTo.
+namespace DorveTo {
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmAspService.QlmServiceSoapClient.Namespace)]
+    public enum ELicenseModel {
+
+        none,
+        
+        permanent,
+        
+        trial,
+        
+        subscription,
+        
+        permanent_floating,
+        
+        trial_floating,
+        
+        subscription_floating,
+        
+        permanent_cloud,
+        
+        trial_cloud,
+        
+        subscription_cloud,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmAspService.QlmServiceSoapClient.Namespace)]
+    public enum EOrderStatus {
+        
+        ENone,
+        
+        EUndefined,
+        
+        EInProgress,
+        
+        ECompleted,
+        
+        EComplete,
+        
+        EUpgraded,
+        
+        EReleased,
+        
+        EArchived,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmAspService.QlmServiceSoapClient.Namespace)]
+    public enum QlmEventType {
+        
+        Error,
+        
+        Warning,
+        
+        Information,
+        
+        Verbose,
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmAspService.QlmServiceSoapClient.Namespace)]
+    public enum ReturnStatus {
+        
+        Success,
+        
+        Warning,
+        
+        Error,
+        
+        NotSet,
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace=QlmAspService.QlmServiceSoapClient.Namespace)]
+    public enum EServerErrorCode {
+        
+        /// <remarks/>
+        NoError = 0,
+        
+        /// <remarks/>
+        RequestBlocked_Error = 1,
+        
+        /// <remarks/>
+        RequestBlocked_TimeDifferenceWithServer = 2,
+        
+        /// <remarks/>
+        RequestBlocked_IpRestriction = 3,
+        
+        /// <remarks/>
+        RequestBlocked_FailedToDecrypt = 4,
+        
+        /// <remarks/>
+        RequestBlocked_InvalidFormat = 5,
+        
+        /// <remarks/>
+        RequestBlocked_EmptyData = 6,
+        
+        /// <remarks/>
+        RequestBlocked_OperationDisabled = 7,
+        
+        /// <remarks/>
+        RequestBlocked_AuthenticationError = 8,
+        
+        /// <remarks/>
+        RequestBlocked_ComputerIDRestriction = 9,
+        
+        /// <remarks/>
+        ConnectionToServer_Error = 10,
+        
+        /// <remarks/>
+        ConnectionToServer_Failed = 11,
+        
+        /// <remarks/>
+        ConnectionToServer_TimeDifferenceExceedsThreshold = 12,
+        
+        /// <remarks/>
+        ConnectionToServer_MaxDaysOfflineExceeded = 13,
+        
+        /// <remarks/>
+        License_Error = 14,
+        
+        /// <remarks/>
+        License_Revoked = 15,
+        
+        /// <remarks/>
+        License_Illegal = 16,
+        
+        /// <remarks/>
+        License_NotFound = 17,
+        
+        /// <remarks/>
+        License_NoProduct = 18,
+        
+        /// <remarks/>
+        License_NotValid = 19,
+        
+        /// <remarks/>
+        License_NotProvided = 20,
+        
+        /// <remarks/>
+        License_AlreadyActivatedOnAnotherSystem = 21,
+        
+        /// <remarks/>
+        License_MissingArgument = 22,
+        
+        /// <remarks/>
+        License_Expired = 23,
+        
+        /// <remarks/>
+        License_NoMoreActivations = 24,
+        
+        /// <remarks/>
+        License_ActivationKeyForWrongVersion = 25,
+        
+        /// <remarks/>
+        License_ExceededMaxReleases = 26,
+        
+        /// <remarks/>
+        License_ExceededNumberOfTrialLicensesPerClient = 27,
+        
+        /// <remarks/>
+        License_ExceededMaxActivationsPerSystem = 28,
+        
+        /// <remarks/>
+        License_FailedToSign = 29,
+        
+        /// <remarks/>
+        License_Release_NotActivated = 30,
+        
+        /// <remarks/>
+        License_Release_ActivatedOnAnotherSystem = 31,
+        
+        /// <remarks/>
+        License_ProductNotFound = 32,
+        
+        /// <remarks/>
+        License_NotActivatedOnServer = 33,
+        
+        /// <remarks/>
+        License_ActivationKeyForWrongProduct = 34,
+        
+        /// <remarks/>
+        License_Delete_Failed = 35,
+        
+        /// <remarks/>
+        License_Product_Save_Failed = 36,
+        
+        /// <remarks/>
+        License_ActivationOnSameDevice_InProgress = 37,
+        
+        /// <remarks/>
+        License_WrongDeactivationVerificationCode = 38,
+        
+        /// <remarks/>
+        License_ComputerKeyMismatch = 39,
+        
+        /// <remarks/>
+        License_ActivationCountDecremented_Ok = 40,
+        
+        /// <remarks/>
+        License_ActivationCountDecremented_Failed = 41,
+        
+        /// <remarks/>
+        License_Release_Failed_OfflineUsage = 42,
+        
+        /// <remarks/>
+        Customer_Error = 43,
+        
+        /// <remarks/>
+        Customer_Exists = 44,
+        
+        /// <remarks/>
+        Customer_Add_Error = 45,
+        
+        /// <remarks/>
+        Customer_Cannot_Update_Builtin_Customer = 46,
+        
+        /// <remarks/>
+        Customer_NotFound = 47,
+        
+        /// <remarks/>
+        DB_Connection_Failed = 48,
+        
+        /// <remarks/>
+        DB_Schema_Upgrade_Error = 49,
+        
+        /// <remarks/>
+        DB_SQL_Query_Error = 50,
+        
+        /// <remarks/>
+        DB_InsertError = 51,
+        
+        /// <remarks/>
+        Email_Error = 52,
+        
+        /// <remarks/>
+        Sms_Error_NotConfigured = 53,
+        
+        /// <remarks/>
+        Sms_Error_Sending = 54,
+        
+        /// <remarks/>
+        ProductProperties_Error = 55,
+        
+        /// <remarks/>
+        ProductProperties_NotFound = 56,
+        
+        /// <remarks/>
+        UnknownError = 57,
+        
+        /// <remarks/>
+        Exception = 58,
+        
+        /// <remarks/>
+        Qlm_License_Error = 59,
+        
+        RequestBlocked_CountryRestriction = 60,
     }
 }

@@ -7,7 +7,7 @@ namespace QLM.Internal
     {
         public bool DeactivateLicense(out string errorMessage)
         {
-            string computerID = SelfHolder582.GetComputerID();
+            string computerID = GetComputerID();
             // The parameterless overload deactivates this computer and always removes the install
             // registration.
             return this.DeactivateLicense(computerID, true, out errorMessage);
@@ -20,37 +20,37 @@ namespace QLM.Internal
             string manualResponse = string.Empty;
             try
             {
-                SingletonHolder029.Deactivate(this.license, string.Empty, SingletonHolder028.GetActivationKey(this), computerID, ref manualResponse);
-                ILicenseInfo info = SelfHolder568.CreateEmptyLicenseInfo();
+                this.license.ReleaseLicense(string.Empty, this.ActivationKey, computerID, out manualResponse);
+                ILicenseInfo info = new LicenseInfo();
                 string str2 = string.Empty;
                 // The deactivation response comes back through manualResponse. The result of
                 // parsing it starts the return value.
-                bool parsed = SingletonHolder030.ParseResults(this.license, manualResponse, ref info, ref str2);
+                bool parsed = this.license.ParseResults(manualResponse, ref info, ref str2);
                 // Messages from every step are joined into errorMessage rather than replacing one
                 // another.
-                errorMessage = MessageAppender.Append(errorMessage, str2);
+                errorMessage = string.Concat(errorMessage, str2);
                 flag = parsed;
 
                 // Key removal runs even when parsing failed, and both results are combined so
                 // either failure makes the call return false.
-                flag &= SingletonHolder013.RemoveLicenseKeys(this.license, false, true, false, false, ref str2);
-                errorMessage = MessageAppender.Append(errorMessage, str2);
+                flag &= this.license.DeleteKeysEx(false, true, false, false, out str2);
+                errorMessage = string.Concat(errorMessage, str2);
                 // The stored keys are cleared after removal whether or not the earlier steps
                 // succeeded.
-                SingletonHolder031.StoreKeys(this, string.Empty);
+                this.ComputerKey = string.Empty;
 
                 if (removeInstallID)
                 {
                     string message = string.Empty;
-                    QlmAnalytics analytics = SingletonHolder032.CreateAnalytics(this.license);
+                    QlmAnalytics analytics = new QlmAnalytics(this.license);
                     // The install token field is overwritten before removal is tried, and stays
                     // set even when removal fails.
-                    this.installToken = SingletonHolder033.GetInstallID(this, analytics, ref message);
+                    this.installToken = this.ReadRegisteredKey(analytics, out message);
                     // A failed install removal only adds to errorMessage and never changes the
                     // return value.
-                    if (!SingletonHolder034.RemoveInstall(analytics, this.installToken, ref message))
+                    if (!analytics.RemoveInstall(this.installToken, out message))
                     {
-                        errorMessage = MessageAppender.Append(errorMessage, message);
+                        errorMessage = string.Concat(errorMessage, message);
                     }
                 }
             }
@@ -58,7 +58,7 @@ namespace QLM.Internal
             {
                 // The result keeps its last value here, so an exception before line 30 returns
                 // true with only errorMessage set. Callers should check both.
-                errorMessage = MessageAppender.Append(errorMessage, ExceptionFormatter.Format(exception));
+                errorMessage = string.Concat(errorMessage, exception.Message);
             }
             return flag;
         }
@@ -66,12 +66,12 @@ namespace QLM.Internal
         public bool GetPrivacyPolicyConsent(string activationKey)
         {
             // Null or whitespace keys return false without looking up customer info.
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(activationKey))
+            if (!string.IsNullOrWhiteSpace(activationKey))
             {
-                IQlmCustomerInfo customerInfo = SingletonHolder035.GetCustomerInfo(this.license, string.Empty, activationKey);
+                IQlmCustomerInfo customerInfo = this.license.GetCustomerInfo(string.Empty, activationKey);
                 if (customerInfo != null)
                 {
-                    return SingletonHolder036.GetPrivacyPolicyConsent(customerInfo);
+                    return customerInfo.PrivacyConsent;
                 }
             }
             return false;
@@ -139,7 +139,7 @@ namespace QLM.Internal
             {
                 if (this.license != null)
                 {
-                    return SingletonHolder037.GetDuration(this.license);
+                    return this.license.Duration;
                 }
                 // -1 marks that no license is loaded.
                 return -1;
@@ -152,7 +152,7 @@ namespace QLM.Internal
             {
                 if (this.license != null)
                 {
-                    return SingletonHolder038.GetExpiryDate(this.license);
+                    return this.license.ExpiryDate;
                 }
                 // DateTime.MinValue marks that no license is loaded.
                 return DateTime.MinValue;
@@ -174,7 +174,7 @@ namespace QLM.Internal
                 // Without a license the value is ignored, and no error is raised.
                 if (this.license != null)
                 {
-                    SelfHolder586.SetLimitTerminalServerInstances(this.license, value);
+                    this.license.LimitTerminalServerInstances = value;
                 }
             }
         }
@@ -186,7 +186,7 @@ namespace QLM.Internal
                 // Without a license the value is ignored, and no error is raised.
                 if (this.license != null)
                 {
-                    SingletonHolder039.SetEvaluationPerUser(this.license, value);
+                    this.license.EvaluationPerUser = value;
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace QLM.Internal
             // With no license loaded every feature reports as disabled.
             if (this.license != null)
             {
-                flag = SingletonHolder040.IsFeatureEnabled(this.license, featureID);
+                flag = this.license.IsFeatureEnabled(featureID);
             }
             return flag;
         }

@@ -20,7 +20,7 @@ namespace QLM.Internal
                 }
                 else
                 {
-                    result = SingletonHolder047.GetDefaultWebServiceUrl(this.license);
+                    result = this.license.DefaultWebServiceUrl;
                 }
                 return result;
             }
@@ -28,7 +28,7 @@ namespace QLM.Internal
             {
                 if (this.license != null)
                 {
-                    SingletonHolder010.SetDefaultWebServiceUrl(this.license, value);
+                    this.license.DefaultWebServiceUrl = value;
                 }
             }
         }
@@ -75,78 +75,78 @@ namespace QLM.Internal
             // call.
             needsActivation = false;
             strMsg = string.Empty;
-            bool result = SingletonHolder049.ValidateLicenseAtStartup(this, SelfHolder582.GetComputerId(), DorveTo.ELicenseBinding.UserDefined, ref needsActivation, ref strMsg);
+            bool result = this.ValidateLicenseAtStartup(GetComputerID(), DorveTo.ELicenseBinding.UserDefined, ref needsActivation, ref strMsg);
             if (!result)
             {
                 // The legacy path is tried only for an invalid key; any other failure status is
                 // returned as is.
-                bool keyInvalid = SelfHolder193.GetLicenseStatus(this.license) == DorveTo.ELicenseStatus.EKeyInvalid;
+                bool keyInvalid = this.license.LicenseStatus == DorveTo.ELicenseStatus.EKeyInvalid;
                 if (keyInvalid)
                 {
                     // The server flag, license file, folder and encryption algorithm are saved
                     // here because they are cleared below and have to be put back on both
                     // branches.
-                    bool validateOnServer = SingletonHolder050.GetValidateOnServer(this.license);
-                    string licenseFile = SingletonHolder051.GetLicenseFile(this.license);
-                    string licenseFolder = SingletonHolder052.GetLicenseFolder(this.license);
-                    QlmEncryptionAlgorigthm encryptionAlgorithm = SingletonHolder053.GetEncryptionAlgorithm(this.license);
+                    bool validateOnServer = this.license.ValidateOnServer;
+                    string licenseFile = this.license.StoreKeysCommonDataFilename;
+                    string licenseFolder = this.license.StoreKeysCommonDataFolder;
+                    QlmEncryptionAlgorigthm encryptionAlgorithm = this.license.EncryptionAlgorithm;
                     // Server validation is turned off and the file, folder and encryption settings
                     // are cleared before the legacy keys are read, so the read does not use the
                     // current settings.
-                    SelfHolder601.SetValidateOnServer(this.license, false);
-                    SelfHolder588.SetLicenseFile(this.license, string.Empty);
-                    SelfHolder589.SetLicenseFolder(this.license, string.Empty);
-                    SelfHolder590.SetEncryptionAlgorithm(this.license, DorveTo.QlmEncryptionAlgorigthm.None);
+                    this.license.ValidateOnServer = false;
+                    this.license.StoreKeysCommonDataFilename = string.Empty;
+                    this.license.StoreKeysCommonDataFolder = string.Empty;
+                    this.license.EncryptionAlgorithm = DorveTo.QlmEncryptionAlgorigthm.None;
                     string legacyActivationKey = string.Empty;
                     string legacyComputerKey = string.Empty;
-                    SelfHolder190.ReadLegacyKeys(this.license, ref legacyActivationKey, ref legacyComputerKey);
-                    bool hasLegacyKey = !SingletonHolder054.IsNullOrEmpty(legacyActivationKey);
+                    this.license.ReadKeys(ref legacyActivationKey, ref legacyComputerKey);
+                    bool hasLegacyKey = !string.IsNullOrEmpty(legacyActivationKey);
                     if (hasLegacyKey)
                     {
                         // The legacy activation key is adopted and stored under this computer's
                         // name; the license is reloaded only when storing succeeds.
-                        SingletonHolder055.SetActivationKey(this, legacyActivationKey);
+                        this.ActivationKey = legacyActivationKey;
                         string message = null;
-                        bool stored = SingletonHolder027.StoreKeys(this, ComputerNameReader.GetComputerName(), false, ref message);
+                        bool stored = this.license.StoreKeysEx(this.activationKey, this.computerKey, out _, out _, out message);
                         if (stored)
                         {
-                            SelfHolder199.ReloadLicense(this.license);
+                            this.license.ReadKeys(ref this.activationKey, ref this.computerKey);
                         }
                         // The saved settings are restored before the second validation, so the
                         // retry runs against the current file, folder and algorithm.
-                        SelfHolder601.SetValidateOnServer(this.license, validateOnServer);
-                        SelfHolder588.SetLicenseFile(this.license, licenseFile);
-                        SelfHolder589.SetLicenseFolder(this.license, licenseFolder);
-                        SelfHolder590.SetEncryptionAlgorithm(this.license, encryptionAlgorithm);
-                        result = SingletonHolder056.ValidateLicense(this, SelfHolder582.GetComputerId(), ref strMsg);
+                        this.license.ValidateOnServer = validateOnServer;
+                        this.license.StoreKeysCommonDataFilename = licenseFile;
+                        this.license.StoreKeysCommonDataFolder = licenseFolder;
+                        this.license.EncryptionAlgorithm = encryptionAlgorithm;
+                        result = this.ReactivateKey(GetComputerID(), out strMsg);
                         // Legacy files are copied into the new folder only after the legacy key
                         // validates under the current settings.
                         if (result)
                         {
-                            string commonDataFolder = SelfHolder536.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                            string commonDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
                             // The old location is the common application data folder plus the
                             // legacy folder name; the new one is that folder plus the product name
                             // plus the data folder name.
-                            string legacyFolder = SelfHolder477.CombinePaths(commonDataFolder, SingletonHolder057.GetLegacyFolderName(this.license));
-                            string newFolder = SelfHolder477.CombinePaths(commonDataFolder, SingletonHolder058.GetProductName(this.license));
-                            newFolder = SelfHolder477.CombinePaths(newFolder, SingletonHolder059.GetDataFolderName());
+                            string legacyFolder = System.IO.Path.Combine(commonDataFolder, this.license.StoreKeysCommonDataFolder);
+                            string newFolder = System.IO.Path.Combine(commonDataFolder, this.license.ProductName);
+                            newFolder = System.IO.Path.Combine(newFolder, QlmFilePaths.COMMON_DATA_FOLDER);
                             // Each call pairs a legacy file name with a new name that starts with
                             // the product name. The first two copies are re-encoded and the other
                             // four are copied unchanged.
-                            SingletonHolder060.UpdateLicenseFile(this, legacyFolder, newFolder, StringTable.GetErrorMessage(19044), MessageAppender.Append(SingletonHolder058.GetProductName(this.license), StringTable.GetErrorMessage(18946)), true);
-                            SingletonHolder060.UpdateLicenseFile(this, legacyFolder, newFolder, StringTable.GetErrorMessage(21632), MessageAppender.Append(SingletonHolder058.GetProductName(this.license), StringTable.GetErrorMessage(21600)), true);
-                            SingletonHolder060.UpdateLicenseFile(this, legacyFolder, newFolder, StringTable.GetErrorMessage(18679), MessageAppender.Append(SingletonHolder058.GetProductName(this.license), StringTable.GetErrorMessage(18591)), false);
-                            SingletonHolder060.UpdateLicenseFile(this, legacyFolder, newFolder, StringTable.GetErrorMessage(18745), MessageAppender.Append(SingletonHolder058.GetProductName(this.license), StringTable.GetErrorMessage(18722)), false);
-                            SingletonHolder060.UpdateLicenseFile(this, legacyFolder, newFolder, StringTable.GetErrorMessage(18643), MessageAppender.Append(SingletonHolder058.GetProductName(this.license), StringTable.GetErrorMessage(18683)), false);
-                            SingletonHolder060.UpdateLicenseFile(this, legacyFolder, newFolder, StringTable.GetErrorMessage(21704), MessageAppender.Append(SingletonHolder058.GetProductName(this.license), StringTable.GetErrorMessage(21636)), false);
+                            this.UpdateLicenseFile(legacyFolder, newFolder, StringTable.GetErrorMessage(19044), string.Concat(this.license.ProductName, StringTable.GetErrorMessage(18946)), true);
+                            this.UpdateLicenseFile(legacyFolder, newFolder, StringTable.GetErrorMessage(21632), string.Concat(this.license.ProductName, StringTable.GetErrorMessage(21600)), true);
+                            this.UpdateLicenseFile(legacyFolder, newFolder, StringTable.GetErrorMessage(18679), string.Concat(this.license.ProductName, StringTable.GetErrorMessage(18591)), false);
+                            this.UpdateLicenseFile(legacyFolder, newFolder, StringTable.GetErrorMessage(18745), string.Concat(this.license.ProductName, StringTable.GetErrorMessage(18722)), false);
+                            this.UpdateLicenseFile(legacyFolder, newFolder, StringTable.GetErrorMessage(18643), string.Concat(this.license.ProductName, StringTable.GetErrorMessage(18683)), false);
+                            this.UpdateLicenseFile(legacyFolder, newFolder, StringTable.GetErrorMessage(21704), string.Concat(this.license.ProductName, StringTable.GetErrorMessage(21636)), false);
                         }
                     }
                     else
                     {
-                        SelfHolder601.SetValidateOnServer(this.license, validateOnServer);
-                        SelfHolder588.SetLicenseFile(this.license, licenseFile);
-                        SelfHolder589.SetLicenseFolder(this.license, licenseFolder);
-                        SelfHolder590.SetEncryptionAlgorithm(this.license, encryptionAlgorithm);
+                        this.license.ValidateOnServer = validateOnServer;
+                        this.license.StoreKeysCommonDataFilename = licenseFile;
+                        this.license.StoreKeysCommonDataFolder = licenseFolder;
+                        this.license.EncryptionAlgorithm = encryptionAlgorithm;
                     }
                 }
             }
@@ -159,26 +159,42 @@ namespace QLM.Internal
         /// </summary>
         private void UpdateLicenseFile(string legacyFolder, string newFolder, string legacyFileName, string newFileName, bool encrypt)
         {
-            string newFilePath = SelfHolder477.CombinePaths(newFolder, newFileName);
-            string legacyFilePath = SelfHolder477.CombinePaths(legacyFolder, legacyFileName);
+            string newFilePath = System.IO.Path.Combine(newFolder, newFileName);
+            string legacyFilePath = System.IO.Path.Combine(legacyFolder, legacyFileName);
             // Every exception is swallowed, so a missing folder, locked file or failed encoding
             // only skips this file and never stops startup validation.
             try
             {
-                bool exists = SelfHolder518.FileExists(legacyFilePath);
+                bool exists = System.IO.File.Exists(legacyFilePath);
                 if (exists)
                 {
-                    SingletonHolder061.CopyFile(legacyFilePath, newFilePath);
+                    System.IO.File.Copy(legacyFilePath, newFilePath);
                     if (encrypt)
                     {
-                        string content = SingletonHolder062.ReadAllText(newFilePath);
-                        string encoded = SingletonHolder065.EncodeActivationKey(SingletonHolder063.GetProductInfo(this.license), content, SingletonHolder064.GetComputerKey(SingletonHolder063.GetProductInfo(this.license)), ClockProvider.GetNow());
-                        SingletonHolder066.WriteAllText(newFilePath, encoded);
+                        string content = System.IO.File.ReadAllText(newFilePath);
+                        string encoded = this.license.WebServiceUtils.EncryptArguments(content, this.license.WebServiceUtils.CommunicationEncryptionKey, System.Text.Encoding.UTF8);
+                        System.IO.File.WriteAllText(newFilePath, encoded);
                     }
                 }
             }
             catch
             {
+            }
+        }
+
+        /// <summary>
+        /// Keys given on the command line as /activationKey "key" and /computerKey "key", the form
+        /// in which the licence wizard is started; a key not given is left as it is.
+        /// </summary>
+        private void GetQueryLicenseKeyAndComputerKeyFromCommandLine(ref string activationKey, ref string computerKey)
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            for (int i = 1; i < args.Length - 1; i++)
+            {
+                if (string.Compare(args[i], "/activationKey", true) == 0)
+                    activationKey = args[i + 1];
+                else if (string.Compare(args[i], "/computerKey", true) == 0)
+                    computerKey = args[i + 1];
             }
         }
 
@@ -205,43 +221,43 @@ namespace QLM.Internal
             string queryActivationKey = string.Empty;
             string queryComputerKey = string.Empty;
             serverCheckRequired = false;
-            SingletonHolder011.GetQueryLicenseKeyAndComputerKeyFromCommandLine(this, ref queryActivationKey, ref queryComputerKey);
-            SelfHolder573.Log(4, 30, StringTable.GetErrorMessage(19871), MessageFormatter2.Format(StringTable.GetErrorMessage(19792), queryActivationKey, queryComputerKey));
+            this.GetQueryLicenseKeyAndComputerKeyFromCommandLine(ref queryActivationKey, ref queryComputerKey);
+            QlmLicense.LogEvent(4, 30, StringTable.GetErrorMessage(19871), string.Format(StringTable.GetErrorMessage(19792), queryActivationKey, queryComputerKey));
             // Keys given on the command line replace the stored ones, but only when they are not
             // blank; a blank value leaves the stored key in place.
-            bool flag = !StringEmptyChecker.IsNullOrWhiteSpace(queryActivationKey);
+            bool flag = !string.IsNullOrWhiteSpace(queryActivationKey);
             if (flag)
             {
                 this.activationKey = queryActivationKey;
             }
-            bool flag2 = !StringEmptyChecker.IsNullOrWhiteSpace(queryComputerKey);
+            bool flag2 = !string.IsNullOrWhiteSpace(queryComputerKey);
             if (flag2)
             {
                 this.computerKey = queryComputerKey;
             }
             // When both keys are blank, the activation key is normalized to an empty string, so
             // the check below always reports that activation is required instead of validating.
-            bool noKeys = StringEmptyChecker.IsNullOrWhiteSpace(this.activationKey) && StringEmptyChecker.IsNullOrWhiteSpace(this.computerKey);
+            bool noKeys = string.IsNullOrWhiteSpace(this.activationKey) && string.IsNullOrWhiteSpace(this.computerKey);
             if (noKeys)
             {
                 this.activationKey = "";
             }
-            bool flag3 = StringEmptyChecker.IsNullOrWhiteSpace(this.activationKey);
+            bool flag3 = string.IsNullOrWhiteSpace(this.activationKey);
             if (flag3)
             {
-                returnMsg = SingletonHolder067.GetActivationRequiredMessage();
-                SingletonHolder068.SetActivationRequired(this, true);
+                returnMsg = Resources.QlmMsg_ConfigActivationKeyEmpty;
+                this.NoLicenseKeyFound = true;
                 return false;
             }
-            SelfHolder573.Log(4, 35, StringTable.GetErrorMessage(19871), MessageFormatter2.Format(StringTable.GetErrorMessage(19830), this.activationKey, this.computerKey));
-            validated = SingletonHolder069.ValidateWithActivationKey(this, this.activationKey, this.computerKey, ref computerID, licenseBinding, ref needsActivation, ref returnMsg);
+            QlmLicense.LogEvent(4, 35, StringTable.GetErrorMessage(19871), string.Format(StringTable.GetErrorMessage(19830), this.activationKey, this.computerKey));
+            validated = this.ValidateLicense(this.activationKey, this.computerKey, ref computerID, licenseBinding, ref needsActivation, ref returnMsg);
             // The server is contacted only after local validation passes and server validation is
             // enabled.
-            bool checkServer = validated && SingletonHolder050.GetValidateOnServer(this.license);
+            bool checkServer = validated && this.license.ValidateOnServer;
             if (checkServer)
             {
-                this.serverLicenseInfo = SelfHolder568.CreateEmptyLicenseInfo();
-                bool serverFailed = !SingletonHolder070.ValidateOnServer(this.license, string.Empty, this.activationKey, this.computerKey, computerID, ComputerNameReader.GetComputerName(), false, ref this.serverLicenseInfo, ref this.lastServerError, ref this.lastServerErrorMessage);
+                this.serverLicenseInfo = new LicenseInfo();
+                bool serverFailed = !this.license.ValidateLicenseOnServerEx2(string.Empty, this.activationKey, this.computerKey, computerID, Environment.MachineName, false, ref this.serverLicenseInfo, out this.lastServerError, out this.lastServerErrorMessage);
                 if (serverFailed)
                 {
                     // A computer key mismatch on the server is forgiven when a full license
@@ -250,7 +266,7 @@ namespace QLM.Internal
                     bool flag7 = this.lastServerError == DorveTo.EServerErrorCode.License_ComputerKeyMismatch;
                     if (flag7)
                     {
-                        bool flag8 = SingletonHolder056.ValidateLicense(this, computerID, ref returnMsg);
+                        bool flag8 = this.ReactivateKey(computerID, out returnMsg);
                         if (flag8)
                         {
                             return true;
@@ -263,40 +279,40 @@ namespace QLM.Internal
                 if (flag10)
                 {
                     bool flag11 = true;
-                    // When the portal was modified but no portal key was returned, a re-check is
-                    // required only if the status value is not -1. Otherwise any error-free server
-                    // reply requires a re-check.
-                    if (!SelfHolder383.AreEqual(SingletonHolder071.GetPortalLastModified(this.serverLicenseInfo), DateTime.MinValue) && StringEmptyChecker.IsNullOrWhiteSpace(SingletonHolder072.GetPortalKey(this.serverLicenseInfo)))
+                    // When a new expiry date came back without new features, a re-check is
+                    // required only if new floating seats were given (not -1). Otherwise any
+                    // error-free server reply requires a re-check.
+                    if (this.serverLicenseInfo.NewExpiryDate != DateTime.MinValue && string.IsNullOrWhiteSpace(this.serverLicenseInfo.NewFeatures))
                     {
-                        flag11 = SingletonHolder073.GetStatusValue(this.serverLicenseInfo) != -1;
+                        flag11 = this.serverLicenseInfo.NewFloatingSeats != -1;
                     }
                     serverCheckRequired = flag11;
                 }
             }
             // The bitwise OR evaluates both sides. Re-validation happens during a grace period,
             // when the license object requests it, or when the server reply above requires it.
-            bool revalidate = (this.isGracePeriod || SingletonHolder074.RequiresRevalidation(this)) | serverCheckRequired;
+            bool revalidate = (this.isGracePeriod || this.IsSubscription) | serverCheckRequired;
             if (revalidate)
             {
                 // A missing computer key for a key that needs activation overrides any earlier
                 // success and flags activation.
-                bool activationRequired = StringEmptyChecker.IsNullOrWhiteSpace(this.computerKey) && SingletonHolder075.IsActivationRequired(this.license, this.activationKey);
+                bool activationRequired = string.IsNullOrWhiteSpace(this.computerKey) && (((int)this.license.GetStatus()) & (int)DorveTo.ELicenseStatus.EKeyNeedsActivation) != 0;
                 if (activationRequired)
                 {
                     validated = false;
                     needsActivation = true;
                 }
-                else if (SingletonHolder050.GetValidateOnServer(this.license))
+                else if (this.license.ValidateOnServer)
                 {
-                    validated = SingletonHolder056.ValidateLicense(this, computerID, ref returnMsg);
+                    validated = this.ReactivateKey(computerID, out returnMsg);
                 }
             }
             // Trial rules are applied only to a license that already passed validation, and they
             // can turn that success into a failure.
-            bool isTrial = validated && SingletonHolder076.IsTrialLicense(this.license);
+            bool isTrial = validated && this.license.IsEvaluation();
             if (isTrial)
             {
-                validated = SingletonHolder077.VerifyTrial(this, computerID, ref returnMsg);
+                validated = this.VerifyLicenseFile(computerID, out returnMsg);
             }
             return validated;
         }
@@ -309,14 +325,14 @@ namespace QLM.Internal
         {
             errorMessage = string.Empty;
             bool result = false;
-            DorveTo.ILicenseInfo licenseInfo = SingletonHolder079.GetLicenseInfo(this.license, SingletonHolder028.GetLicenseFileFolder(this), SingletonHolder078.GetLicenseFileName(this), computerID, ref errorMessage);
+            DorveTo.ILicenseInfo licenseInfo = this.license.ReadLicenseFile(this.ConfigFile, computerID, out errorMessage);
             bool flag = licenseInfo != null;
             if (flag)
             {
-                bool flag2 = SingletonHolder080.GetReturnStatus(licenseInfo) == DorveTo.ReturnStatus.Error;
+                bool flag2 = licenseInfo.Status == DorveTo.ReturnStatus.Error;
                 if (flag2)
                 {
-                    errorMessage = SingletonHolder081.GetLicenseStatusMessage(licenseInfo);
+                    errorMessage = licenseInfo.ErrorMessage;
                 }
                 else
                 {
@@ -334,8 +350,8 @@ namespace QLM.Internal
             bool result;
             serverDate = DateTime.MinValue;
             response = string.Empty;
-            this.license.SetWebRequestTimeout(timeout);
-            result = (this.license.PingWebService(string.Empty, out response, out serverDate) ? true : false);
+            this.license.Timeout = timeout;
+            result = (this.license.Ping(string.Empty, out response, out serverDate) ? true : false);
             return result;
         }
     }

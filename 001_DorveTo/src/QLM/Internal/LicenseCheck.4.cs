@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
 using DorveTo;
-using QlmLicenseViewer;
-using QlmCommon;
 
 namespace QLM.Internal
 {
@@ -18,12 +16,12 @@ namespace QLM.Internal
             returnMsg = String.Empty;
 
             // Reactivation is attempted only for a licence that is already activated locally.
-            activated = license.Activated(String.Empty, ref key, ref expires);
+            activated = license.IsLicenseKeyActivated(String.Empty, ActivationKey, computerID, out key);
             if (activated == false)
                 return false;
 
             string response = String.Empty;
-            license.ReactivateLicense(license.DefaultWebServiceUrl, GetActivationKey(), computerID, ref response);
+            license.ReactivateLicense(license.DefaultWebServiceUrl, ActivationKey, computerID, out response);
             serverLicenseInfo = new LicenseInfo();
             string message = String.Empty;
             if (license.ParseResults(response, ref serverLicenseInfo, ref message))
@@ -32,9 +30,7 @@ namespace QLM.Internal
                 // The server error is recorded whenever the response parses, even when validation
                 // then fails; the licence error string is used when the server message is blank.
                 lastServerError = serverLicenseInfo.ServerErrorCode;
-                lastServerErrorMessage = serverLicenseInfo.ServerErrorString;
-                if (String.IsNullOrWhiteSpace(lastServerErrorMessage))
-                    lastServerErrorMessage = serverLicenseInfo.LicenseErrorString;
+                lastServerErrorMessage = serverLicenseInfo.ErrorMessage;
                 bool needsActivation = false;
                 // The key sent back by the server is validated with UserDefined binding, so the
                 // computer ID passed in is used as it is and not recalculated.
@@ -78,7 +74,7 @@ namespace QLM.Internal
             // Other product servers are tried only when the first check reports flag 8 and at
             // least one server is configured; the list is split on ';' with empty entries dropped,
             // so "a;;b" gives two servers.
-            if (HasStatus(ret, 8) && String.IsNullOrWhiteSpace(license.ProductServers) == false)
+            if (HasAllFlags(ret, 8) && String.IsNullOrWhiteSpace(license.ProductServers) == false)
             {
                 string[] serverList = license.ProductServers.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 string existingServer = license.LicenseServerAddress;
@@ -94,7 +90,7 @@ namespace QLM.Internal
                         // The first server whose status carries none of flags 8, 16, 256 or 128
                         // ends the search, and the result is forced to 32, which ValidateLicense
                         // treats as a grace period, not as success.
-                        if (!HasStatus(ret, 8) && !HasStatus(ret, 16) && !HasStatus(ret, 256) && !HasStatus(ret, 128))
+                        if (!HasAllFlags(ret, 8) && !HasAllFlags(ret, 16) && !HasAllFlags(ret, 256) && !HasAllFlags(ret, 128))
                         {
                             ret = 32;
                             break;
@@ -139,7 +135,7 @@ namespace QLM.Internal
             }
 
             // Both keys are passed here even though only one of them may be filled in.
-            if (IsKeyInvalid(activationKey, computerKey))
+            if (IsKnownKeyPair(activationKey, computerKey))
             {
                 returnMsg = "No license key found.";
                 return false;
@@ -147,28 +143,28 @@ namespace QLM.Internal
 
             Int32 licenseStatus = ProcessLicenseKeys(key, ref computerID, licenseBinding, out returnMsg);
 
-            QlmMessageBox.Show(4, 40, "CheckLicense", String.Format("LicenseCheckStatus {0} {1} {2} {3}", key, computerID, licenseStatus, returnMsg));
+            QlmLicense.LogEvent(4, 40, "CheckLicense", String.Format("LicenseCheckStatus {0} {1} {2} {3}", key, computerID, licenseStatus, returnMsg));
 
             // The order of these tests matters: a status carrying any of 8, 16, 256 or 128 fails
             // before 32, 4, 2 or 1024 are looked at, so a combined status such as 8|4 is a
             // failure.
-            if (HasStatus(licenseStatus, 8) || HasStatus(licenseStatus, 16) || HasStatus(licenseStatus, 256) || HasStatus(licenseStatus, 128))
+            if (HasAllFlags(licenseStatus, 8) || HasAllFlags(licenseStatus, 16) || HasAllFlags(licenseStatus, 256) || HasAllFlags(licenseStatus, 128))
             {
                 success = false;
             }
-            else if (HasStatus(licenseStatus, 32))
+            else if (HasAllFlags(licenseStatus, 32))
             {
                 isGracePeriod = true;
                 success = false;
             }
-            else if (HasStatus(licenseStatus, 4))
+            else if (HasAllFlags(licenseStatus, 4))
             {
-                if (license.IsEvaluationKey(key))
+                if (license.IsLicenseKeyATrialLicense(key))
                 {
                     evaluationMode = true;
                     isServerChecked = false;
                 }
-                else if (license.IsServerKey(key))
+                else if (license.IsLicenseKeyASubscriptionLicense(key))
                 {
                     evaluationMode = false;
                     isServerChecked = true;
@@ -176,7 +172,7 @@ namespace QLM.Internal
 
                 // A status of 4 together with 64 counts as expired, even for an evaluation or
                 // server key.
-                if (HasStatus(licenseStatus, 64))
+                if (HasAllFlags(licenseStatus, 64))
                 {
                     success = false;
                     expired = true;
@@ -184,14 +180,14 @@ namespace QLM.Internal
                 else
                 {
                     success = true;
-                    StatusCode = license.GetStatus();
+                    StatusCode = (int)license.GetStatus();
                 }
             }
-            else if (HasStatus(licenseStatus, 2))
+            else if (HasAllFlags(licenseStatus, 2))
             {
                 success = true;
             }
-            else if (HasStatus(licenseStatus, 1024))
+            else if (HasAllFlags(licenseStatus, 1024))
             {
                 success = false;
                 if (String.IsNullOrWhiteSpace(returnMsg))
@@ -202,7 +198,7 @@ namespace QLM.Internal
             // that activation is required; the caller then sees needsActivation set.
             if (success == true)
             {
-                if (license.IsActivationRequired(license.ActivationKey))
+                if ((((int)license.GetStatus()) & (int)ELicenseStatus.EKeyNeedsActivation) != 0)
                 {
                     needsActivation = true;
                     success = false;
@@ -225,10 +221,10 @@ namespace QLM.Internal
                 string response = String.Empty;
                 // The return value is ignored; the activationKey field is expected to be filled as
                 // a side effect of this call.
-                ReadActivationKey(ref errorMsg);
+                ReadLicenseRegistryFallback(out errorMsg);
                 if (String.IsNullOrWhiteSpace(activationKey) == false)
                 {
-                    license.ReleaseLicense(url, activationKey, Environment.MachineName, ref response);
+                    license.ReleaseLicense(url, activationKey, Environment.MachineName, out response);
                     ILicenseInfo liInfo = new LicenseInfo();
                     // A response that parses counts as a successful release, and install removal
                     // is attempted in either case.
@@ -237,8 +233,8 @@ namespace QLM.Internal
 
                     string message = String.Empty;
                     QlmAnalytics analytics = new QlmAnalytics(license);
-                    installToken = GetInstallID(analytics, ref message);
-                    if (analytics.RemoveInstall(installToken, ref message) == false)
+                    installToken = ReadRegisteredKey(analytics, out message);
+                    if (analytics.RemoveInstall(installToken, out message) == false)
                         errorMsg = errorMsg + message;
                 }
                 else
@@ -263,7 +259,7 @@ namespace QLM.Internal
             // The edition is reported only when the licence currently validates; otherwise false
             // is returned.
             if (ValidateLicense(ref errorMsg) == true)
-                ret = IsEnterpriseLicense();
+                ret = IsEnterpriseFeatureEnabled();
             return ret;
         }
         public bool IsDocsEdition()
@@ -271,7 +267,7 @@ namespace QLM.Internal
             bool ret = false;
             string errorMsg = "";
             if (ValidateLicense(ref errorMsg) == true)
-                ret = IsDocsLicense();
+                ret = IsExtendedFeatureEnabled();
             return ret;
         }
 
@@ -281,7 +277,7 @@ namespace QLM.Internal
             // A cached computer key takes priority over the stored activation key.
             if (String.IsNullOrWhiteSpace(computerKey))
             {
-                LicenseText = ReadActivationKey(ref errorMsg);
+                LicenseText = ReadLicenseRegistryFallback(out errorMsg);
                 if (String.IsNullOrWhiteSpace(LicenseText))
                 {
                     // Falls back to the field in case the returned text is blank while the field
@@ -291,7 +287,7 @@ namespace QLM.Internal
                         LicenseText = computerKey;
                     if (String.IsNullOrWhiteSpace(LicenseText))
                     {
-                        QlmMessageBox.Show(1, 55, "Validate License", "Local License logic required a License Key or a Computer Key.  No ActivationKey or an ComputerKey was detected");
+                        QlmLicense.LogEvent(1, 55, "Validate License", "Local License logic required a License Key or a Computer Key.  No ActivationKey or an ComputerKey was detected");
                         return false;
                     }
                 }
@@ -300,24 +296,24 @@ namespace QLM.Internal
             {
                 LicenseText = computerKey;
             }
-            if (IsKeyInvalid(LicenseText, String.Empty))
+            if (IsKnownKeyPair(LicenseText, String.Empty))
             {
                 errorMsg = String.Format("Invalid license key.  {0}", LicenseText);
-                QlmMessageBox.Show(1, 60, "Validate License", errorMsg);
+                QlmLicense.LogEvent(1, 60, "Validate License", errorMsg);
                 return false;
             }
             string message = String.Format("Invalid {0}.", LicenseText);
-            QlmMessageBox.Show(4, 65, "Validate License", message);
+            QlmLicense.LogEvent(4, 65, "Validate License", message);
             bool needsActivation = false;
-            success = ValidateActivation(LicenseText, ref needsActivation, ref errorMsg);
+            success = ValidateLicense(LicenseText, out needsActivation, ref errorMsg);
             if (success == false)
             {
-                QlmMessageBox.Show(1, 70, "Validate License", errorMsg);
+                QlmLicense.LogEvent(1, 70, "Validate License", errorMsg);
             }
             else
             {
                 message = String.Format("This software has yet to be activated.  {0}", LicenseText);
-                QlmMessageBox.Show(4, 75, "Validate License", message);
+                QlmLicense.LogEvent(4, 75, "Validate License", message);
             }
             return success;
         }

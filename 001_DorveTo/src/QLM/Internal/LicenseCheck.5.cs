@@ -17,34 +17,34 @@ namespace QLM.Internal
             bool isLicenseValid = false;
             needsActivation = false;
 
-            errorMsg = SelfHolder192.iup(license, licenseKey, SelfHolder582.jyp());
-            int status = (int)SelfHolder193.iur(license);
+            errorMsg = license.ValidateLicenseEx(licenseKey, GetComputerID());
+            int status = (int)license.LicenseStatus;
 
             // Any of the status bits 8, 16, 32, 256 or 128 marks the license invalid, whatever
             // other bits are set, so this check must run before the bit 4 and bit 2 branches.
-            bool isInvalid = SingletonHolder091.khe(this, status, 8)
-                || SingletonHolder091.khe(this, status, 16)
-                || SingletonHolder091.khe(this, status, 32)
-                || SingletonHolder091.khe(this, status, 256)
-                || SingletonHolder091.khe(this, status, 128);
+            bool isInvalid = HasAllFlags(status, 8)
+                || HasAllFlags(status, 16)
+                || HasAllFlags(status, 32)
+                || HasAllFlags(status, 256)
+                || HasAllFlags(status, 128);
 
             if (isInvalid)
             {
                 isLicenseValid = false;
             }
-            else if (SingletonHolder091.khe(this, status, 4))
+            else if (HasAllFlags(status, 4))
             {
                 // With bit 4 set, the license is valid unless bit 64 is also set.
-                isLicenseValid = !SingletonHolder091.khe(this, status, 64);
+                isLicenseValid = !HasAllFlags(status, 64);
             }
-            else if (SingletonHolder091.khe(this, status, 512))
+            else if (HasAllFlags(status, 512))
             {
                 // Bit 512 is the only status that sets needsActivation; if no tested bit is set at
                 // all, the method returns false with needsActivation false.
                 isLicenseValid = false;
                 needsActivation = true;
             }
-            else if (SingletonHolder091.khe(this, status, 2))
+            else if (HasAllFlags(status, 2))
             {
                 isLicenseValid = true;
             }
@@ -56,28 +56,28 @@ namespace QLM.Internal
         {
             // Feature levels are separate bits in group 0 (1, 2, 4, 8), so several levels can be
             // enabled at once.
-            bool result = SingletonHolder105.kig(license, 0, 1);
+            bool result = license.IsFeatureEnabledEx(0, 1);
 
             return result;
         }
 
         internal bool IsExtendedFeatureEnabled()
         {
-            bool result = SingletonHolder105.kig(license, 0, 2);
+            bool result = license.IsFeatureEnabledEx(0, 2);
 
             return result;
         }
 
         internal bool IsProFeatureEnabled()
         {
-            bool result = SingletonHolder105.kig(license, 0, 4);
+            bool result = license.IsFeatureEnabledEx(0, 4);
 
             return result;
         }
 
         internal bool IsEnterpriseFeatureEnabled()
         {
-            bool result = SingletonHolder105.kig(license, 0, 8);
+            bool result = license.IsFeatureEnabledEx(0, 8);
 
             return result;
         }
@@ -88,23 +88,23 @@ namespace QLM.Internal
 
             // Bits in group 1 are tested lowest first, so if several are set the smallest count
             // wins, e.g. bits 2 and 8 both set gives 2.
-            if (SingletonHolder105.kig(license, 1, 1))
+            if (license.IsFeatureEnabledEx(1, 1))
             {
                 lic_Max_Products = 1;
             }
-            else if (SingletonHolder105.kig(license, 1, 2))
+            else if (license.IsFeatureEnabledEx(1, 2))
             {
                 lic_Max_Products = 2;
             }
-            else if (SingletonHolder105.kig(license, 1, 4))
+            else if (license.IsFeatureEnabledEx(1, 4))
             {
                 lic_Max_Products = 3;
             }
-            else if (SingletonHolder105.kig(license, 1, 8))
+            else if (license.IsFeatureEnabledEx(1, 8))
             {
                 lic_Max_Products = 4;
             }
-            else if (SingletonHolder105.kig(license, 1, 16))
+            else if (license.IsFeatureEnabledEx(1, 16))
             {
                 lic_Max_Products = 5;
             }
@@ -175,7 +175,7 @@ namespace QLM.Internal
 
             // When this check fails the method returns an empty key without touching the registry,
             // and errorMsg stays empty.
-            if (SelfHolder451.jon() == false)
+            if (DorveTo.QlmProductInfo.IsWindows() == false)
             {
                 return string.Empty;
             }
@@ -187,31 +187,31 @@ namespace QLM.Internal
             try
             {
                 RegistryKey rootKey = Registry.CurrentUser;
-                regKeyC = SingletonHolder106.kii(rootKey, keyPathString);
+                regKeyC = rootKey.OpenSubKey(keyPathString);
                 if (regKeyC != null)
                 {
-                    itmValue = SingletonHolder107.kik(regKeyC, StringTable.GetErrorMessage(12045));
+                    itmValue = regKeyC.GetValue(StringTable.GetErrorMessage(12045));
                     if (itmValue != null)
                     {
-                        locMachKey = CommandTextBuilder.icm(itmValue);
-                        getKey = !StringEmptyChecker.IsNullOrWhiteSpace(locMachKey);
+                        locMachKey = itmValue.ToString();
+                        getKey = !string.IsNullOrWhiteSpace(locMachKey);
                     }
                     else
                     {
                         // Messages are appended, so errorMsg can collect notes from both hives.
-                        errorMsg = MessageAppender.iec(errorMsg, StringTable.GetErrorMessage(12032));
+                        errorMsg = string.Concat(errorMsg, StringTable.GetErrorMessage(12032));
                     }
 
-                    itmValue = SingletonHolder107.kik(regKeyC, StringTable.GetErrorMessage(11989));
+                    itmValue = regKeyC.GetValue(StringTable.GetErrorMessage(11989));
                     if (itmValue != null)
                     {
-                        activationKey = CommandTextBuilder.icm(itmValue);
+                        activationKey = itmValue.ToString();
                     }
                 }
             }
             catch (System.Exception exp)
             {
-                errorMsg = MessageAppender.iec(errorMsg, MessageFormatter.hyi(StringTable.GetErrorMessage(11975), ExceptionFormatter.ibq(exp)));
+                errorMsg = string.Concat(errorMsg, string.Format(StringTable.GetErrorMessage(11975), exp.ToString()));
             }
 
             // check if HKLM 
@@ -220,31 +220,31 @@ namespace QLM.Internal
                 try
                 {
                     RegistryKey rootKeyLM = Registry.LocalMachine;
-                    regKeyL = SingletonHolder106.kii(rootKeyLM, keyPathString);
+                    regKeyL = rootKeyLM.OpenSubKey(keyPathString);
                     if (regKeyL != null)
                     {
-                        itmValue = SingletonHolder107.kik(regKeyL, StringTable.GetErrorMessage(12045));
+                        itmValue = regKeyL.GetValue(StringTable.GetErrorMessage(12045));
                         if (itmValue != null)
                         {
                             // Unlike HKCU, the HKLM value is taken even if it is empty or
                             // whitespace.
-                            locMachKey = CommandTextBuilder.icm(itmValue);
+                            locMachKey = itmValue.ToString();
                         }
                         else
                         {
-                            errorMsg = MessageAppender.iec(errorMsg, StringTable.GetErrorMessage(11906));
+                            errorMsg = string.Concat(errorMsg, StringTable.GetErrorMessage(11906));
                         }
 
-                        itmValue = SingletonHolder107.kik(regKeyL, StringTable.GetErrorMessage(11989));
+                        itmValue = regKeyL.GetValue(StringTable.GetErrorMessage(11989));
                         if (itmValue != null)
                         {
-                            activationKey = CommandTextBuilder.icm(itmValue);
+                            activationKey = itmValue.ToString();
                         }
                     }
                 }
                 catch (System.Exception exp)
                 {
-                    errorMsg = MessageAppender.iec(errorMsg, MessageFormatter.hyi(StringTable.GetErrorMessage(11975), ExceptionFormatter.ibq(exp)));
+                    errorMsg = string.Concat(errorMsg, string.Format(StringTable.GetErrorMessage(11975), exp.ToString()));
                 }
             }
             return locMachKey;
@@ -264,7 +264,7 @@ namespace QLM.Internal
 
             bool getKey = false;
 
-            if (SelfHolder451.jon() == false)
+            if (DorveTo.QlmProductInfo.IsWindows() == false)
             {
                 return string.Empty;
             }
@@ -276,38 +276,38 @@ namespace QLM.Internal
             try
             {
                 RegistryKey rootKey = Registry.CurrentUser;
-                regKeyC = SingletonHolder106.kii(rootKey, keyPathString);
+                regKeyC = rootKey.OpenSubKey(keyPathString);
                 if (regKeyC != null)
                 {
-                    itmValue = SingletonHolder107.kik(regKeyC, StringTable.GetErrorMessage(11357));
+                    itmValue = regKeyC.GetValue(StringTable.GetErrorMessage(11357));
                     if (itmValue != null)
                     {
-                        locMachKey = CommandTextBuilder.icm(itmValue);
-                        getKey = !StringEmptyChecker.IsNullOrWhiteSpace(locMachKey);
+                        locMachKey = itmValue.ToString();
+                        getKey = !string.IsNullOrWhiteSpace(locMachKey);
                     }
                     else
                     {
-                        errorMsg = MessageAppender.iec(errorMsg, StringTable.GetErrorMessage(11344));
+                        errorMsg = string.Concat(errorMsg, StringTable.GetErrorMessage(11344));
                     }
 
-                    itmValue = SingletonHolder107.kik(regKeyC, StringTable.GetErrorMessage(11365));
+                    itmValue = regKeyC.GetValue(StringTable.GetErrorMessage(11365));
                     if (itmValue != null)
                     {
-                        activationKey = CommandTextBuilder.icm(itmValue);
+                        activationKey = itmValue.ToString();
                     }
 
                     // When both activation values exist under HKCU, this second one wins because
                     // it is read last.
-                    itmValue = SingletonHolder107.kik(regKeyC, StringTable.GetErrorMessage(9189));
+                    itmValue = regKeyC.GetValue(StringTable.GetErrorMessage(9189));
                     if (itmValue != null)
                     {
-                        activationKey = CommandTextBuilder.icm(itmValue);
+                        activationKey = itmValue.ToString();
                     }
                 }
             }
             catch (System.Exception exp)
             {
-                errorMsg = MessageAppender.iec(errorMsg, MessageFormatter.hyi(StringTable.GetErrorMessage(9113), ExceptionFormatter.ibq(exp)));
+                errorMsg = string.Concat(errorMsg, string.Format(StringTable.GetErrorMessage(9113), exp.ToString()));
             }
 
             // check if HKLM 
@@ -316,40 +316,40 @@ namespace QLM.Internal
                 try
                 {
                     RegistryKey rootKeyLM = Registry.LocalMachine;
-                    regKeyL = SingletonHolder106.kii(rootKeyLM, keyPathString);
+                    regKeyL = rootKeyLM.OpenSubKey(keyPathString);
                     if (regKeyL != null)
                     {
-                        itmValue = SingletonHolder107.kik(regKeyL, StringTable.GetErrorMessage(11357));
+                        itmValue = regKeyL.GetValue(StringTable.GetErrorMessage(11357));
                         if (itmValue != null)
                         {
-                            locMachKey = CommandTextBuilder.icm(itmValue);
+                            locMachKey = itmValue.ToString();
                         }
                         else
                         {
-                            errorMsg = MessageAppender.iec(errorMsg, StringTable.GetErrorMessage(9128));
+                            errorMsg = string.Concat(errorMsg, StringTable.GetErrorMessage(9128));
                         }
 
                         // Only the first activation value is read from HKLM.
-                        itmValue = SingletonHolder107.kik(regKeyL, StringTable.GetErrorMessage(11365));
+                        itmValue = regKeyL.GetValue(StringTable.GetErrorMessage(11365));
                         if (itmValue != null)
                         {
-                            activationKey = CommandTextBuilder.icm(itmValue);
+                            activationKey = itmValue.ToString();
                         }
                     }
                 }
                 catch (System.Exception exp)
                 {
-                    errorMsg = MessageAppender.iec(errorMsg, MessageFormatter.hyi(StringTable.GetErrorMessage(9113), ExceptionFormatter.ibq(exp)));
+                    errorMsg = string.Concat(errorMsg, string.Format(StringTable.GetErrorMessage(9113), exp.ToString()));
                 }
             }
 
             // found no key in registry
-            if (StringEmptyChecker.IsNullOrWhiteSpace(locMachKey) == true)
+            if (string.IsNullOrWhiteSpace(locMachKey) == true)
             {
                 string nothing = string.Empty;
                 // Any message this call writes into nothing is discarded, so errorMsg holds only
                 // registry messages.
-                locMachKey = SingletonHolder108.kim(this, ref nothing);
+                locMachKey = ReadLicenseRegistry(out nothing);
             }
 
             return locMachKey;

@@ -12,7 +12,7 @@ namespace QLM.Internal
 
             // The first non-blank result is cached for later calls, so the registry is read at
             // most once per process after that; a blank cache is read again.
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(cachedRegistryValue))
+            if (!string.IsNullOrWhiteSpace(cachedRegistryValue))
             {
                 return cachedRegistryValue;
             }
@@ -22,7 +22,7 @@ namespace QLM.Internal
 
             // When this check fails, the default is returned without being cached, so later calls
             // try again.
-            if (!SelfHolder451.jon())
+            if (!QlmProductInfo.IsWindows())
             {
                 return defaultValue;
             }
@@ -37,7 +37,7 @@ namespace QLM.Internal
 
                     if (value != null)
                     {
-                        hash = CommandTextBuilder.icm(value);
+                        hash = value.ToString();
                     }
                 }
             }
@@ -45,12 +45,12 @@ namespace QLM.Internal
             {
                 // Errors from both hives are appended to errorMsg rather than thrown, so the
                 // caller still gets the default plus the messages.
-                errorMsg = MessageAppender.iec(errorMsg, MessageFormatter.hyi(StringTable.GetErrorMessage(10071), ExceptionFormatter.ibq(ex)));
+                errorMsg = string.Concat(errorMsg, string.Format(StringTable.GetErrorMessage(10071), ex.ToString()));
             }
 
             // LocalMachine is read only when CurrentUser gave nothing usable, so a per-user value
             // takes priority over the machine-wide one.
-            if (StringEmptyChecker.IsNullOrWhiteSpace(hash))
+            if (string.IsNullOrWhiteSpace(hash))
             {
                 try
                 {
@@ -62,19 +62,19 @@ namespace QLM.Internal
 
                         if (value != null)
                         {
-                            hash = CommandTextBuilder.icm(value);
+                            hash = value.ToString();
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    errorMsg = MessageAppender.iec(errorMsg, MessageFormatter.hyi(StringTable.GetErrorMessage(10071), ExceptionFormatter.ibq(ex)));
+                    errorMsg = string.Concat(errorMsg, string.Format(StringTable.GetErrorMessage(10071), ex.ToString()));
                 }
             }
 
             // A blank result caches defaultValue, so every later call returns that default even if
             // the registry value is written later.
-            if (StringEmptyChecker.IsNullOrWhiteSpace(hash))
+            if (string.IsNullOrWhiteSpace(hash))
             {
                 cachedRegistryValue = defaultValue;
             }
@@ -91,23 +91,23 @@ namespace QLM.Internal
             {
                 // Both keys are normalised the same way before comparison; the computer key only
                 // when present, so a missing one is never matched.
-                activationKey = SelfHolder359.jhl(activationKey, StringTable.GetErrorMessage(9500), "");
+                activationKey = activationKey.Replace(StringTable.GetErrorMessage(9500), "");
 
-                if (!StringEmptyChecker.IsNullOrWhiteSpace(computerKey))
+                if (!string.IsNullOrWhiteSpace(computerKey))
                 {
-                    computerKey = SelfHolder359.jhl(computerKey, StringTable.GetErrorMessage(9500), "");
+                    computerKey = computerKey.Replace(StringTable.GetErrorMessage(9500), "");
                 }
 
                 foreach (string key in EncodedLookupTable)
                 {
                     // Is activation Key OK ?
-                    if (!StringEmptyChecker.IsNullOrWhiteSpace(activationKey) && 0 == string.Compare(key, activationKey, true)) // true = ignore case
+                    if (!string.IsNullOrWhiteSpace(activationKey) && 0 == string.Compare(key, activationKey, true)) // true = ignore case
                     {
                         return true;
                     }
 
                     // Is computer Key OK ?
-                    if (!StringEmptyChecker.IsNullOrWhiteSpace(computerKey) && 0 == string.Compare(key, computerKey, true)) // true = ignore case
+                    if (!string.IsNullOrWhiteSpace(computerKey) && 0 == string.Compare(key, computerKey, true)) // true = ignore case
                     {
                         return true;
                     }
@@ -123,13 +123,13 @@ namespace QLM.Internal
         {
             // Copies each property read from the license field onto target, one setter per
             // property.
-            SingletonHolder018.kbn(target, SingletonHolder109.kio(license));
-            SingletonHolder023.kbx(target, SingletonHolder110.kiq(license));
-            SingletonHolder020.kbr(target, SingletonHolder111.kis(license));
-            SingletonHolder026.kcd(target, SingletonHolder112.kiu(license));
-            SingletonHolder016.kbj(target, SingletonHolder113.kiw(license));
-            SingletonHolder044.kdn(target, SingletonHolder114.kiy(license));
-            SingletonHolder045.kdp(target, SingletonHolder115.kja(license));
+            target.ProxyDomain = license.ProxyDomain;
+            target.ProxyHost = license.ProxyHost;
+            target.ProxyPassword = license.ProxyPassword;
+            target.ProxyPort = license.ProxyPort;
+            target.ProxyUser = license.ProxyUser;
+            target.UseProxyServer = license.UseProxyServer;
+            target.UseProxyHost = license.UseProxyHost;
         }
 
         public bool ValidateAffiliatesPortalLicense(string portalLicenseKey, out string errorMsg)
@@ -139,42 +139,42 @@ namespace QLM.Internal
             bool ok = false;
             try
             {
-                DorveTo.QlmLicense license = SelfHolder577.jyf(false);
+                DorveTo.QlmLicense license = new DorveTo.QlmLicense(false);
 
-                SingletonHolder116.kjc(this, license);
+                ApplyLicenseProperties(license);
 
-                SelfHolder578.jyh(license, DorveTo.ELicenseEngineLibrary.DotNet);
-                SelfHolder580.jyl(license, DefaultServerKey);
-                SelfHolder581.jyn(license, 10, StringTable.GetErrorMessage(9391), QLM_HUBSPOT_MAJOR_VERSION, 0, "", StringTable.GetErrorMessage(9334));
-                SelfHolder583.jyr(license, StringTable.GetErrorMessage(7154));
-                SelfHolder579.jyj(license, false);
-                SelfHolder587.jyz(license, DorveTo.EStoreKeysTo.EFileCommonData);
-                SelfHolder596.jzr(license, communicationEncryptionKey);
-                SingletonHolder010.kax(license, StringTable.GetErrorMessage(7059));
-                SelfHolder598.jzv(license, true);
-                SelfHolder590.jzf(license, DorveTo.QlmEncryptionAlgorigthm.None);
-                SingletonHolder001.kaf(license, false);
-                SelfHolder570.jxr(license, SingletonHolder007.kar(this));
+                license.LicenseEngineLibrary = DorveTo.ELicenseEngineLibrary.DotNet;
+                license.Version = DefaultServerKey;
+                license.DefineProduct(10, StringTable.GetErrorMessage(9391), QLM_HUBSPOT_MAJOR_VERSION, 0, "", StringTable.GetErrorMessage(9334));
+                license.PublicKey = StringTable.GetErrorMessage(7154);
+                license.BackwardCompatible = false;
+                license.StoreKeysLocation = DorveTo.EStoreKeysTo.EFileCommonData;
+                license.CommunicationEncryptionKey = communicationEncryptionKey;
+                license.DefaultWebServiceUrl = StringTable.GetErrorMessage(7059);
+                license.ReadKeysTryDecryptFirst = true;
+                license.EncryptionAlgorithm = DorveTo.QlmEncryptionAlgorigthm.None;
+                license.PublishAnalytics = false;
+                license.ApplicationVersion = GetAssemblyFingerprint();
 
                 // Validate the affiliate portal license
-                errorMsg = SingletonHolder117.kje(license, portalLicenseKey, SelfHolder582.jyp(), true, true);
+                errorMsg = license.ValidateLicenseEx2(portalLicenseKey, GetComputerID(), true, true);
 
-                int keytype = (int)SelfHolder193.iur(license);
+                int keytype = (int)license.LicenseStatus;
 
                 // Any of flags 8, 16, 32, 256 or 128 rejects the key, whatever else is set, so
                 // this check has to come before the accepting branches.
-                if (SingletonHolder091.khe(this, keytype, 8)
-                    || SingletonHolder091.khe(this, keytype, 16)
-                    || SingletonHolder091.khe(this, keytype, 32)
-                    || SingletonHolder091.khe(this, keytype, 256)
-                    || SingletonHolder091.khe(this, keytype, 128))
+                if (HasAllFlags(keytype, 8)
+                    || HasAllFlags(keytype, 16)
+                    || HasAllFlags(keytype, 32)
+                    || HasAllFlags(keytype, 256)
+                    || HasAllFlags(keytype, 128))
                 {
                     ok = false;
                 }
-                else if (SingletonHolder091.khe(this, keytype, 4))
+                else if (HasAllFlags(keytype, 4))
                 {
                     // Flag 4 accepts only when flag 64 is not also set.
-                    if (SingletonHolder091.khe(this, keytype, 64))
+                    if (HasAllFlags(keytype, 64))
                     {
                         ok = false;
                     }
@@ -183,13 +183,13 @@ namespace QLM.Internal
                         ok = true; // Success
                     }
                 }
-                else if (SingletonHolder091.khe(this, keytype, 512))
+                else if (HasAllFlags(keytype, 512))
                 {
                     // Flags 512 and 2 accept on their own; a keytype with none of the listed flags
                     // leaves ok false.
                     ok = true; // Success
                 }
-                else if (SingletonHolder091.khe(this, keytype, 2))
+                else if (HasAllFlags(keytype, 2))
                 {
                     ok = true; // Success
                 }
@@ -210,7 +210,7 @@ namespace QLM.Internal
         {
             // Tries the current release (major version 11) first; only when that fails and
             // allowOlderRelease is set is release 10 tried with its own settings.
-            if (!SingletonHolder118.kjg(this,
+            if (!ValidatePortalLicense(
                                 11,
                                 StringTable.GetErrorMessage(6699),
                                 StringTable.GetErrorMessage(6655),
@@ -231,7 +231,7 @@ namespace QLM.Internal
                     requiresActivation1 = false;
                     errorMsg1 = string.Empty;
 
-                    if (SingletonHolder118.kjg(this,
+                    if (ValidatePortalLicense(
                     10,
                     StringTable.GetErrorMessage(6580),
                     StringTable.GetErrorMessage(6565),
@@ -262,32 +262,32 @@ namespace QLM.Internal
             DorveTo.IQlmProductProperty productProperty = null;
 
             // A blank activation key skips the server call and returns null.
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(activationKey))
+            if (!string.IsNullOrWhiteSpace(activationKey))
             {
                 try
                 {
-                    DorveTo.QlmLicense license = SelfHolder577.jyf(false);
+                    DorveTo.QlmLicense license = new DorveTo.QlmLicense(false);
 
-                    SingletonHolder116.kjc(this, license);
+                    ApplyLicenseProperties(license);
 
-                    SelfHolder578.jyh(license, DorveTo.ELicenseEngineLibrary.DotNet);
-                    SelfHolder580.jyl(license, DefaultServerKey);
-                    SelfHolder596.jzr(license, communicationEncryptionKey);
-                    SingletonHolder010.kax(license, StringTable.GetErrorMessage(7986));
+                    license.LicenseEngineLibrary = DorveTo.ELicenseEngineLibrary.DotNet;
+                    license.Version = DefaultServerKey;
+                    license.CommunicationEncryptionKey = communicationEncryptionKey;
+                    license.DefaultWebServiceUrl = StringTable.GetErrorMessage(7986);
 
                     string errorMsg;
 
                     // Only non-blank license data is parsed; blank data or any exception gives
                     // null.
-                    string licenseData = SingletonHolder119.kji(license, string.Empty, activationKey, out errorMsg);
+                    string licenseData = license.GetProductProperties(string.Empty, activationKey, out errorMsg);
 
-                    if (!StringEmptyChecker.IsNullOrWhiteSpace(licenseData))
+                    if (!string.IsNullOrWhiteSpace(licenseData))
                     {
-                        DorveTo.QlmProductProperties openSectionProductProperties = SingletonHolder120.kjk();
+                        DorveTo.QlmProductProperties openSectionProductProperties = new DorveTo.QlmProductProperties();
 
-                        SingletonHolder121.kjm(openSectionProductProperties, licenseData);
+                        openSectionProductProperties.Deserialize(licenseData);
 
-                        productProperty = SingletonHolder122.kjo(openSectionProductProperties, category, property);
+                        productProperty = openSectionProductProperties.GetProperty(category, property);
                     }
                 }
                 catch
@@ -320,7 +320,7 @@ namespace QLM.Internal
                 {
                     // The cast throws when the value is not a boxed int, and that path then
                     // returns defaultValue.
-                    count = (int)SingletonHolder124.kjs(productProperty1);
+                    count = (int)productProperty1.Value;
                 }
                 catch
                 {

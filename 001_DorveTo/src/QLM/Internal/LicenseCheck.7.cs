@@ -38,7 +38,7 @@ namespace QLM.Internal
                 ApplySimulatedDate(license);
                 // A computer key, when present, takes precedence over the activation key, because
                 // it is the key bound to this machine.
-                bool isComputerKeyEmpty = StringEmptyChecker.IsNullOrWhiteSpace(portalComputerKey);
+                bool isComputerKeyEmpty = string.IsNullOrWhiteSpace(portalComputerKey);
                 errorMsg = license.ValidateLicenseEx2(isComputerKeyEmpty ? portalActivationKey : portalComputerKey, computerID,
                                           true, true);
                 // The status is a bit mask, so each branch below tests single flags with
@@ -133,7 +133,7 @@ namespace QLM.Internal
                     // means the local key is stale and needs reactivation to pick them up.
                     if (lastServerError == EServerErrorCode.NoError && !requiresActivation)
                     {
-                        requiresActivation = info.NewExpiryDate != DateTime.MinValue || !StringEmptyChecker.IsNullOrWhiteSpace(info.NewFeatures) ||
+                        requiresActivation = info.NewExpiryDate != DateTime.MinValue || !string.IsNullOrWhiteSpace(info.NewFeatures) ||
                                              info.NewFloatingSeats != -1;
                     }
                 }
@@ -159,7 +159,7 @@ namespace QLM.Internal
                 QlmLicense license = new QlmLicense(false);
                 ApplyLicenseProperties(license);
                 license.Version = DefaultServerKey;
-                QlmLicense.LogEvent((int) ELogSeverity.LogInformation, 45, "LicenseCheck",
+                QlmLicense.LogEvent((int)System.Diagnostics.EventLogEntryType.Information, 45, "LicenseCheck",
                     $"ActivatePortalLicense: Connection Parameters. UseProxy: {license.UseProxyServer}, UseProxyHost: {license.UseProxyHost}, ProxyHost: {license.ProxyHost}");
                 license.LicenseEngineLibrary = ELicenseEngineLibrary.DotNet;
                 license.DefineProduct(11, "Quick License Manager Portal", QLM_HUBSPOT_MAJOR_VERSION, 0, "", "{3550514e-4d4e-4c49-8c75-000b8387ee3d}");
@@ -210,7 +210,7 @@ namespace QLM.Internal
                 QlmLicense license = new QlmLicense(false);
                 ApplyLicenseProperties(license);
                 license.Version = DefaultServerKey;
-                QlmLicense.LogEvent((int)ELogSeverity.LogInformation, 45, LogSource,
+                QlmLicense.LogEvent((int)System.Diagnostics.EventLogEntryType.Information, 45, ClassName,
                     $"ActivateExtensionLicense: Connection Parameters. UseProxy: {license.UseProxyServer}, UseProxyHost: {license.UseProxyHost}, ProxyHost: {license.ProxyHost}");
                 license.LicenseEngineLibrary = ELicenseEngineLibrary.DotNet;
                 license.DefineProduct(productID, "Not Null", majorVersion, minorVersion, "", "");
@@ -280,7 +280,7 @@ namespace QLM.Internal
                 _license = new QlmLicense(false);
                 _license.Version = DefaultServerKey;
                 ApplyLicenseProperties(_license);
-                QlmLicense.LogEvent((int)ELogSeverity.LogInformation, 85, "LicenseCheck",
+                QlmLicense.LogEvent((int)System.Diagnostics.EventLogEntryType.Information, 85, "LicenseCheck",
                     $"ValidateExtensionLicense: Connection Parameters. UseProxy: {_license.UseProxyServer}, UseProxyHost: {_license.UseProxyHost}, ProxyHost: {_license.ProxyHost}");
                 _license.LicenseEngineLibrary = ELicenseEngineLibrary.DotNet;
                 _license.DefineProduct(productID, "QLM Extension", majorVersion, minorVersion, "", "");
@@ -426,7 +426,7 @@ namespace QLM.Internal
             }
             catch (Exception ex)
             {
-                QlmLicense.LogEvent((int)ELogSeverity.LogCriticalError, 90, "LicenseCheck",
+                QlmLicense.LogEvent((int)System.Diagnostics.EventLogEntryType.Error, 90, "LicenseCheck",
                     $"ValidateExtensionLicense failed. Error: {ex.Message}");
             }
 
@@ -529,9 +529,9 @@ namespace QLM.Internal
         public static void ExtractPortalLicenses(string portalLicenseKey, out string activationKey, out string computerKey)
         {
             activationKey = string.Empty;
-            // Throws if portalLicenseKey is null, because FormatComputerID is called on it before
+            // Throws if portalLicenseKey is null, because Contains is called on it before
             // any check.
-            computerKey = portalLicenseKey.FormatComputerID();
+            computerKey = QlmLicense.TrimAndMakeV3IfRequired(portalLicenseKey);
 
             char[] splitter = new char[] { '|' };
             bool isCombinedKey = portalLicenseKey.Contains("QR*LZ");
@@ -543,15 +543,15 @@ namespace QLM.Internal
                 // key and leaves the activation key empty.
                 if (activationInfo != null && activationInfo.Length > 1)
                 {
-                    activationKey = activationInfo[0].FormatComputerID();
-                    computerKey = activationInfo[1].FormatComputerID();
+                    activationKey = QlmLicense.TrimAndMakeV3IfRequired(activationInfo[0]);
+                    computerKey = QlmLicense.TrimAndMakeV3IfRequired(activationInfo[1]);
                     if (activationInfo.Length > 2)
                     {
                         // With three or more parts and an empty second part, the third part
                         // supplies the computer key, as in "activation||computer".
-                        if (StringEmptyChecker.IsNullOrWhiteSpace(computerKey))
+                        if (string.IsNullOrWhiteSpace(computerKey))
                         {
-                            computerKey = activationInfo[2].FormatComputerID();
+                            computerKey = QlmLicense.TrimAndMakeV3IfRequired(activationInfo[2]);
                         }
                     }
                 }

@@ -63,7 +63,7 @@ namespace QLM.Internal
 
                     validated = false;
                    errorMsg = portalLicense.ValidateLicenseEx2(licKey, computerID, true, true);
-                    int iStatus = portalLicense.GetStatus();
+                    int iStatus = (int)portalLicense.GetStatus();
                     bool isFloating = HasAllFlags(iStatus, 512);
 
                     if (HasAllFlags(iStatus, 8) || HasAllFlags(iStatus, 16)
@@ -269,11 +269,11 @@ namespace QLM.Internal
             {
                 if (Environment.Is64BitOperatingSystem)
                 {
-                    enableBADebug = SimpleEncrypt.GetRegistryValueBool(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "LogToFile", false);
-                    loadFromDll = SimpleEncrypt.GetRegistryValueBool(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "LoadFromDll", false);
+                    enableBADebug = IsRegistryKey.GetBoolValue(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "LogToFile", false);
+                    loadFromDll = IsRegistryKey.GetBoolValue(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "LoadFromDll", false);
 
-                    enableVirtualFileSystem = SimpleEncrypt.GetRegistryValueBool(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "VFS", true);
-                    enableVirtualRegistry = SimpleEncrypt.GetRegistryValueBool(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "VR", false);
+                    enableVirtualFileSystem = IsRegistryKey.GetBoolValue(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "VFS", true);
+                    enableVirtualRegistry = IsRegistryKey.GetBoolValue(Microsoft.Win32.Registry.CurrentUser, "Software\\Bratelor\\Quick License Manager", "VR", false);
 
                 }
             }
@@ -287,7 +287,7 @@ namespace QLM.Internal
             if (lastServerError != EServerErrorCode.NoError)
                 return true;
 
-            QlmAnalytics usage = license.GetQlmAnalytics();
+            QlmAnalytics usage = new QlmAnalytics(license);
             Assembly assembly = Assembly.GetExecutingAssembly();
             Version assemblyVersion = assembly.GetName().Version;
 
@@ -327,7 +327,7 @@ namespace QLM.Internal
             if (lastServerError != EServerErrorCode.NoError)
                 return true;
 
-            var portalLicense = license.GetQlmAnalytics();
+            var portalLicense = new QlmAnalytics(license);
 
             if (string.IsNullOrWhiteSpace(installToken))
             {
@@ -348,21 +348,21 @@ namespace QLM.Internal
         {
             errorMsg = string.Empty;
 
-            return analytics.StoreInstallID(installToken, ref errorMsg);
+            return analytics.WriteInstallID(installToken, out errorMsg);
         }
 
         private string ReadRegisteredKey(QlmAnalytics analytics, out string errorMsg)
         {
             errorMsg = string.Empty;
 
-            string installID = analytics.ReadInstallID(ref errorMsg);
+            string installID = analytics.ReadInstallID(out errorMsg);
 
             if (!string.IsNullOrWhiteSpace(installID) && installID.Length > 64)
             {
                 try
                 {
-                    string decrypted = SimpleEncrypt.DecryptString(installID, analytics.ProductGuid.ToString(), DateTime.Now);
-                    string decryptedWithMachineKey = SimpleEncrypt.DecryptString(installID, Environment.MachineName.ToUpper(), DateTime.Now);
+                    string decrypted = QlmCrypto.DecryptString(installID, license.GUID, Encoding.UTF8);
+                    string decryptedWithMachineKey = QlmCrypto.DecryptString(installID, Environment.MachineName.ToUpper(), Encoding.UTF8);
 
                     if (!string.IsNullOrWhiteSpace(decrypted))
                     {
@@ -427,7 +427,7 @@ namespace QLM.Internal
 
                 if (!string.IsNullOrWhiteSpace(installID))
                 {
-                    analytics.StoreInstallID(installID, ref errorMsg);
+                    analytics.WriteInstallID(installID, out errorMsg);
                 }
             }
 

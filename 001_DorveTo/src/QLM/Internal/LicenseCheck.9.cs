@@ -18,7 +18,7 @@ namespace QLM.Internal
         /// </summary>
         public int LaunchProcess(string exeFilename, string args, bool bWait, bool elevatedPrivileges)
         {
-            return QlmFloatingLicenseCheck.LaunchProcess(license, exeFilename, args, bWait, elevatedPrivileges);
+            return license.LaunchProcess(exeFilename, args, bWait, elevatedPrivileges);
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace QLM.Internal
             // set.
             if(SimulatedDateTime != DateTime.MinValue)
             {
-                QlmFloatingLicenseCheck.SetSimulatedDateTime(license, SimulatedDateTime);
+                license.SimulatedDateTime = SimulatedDateTime;
             }
       }
       private static string ComposeStringPair(string first, string second)

@@ -70,7 +70,7 @@ namespace QLM.Internal
 
         private DorveTo.EServerErrorCode lastServerError = DorveTo.EServerErrorCode.NoError;
         private string lastServerErrorMessage = string.Empty;
-        private DorveTo.ILicenseInfo serverLicenseInfo = SelfHolder568.CreateEmptyLicenseInfo();
+        private DorveTo.ILicenseInfo serverLicenseInfo = new LicenseInfo();
         private DateTime LastCheckTime = DateTime.MinValue;
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace QLM.Internal
         /// </summary>
         public void SetApplicationVersion(string val)
         {
-            this.license.ApplicationFileName = val;
+            this.license.ApplicationVersion = val;
         }
 
         /// <summary>
@@ -118,29 +118,29 @@ namespace QLM.Internal
                         callingAssembly = Assembly.GetExecutingAssembly();
                         if (callingAssembly != null)
                         {
-                            QlmLogger.Log(4, 105, StringTable.GetErrorMessage(24970),
-                                MessageFormatter.Format(StringTable.GetErrorMessage(24905), callingAssembly.FullName));
+                            QlmLicense.LogEvent(4, 105, StringTable.GetErrorMessage(24970),
+                                string.Format(StringTable.GetErrorMessage(24905), callingAssembly.FullName));
                         }
                     }
                     else
                     {
-                        QlmLogger.Log(4, 100, StringTable.GetErrorMessage(24970),
-                            MessageFormatter.Format(StringTable.GetErrorMessage(24735), callingAssembly.FullName));
+                        QlmLicense.LogEvent(4, 100, StringTable.GetErrorMessage(24970),
+                            string.Format(StringTable.GetErrorMessage(24735), callingAssembly.FullName));
                     }
                 }
                 else
                 {
-                    QlmLogger.Log(4, 95, StringTable.GetErrorMessage(24970),
-                        MessageFormatter.Format(StringTable.GetErrorMessage(24741), callingAssembly.FullName));
+                    QlmLicense.LogEvent(4, 95, StringTable.GetErrorMessage(24970),
+                        string.Format(StringTable.GetErrorMessage(24741), callingAssembly.FullName));
                 }
 
                 if (callingAssembly != null)
                 {
                     AssemblyName assemblyName = callingAssembly.GetName();
-                    QlmLogger.Log(4, 110, StringTable.GetErrorMessage(24970),
-                        MessageFormatter.Format(StringTable.GetErrorMessage(24599), CommandTextBuilder.ToText(assemblyName.Version)));
+                    QlmLicense.LogEvent(4, 110, StringTable.GetErrorMessage(24970),
+                        string.Format(StringTable.GetErrorMessage(24599), assemblyName.Version.ToString()));
 
-                    var assemblyVersion = CommandTextBuilder.ToText(assemblyName.Version);
+                    var assemblyVersion = assemblyName.Version.ToString();
                     return assemblyVersion;
                 }
             }
@@ -158,19 +158,19 @@ namespace QLM.Internal
         /// </summary>
         public static string GetComputerID()
         {
-            if (StringEmptyChecker.IsNullOrWhiteSpace(cachedComputerId))
+            if (string.IsNullOrWhiteSpace(cachedComputerId))
             {
                 DorveTo.QlmHardware qlmHardware = new DorveTo.QlmHardware();
                 string machineMessage;
-                string computerName = qlmHardware.GetMachineName(out machineMessage);
+                string computerName = qlmHardware.GetMachineName();
                 // The binding is cast from an integer, so it can combine several binding flags
                 // that have no single named member.
                 DorveTo.ECombinedLicenseBinding ecombinedLicenseBinding = (DorveTo.ECombinedLicenseBinding)1021;
                 string strErrorMessage;
-                string computerID = qlmHardware.GetComputerID(ecombinedLicenseBinding, out strErrorMessage);
-                QlmLogger.Log(4, 115, StringTable.GetErrorMessage(26268),
-                    MessageFormatter.Format(StringTable.GetErrorMessage(26280), strErrorMessage));
-                cachedComputerId = ComputerKeyFormatter.Format(computerID, StringTable.GetErrorMessage(26324), computerName);
+                string computerID = qlmHardware.GetUniqueSystemIdentifierEx3(ecombinedLicenseBinding, out strErrorMessage);
+                QlmLicense.LogEvent(4, 115, StringTable.GetErrorMessage(26268),
+                    string.Format(StringTable.GetErrorMessage(26280), strErrorMessage));
+                cachedComputerId = string.Concat(computerID, StringTable.GetErrorMessage(26324), computerName);
                 // The identifier is cut to at most 254 characters. Anything longer keeps only its
                 // first 254 characters.
                 if (cachedComputerId.Length > 254)
@@ -194,9 +194,7 @@ namespace QLM.Internal
 
                 this.license.LicenseEngineLibrary = DorveTo.ELicenseEngineLibrary.DotNet;
 
-                this.license.PropagateUsageError = false;
-
-                this.license.ServerKey = DefaultServerKey;
+                this.license.Version = DefaultServerKey;
 
                 this.license.DefineProduct(3, StringTable.GetErrorMessage(26015), QLM_HUBSPOT_MAJOR_VERSION, 0,
                     StringTable.GetErrorMessage(25974), StringTable.GetErrorMessage(25802));
@@ -204,38 +202,24 @@ namespace QLM.Internal
                 DorveTo.QlmHardware qlmHardware = new DorveTo.QlmHardware();
 
                 string machineMessage;
-                qlmHardware.GetMachineName(out machineMessage);
+                qlmHardware.GetMachineName();
                 cachedComputerId = LicenseCheck.GetComputerID();
-
-                this.license.RegistryPath = StringTable.GetErrorMessage(26094);
-
-                this.license.LocalApiUrl = StringTable.GetErrorMessage(25791);
-
-                this.license.EnableTrialMode = false;
 
                 this.license.LimitTerminalServerInstances = limitTerminalServerInstances;
 
-                this.license.StoreKeysTo = DorveTo.EStoreKeysTo.EFileCommonData;
+                this.license.StoreKeysLocation = DorveTo.EStoreKeysTo.EFileCommonData;
 
-                this.license.RegistryBasePath = StringTable.GetErrorMessage(26048);
+                this.license.EncryptionAlgorithm = DorveTo.QlmEncryptionAlgorigthm.Aes;
 
-                this.license.OfflineFileText = StringTable.GetErrorMessage(25732);
-
-                this.license.EncryptionAlgorigthm = DorveTo.QlmEncryptionAlgorigthm.Aes;
-
-                this.communicationEncryptionKey = SettingsDecryptor.Decrypt(StringTable.GetErrorMessage(25772),
-                    Assembly.GetExecutingAssembly().FullName, ClockProvider.GetRijndaelKey());
-
-                this.license.AllowFloatingLicenseBorrowed = true;
+                this.communicationEncryptionKey = QlmCrypto.DecryptString(StringTable.GetErrorMessage(25772),
+                    Assembly.GetExecutingAssembly().FullName, System.Text.Encoding.UTF8);
 
                 string companyMessage;
-                this.license.CompanyName = SettingsDecryptor.ReadValue(StringTable.GetErrorMessage(26141), out companyMessage);
+                this.license.PublisherName = ReadRegistryValue(StringTable.GetErrorMessage(26141), out companyMessage);
 
                 this.license.CommunicationEncryptionKey = this.communicationEncryptionKey;
 
-                this.license.OSCompatible = true;
-
-                this.license.CreateMachineLicense = true;
+                this.license.FavorMachineLevelLicenseKey = true;
 
                 // The first check runs one minute after construction and then repeats every
                 // CheckIntervalMs. Without the timer, the library's own periodic check is turned
@@ -246,36 +230,22 @@ namespace QLM.Internal
                 }
                 else
                 {
-                    this.license.TimerPeriodInSeconds = -1;
+                    this.license.QlmTimerFrequency = -1;
                 }
 
 
-                this.license.OutputLicenseInfoToDebugWin = true;
-
                 // 720 hours is 30 days.
-                this.license.LastRunMaxPeriodInHour = 720;
-
-                this.license.CheckMaintenancePeriodOnNewProductVersion = false;
-
-                this.license.OvertimeUsageMaxOvertimeHour = -1;
-
-                this.license.OfflineModePeriod = 0;
+                this.license.MaxServerSideValidationFrequency = 720;
 
                 this.license.OfflinePeriodExceededAction = DorveTo.EOfflinePeriodExceededAction.ExitApp;
 
                 this.license.DefaultWebServiceUrl = StringTable.GetErrorMessage(23436);
 
-                this.license.CustomerSiteUrl = StringTable.GetErrorMessage(22599);
-
                 // This records the version of the running program, or an empty string if no
                 // version could be read.
-                this.license.ApplicationFileName = GetAssemblyFingerprint();
+                this.license.ApplicationVersion = GetAssemblyFingerprint();
 
-                this.license.EnforceServerVersionCompatibility = true;
-
-                this.license.Language = StringTable.GetErrorMessage(21298);
-
-                this.license.HTTPReferer = StringTable.GetErrorMessage(25601);
+                this.license.CultureName = StringTable.GetErrorMessage(21298);
 
                 // This value is only stored here; the key lookup below runs either way.
                 this.requiresSync = storeKeys;
@@ -303,55 +273,55 @@ namespace QLM.Internal
             // The original store target is saved here so the finally block can put it back. Even
             // if an exception occurs after switching to the registry, later reads and writes still
             // go to the common-data file.
-            DorveTo.EStoreKeysTo stKeys = this.license.StoreKeysTo;
+            DorveTo.EStoreKeysTo stKeys = this.license.StoreKeysLocation;
 
             try
             {
                 try
                 {
-                    this.license.GetKeysFromStringGroups(ref activationKey, ref computerKey);
+                    this.license.ReadKeys(ref activationKey, ref computerKey);
 
                     // Migration is tried only when both keys are blank. If either key already
                     // exists in the file, the registry is never consulted.
-                    sucMark2 = StringEmptyChecker.IsNullOrWhiteSpace(activationKey) && StringEmptyChecker.IsNullOrWhiteSpace(computerKey);
+                    sucMark2 = string.IsNullOrWhiteSpace(activationKey) && string.IsNullOrWhiteSpace(computerKey);
 
                     if (sucMark2)
                     {
-                        sucMark3 = this.license.StoreKeysTo == DorveTo.EStoreKeysTo.EFileCommonData;
+                        sucMark3 = this.license.StoreKeysLocation == DorveTo.EStoreKeysTo.EFileCommonData;
 
                         if (sucMark3)
                         {
-                            this.license.StoreKeysTo = DorveTo.EStoreKeysTo.ERegistry;
+                            this.license.StoreKeysLocation = DorveTo.EStoreKeysTo.ERegistry;
 
-                            this.license.GetKeysFromStringGroups(ref activationKey, ref computerKey);
+                            this.license.ReadKeys(ref activationKey, ref computerKey);
 
                             // One key found in the registry is enough to migrate. The other may
                             // still be blank.
-                            sucMark4 = !StringEmptyChecker.IsNullOrWhiteSpace(activationKey) || !StringEmptyChecker.IsNullOrWhiteSpace(computerKey);
+                            sucMark4 = !string.IsNullOrWhiteSpace(activationKey) || !string.IsNullOrWhiteSpace(computerKey);
 
                             if (sucMark4)
                             {
-                                this.license.CreateKeysFromStrings(true, true, false, false, out prodKeyMsg);
+                                this.license.DeleteKeysEx(true, true, false, false, out prodKeyMsg);
 
-                                // The store target is restored before the web-user activation key
-                                // is created from the strings.
-                                this.license.StoreKeysTo = stKeys;
+                                // The keys are deleted from the registry, and the store target is
+                                // restored before they are stored again.
+                                this.license.StoreKeysLocation = stKeys;
 
-                                this.license.CreateWebUserActiKeyFromStrings(activationKey, computerKey);
+                                this.license.StoreKeys(activationKey, computerKey);
                             }
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    QlmLogger.Log(1, 80, StringTable.GetErrorMessage(22488),
-                        MessageFormatter.Format(StringTable.GetErrorMessage(22477), ExceptionFormatter.Format(ex)));
+                    QlmLicense.LogEvent(1, 80, StringTable.GetErrorMessage(22488),
+                        string.Format(StringTable.GetErrorMessage(22477), ex.Message));
                 }
             }
             finally
             {
                 // This runs on every path, including after a logged exception.
-                this.license.StoreKeysTo = stKeys;
+                this.license.StoreKeysLocation = stKeys;
             }
 
         }
@@ -374,17 +344,17 @@ namespace QLM.Internal
 
                 if (mark1)
                 {
-                    this.license.ProxyServerUserName = proxyData.Name;
+                    this.license.ProxyUser = proxyData.Name;
 
-                    this.license.ProxyServerDomain = proxyData.Domain;
+                    this.license.ProxyDomain = proxyData.Domain;
 
-                    this.license.ProxyServerPassword = SettingsDecryptor.Decrypt(proxyData.Password, encKey, ClockProvider.GetRijndaelKey());
+                    this.license.ProxyPassword = QlmCrypto.DecryptString(proxyData.Password, encKey, System.Text.Encoding.UTF8);
                 }
 
                 // The address is set only when a proxy is in use and a server name is present.
-                if (proxyData.UseProxy && !StringEmptyChecker.IsNullOrWhiteSpace(proxyData.Server))
+                if (proxyData.UseProxy && !string.IsNullOrWhiteSpace(proxyData.Server))
                 {
-                    this.license.ProxyServerAddress = proxyData.Server;
+                    this.license.ProxyHost = proxyData.Server;
 
                     portNU = -1;
 
@@ -394,7 +364,7 @@ namespace QLM.Internal
 
                     if (suc)
                     {
-                        this.license.ProxyServerPort = portNU;
+                        this.license.ProxyPort = portNU;
                     }
                 }
             }

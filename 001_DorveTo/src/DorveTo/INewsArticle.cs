@@ -1,0 +1,7 @@
+namespace DorveTo
+{
+    /// <summary>Interface of QlmNewsArticle: a news article.</summary>
+    public interface INewsArticle
+    {
+    }
+}

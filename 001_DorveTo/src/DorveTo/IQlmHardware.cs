@@ -1,0 +1,7 @@
+namespace DorveTo
+{
+    /// <summary>Interface of QlmHardware: the computer identifiers.</summary>
+    public interface IQlmHardware
+    {
+    }
+}
