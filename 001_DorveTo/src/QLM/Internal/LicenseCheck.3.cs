@@ -155,7 +155,7 @@ namespace QLM.Internal
 
         /// <summary>
         /// Copies one file from the legacy folder into the new folder, and when asked, replaces its
-        /// content with a version encoded for this product's computer key and the current time.
+        /// content with a version encrypted with this product's communication key.
         /// </summary>
         private void UpdateLicenseFile(string legacyFolder, string newFolder, string legacyFileName, string newFileName, bool encrypt)
         {
