@@ -1,7 +1,14 @@
 // Stand-in for the licence wizard (support\QlmLicenseWizard.exe), another program of the
 // licensing product that is not part of this repository and is not rebuilt here. It reads the
-// arguments that the program passes and reports what it was asked to do.
+// arguments that the program passes and does the host's part with the library's own calls: it
+// loads the product's settings, takes the activation key (the argument, the stored keys, or the
+// key typed at its prompt), activates it with the licence server named in the settings, then
+// validates and stores the keys, and reports each step.
 using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using DorveTo;
 
 namespace QlmLicenseWizard
 {
@@ -9,7 +16,21 @@ namespace QlmLicenseWizard
     {
         static int Main(string[] args)
         {
-            string settings = null, computerID = null, activationKey = null;
+            // The program starts the wizard by a path with backslashes, which Mono does not split
+            // into folders: the libraries beside the wizard are then looked up in this folder.
+            string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', '/'));
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
+            return Run(args);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static int Run(string[] args)
+        {
+            string settings = null, computerID = null, activationKey = null, computerKey = null;
             bool floatingMaster = false;
             for (int i = 0; i < args.Length; i++)
             {
@@ -25,10 +46,59 @@ namespace QlmLicenseWizard
             }
             Console.WriteLine("Licence wizard");
             Console.WriteLine("Settings file: " + settings);
-            Console.WriteLine("Computer ID: " + computerID);
-            Console.WriteLine("Activation key: " + activationKey);
             Console.WriteLine("Floating master: " + (floatingMaster ? "yes" : "no"));
-            return 0;
+            try
+            {
+                var license = new QlmLicense(false);
+                license.LoadSettings(settings);
+                Console.WriteLine("Product: {0} (ID {1}), version {2}.{3}", license.ProductName, license.ProductID, license.MajorVersion, license.MinorVersion);
+                Console.WriteLine("Computer ID: " + computerID);
+
+                // The key given, else the stored keys, else the key the user types (an empty line ends the run).
+                if (string.IsNullOrEmpty(activationKey) && !license.ReadKeys(ref activationKey, ref computerKey))
+                {
+                    Console.Write("Activation key: ");
+                    activationKey = Console.ReadLine();
+                }
+                else
+                {
+                    Console.WriteLine("Activation key: " + activationKey);
+                }
+                if (string.IsNullOrEmpty(activationKey))
+                {
+                    return 0;
+                }
+
+                if (string.IsNullOrEmpty(computerKey))
+                {
+                    license.ActivateLicense(license.DefaultWebServiceUrl, activationKey, computerID, Environment.MachineName, QlmProductInfo.Version, string.Empty, out string response);
+                    ILicenseInfo info = new LicenseInfo();
+                    string message = string.Empty;
+                    license.ParseResults(response, ref info, ref message);
+                    Console.WriteLine("Licence server ({0}): {1}", license.DefaultWebServiceUrl, string.IsNullOrWhiteSpace(message) ? response : message.Trim());
+                    computerKey = info.ComputerKey;
+                    if (string.IsNullOrEmpty(computerKey))
+                    {
+                        Console.WriteLine("Not activated: the server gave no computer key.");
+                        return 1;
+                    }
+                }
+
+                string validation = license.ValidateLicenseEx(computerKey, computerID);
+                Console.WriteLine("Licence status: {0} {1}", license.LicenseStatus, validation);
+                if (!license.IsValid())
+                {
+                    return 1;
+                }
+                license.StoreKeys(activationKey, computerKey);
+                Console.WriteLine("Keys stored ({0}).", license.StoreKeysLocation);
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Error: " + ex.Message);
+                return 1;
+            }
         }
     }
 }

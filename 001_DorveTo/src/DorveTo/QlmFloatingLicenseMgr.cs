@@ -17,7 +17,7 @@ namespace DorveTo
     public partial class QlmFloatingLicenseMgr : QlmFloatingBase
     {
         /// <summary>
-        /// Label string for this manager type; it is not referenced in the members shown here.
+        /// Label string for this manager type: the module name of its log entries.
         /// </summary>
         private const string ManagerLabel = "QlmFloatingLicenseMgr";
         private string DbCredential = string.Empty;
@@ -30,9 +30,9 @@ namespace DorveTo
         {
             // The default node name is the local computer name. Two instances on the same machine
             // therefore share a node name unless one is set explicitly.
-            _nodeName = Qlm3HardwareKey.GetComputerName();
-            computerName = Qlm3HardwareKey.GetComputerName();
-            lv = new QlmFloatingLicenseValidator(new QlmLicense(true, false), QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, outer: this, user: this);
+            _nodeName = Environment.MachineName;
+            computerName = Environment.MachineName;
+            lv = new QlmFloatingLicenseValidator(new QlmLicense(true, false), QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
             InitializeSettings();
         }
 
@@ -44,8 +44,8 @@ namespace DorveTo
         public QlmFloatingLicenseMgr(string nodeName)
         {
             _nodeName = nodeName;
-            computerName = Qlm3HardwareKey.GetComputerName();
-            lv = new QlmFloatingLicenseValidator(new QlmLicense(true, false), QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, outer: this, user: this);
+            computerName = Environment.MachineName;
+            lv = new QlmFloatingLicenseValidator(new QlmLicense(true, false), QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
             InitializeSettings();
         }
 
@@ -57,8 +57,8 @@ namespace DorveTo
         public QlmFloatingLicenseMgr(string nodeName, QlmLicense license)
         {
             _nodeName = nodeName;
-            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, outer: this, user: this);
-            computerName = Qlm3HardwareKey.GetComputerName();
+            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
+            computerName = Environment.MachineName;
             InitializeSettings();
         }
 
@@ -73,8 +73,8 @@ namespace DorveTo
             // Unlike the other constructors, this one never sets computerName. It keeps whatever
             // value the base class gives it.
             QlmLicense license = new QlmLicense(true);
-            license.LoadFromFile(PathHelper.GetAbsolutePath(settingsFile));
-            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, outer: this, user: this);
+            license.LoadSettings(Environment.ExpandEnvironmentVariables(settingsFile));
+            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
             InitializeSettings();
         }
 
@@ -90,8 +90,8 @@ namespace DorveTo
         {
             _nodeName = nodeName;
             var license = new QlmLicense(true);
-            license.LoadFromFile(PathHelper.GetAbsolutePath(settingsFile));
-            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, outer: this, user: this);
+            license.LoadSettings(Environment.ExpandEnvironmentVariables(settingsFile));
+            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
             bool licenseRegistered;
             string serr;
             // Database initialization failures are swallowed here. The success flag and error text
@@ -111,7 +111,7 @@ namespace DorveTo
         public QlmFloatingLicenseMgr(string nodeName, string dbPath, string dbPassword, QlmLicense license)
         {
             _nodeName = nodeName;
-            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, outer: this, user: this);
+            lv = new QlmFloatingLicenseValidator(license, QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
             bool licenseRegistered;
             string serr;
             InitializeDb(dbPath, dbPassword, false, out licenseRegistered, out serr);
@@ -127,7 +127,7 @@ namespace DorveTo
             set
             {
                 QlmLicense l = (QlmLicense)value;
-                lv.SetQlmLicenseObject(l);
+                lv.QlmLicense = l;
             }
         }
 
@@ -139,7 +139,7 @@ namespace DorveTo
                 // version handling, outer and user arguments used in every constructor are not
                 // passed here.
                 var l = new QlmLicense(true);
-                l.LoadFromFile(PathHelper.GetAbsolutePath(value));
+                l.LoadSettings(Environment.ExpandEnvironmentVariables(value));
                 lv = new QlmFloatingLicenseValidator(l);
             }
         }
@@ -203,7 +203,7 @@ namespace DorveTo
             // updates the instance.
             string product, version, activationCode, computerKey, computerId, computerName;
 
-            var result = GetActivationCode(out product, out version, out activationCode, out computerKey, out computerId, out computerName);
+            var result = GetDbData(out product, out version, out activationCode, out computerKey, out computerId, out computerName);
             // An empty string means the license could not be read. Callers cannot tell that apart
             // from a license with an empty activation key.
             if (!result)
@@ -245,7 +245,7 @@ namespace DorveTo
             licenseRegistered = false;
             try
             {
-                var db = PathHelper.GetAbsolutePath(dbPath);
+                var db = Environment.ExpandEnvironmentVariables(dbPath);
 
                 // The resolved path is stored before any validation. After a failed call it still
                 // holds the rejected path.
@@ -255,27 +255,27 @@ namespace DorveTo
                 DbCredential = Path.Combine(Path.GetDirectoryName(db), StringTable.GetErrorMessage(15683));
 
                 if (!File.Exists(db))
-                    throw new BratelorException(string.Format(SR.FLIC_DB_NOT_FOUND, db));
+                    throw new QLMException(string.Format(FLIC_DB_NOT_FOUND, db));
 
                 // A read-only database is rejected up front because registration and later updates
                 // write to it.
                 if ((File.GetAttributes(db) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
-                    throw new BratelorException(string.Format(SR.FLIC_DB_READ_ONLY, db));
+                    throw new QLMException(string.Format(FLIC_DB_READ_ONLY, db));
 
                 // This check uses the raw dbPath, while the checks above use the resolved path db.
                 // The two can differ when dbPath is relative.
                 if (FolderHasWritePrivilege(dbPath) == false)
-                    throw new BratelorException(string.Format(SR.FLIC_DB_FOLDER_READ_ONLY, db));
+                    throw new QLMException(string.Format(FLIC_DB_FOLDER_READ_ONLY, db));
 
                 // This reads through this instance, which relies on this.dbPath being assigned
                 // above. The order matters.
-                bool opened = FloatingDBXml.OpenPasswordEncryptedFile(this, out key_in, out key_out, out activation_key, out computer_key, out computer_id, out major_ver, out minor_ver, out computer_name);
+                bool opened = GetDbDataEx1(out key_in, out key_out, out activation_key, out computer_key, out computer_id, out major_ver, out minor_ver, out computer_name);
                 if (!opened)
-                    throw new BratelorException(string.Format(SR.FLIC_DB_CORRUPTION, dbPath, FloatingDBXml.GetSecureFileDefaultPassword(this)));
+                    throw new QLMException(string.Format(FLIC_DB_CORRUPTION, dbPath, computer_name));
 
                 // Registration depends only on the activation key. A whitespace-only key counts as
                 // unregistered.
-                licenseRegistered = !StringEmptyChecker.IsNullOrWhiteSpace(activation_key);
+                licenseRegistered = !string.IsNullOrWhiteSpace(activation_key);
 
                 // Stored keys and versions are copied only when the license is registered.
                 // Otherwise the previous field values stay in place.
@@ -286,8 +286,8 @@ namespace DorveTo
                     computerID = computer_id;
                     majorVersion = major_ver;
                     minorVersion = minor_ver;
-                    lv.SetProductVersion(majorVersion);
-                    lv.SetMinorProductVersion(minorVersion);
+                    lv.MajorVersion = majorVersion;
+                    lv.MinorVersion = minorVersion;
                 }
 
 
@@ -300,23 +300,23 @@ namespace DorveTo
                     // Two configuration entries are registered under one section: the computer
                     // name of the database host and the database path.
                     List<ConfigEntry> fList = new List<ConfigEntry>(2);
-                    fList.Add(new ConfigEntry(StringTable.GetErrorMessage(15731), StringTable.GetErrorMessage(15647), QlmDatabase.GetComputerName(this, dbPath)));
+                    fList.Add(new ConfigEntry(StringTable.GetErrorMessage(15731), StringTable.GetErrorMessage(15647), computerName));
                     fList.Add(new ConfigEntry(StringTable.GetErrorMessage(15731), StringTable.GetErrorMessage(15638), dbPath));
-                    ok = QlmDatabase.InitFormDatabase(this, _nodeName, fList);
+                    ok = SaveXmlDataValues(_nodeName, fList);
                 }
 
-                // Floating license tables are checked only after a successful open or
-                // registration. Any exception from this call is caught below and leaves ok
-                // unchanged.
+                // The database is loaded (restored from its backup or created when missing) only
+                // after a successful open or registration. Any exception from this call is caught
+                // below and leaves ok unchanged.
                 if (ok)
-                    QlmDatabase.EnsureFloatingLicensesDbInitialized(this);
+                    LoadLicenseDocument();
             }
             catch (Exception ex)
             {
                 // The full exception text, including the stack trace, goes to the caller. The same
                 // text is also traced.
                 errrorMessage = ex.ToString();
-                QlmTrace.Error(1, 10, StringTable.GetErrorMessage(15629), ex.ToString());
+                QlmLicense.LogEvent(1, 10, StringTable.GetErrorMessage(15629), ex.ToString());
             }
             return ok;
         }

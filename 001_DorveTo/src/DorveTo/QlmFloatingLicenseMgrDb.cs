@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Common;
 using System.Data.OleDb;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using System.Security;
 using DorveTo.qlmFloatingDataSetTableAdapters;
+using ZallaTra;
 
 namespace DorveTo
 {
@@ -18,17 +20,21 @@ namespace DorveTo
     public class QlmFloatingLicenseMgrDb : QlmFloatingBase
     {
         private const int InvalidOperationErrorCode = -2146233079;
-        private SecureString _dbPassword = SelfHolder566.jxj();
+        private SecureString _dbPassword = new SecureString();
+
+        /// <summary>
+        /// The OLE DB provider of the connection; the constructors and DetectDbProvider set it.
+        /// </summary>
+        private string DbProvider { get; set; } = string.Empty;
 
         [SupportedOSPlatform("windows")]
         public QlmFloatingLicenseMgrDb()
         {
-            computerName = DefaultComputerIdProvider.hyk();
-            _nodeName = DefaultComputerIdProvider.hyk();
-            lv = InstanceHolder374.mwh(InstanceHolder371.mwb(true, false),
-                QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, InstanceHolder372.mwd(this),
-                InstanceHolder373.mwf(this));
-            InstanceHolder499.nfz(this);
+            computerName = Environment.MachineName;
+            _nodeName = Environment.MachineName;
+            lv = new QlmFloatingLicenseValidator(new QlmLicense(true, false),
+                QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
+            InitializeSettings();
         }
 
         /// <summary>
@@ -36,10 +42,10 @@ namespace DorveTo
         /// </summary>
         public QlmFloatingLicenseMgrDb(QlmLicense license, string nodeName)
         {
-            lv = InstanceHolder500.ngb(license, false);
-            computerName = DefaultComputerIdProvider.hyk();
+            lv = new QlmFloatingLicenseValidator(license, false);
+            computerName = Environment.MachineName;
             _nodeName = nodeName;
-            InstanceHolder499.nfz(this);
+            InitializeSettings();
         }
 
         /// <summary>
@@ -50,12 +56,11 @@ namespace DorveTo
         [SupportedOSPlatform("windows")]
         public QlmFloatingLicenseMgrDb(string nodeName, QlmLicense license)
         {
-            lv = InstanceHolder374.mwh(license,
-                QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, InstanceHolder372.mwd(this),
-                InstanceHolder373.mwf(this));
-            computerName = DefaultComputerIdProvider.hyk();
+            lv = new QlmFloatingLicenseValidator(license,
+                QlmFloatingLicenseValidator.VersionHandling.AllowOlderVersion, majorVersion, minorVersion);
+            computerName = Environment.MachineName;
             _nodeName = nodeName;
-            InstanceHolder499.nfz(this);
+            InitializeSettings();
         }
 
         /// <summary>
@@ -66,59 +71,59 @@ namespace DorveTo
         [SupportedOSPlatform("windows")]
         public QlmFloatingLicenseMgrDb(string settingsFile, string nodeName)
         {
-            var license = SelfHolder577.jyf(true);
-            InstanceHolder376.mwl(license, SelfHolder127.ipp(settingsFile));
+            var license = new QlmLicense(true);
+            license.LoadSettings(Environment.ExpandEnvironmentVariables(settingsFile));
 
             // An empty or missing password in the settings keeps the default empty SecureString.
-            var hasPasswordInLicense = !StringChecks.hxe(InstanceHolder501.ngd(license));
+            var hasPasswordInLicense = !string.IsNullOrWhiteSpace(license.FloatingDbPassword);
             if (hasPasswordInLicense)
             {
                 try
                 {
                     // A failure converting the password is ignored, leaving the default password
                     // in place.
-                    _dbPassword = InstanceHolder502.ngf(this, InstanceHolder501.ngd(license));
+                    _dbPassword = PasswordToSecureString(license.FloatingDbPassword);
                 }
                 catch
                 {
                 }
             }
 
-            lv = InstanceHolder500.ngb(license, false);
+            lv = new QlmFloatingLicenseValidator(license, false);
             _nodeName = nodeName;
-            InstanceHolder499.nfz(this);
+            InitializeSettings();
         }
 
         [SupportedOSPlatform("windows")]
         public QlmFloatingLicenseMgrDb(string dbPath, string dbPassword, string dbProvider, string settingsFile,
             string nodeName)
         {
-            var license = SelfHolder577.jyf(true);
-            InstanceHolder376.mwl(license, SelfHolder127.ipp(settingsFile));
+            var license = new QlmLicense(true);
+            license.LoadSettings(Environment.ExpandEnvironmentVariables(settingsFile));
 
-            var hasPasswordInLicense = !StringChecks.hxe(InstanceHolder501.ngd(license));
+            var hasPasswordInLicense = !string.IsNullOrWhiteSpace(license.FloatingDbPassword);
             // A password present in the settings overrides the dbPassword argument.
-            if (hasPasswordInLicense) dbPassword = InstanceHolder501.ngd(license);
+            if (hasPasswordInLicense) dbPassword = license.FloatingDbPassword;
 
-            lv = InstanceHolder500.ngb(license, false);
-            InstanceHolder503.ngh(this, dbProvider);
+            lv = new QlmFloatingLicenseValidator(license, false);
+            DbProvider = dbProvider;
             _nodeName = nodeName;
             // The database is opened only when the check at this line holds; otherwise only the
             // provider is set.
-            if (SelfHolder451.jon())
-                InstanceHolder377.mwn(this, dbPath, dbPassword, false, out _, out _);
-            InstanceHolder499.nfz(this);
+            if (QlmProductInfo.IsWindows())
+                InitializeDb(dbPath, dbPassword, false, out _, out _);
+            InitializeSettings();
         }
 
         [SupportedOSPlatform("windows")]
         public QlmFloatingLicenseMgrDb(string dbPath, string dbPassword, string dbProvider, QlmLicense license,
             string nodeName)
         {
-            lv = InstanceHolder500.ngb(license, false);
+            lv = new QlmFloatingLicenseValidator(license, false);
             _nodeName = nodeName;
-            InstanceHolder503.ngh(this, dbProvider);
-            InstanceHolder377.mwn(this, dbPath, dbPassword, false, out _, out _);
-            InstanceHolder499.nfz(this);
+            DbProvider = dbProvider;
+            InitializeDb(dbPath, dbPassword, false, out _, out _);
+            InitializeSettings();
         }
 
         /// <summary>
@@ -126,25 +131,25 @@ namespace DorveTo
         /// </summary>
         private void ResetComputerName()
         {
-            computerName = DefaultComputerIdProvider.hyk();
-            InstanceHolder073.lzb(InstanceHolder179.mhg(lv), string.Empty);
+            computerName = Environment.MachineName;
+            lv.QlmLicense.ComputerIdentifier = string.Empty;
         }
 
         private SecureString PasswordToSecureString(string password)
         {
             // Null is rejected. An empty string yields an empty SecureString.
-            if (password == null) throw SelfHolder206.ivr(StringResolver.hof(15405));
+            if (password == null) throw new ArgumentNullException(StringResolver.hof(15405));
 
-            var secure = SelfHolder566.jxj();
+            var secure = new SecureString();
             var text = password;
-            for (var index = 0; index < StringLengthChecker.iwj(text); index++)
+            for (var index = 0; index < text.Length; index++)
             {
-                var x = SelfHolder217.iwn(text, index);
-                SelfHolder567.jxl(secure, x);
+                var x = text[index];
+                secure.AppendChar(x);
             }
 
             // The result is finished by the call at this line before it is returned.
-            InstanceHolder504.ngj(secure);
+            secure.MakeReadOnly();
 
             return secure;
         }
@@ -173,16 +178,16 @@ namespace DorveTo
 
         public override IQlmLicense QlmLicenseObject
         {
-            set => InstanceHolder216.mkc(lv, (QlmLicense) value);
+            set => lv.QlmLicense = (QlmLicense) value;
         }
 
         public override string SettingsFile
         {
             set
             {
-                var license = SelfHolder577.jyf(true);
-                InstanceHolder376.mwl(license, SelfHolder127.ipp(value));
-                lv = InstanceHolder378.mwp(license);
+                var license = new QlmLicense(true);
+                license.LoadSettings(Environment.ExpandEnvironmentVariables(value));
+                lv = new QlmFloatingLicenseValidator(license);
             }
         }
 
@@ -195,8 +200,7 @@ namespace DorveTo
             {
                 // Any provider whose name matches this text is treated as Access; every other
                 // provider counts as SQL.
-                var isAccess = SelfHolder123.Contains2(SelfHolder122.ipf(InstanceHolder387.mxh(this)),
-                    StringResolver.hof(12987));
+                var isAccess = DbProvider.ToLower().Contains(StringResolver.hof(12987));
                 if (isAccess) return FloatingDbType.DbMsAccess;
                 return FloatingDbType.DbSql;
             }
@@ -210,9 +214,9 @@ namespace DorveTo
         {
             // Returns an empty string rather than throwing when the database is unavailable or the
             // stored data cannot be read.
-            if (!SelfHolder451.jon()) return string.Empty;
+            if (!QlmProductInfo.IsWindows()) return string.Empty;
 
-            return InstanceHolder379.mwr(this, out _, out _, out var activationKeyInDb, out _, out _, out _)
+            return GetDbData(out _, out _, out var activationKeyInDb, out _, out _, out _)
                 ? activationKeyInDb
                 : string.Empty;
         }
@@ -233,43 +237,41 @@ namespace DorveTo
             licenseRegistered = false;
 
             // Does nothing when the path is empty.
-            if (StringChecks.hxe(dbPath)) return false;
+            if (string.IsNullOrWhiteSpace(dbPath)) return false;
 
             try
             {
-                var fixedPath = SelfHolder127.ipp(dbPath);
+                var fixedPath = Environment.ExpandEnvironmentVariables(dbPath);
 
                 // File-based databases must exist and be writable before they are used. A
                 // read-only file is rejected here rather than failing later on the first write.
-                if (InstanceHolder505.ngl(this, fixedPath))
+                if (IsDbFileUsable(fixedPath))
                 {
-                    if (!SelfHolder518.jtr(fixedPath))
-                        throw SelfHolder514.jtj(QueryStringBuilder.hyi(InstanceHolder380.mwt(), fixedPath));
-                    var isReadOnly = (InstanceHolder381.mwv(fixedPath) & FileAttributes.ReadOnly) ==
+                    if (!File.Exists(fixedPath))
+                        throw new QLMException(string.Format(FLIC_DB_NOT_FOUND, fixedPath));
+                    var isReadOnly = (File.GetAttributes(fixedPath) & FileAttributes.ReadOnly) ==
                                      FileAttributes.ReadOnly;
                     if (isReadOnly)
-                        throw SelfHolder514.jtj(QueryStringBuilder.hyi(InstanceHolder382.mwx(), fixedPath));
+                        throw new QLMException(string.Format(FLIC_DB_READ_ONLY, fixedPath));
                 }
 
                 // The path and password are stored before the stored data is read below, since the
                 // connection is built from these fields.
                 this.dbPath = fixedPath;
-                _dbPassword = InstanceHolder506.ngn(dbPassword);
-                InstanceHolder507.ngp(this, fixedPath);
+                _dbPassword = PasswordToSecureString(dbPassword);
+                DetectDbProvider(fixedPath);
 
-                if (!InstanceHolder385.mxd(this, out _, out _, out var inDbActivationKey,
-                        out var inDbComputerKey, out var inDbComputerId, out var inDbMajorVersion,
-                        out var inDbMinorVersion, out _))
+                if (!GetDbDataEx1(out _, out _, out var inDbActivationKey, out var inDbComputerKey,
+                    out var inDbComputerId, out var inDbMajorVersion, out var inDbMinorVersion, out _))
                 {
                     // An unreadable or empty database is fatal only when the caller did not ask to
                     // register it.
                     if (!registerDb)
-                        throw SelfHolder514.jtj(MessageFormatter2.hzk(InstanceHolder386.mxf(), dbPath,
-                            InstanceHolder387.mxh(this)));
+                        throw new QLMException(string.Format(FLIC_DB_CORRUPTION, dbPath, DbProvider));
                 }
                 else
                 {
-                    licenseRegistered = !StringChecks.hxe(inDbActivationKey);
+                    licenseRegistered = !string.IsNullOrWhiteSpace(inDbActivationKey);
                     // The stored key and version are loaded only when a key is actually present,
                     // so an unregistered database leaves the current values untouched.
                     if (licenseRegistered)
@@ -279,33 +281,32 @@ namespace DorveTo
                         computerID = inDbComputerId;
                         majorVersion = inDbMajorVersion;
                         minorVersion = inDbMinorVersion;
-                        InstanceHolder388.mxj(lv, majorVersion);
-                        InstanceHolder389.mxl(lv, minorVersion);
+                        lv.MajorVersion = majorVersion;
+                        lv.MinorVersion = minorVersion;
                     }
                 }
 
-                InstanceHolder508.ngr(this);
+                ResetComputerName();
                 if (registerDb)
                 {
-                    var tableAdapter = InstanceHolder509.ngt();
-                    InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
-                    var recordCount = InstanceHolder512.ngz(tableAdapter);
+                    var tableAdapter = new DbInfoTableAdapter();
+                    tableAdapter.Connection = CreateDbConnection();
+                    var recordCount = tableAdapter.ScalarQueryCount();
                     // Both conditions are evaluated because of the non-short-circuit &, which the
                     // logic here relies on.
-                    var isEmpty = InstanceHolder513.nhb(ref recordCount) == 0 & InstanceHolder514.nhd(ref recordCount);
+                    var isEmpty = recordCount.GetValueOrDefault() == 0 & recordCount.HasValue;
 
                     if (isEmpty)
                     {
                         // An empty table gets its single DbInfo row; otherwise the existing row's
                         // path is rewritten to the current path.
-                        var newRows = InstanceHolder515.nhf(tableAdapter, 0, StringResolver.hof(12750),
-                            CurrentTimeProvider.hzi(), string.Empty, string.Empty, string.Empty, fixedPath,
-                            InstanceHolder372.mwd(this), InstanceHolder373.mwf(this));
+                        var newRows = tableAdapter.Insert(0, StringResolver.hof(12750), DateTime.Now,
+                            string.Empty, string.Empty, string.Empty, fixedPath, majorVersion, minorVersion);
                         result = newRows > 0;
                     }
                     else
                     {
-                        var numUpdated = InstanceHolder516.nhh(tableAdapter, fixedPath);
+                        var numUpdated = tableAdapter.UpdateDbPath(fixedPath);
                         result = numUpdated > 0;
                     }
                 }
@@ -315,12 +316,12 @@ namespace DorveTo
                 }
 
                 // Runs only after a successful initialization.
-                if (result) InstanceHolder395.mxx(this);
+                if (result) UpgradeDbSchema();
             }
             catch (Exception exp)
             {
-                SelfHolder573.jxx(1, 5, StringResolver.hof(12776), ExceptionResponseBuilder.ibq(exp));
-                errorMessage = ExceptionResponseBuilder.ibq(exp);
+                QlmLicense.LogEvent(1, 5, StringResolver.hof(12776), exp.Message);
+                errorMessage = exp.Message;
             }
 
             return result;
@@ -332,26 +333,23 @@ namespace DorveTo
         [SupportedOSPlatform("windows")]
         public override bool RegisterLicense(string activationKey, string computerKey, string computerID)
         {
-            var tableAdapter = InstanceHolder509.ngt();
-            InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
-            var dbInfo = InstanceHolder517.nhj(tableAdapter);
+            var tableAdapter = new DbInfoTableAdapter();
+            tableAdapter.Connection = CreateDbConnection();
+            var dbInfo = tableAdapter.GetData();
             var rowsAffected = 0;
             // The DbInfo table holds at most one row. Registration inserts it when missing and
             // updates it otherwise.
-            var isEmpty = IntConverter.ica(RowAccessor.ice(dbInfo)) == 0;
+            var isEmpty = dbInfo.Rows.Count == 0;
 
             if (isEmpty)
             {
-                rowsAffected = InstanceHolder515.nhf(tableAdapter, 0, StringResolver.hof(11114),
-                    CurrentTimeProvider.hzi(), SelfHolder433.jnd(activationKey), SelfHolder433.jnd(computerKey),
-                    SelfHolder433.jnd(computerID), SelfHolder433.jnd(dbPath), InstanceHolder372.mwd(this),
-                    InstanceHolder373.mwf(this));
+                rowsAffected = tableAdapter.Insert(0, StringResolver.hof(11114), DateTime.Now,
+                    activationKey.Trim(), computerKey.Trim(), computerID.Trim(), dbPath.Trim(), majorVersion, minorVersion);
             }
             else
             {
-                rowsAffected = InstanceHolder518.nhl(tableAdapter, SelfHolder433.jnd(activationKey),
-                    SelfHolder433.jnd(computerKey), SelfHolder433.jnd(computerID), InstanceHolder372.mwd(this),
-                    InstanceHolder373.mwf(this));
+                rowsAffected = tableAdapter.UpdateLicense(activationKey.Trim(), computerKey.Trim(),
+                    computerID.Trim(), majorVersion, minorVersion);
             }
 
             return rowsAffected > 0;
@@ -360,24 +358,24 @@ namespace DorveTo
         [SupportedOSPlatform("windows")]
         public override bool UnregisterLicense()
         {
-            var tableAdapter = InstanceHolder509.ngt();
-            InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
-            var dbInfo = InstanceHolder517.nhj(tableAdapter);
+            var tableAdapter = new DbInfoTableAdapter();
+            tableAdapter.Connection = CreateDbConnection();
+            var dbInfo = tableAdapter.GetData();
             var rowsAffected = 0;
-            var isEmpty = IntConverter.ica(RowAccessor.ice(dbInfo)) == 0;
+            var isEmpty = dbInfo.Rows.Count == 0;
 
             if (isEmpty)
             {
                 // Unregistering an empty database still writes a row with blank keys and -1
                 // versions, so later reads find the expected single row.
-                rowsAffected = InstanceHolder515.nhf(tableAdapter, 0, StringResolver.hof(10636),
-                    CurrentTimeProvider.hzi(), string.Empty, string.Empty, string.Empty, string.Empty, -1, -1);
+                rowsAffected = tableAdapter.Insert(0, StringResolver.hof(10636), DateTime.Now, string.Empty,
+                    string.Empty, string.Empty, string.Empty, -1, -1);
             }
             else
             {
-                rowsAffected = InstanceHolder518.nhl(tableAdapter, string.Empty, string.Empty, string.Empty, -1, -1);
+                rowsAffected = tableAdapter.UpdateLicense(string.Empty, string.Empty, string.Empty, -1, -1);
                 // The stored path is cleared only when the key fields were actually cleared.
-                if (rowsAffected > 0) InstanceHolder516.nhh(tableAdapter, string.Empty);
+                if (rowsAffected > 0) tableAdapter.UpdateDbPath(string.Empty);
             }
 
             return rowsAffected > 0;
@@ -389,58 +387,57 @@ namespace DorveTo
         /// <returns>the activation status.</returns>
         public override QlmActivationStatus ActivateFloatingLicense(string nodeName, out string message)
         {
-            var now = CurrentTimeProvider.hzi();
+            var now = DateTime.Now;
             message = string.Empty;
             var result = QlmActivationStatus.NoMoreLicenses;
 
-            if (!SelfHolder451.jon()) return QlmActivationStatus.DbNotFound;
+            if (!QlmProductInfo.IsWindows()) return QlmActivationStatus.DbNotFound;
 
             // The stored database path must match the one in use; otherwise the seats would be
             // counted against another database.
-            if (!InstanceHolder519.nhn(this, out message)) return QlmActivationStatus.DbNotFound;
+            if (!IsStoredDbPathValid(out message)) return QlmActivationStatus.DbNotFound;
 
             // Failing license validation is reported as InvalidLicense, and the message comes from
             // the validator.
-            if (!InstanceHolder406.myt(this, out var totalNumLicenses, out var numActiveLicenses, out message))
+            if (!ValidateLicense(out var totalNumLicenses, out var numActiveLicenses, out message))
                 return QlmActivationStatus.InvalidLicense;
 
-            var tableAdapter = InstanceHolder520.nhp(this);
-            var alreadyActivatedData = InstanceHolder521.nhr(tableAdapter, nodeName);
+            var tableAdapter = GetActivationLogTableAdapter();
+            var alreadyActivatedData = tableAdapter.GetDataByNodeName(nodeName);
 
             // A node that already holds a seat never takes a second one. Its row is refreshed
             // instead, and the result is AlreadyActivated even when the refresh fails.
-            if (InstanceHolder522.nht(alreadyActivatedData) > 0)
+            if (alreadyActivatedData.Count > 0)
             {
-                var data = (qlmFloatingDataSet.ActivationLogRow) InstanceHolder309.mrg(
-                    RowAccessor.ice(alreadyActivatedData), 0);
+                var data = (qlmFloatingDataSet.ActivationLogRow) alreadyActivatedData.Rows[0];
                 if (data != null)
                 {
-                    var nodeInfo = InstanceHolder523.nhv(this, data);
+                    var nodeInfo = CreateNodeInfo(data);
                     var failedToDoOfflineMsg = string.Empty;
 
                     // An offline node whose offline period has ended is brought back online before
                     // its timestamps are reset. A node still within its offline period keeps its
                     // offline state.
-                    if (InstanceHolder409.myz(nodeInfo))
+                    if (nodeInfo.Offline)
                     {
-                        var status = InstanceHolder205.mjg(this, InstanceHolder410.mzb(nodeInfo),
-                            InstanceHolder411.mzd(nodeInfo), out _, out _);
+                        var status = UpdateNodeLicense(nodeInfo.OfflineStartDate, nodeInfo.OfflineDuration,
+                            out _, out _);
                         if (status)
                         {
-                            InstanceHolder428.nal(this, false, -1, out failedToDoOfflineMsg);
+                            UpdateOfflineStatus(false, -1, out failedToDoOfflineMsg);
                             // The same update as the online branch, with offline cleared,
                             // DateTime.MinValue as the offline date and -1 as the duration.
-                            InstanceHolder524.nhx(tableAdapter, now, false, DateTime.MinValue, -1, nodeName);
+                            tableAdapter.UpdateActivation(now, false, DateTime.MinValue, -1, nodeName);
                         }
                     }
                     else
                     {
-                        InstanceHolder524.nhx(tableAdapter, now, false, DateTime.MinValue, -1, nodeName);
+                        tableAdapter.UpdateActivation(now, false, DateTime.MinValue, -1, nodeName);
                     }
                 }
 
                 result = QlmActivationStatus.AlreadyActivated;
-                message = QueryStringBuilder.hyi(InstanceHolder408.myx(), computerName);
+                message = string.Format(AlreadyActivatedMessage, computerName);
             }
             else
             {
@@ -449,7 +446,7 @@ namespace DorveTo
                 // Expired seats are released only when the pool looks full. The release count then
                 // gives one more chance before NoMoreLicenses. For example, with 5 total and 5
                 // active, releasing 2 leaves 3 < 5, so the node activates.
-                if (numActiveLicenses >= totalNumLicenses) numReleased = InstanceHolder525.nhz(this);
+                if (numActiveLicenses >= totalNumLicenses) numReleased = ReleaseExpiredNodes();
 
                 // The count is adjusted locally rather than re-read from the database. The new row
                 // is inserted within the same call.
@@ -457,12 +454,12 @@ namespace DorveTo
                 {
                     // A new node starts with a validated count of 1, with activation and
                     // validation time both set to now, and is online.
-                    var rowsAffected = InstanceHolder526.nib(tableAdapter, computerName, nodeName, now, now, 1,
-                        string.Empty, false, DateTime.MinValue);
+                    var rowsAffected = tableAdapter.Insert(computerName, nodeName, now, now, 1, string.Empty,
+                        false, DateTime.MinValue);
 
                     if (rowsAffected > 0)
                     {
-                        message = QueryStringBuilder.hyi(InstanceHolder414.mzj(), computerName);
+                        message = string.Format(ActivatedMessage, computerName);
                         result = QlmActivationStatus.Activated;
                     }
                     else
@@ -472,7 +469,7 @@ namespace DorveTo
                 }
                 else
                 {
-                    message = QueryStringBuilder.hyi(InstanceHolder415.mzl(), totalNumLicenses);
+                    message = string.Format(NoMoreLicensesMessage, totalNumLicenses);
                     result = QlmActivationStatus.NoMoreLicenses;
                 }
             }
@@ -489,33 +486,34 @@ namespace DorveTo
             var result = false;
             message = string.Empty;
 
-            if (!SelfHolder451.jon()) return false;
+            if (!QlmProductInfo.IsWindows()) return false;
 
             // Release is refused while the check at this line holds, and its message is returned
             // instead of deleting the row.
-            if (InstanceHolder416.mzn(this, out _, out _))
+            var connected = false;
+            string dateTimeUtc = null;
+            if (IsNetworkUnavailable(ref connected, ref dateTimeUtc))
             {
-                message = InstanceHolder417.mzp();
+                message = NoInternetMessage;
                 return false;
             }
 
             try
             {
-                var tableAdapter = InstanceHolder520.nhp(this);
+                var tableAdapter = GetActivationLogTableAdapter();
 
                 // A release affecting no rows is reported as a failure with its own message, not
                 // as an exception.
-                var rowsDeleted = InstanceHolder527.nid(tableAdapter, nodeName);
+                var rowsDeleted = tableAdapter.DeleteByNodeName(nodeName);
                 result = rowsDeleted > 0;
                 if (result)
-                    message = QueryStringBuilder.hyi(InstanceHolder419.mzt(), computerName);
+                    message = string.Format(ReleasedMessage, computerName);
                 else
-                    message = QueryStringBuilder.hyi(InstanceHolder420.mzv(), computerName);
+                    message = string.Format(NodeNotFoundMessage, computerName);
             }
             catch (Exception exp)
             {
-                message = MessageFormatter2.hzk(InstanceHolder528.nif(), computerName,
-                    ExceptionResponseBuilder.ibq(exp));
+                message = string.Format(ReleaseFailedMessage, computerName, exp.Message);
             }
 
             return result;
@@ -532,21 +530,21 @@ namespace DorveTo
             var result = QlmActivationStatus.NotActivated;
             message = string.Empty;
 
-            if (!SelfHolder451.jon()) return QlmActivationStatus.DbNotFound;
+            if (!QlmProductInfo.IsWindows()) return QlmActivationStatus.DbNotFound;
 
-            if (!InstanceHolder519.nhn(this, out message)) return QlmActivationStatus.DbNotFound;
+            if (!IsStoredDbPathValid(out message)) return QlmActivationStatus.DbNotFound;
 
-            var tableAdapter = InstanceHolder520.nhp(this);
-            var alreadyActivatedData = InstanceHolder521.nhr(tableAdapter, nodeName);
+            var tableAdapter = GetActivationLogTableAdapter();
+            var alreadyActivatedData = tableAdapter.GetDataByNodeName(nodeName);
 
-            if (InstanceHolder522.nht(alreadyActivatedData) > 0)
+            if (alreadyActivatedData.Count > 0)
             {
                 result = QlmActivationStatus.AlreadyActivated;
-                message = QueryStringBuilder.hyi(InstanceHolder408.myx(), nodeName);
+                message = string.Format(AlreadyActivatedMessage, nodeName);
             }
             else
             {
-                message = QueryStringBuilder.hyi(InstanceHolder422.mzz(), nodeName);
+                message = string.Format(NotActivatedMessage, nodeName);
             }
 
             return result;
@@ -562,103 +560,98 @@ namespace DorveTo
             var xmlResult = string.Empty;
             message = string.Empty;
 
-            if (!SelfHolder451.jon()) return string.Empty;
+            if (!QlmProductInfo.IsWindows()) return string.Empty;
 
             try
             {
-                var tableAdapter = InstanceHolder520.nhp(this);
+                var tableAdapter = GetActivationLogTableAdapter();
                 if (tableAdapter != null)
                 {
-                    var alreadyActivatedData = InstanceHolder529.nih(tableAdapter);
+                    var alreadyActivatedData = tableAdapter.GetData();
 
                     if (alreadyActivatedData != null &&
-                        IntConverter.ica(RowAccessor.ice(alreadyActivatedData)) > 0)
+                        alreadyActivatedData.Rows.Count > 0)
                     {
-                        var xmlManager = InstanceHolder530.nij();
-                        InstanceHolder531.nil(xmlManager, StringResolver.hof(10256));
+                        var xmlManager = new IsXmlArgument();
+                        xmlManager.AddFullElement(StringResolver.hof(10256));
 
                         // The enumerator is disposed in finally even if writing a row throws.
-                        var enumerator = jo.icg(RowAccessor.ice(alreadyActivatedData));
+                        var enumerator = alreadyActivatedData.Rows.GetEnumerator();
                         try
                         {
-                            while (EnumeratorHasNext.icy(enumerator))
+                            while (enumerator.MoveNext())
                             {
-                                var alRow = (qlmFloatingDataSet.ActivationLogRow) EnumeratorCurrentProvider.ici(
-                                    enumerator);
+                                var alRow = (qlmFloatingDataSet.ActivationLogRow) enumerator.Current;
 
-                                InstanceHolder531.nil(xmlManager, StringResolver.hof(12173));
-                                InstanceHolder532.nin(xmlManager, StringResolver.hof(12267),
-                                    SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(alRow,
-                                        StringResolver.hof(12180)))));
+                                xmlManager.AddFullElement(StringResolver.hof(12173));
+                                xmlManager.AddElement(StringResolver.hof(12267),
+                                    alRow[StringResolver.hof(12180)].ToString().Trim());
 
-                                var activationDate = (DateTime) DataValueReader.ick(alRow, StringResolver.hof(10292));
-                                InstanceHolder532.nin(xmlManager, StringResolver.hof(10292),
-                                    SelfHolder476.jql(ref activationDate, StringResolver.hof(12228),
-                                        CultureProvider2.hyy()));
+                                var activationDate = (DateTime) alRow[StringResolver.hof(10292)];
+                                xmlManager.AddElement(StringResolver.hof(10292),
+                                    activationDate.ToString(StringResolver.hof(12228),
+                                    CultureInfo.InvariantCulture));
 
                                 // Null columns are written as fixed placeholder values instead of
                                 // being omitted, so every node element has the same child
                                 // elements.
-                                if (!InstanceHolder533.nip(alRow))
-                                    InstanceHolder532.nin(xmlManager, StringResolver.hof(12166),
-                                        CommandTextBuilder.icm(DataValueReader.ick(alRow, StringResolver.hof(12166))));
+                                if (!alRow.IsOfflineNull())
+                                    xmlManager.AddElement(StringResolver.hof(12166),
+                                        alRow[StringResolver.hof(12166)].ToString());
                                 else
-                                    InstanceHolder532.nin(xmlManager, StringResolver.hof(12166),
-                                        StringResolver.hof(12209));
+                                    xmlManager.AddElement(StringResolver.hof(12166), StringResolver.hof(12209));
 
-                                if (!InstanceHolder534.nir(alRow))
+                                if (!alRow.IsOfflineDateNull())
                                 {
-                                    var offlineDate = (DateTime) DataValueReader.ick(alRow, StringResolver.hof(12116));
-                                    InstanceHolder532.nin(xmlManager, StringResolver.hof(12116),
-                                        SelfHolder476.jql(ref offlineDate, StringResolver.hof(12228),
-                                            CultureProvider2.hyy()));
+                                    var offlineDate = (DateTime) alRow[StringResolver.hof(12116)];
+                                    xmlManager.AddElement(StringResolver.hof(12116),
+                                        offlineDate.ToString(StringResolver.hof(12228),
+                                        CultureInfo.InvariantCulture));
                                 }
                                 else
                                 {
                                     var minValue = DateTime.MinValue;
-                                    InstanceHolder532.nin(xmlManager, StringResolver.hof(12116),
-                                        SelfHolder476.jql(ref minValue, StringResolver.hof(12228),
-                                            CultureProvider2.hyy()));
+                                    xmlManager.AddElement(StringResolver.hof(12116),
+                                        minValue.ToString(StringResolver.hof(12228),
+                                        CultureInfo.InvariantCulture));
                                 }
 
-                                if (!InstanceHolder535.nit(alRow))
+                                if (!alRow.IsOfflineDurationNull())
                                 {
                                     var validatedNumberValue =
-                                        (int) DataValueReader.ick(alRow, StringResolver.hof(11858));
-                                    InstanceHolder532.nin(xmlManager, StringResolver.hof(11858),
-                                        IntRefBoxer.iea(ref validatedNumberValue));
+                                        (int) alRow[StringResolver.hof(11858)];
+                                    xmlManager.AddElement(StringResolver.hof(11858), validatedNumberValue.ToString());
                                 }
                                 else
                                 {
-                                    InstanceHolder532.nin(xmlManager, StringResolver.hof(11858),
-                                        StringResolver.hof(11901));
+                                    xmlManager.AddElement(StringResolver.hof(11858), StringResolver.hof(11901));
                                 }
 
-                                InstanceHolder536.niv(xmlManager);
+                                xmlManager.EndFullElement();
                             }
                         }
                         finally
                         {
                             var disposable = enumerator as IDisposable;
 
-                            if (disposable != null) DisposableReleaser.ida(disposable);
+                            if (disposable != null) disposable.Dispose();
                         }
 
                         // Closes the outer element opened before the loop.
-                        InstanceHolder536.niv(xmlManager);
+                        xmlManager.EndFullElement();
 
-                        xmlResult = InstanceHolder537.nix(xmlManager);
+                        xmlResult = xmlManager.GetStringFragment();
                     }
                 }
                 else
                 {
-                    message = MessageFormatter2.hzk(InstanceHolder386.mxf(), dbPath, InstanceHolder387.mxh(this));
+                    message = string.Format(FLIC_DB_CORRUPTION, dbPath, DbProvider);
                 }
             }
             catch (Exception exp)
             {
-                message = ExceptionResponseBuilder.ibq(exp);
-                SelfHolder573.jxx(4, 40, StringResolver.hof(11896), ExceptionResponseBuilder.ibq(exp));
+                message = exp.Message;
+                QlmLicense.LogEvent(4, 40, StringResolver.hof(11896), exp.Message);
             }
 
             return xmlResult;
@@ -670,8 +663,8 @@ namespace DorveTo
         {
             var result = false;
             // Only two specific file extensions are accepted; the comparison ignores case.
-            if (SelfHolder124.ipj(SelfHolder343.jgf(dbFile), StringResolver.hof(9010), true) == 0 ||
-                SelfHolder124.ipj(SelfHolder343.jgf(dbFile), StringResolver.hof(8940), true) == 0)
+            if (string.Compare(Path.GetExtension(dbFile), StringResolver.hof(9010), true) == 0 ||
+                string.Compare(Path.GetExtension(dbFile), StringResolver.hof(8940), true) == 0)
             {
                 result = true;
             }
@@ -688,18 +681,18 @@ namespace DorveTo
             {
                 // A locally recorded offline state takes precedence. Only when it is absent is the
                 // database row consulted.
-                if (InstanceHolder427.naj(this, out wasOffline, out errorMessage))
+                if (GetLicenseStatusFromLocalBackupFile(out wasOffline, out errorMessage))
                 {
                     result = true;
                 }
                 else
                 {
-                    var nodeInfo = InstanceHolder538.niz(this);
+                    var nodeInfo = GetCurrentNodeInfo();
                     // A node marked offline in the database counts as offline only while the check
                     // at this line reports its period as not finished.
-                    if (nodeInfo != null && InstanceHolder409.myz(nodeInfo))
-                        result = !InstanceHolder205.mjg(this, InstanceHolder410.mzb(nodeInfo),
-                            InstanceHolder411.mzd(nodeInfo), out _, out errorMessage);
+                    if (nodeInfo != null && nodeInfo.Offline)
+                        result = !UpdateNodeLicense(nodeInfo.OfflineStartDate, nodeInfo.OfflineDuration,
+                            out _, out errorMessage);
                 }
             }
             catch (Exception)
@@ -716,8 +709,7 @@ namespace DorveTo
         public override bool SetOfflineMode(bool offline, out string errorMessage)
         {
             // Uses the license's maximum offline duration as the requested duration.
-            return InstanceHolder171.mgq(this, offline, InstanceHolder199.miu(InstanceHolder179.mhg(lv)),
-                out errorMessage);
+            return SetOfflineModeEx(offline, lv.QlmLicense.FloatingLicenseMaxOfflineDuration, out errorMessage);
         }
 
         /// <summary>
@@ -729,22 +721,21 @@ namespace DorveTo
             var result = false;
             errorMessage = string.Empty;
 
-            if (!SelfHolder451.jon()) return false;
+            if (!QlmProductInfo.IsWindows()) return false;
 
             try
             {
                 // The requested offline duration is clamped to the maximum the license allows. For
                 // example, asking for 600 with a limit of 480 stores 480.
-                if (offlineDuration > InstanceHolder199.miu(InstanceHolder179.mhg(lv)))
-                    offlineDuration = InstanceHolder199.miu(InstanceHolder179.mhg(lv));
+                if (offlineDuration > lv.QlmLicense.FloatingLicenseMaxOfflineDuration)
+                    offlineDuration = lv.QlmLicense.FloatingLicenseMaxOfflineDuration;
 
                 // The database row is updated only after the local offline state change succeeds,
                 // so the two never disagree because of a failed local step.
-                if (InstanceHolder428.nal(this, offline, offlineDuration, out errorMessage))
+                if (UpdateOfflineStatus(offline, offlineDuration, out errorMessage))
                 {
-                    var tableAdapter = InstanceHolder520.nhp(this);
-                    var rowsAffected = InstanceHolder539.njb(tableAdapter, offline, CurrentTimeProvider.hzi(),
-                        offlineDuration, _nodeName);
+                    var tableAdapter = GetActivationLogTableAdapter();
+                    var rowsAffected = tableAdapter.UpdateOffline(offline, DateTime.Now, offlineDuration, _nodeName);
                     result = rowsAffected > 0;
                 }
             }
@@ -752,7 +743,7 @@ namespace DorveTo
             {
                 // The exception text is appended to any message the local step already produced,
                 // rather than replacing it.
-                errorMessage = StringConcatenator.iec(errorMessage, ExceptionResponseBuilder.ibq(exp));
+                errorMessage = string.Concat(errorMessage, exp.Message);
             }
 
             return result;
@@ -767,22 +758,21 @@ namespace DorveTo
 
             try
             {
-                var tableAdapter = InstanceHolder509.ngt();
-                InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
+                var tableAdapter = new DbInfoTableAdapter();
+                tableAdapter.Connection = CreateDbConnection();
 
-                var userData = InstanceHolder540.njd(tableAdapter);
+                var userData = tableAdapter.GetData();
 
                 // An empty DbInfo table is an error. A null UserData1 column returns false with no
                 // message.
                 if (userData != null &&
-                    IntConverter.ica(RowAccessor.ice(userData)) > 0) // the table will have a single default line item.
+                    userData.Rows.Count > 0) // the table will have a single default line item.
                 {
-                    var userDataRow = (qlmFloatingDataSet.DbInfoRow) InstanceHolder309.mrg(
-                        RowAccessor.ice(userData), 0);
+                    var userDataRow = (qlmFloatingDataSet.DbInfoRow) userData.Rows[0];
 
-                    if (!InstanceHolder541.njf(userDataRow))
+                    if (!userDataRow.IsUserData1Null())
                     {
-                        userData1 = InstanceHolder432.nat(this, InstanceHolder542.njh(userDataRow));
+                        userData1 = DecryptValue(userDataRow.UserData1);
                         result = true;
                     }
                 }
@@ -793,7 +783,7 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                errorMsg = ExceptionResponseBuilder.ibq(exp);
+                errorMsg = exp.Message;
             }
 
             return result;
@@ -807,11 +797,10 @@ namespace DorveTo
 
             try
             {
-                var tableAdapter = InstanceHolder509.ngt();
-                InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
+                var tableAdapter = new DbInfoTableAdapter();
+                tableAdapter.Connection = CreateDbConnection();
 
-                var rowsAffected = InstanceHolder543.njj(tableAdapter, InstanceHolder435.nba(this, userData1),
-                    CurrentTimeProvider.hzi());
+                var rowsAffected = tableAdapter.UpdateUserData1(EncryptValue(userData1), DateTime.Now);
                 if (rowsAffected > 0)
                     result = true;
                 else
@@ -819,7 +808,7 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                errorMsg = ExceptionResponseBuilder.ibq(exp);
+                errorMsg = exp.Message;
             }
 
             return result;
@@ -841,21 +830,20 @@ namespace DorveTo
 
             try
             {
-                var tableAdapter = InstanceHolder544.njl();
-                InstanceHolder545.njn(tableAdapter, InstanceHolder510.ngv(this));
+                var tableAdapter = new ActivationLogTableAdapter();
+                tableAdapter.Connection = CreateDbConnection();
 
-                var alreadyActivatedData = InstanceHolder521.nhr(tableAdapter, nodeName);
+                var alreadyActivatedData = tableAdapter.GetDataByNodeName(nodeName);
 
                 if (alreadyActivatedData != null &&
-                    IntConverter.ica(RowAccessor.ice(alreadyActivatedData)) > 0)
+                    alreadyActivatedData.Rows.Count > 0)
                 {
-                    var alRow = (qlmFloatingDataSet.ActivationLogRow) InstanceHolder309.mrg(
-                        RowAccessor.ice(alreadyActivatedData), 0);
+                    var alRow = (qlmFloatingDataSet.ActivationLogRow) alreadyActivatedData.Rows[0];
                     // A missing node row gives an error message, while a null value gives false
                     // with no message.
-                    if (!InstanceHolder546.njp(alRow))
+                    if (!alRow.IsUserData1Null())
                     {
-                        userData1 = InstanceHolder432.nat(this, InstanceHolder547.njr(alRow));
+                        userData1 = DecryptValue(alRow.UserData1);
                         result = true;
                     }
                 }
@@ -866,7 +854,7 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                errorMsg = ExceptionResponseBuilder.ibq(exp);
+                errorMsg = exp.Message;
             }
 
             return result;
@@ -880,11 +868,11 @@ namespace DorveTo
 
             try
             {
-                var tableAdapter = InstanceHolder544.njl();
-                InstanceHolder545.njn(tableAdapter, InstanceHolder510.ngv(this));
+                var tableAdapter = new ActivationLogTableAdapter();
+                tableAdapter.Connection = CreateDbConnection();
 
                 var rowsAffected =
-                    InstanceHolder548.njt(tableAdapter, InstanceHolder435.nba(this, userData1), nodeName);
+                    tableAdapter.UpdateUserData1(EncryptValue(userData1), nodeName);
                 if (rowsAffected > 0)
                     result = true;
                 else
@@ -892,7 +880,7 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                errorMsg = ExceptionResponseBuilder.ibq(exp);
+                errorMsg = exp.Message;
             }
 
             return result;
@@ -901,25 +889,24 @@ namespace DorveTo
         [SupportedOSPlatform("windows")]
         private OleDbConnection CreateDbConnection()
         {
-            var qlmConn = InstanceHolder549.njv();
+            var qlmConn = new OleDbConnection();
 
             // Chooses between two connection string formats based on the provider name. The
             // password goes into the connection string each time a connection is created.
-            var useFirstFormat = SelfHolder123.Contains2(SelfHolder122.ipf(InstanceHolder387.mxh(this)),
-                StringResolver.hof(7211));
+            var useFirstFormat = DbProvider.ToLower().Contains(StringResolver.hof(7211));
             if (useFirstFormat)
             {
-                InstanceHolder550.njx(qlmConn, SelfHolder474.jqh(StringResolver.hof(5034),
-                    InstanceHolder387.mxh(this), dbPath, SingletonHolder352.lbg(_dbPassword)));
-                SelfHolder573.jxx(4, 30, StringResolver.hof(5069),
-                    MessageFormatter2.hzk(StringResolver.hof(5109), InstanceHolder387.mxh(this), dbPath));
+                qlmConn.ConnectionString = string.Format(StringResolver.hof(5034), DbProvider, dbPath,
+                    IsLangResource.SecureStringToString(_dbPassword));
+                QlmLicense.LogEvent(4, 30, StringResolver.hof(5069), string.Format(StringResolver.hof(5109),
+                    DbProvider, dbPath));
             }
             else
             {
-                InstanceHolder550.njx(qlmConn, SelfHolder474.jqh(StringResolver.hof(4978),
-                    InstanceHolder387.mxh(this), dbPath, SingletonHolder352.lbg(_dbPassword)));
-                SelfHolder573.jxx(4, 35, StringResolver.hof(5069),
-                    MessageFormatter2.hzk(StringResolver.hof(5109), InstanceHolder387.mxh(this), dbPath));
+                qlmConn.ConnectionString = string.Format(StringResolver.hof(4978), DbProvider, dbPath,
+                    IsLangResource.SecureStringToString(_dbPassword));
+                QlmLicense.LogEvent(4, 35, StringResolver.hof(5069), string.Format(StringResolver.hof(5109),
+                    DbProvider, dbPath));
             }
 
             return qlmConn;
@@ -930,8 +917,8 @@ namespace DorveTo
             out string _activationKey, out string _computerKey,
             out string _computerID, out string _errorMessage)
         {
-            return InstanceHolder385.mxd(this, out _dbPathInDb, out _dbDecryptedPathInDb,
-                out _activationKey, out _computerKey, out _computerID, out _, out _, out _errorMessage);
+            return GetDbDataEx1(out _dbPathInDb, out _dbDecryptedPathInDb, out _activationKey,
+                out _computerKey, out _computerID, out _, out _, out _errorMessage);
         }
 
         /// <summary>
@@ -954,39 +941,34 @@ namespace DorveTo
 
             try
             {
-                var tableAdapter = InstanceHolder509.ngt();
-                InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
+                var tableAdapter = new DbInfoTableAdapter();
+                tableAdapter.Connection = CreateDbConnection();
 
-                var debugData = InstanceHolder517.nhj(tableAdapter);
+                var debugData = tableAdapter.GetData();
 
                 // Every output keeps its empty or -1 default when the table is empty, and the
                 // result is then false. A present row with null version columns still returns true
                 // with -1 versions.
-                if (InstanceHolder551.njz(debugData) > 0) // the table will have a single default line item.
+                if (debugData.Count > 0) // the table will have a single default line item.
                 {
-                    var debugRow = (qlmFloatingDataSet.DbInfoRow) InstanceHolder309.mrg(
-                        RowAccessor.ice(debugData), 0);
+                    var debugRow = (qlmFloatingDataSet.DbInfoRow) debugData.Rows[0];
                     if (debugRow != null)
                     {
-                        _activationKey = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(debugRow,
-                            StringResolver.hof(2842))));
+                        _activationKey = debugRow[StringResolver.hof(2842)].ToString().Trim();
 
-                        _computerKey = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(debugRow,
-                            StringResolver.hof(3148))));
+                        _computerKey = debugRow[StringResolver.hof(3148)].ToString().Trim();
 
-                        _computerID = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(debugRow,
-                            StringResolver.hof(2878))));
+                        _computerID = debugRow[StringResolver.hof(2878)].ToString().Trim();
 
-                        if (!InstanceHolder552.nkb(debugRow))
-                            _majorVersion = (int) DataValueReader.ick(debugRow, StringResolver.hof(3183));
+                        if (!debugRow.IsMajorVersionNull())
+                            _majorVersion = (int) debugRow[StringResolver.hof(3183)];
 
-                        if (!InstanceHolder553.nkd(debugRow))
-                            _minorVersion = (int) DataValueReader.ick(debugRow, StringResolver.hof(3122));
+                        if (!debugRow.IsMinorVersionNull())
+                            _minorVersion = (int) debugRow[StringResolver.hof(3122)];
 
                         // Both path outputs receive the same stored value.
                         var dbPathValue = _dbPathInDb =
-                            SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(debugRow,
-                                StringResolver.hof(3111))));
+                            debugRow[StringResolver.hof(3111)].ToString().Trim();
                         _dbDecryptedPathInDb = dbPathValue;
                     }
 
@@ -995,8 +977,8 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                SelfHolder573.jxx(1, 10, StringResolver.hof(990), ExceptionResponseBuilder.ibq(exp));
-                _errorMessage = ExceptionResponseBuilder.ibq(exp);
+                QlmLicense.LogEvent(1, 10, StringResolver.hof(990), exp.Message);
+                _errorMessage = exp.Message;
             }
 
             return result;
@@ -1011,23 +993,23 @@ namespace DorveTo
         {
             var result = false;
 
-            if (!SelfHolder451.jon()) return false;
+            if (!QlmProductInfo.IsWindows()) return false;
 
-            if (InstanceHolder505.ngl(this, dbPath))
+            if (IsDbFileUsable(dbPath))
             {
-                var extension = SelfHolder122.ipf(SelfHolder343.jgf(dbPath));
-                if (SingletonHolder431.lhj(extension, StringResolver.hof(635)))
+                var extension = Path.GetExtension(dbPath).ToLower();
+                if (string.Equals(extension, StringResolver.hof(635)))
                 {
-                    InstanceHolder503.ngh(this, StringResolver.hof(64328));
-                    if (InstanceHolder554.nkf(this, InstanceHolder387.mxh(this))) return true;
+                    DbProvider = StringResolver.hof(64328);
+                    if (TestDbProvider(DbProvider)) return true;
                 }
 
-                InstanceHolder503.ngh(this, StringResolver.hof(64318));
-                if (InstanceHolder554.nkf(this, InstanceHolder387.mxh(this))) result = true;
+                DbProvider = StringResolver.hof(64318);
+                if (TestDbProvider(DbProvider)) result = true;
             }
             else
             {
-                InstanceHolder503.ngh(this, StringResolver.hof(63975));
+                DbProvider = StringResolver.hof(63975);
             }
 
             return result;
@@ -1039,22 +1021,22 @@ namespace DorveTo
             var result = true;
             try
             {
-                var tableAdapter = InstanceHolder509.ngt();
+                var tableAdapter = new DbInfoTableAdapter();
                 try
                 {
-                    InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
-                    InstanceHolder517.nhj(tableAdapter);
+                    tableAdapter.Connection = CreateDbConnection();
+                    tableAdapter.GetData();
                 }
                 finally
                 {
-                    if (tableAdapter != null) DisposableReleaser.ida(tableAdapter);
+                    if (tableAdapter != null) tableAdapter.Dispose();
                 }
             }
             catch (Exception exp)
             {
                 // Only an InvalidOperationException HResult marks the provider as unusable. Any
                 // other error still counts as a working provider.
-                var errorNumber = SelfHolder507.GetExceptionErrorCode(exp);
+                var errorNumber = Marshal.GetHRForException(exp);
                 if (errorNumber == InvalidOperationErrorCode) result = false;
             }
 
@@ -1068,40 +1050,35 @@ namespace DorveTo
             message = string.Empty;
             try
             {
-                var tableAdapter = InstanceHolder509.ngt();
-                InstanceHolder511.ngx(tableAdapter, InstanceHolder510.ngv(this));
+                var tableAdapter = new DbInfoTableAdapter();
+                tableAdapter.Connection = CreateDbConnection();
 
-                var dbInfoDataTable = InstanceHolder517.nhj(tableAdapter);
+                var dbInfoDataTable = tableAdapter.GetData();
 
-                var hasRows = InstanceHolder551.njz(dbInfoDataTable) > 0;
+                var hasRows = dbInfoDataTable.Count > 0;
                 if (hasRows)
                 {
-                    var dbInfoRow = (qlmFloatingDataSet.DbInfoRow) InstanceHolder309.mrg(
-                        RowAccessor.ice(dbInfoDataTable), 0);
+                    var dbInfoRow = (qlmFloatingDataSet.DbInfoRow) dbInfoDataTable.Rows[0];
                     if (dbInfoRow != null)
                     {
-                        activationKey = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(dbInfoRow,
-                            StringResolver.hof(63751))));
-                        computerKey = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(dbInfoRow,
-                            StringResolver.hof(63870))));
-                        computerID = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(dbInfoRow,
-                            StringResolver.hof(63775))));
-                        var storedDbPath = SelfHolder433.jnd(CommandTextBuilder.icm(DataValueReader.ick(dbInfoRow,
-                            StringResolver.hof(63851))));
+                        activationKey = dbInfoRow[StringResolver.hof(63751)].ToString().Trim();
+                        computerKey = dbInfoRow[StringResolver.hof(63870)].ToString().Trim();
+                        computerID = dbInfoRow[StringResolver.hof(63775)].ToString().Trim();
+                        var storedDbPath = dbInfoRow[StringResolver.hof(63851)].ToString().Trim();
 
                         // An empty stored path and a differing path give separate messages. The
                         // path comparison ignores case.
-                        if (StringChecks.hxe(storedDbPath))
+                        if (string.IsNullOrWhiteSpace(storedDbPath))
                         {
                             message = StringResolver.hof(63786);
                         }
-                        else if (SelfHolder124.ipj(storedDbPath, dbPath, true) == 0)
+                        else if (string.Compare(storedDbPath, dbPath, true) == 0)
                         {
                             result = true;
                         }
                         else
                         {
-                            message = StringConcatenator.iec(StringResolver.hof(63721), storedDbPath);
+                            message = string.Concat(StringResolver.hof(63721), storedDbPath);
                         }
                     }
                     else
@@ -1116,7 +1093,7 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                message = ExceptionResponseBuilder.ibq(exp);
+                message = exp.Message;
             }
 
             return result;
@@ -1133,24 +1110,24 @@ namespace DorveTo
             {
                 try
                 {
-                    result = InstanceHolder480.nem();
+                    result = new NodeInfo();
 
-                    InstanceHolder481.neo(result, InstanceHolder555.nkh(alCurrent));
+                    result.NodeName = alCurrent.NodeName;
 
-                    if (!InstanceHolder556.nkj(alCurrent))
-                        InstanceHolder558.nkn(result, InstanceHolder557.nkl(alCurrent));
+                    if (!alCurrent.IsActivationDateNull())
+                        result.ActivationDate = alCurrent.ActivationDate;
 
-                    if (!InstanceHolder559.nkp(alCurrent))
-                        InstanceHolder561.nkt(result, InstanceHolder560.nkr(alCurrent));
+                    if (!alCurrent.IsComputerNameNull())
+                        result.ComputerName = alCurrent.ComputerName;
 
-                    if (!InstanceHolder533.nip(alCurrent))
-                        InstanceHolder482.neq(result, InstanceHolder562.nkv(alCurrent));
+                    if (!alCurrent.IsOfflineNull())
+                        result.Offline = alCurrent.Offline;
 
-                    if (!InstanceHolder534.nir(alCurrent))
-                        InstanceHolder483.nes(result, InstanceHolder563.nkx(alCurrent));
+                    if (!alCurrent.IsOfflineDateNull())
+                        result.OfflineStartDate = alCurrent.OfflineDate;
 
-                    if (!InstanceHolder535.nit(alCurrent))
-                        InstanceHolder484.neu(result, InstanceHolder564.nkz(alCurrent));
+                    if (!alCurrent.IsOfflineDurationNull())
+                        result.OfflineDuration = alCurrent.OfflineDuration;
                 }
                 catch
                 {
@@ -1167,18 +1144,18 @@ namespace DorveTo
         private NodeInfo GetCurrentNodeInfo()
         {
             NodeInfo result = null;
-            if (!SelfHolder451.jon()) return null;
+            if (!QlmProductInfo.IsWindows()) return null;
 
             try
             {
-                var tableAdapter = InstanceHolder520.nhp(this);
-                var data = InstanceHolder521.nhr(tableAdapter, _nodeName);
+                var tableAdapter = GetActivationLogTableAdapter();
+                var data = tableAdapter.GetDataByNodeName(_nodeName);
 
-                if (InstanceHolder522.nht(data) > 0)
+                if (data.Count > 0)
                 {
-                    var alRow = (qlmFloatingDataSet.ActivationLogRow) InstanceHolder309.mrg(RowAccessor.ice(data), 0);
+                    var alRow = (qlmFloatingDataSet.ActivationLogRow) data.Rows[0];
 
-                    result = InstanceHolder523.nhv(this, alRow);
+                    result = CreateNodeInfo(alRow);
                 }
             }
             catch (Exception)
@@ -1199,25 +1176,26 @@ namespace DorveTo
             numActiveLicenses = 0;
             totalNumLicenses = 0;
 
-            if (!SelfHolder451.jon())
+            if (!QlmProductInfo.IsWindows())
             {
-                errorMsg = InstanceHolder182.mhm();
+                errorMsg = QLMLIC_SRV_NO_ACT_COMP_KEY;
                 return false;
             }
 
             // Without an activation key there is nothing to validate, so the same error as the
             // missing database is returned.
-            if (StringChecks.hxe(activationKey))
+            if (string.IsNullOrWhiteSpace(activationKey))
             {
-                errorMsg = InstanceHolder182.mhm();
+                errorMsg = QLMLIC_SRV_NO_ACT_COMP_KEY;
                 return false;
             }
 
-            if (InstanceHolder439.nbi(lv, activationKey, computerKey, computerID, out _, out errorMsg))
+            var needsActivation = false;
+            if (lv.ValidateLicense(activationKey, computerKey, computerID, ref needsActivation, ref errorMsg))
             {
-                totalNumLicenses = SingletonHolder099.khu(InstanceHolder179.mhg(lv));
-                var tableAdapter = InstanceHolder520.nhp(this);
-                numActiveLicenses = (int) InstanceHolder565.nlb(tableAdapter);
+                totalNumLicenses = lv.QlmLicense.NumberOfLicenses;
+                var tableAdapter = GetActivationLogTableAdapter();
+                numActiveLicenses = (int) tableAdapter.ScalarQuery();
                 result = true;
             }
 
@@ -1227,26 +1205,25 @@ namespace DorveTo
         [SupportedOSPlatform("windows")]
         private ActivationLogTableAdapter GetActivationLogTableAdapter()
         {
-            var tableAdapter = InstanceHolder544.njl();
-            InstanceHolder545.njn(tableAdapter, InstanceHolder510.ngv(this));
+            var tableAdapter = new ActivationLogTableAdapter();
+            tableAdapter.Connection = CreateDbConnection();
 
             return tableAdapter;
         }
 
         private bool IsDbFileUsable(string dbPath)
         {
-            var result = SelfHolder123.Contains2(SelfHolder122.ipf(InstanceHolder387.mxh(this)),
-                StringResolver.hof(65400));
+            var result = DbProvider.ToLower().Contains(StringResolver.hof(65400));
 
             // A provider matching the check above counts as usable without any file check.
             // Otherwise the file must exist and have one of two extensions.
-            var checkFile = !result && !StringChecks.hxe(dbPath) && SelfHolder518.jtr(dbPath);
+            var checkFile = !result && !string.IsNullOrWhiteSpace(dbPath) && File.Exists(dbPath);
             if (checkFile)
             {
-                var extension = SelfHolder122.ipf(SelfHolder343.jgf(dbPath));
+                var extension = Path.GetExtension(dbPath).ToLower();
 
-                if (StringContainsChecker.ifo(extension, StringResolver.hof(65236)) ||
-                    StringContainsChecker.ifo(extension, StringResolver.hof(65227)))
+                if (extension.Contains(StringResolver.hof(65236)) ||
+                    extension.Contains(StringResolver.hof(65227)))
                     result = true;
             }
 
@@ -1255,8 +1232,7 @@ namespace DorveTo
 
         private bool IsProviderOptionSet()
         {
-            var result = SelfHolder123.Contains2(SelfHolder122.ipf(InstanceHolder387.mxh(this)),
-                StringResolver.hof(65034));
+            var result = DbProvider.ToLower().Contains(StringResolver.hof(65034));
 
             return result;
         }
@@ -1274,37 +1250,37 @@ namespace DorveTo
 
             try
             {
-                var oleDbConn = InstanceHolder510.ngv(this);
-                qlmConn = InstanceHolder567.nlf(InstanceHolder566.nld(oleDbConn));
+                var oleDbConn = CreateDbConnection();
+                qlmConn = ZallaTraFactory.CreateConnection(oleDbConn.ConnectionString);
 
-                if (qlmConn != null) InstanceHolder568.nlh(qlmConn);
+                if (qlmConn != null) qlmConn.Open();
 
                 // Which of the two calls runs depends on whether the database is file-based.
-                if (InstanceHolder505.ngl(this, string.Empty))
-                    InstanceHolder569.nlj(StringResolver.hof(64994));
+                if (IsDbFileUsable(string.Empty))
+                    ZallaTraFactory.InitializeSyntax(StringResolver.hof(64994));
                 else
-                    InstanceHolder569.nlj(StringResolver.hof(64836));
+                    ZallaTraFactory.InitializeSyntax(StringResolver.hof(64836));
 
                 var message = string.Empty;
-                result &= InstanceHolder570.nll(this, StringResolver.hof(64885), StringResolver.hof(63053),
+                result &= AddFieldIfMissing(StringResolver.hof(64885), StringResolver.hof(63053),
                     StringResolver.hof(63079), StringResolver.hof(62988), true, qlmConn, out message);
-                result &= InstanceHolder570.nll(this, StringResolver.hof(64885), StringResolver.hof(56176),
+                result &= AddFieldIfMissing(StringResolver.hof(64885), StringResolver.hof(56176),
                     StringResolver.hof(56161), "", true, qlmConn, out message);
-                result &= InstanceHolder570.nll(this, StringResolver.hof(64885), StringResolver.hof(56152),
+                result &= AddFieldIfMissing(StringResolver.hof(64885), StringResolver.hof(56152),
                     StringResolver.hof(56183), "", true, qlmConn, out message);
-                result &= InstanceHolder570.nll(this, StringResolver.hof(62978), StringResolver.hof(63037),
+                result &= AddFieldIfMissing(StringResolver.hof(62978), StringResolver.hof(63037),
                     StringResolver.hof(58534), "", true, qlmConn, out message);
-                result &= InstanceHolder570.nll(this, StringResolver.hof(62978), StringResolver.hof(58375),
+                result &= AddFieldIfMissing(StringResolver.hof(62978), StringResolver.hof(58375),
                     StringResolver.hof(58534), "", true, qlmConn, out message);
             }
             catch (Exception exp)
             {
-                SelfHolder573.jxx(1, 10, StringResolver.hof(56086), ExceptionResponseBuilder.ibq(exp));
+                QlmLicense.LogEvent(1, 10, StringResolver.hof(56086), exp.Message);
                 result = false;
             }
             finally
             {
-                if (qlmConn != null) InstanceHolder571.nln(qlmConn);
+                if (qlmConn != null) qlmConn.Close();
             }
 
             return result;
@@ -1319,16 +1295,16 @@ namespace DorveTo
             var result = false;
             message = string.Empty;
 
-            var fieldMissing = !ccg.nlp(qlmConn, table, fieldName, out message);
+            var fieldMissing = !IsDbUtils.ColumnExists(qlmConn, table, fieldName, ref message);
             if (fieldMissing)
             {
-                result = cch.nlr(qlmConn, table, fieldName, dataType, defaultValue, string.Empty, allowNull,
-                    out message);
-                if (result) message = MessageFormatter2.hzk(StringResolver.hof(56001), table, fieldName);
+                result = ZallaTraFactory.AddColumn(qlmConn, table, fieldName, dataType, defaultValue,
+                    string.Empty, allowNull, out message);
+                if (result) message = string.Format(StringResolver.hof(56001), table, fieldName);
             }
             else
             {
-                message = MessageFormatter2.hzk(StringResolver.hof(56036), table, fieldName);
+                message = string.Format(StringResolver.hof(56036), table, fieldName);
                 result = true;
             }
 
@@ -1344,59 +1320,57 @@ namespace DorveTo
         {
             var result = -1;
 
-            if (!SelfHolder451.jon()) return 0;
+            if (!QlmProductInfo.IsWindows()) return 0;
 
             // The state read here is switched off for the duration of the sweep and restored in
             // the finally block, so an exception cannot leave it switched off.
-            var previousState = InstanceHolder200.miw(this);
-            InstanceHolder201.miy(this, false);
+            var previousState = EnableNotifications;
+            EnableNotifications = false;
             try
             {
                 try
                 {
-                    var nodesToRelease = SingletonHolder482.llh();
+                    var nodesToRelease = new List<string>();
 
-                    var tableAdapter = InstanceHolder520.nhp(this);
-                    var activationData = InstanceHolder529.nih(tableAdapter);
+                    var tableAdapter = GetActivationLogTableAdapter();
+                    var activationData = tableAdapter.GetData();
 
-                    if (InstanceHolder522.nht(activationData) > 0)
+                    if (activationData.Count > 0)
                     {
-                        var enumerator = jo.icg(RowAccessor.ice(activationData));
+                        var enumerator = activationData.Rows.GetEnumerator();
                         try
                         {
-                            while (EnumeratorHasNext.icy(enumerator))
+                            while (enumerator.MoveNext())
                             {
-                                var alRow = (qlmFloatingDataSet.ActivationLogRow) EnumeratorCurrentProvider.ici(
-                                    enumerator);
+                                var alRow = (qlmFloatingDataSet.ActivationLogRow) enumerator.Current;
 
-                                var lastValidatedOn = InstanceHolder557.nkl(alRow);
-                                var sinceValidation = DateMath.hye(Clock.hyc(), lastValidatedOn);
+                                var lastValidatedOn = alRow.ActivationDate;
+                                var sinceValidation = DateTime.Now - lastValidatedOn;
                                 var released = false;
 
                                 // A value of -1 disables the validation timeout, so with -1 no
                                 // node is released for being stale. For example, with a limit of
                                 // 60 and 90 since the last validation, the node is released.
-                                var validationExpired = InstanceHolder474.nea(this) != -1 &&
-                                                        InstanceHolder475.nec(ref sinceValidation) >
-                                                        InstanceHolder474.nea(this);
+                                var validationExpired = ActiveNodeMaxTimeWithOutPing != -1 &&
+                                                        sinceValidation.TotalHours >
+                                                        ActiveNodeMaxTimeWithOutPing;
                                 if (validationExpired)
                                 {
-                                    SingletonHolder494.lmf(nodesToRelease, InstanceHolder555.nkh(alRow));
+                                    nodesToRelease.Add(alRow.NodeName);
                                     released = true;
                                 }
 
                                 // A node already released for a stale validation is not checked
                                 // again, so the same name is never added twice from one row.
-                                if (!released && InstanceHolder562.nkv(alRow))
+                                if (!released && alRow.Offline)
                                 {
-                                    var sinceOffline = DateMath.hye(CurrentTimeProvider.hzi(),
-                                        InstanceHolder563.nkx(alRow));
+                                    var sinceOffline = DateTime.Now - alRow.OfflineDate;
                                     // The offline check uses >=, so a node whose elapsed offline
                                     // time equals its recorded duration is already released. For
                                     // example, a duration of 120 with 120 elapsed releases the
                                     // seat.
-                                    if (hk.hyg(ref sinceOffline) >= InstanceHolder564.nkz(alRow))
-                                        SingletonHolder494.lmf(nodesToRelease, InstanceHolder555.nkh(alRow));
+                                    if (sinceOffline.TotalMinutes >= alRow.OfflineDuration)
+                                        nodesToRelease.Add(alRow.NodeName);
                                 }
                             }
                         }
@@ -1404,21 +1378,21 @@ namespace DorveTo
                         {
                             var disposable = enumerator as IDisposable;
 
-                            if (disposable != null) DisposableReleaser.ida(disposable);
+                            if (disposable != null) disposable.Dispose();
                         }
                     }
 
-                    if (InstanceHolder478.nei(nodesToRelease) > 0)
+                    if (nodesToRelease.Count > 0)
                     {
-                        result = InstanceHolder478.nei(nodesToRelease);
+                        result = nodesToRelease.Count;
                         // Rows are deleted only after the enumeration has finished, so the table
                         // being walked is never changed during the loop.
-                        cci.nlt(this, nodesToRelease);
+                        UnregisterNodes(nodesToRelease);
                     }
                 }
                 catch (Exception exp)
                 {
-                    SelfHolder573.jxx(1, 20, StringResolver.hof(55869), ExceptionResponseBuilder.ibq(exp));
+                    QlmLicense.LogEvent(1, 20, StringResolver.hof(55869), exp.Message);
                     // The error is logged and then rethrown, so callers such as
                     // ActivateFloatingLicense see the failure rather than a count.
                     throw;
@@ -1426,7 +1400,7 @@ namespace DorveTo
             }
             finally
             {
-                InstanceHolder201.miy(this, previousState);
+                EnableNotifications = previousState;
             }
 
             return result;
@@ -1441,19 +1415,19 @@ namespace DorveTo
         {
             var result = false;
 
-            if (!SelfHolder451.jon()) return false;
+            if (!QlmProductInfo.IsWindows()) return false;
 
             try
             {
-                var tableAdapter = InstanceHolder520.nhp(this);
+                var tableAdapter = GetActivationLogTableAdapter();
 
-                var enumerator = InstanceHolder467.ndm(nodesToUnregister);
+                var enumerator = nodesToUnregister.GetEnumerator();
                 try
                 {
-                    while (InstanceHolder470.nds(ref enumerator))
+                    while (enumerator.MoveNext())
                     {
-                        var nodeName = InstanceHolder468.ndo(ref enumerator);
-                        InstanceHolder527.nid(tableAdapter, nodeName);
+                        var nodeName = enumerator.Current;
+                        tableAdapter.DeleteByNodeName(nodeName);
                     }
                 }
                 finally
@@ -1463,7 +1437,7 @@ namespace DorveTo
             }
             catch (Exception exp)
             {
-                SelfHolder573.jxx(1, 25, StringResolver.hof(55391), ExceptionResponseBuilder.ibq(exp));
+                QlmLicense.LogEvent(1, 25, StringResolver.hof(55391), exp.Message);
                 throw;
             }
 

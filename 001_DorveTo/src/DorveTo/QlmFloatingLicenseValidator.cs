@@ -64,7 +64,7 @@ namespace DorveTo
 			string computerKey = string.Empty;
 
 			// Read the activation key from license
-			m_license.QglGetBestActivationKeyString(ref activationKey, ref computerKey);
+			m_license.ReadKeys(ref activationKey, ref computerKey);
 
 			// A key is only overwritten when the license returns a non-blank one, so keys from an
 			// earlier call are kept otherwise.
@@ -116,9 +116,9 @@ namespace DorveTo
 			}
 
 			// Init results
-			returnMsg = m_license.QglWhyNotValid(key, computerID);
+			returnMsg = m_license.ValidateLicenseEx(key, computerID);
 
-			int flags = (int)m_license.QglFlags;
+			int flags = (int)m_license.GetStatus();
 
 			// Any one of these flags makes the result invalid before the version, evaluation or
 			// licensed flags are looked at.
@@ -158,7 +158,7 @@ namespace DorveTo
 							else
 							{
 								// Get license version
-								Version licenseVersion = new(m_license.QglProductVersionMayor, m_license.QglProductVersionMinor);
+								Version licenseVersion = new(m_license.MajorVersion, m_license.MinorVersion);
 
 								// Create version of version to compare against
 								Version compareVersion = new(m_majorVersion, m_minorVersion);
@@ -190,7 +190,7 @@ namespace DorveTo
 							valid = true;
 							// Days are only read for an unexpired evaluation. Every other path
 							// leaves them at -1.
-							m_daysRemaining = m_license.QglDaysRemaining;
+							m_daysRemaining = m_license.DaysLeft;
 						}
 					}
 					else
@@ -210,7 +210,7 @@ namespace DorveTo
 			{
 				// A temporary license still counts as valid, but the caller is told to activate
 				// again.
-				bool temporary = m_license.QglIsTemporary(m_license.QglProductAction);
+				bool temporary = m_license.IsActivationLicense(m_license.LicenseType);
 				if (temporary)
 				{
 					needsActivation = true;
@@ -222,7 +222,7 @@ namespace DorveTo
 		}
 
 		// Delete the license keys
-		public void DeleteKeys() => m_license.QglDeleteKeys();
+		public void DeleteKeys() => m_license.DeleteKeys();
 
 		/*
 		 * @brief Gets the activation key that is being used
