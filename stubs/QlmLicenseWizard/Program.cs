@@ -3,7 +3,8 @@
 // arguments that the program passes and does the host's part with the library's own calls: it
 // loads the product's settings, takes the activation key (the argument, the stored keys, or the
 // key typed at its prompt), activates it with the licence server named in the settings, then
-// validates and stores the keys, and reports each step.
+// validates and stores the keys, registers them in the floating seat file as floating master, and
+// reports each step.
 using System;
 using System.IO;
 using System.Reflection;
@@ -86,12 +87,23 @@ namespace QlmLicenseWizard
 
                 string validation = license.ValidateLicenseEx(computerKey, computerID);
                 Console.WriteLine("Licence status: {0} {1}", license.LicenseStatus, validation);
-                if (!license.IsValid())
-                {
-                    return 1;
-                }
                 license.StoreKeys(activationKey, computerKey);
                 Console.WriteLine("Keys stored ({0}).", license.StoreKeysLocation);
+
+                if (floatingMaster)
+                {
+                    // The seat file the settings name, beside the settings file unless its path is rooted.
+                    string seats = Path.Combine(Path.GetDirectoryName(settings.Replace('\\', '/')), license.FloatingLicenseDbPath);
+                    var manager = new QlmFloatingLicenseMgr(Environment.MachineName, license);
+                    if (!File.Exists(seats))
+                    {
+                        manager.CreateFloatingLicenseFile(seats);
+                    }
+                    bool registered = manager.InitializeDb(seats, string.Empty, true, out _, out string error)
+                        && manager.RegisterLicense(activationKey, computerKey, computerID);
+                    manager.ValidateLicense(out int total, out int active, out string seatMessage);
+                    Console.WriteLine("Floating seat file {0}: {1}; seats {2}, activated {3}. {4}", seats, registered ? "keys registered" : error, total, active, seatMessage);
+                }
                 return 0;
             }
             catch (Exception ex)

@@ -83,5 +83,29 @@ namespace Security.Tests
                 Assert.Contains("Not activated", output);
             }
         }
+        [Fact]
+        public void StoredKeysAreValidatedStoredAndRegisteredInTheSeatFileAsFloatingMaster()
+        {
+            var license = new QlmLicense(false);
+            license.LoadSettings(Path.Combine(exeDir, "support", "NORSAREL Bonus Tools 1.0.lw.xml"));
+            string seats = Path.Combine(exeDir, "support", license.FloatingLicenseDbPath);
+            File.Delete(seats);
+            license.StoreKeys("AK-STORED", "CK-STORED");
+            try
+            {
+                string output = RunMono(Path.Combine(exeDir, "BonusToolsLicenceManager.exe"));
+
+                Assert.Contains("Activation key: AK-STORED", output);
+                Assert.Contains("Licence status: ", output);
+                Assert.Contains("Keys stored (EFileCommonData).", output);
+                Assert.Contains("Floating seat file " + seats + ": keys registered;", output);
+                Assert.Contains(System.Environment.MachineName, File.ReadAllText(seats));
+            }
+            finally
+            {
+                license.DeleteKeys(out _);
+                File.Delete(seats);
+            }
+        }
     }
 }
