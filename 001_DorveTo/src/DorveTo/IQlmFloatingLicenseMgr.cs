@@ -2,7 +2,8 @@ namespace DorveTo
 {
     /// <summary>
     /// Interface of the floating licence managers (QlmFloatingLicenseMgr, QlmFloatingLicenseMgrDb):
-    /// the members that QlmFloatingLicenseMgrDb groups under it.
+    /// the members that QlmFloatingLicenseMgrDb groups under it, and those the licence viewer
+    /// calls on it.
     /// </summary>
     public interface IQlmFloatingLicenseMgr
     {
@@ -12,5 +13,7 @@ namespace DorveTo
         bool ReleaseFloatingLicense(string nodeName, out string message);
         QlmActivationStatus IsFloatingLicenseActivated(string nodeName, out string message);
         string GetActivatedLicenses(out string message);
+        QlmLicenseServerInfos QlmLicenseServerInfos { get; }
+        void EnableGlobalLicenseLogging(bool enable);
     }
 }

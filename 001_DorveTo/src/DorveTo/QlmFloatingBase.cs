@@ -104,6 +104,26 @@ namespace DorveTo
         #endregion
 
         /// <summary>
+        /// The store this manager serves, as the licence viewer reads it: its path (InitializeDb),
+        /// the seconds a seat is held after its last access (ActiveNodeMaxTimeWithOutPing hours;
+        /// -1 when seats are kept) and the encryption algorithm of the licence.
+        /// </summary>
+        public QlmLicenseServerInfos QlmLicenseServerInfos => new QlmLicenseServerInfos(lv.QlmLicense, dbPath,
+            ActiveNodeMaxTimeWithOutPing == -1 ? -1 : ActiveNodeMaxTimeWithOutPing * 3600);
+
+        /// <summary>
+        /// Turns off the library's log (QlmLicense.QlmLogFile, one for the whole process); turning it
+        /// on again takes the log file that is configured.
+        /// </summary>
+        public void EnableGlobalLicenseLogging(bool enable)
+        {
+            if (enable)
+                QlmLicense.InitializeLogFile();
+            else
+                QlmLicense.QlmLogFile = string.Empty;
+        }
+
+        /// <summary>
         /// The product version the seats are registered for: the version the validator's licence
         /// defines.
         /// </summary>

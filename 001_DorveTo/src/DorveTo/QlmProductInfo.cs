@@ -182,9 +182,10 @@ namespace DorveTo
         }
 
         /// <summary>
-        /// Key of the settings file's own encryption (QlmCrypto): this class's COM Guid.
+        /// Key of the settings file's own encryption (QlmCrypto): this class's COM Guid. The licence
+        /// viewer encrypts its settings with it too.
         /// </summary>
-        internal static string Key()
+        public static string Key()
         {
             return typeof(QlmProductInfo).GUID.ToString("N");
         }

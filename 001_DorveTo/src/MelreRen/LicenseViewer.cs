@@ -64,7 +64,7 @@ namespace MelreRen
             // the previous one left it.
             string optionName = QlmCommandLineOptionHelper.GetCommandLineOption(commandLineArgs, StringTable.GetErrorMessage(31641), ref index);
 
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(optionName))
+            if (!string.IsNullOrWhiteSpace(optionName))
             {
                 Properties.Settings.Default.NetInstance = optionName;
             }
@@ -73,7 +73,7 @@ namespace MelreRen
                 // The alternate option name is tried only when the first one is absent or blank.
                 optionName = QlmCommandLineOptionHelper.GetCommandLineOption(commandLineArgs, StringTable.GetErrorMessage(26702), ref index);
 
-                if (!StringEmptyChecker.IsNullOrWhiteSpace(optionName))
+                if (!string.IsNullOrWhiteSpace(optionName))
                 {
                     Properties.Settings.Default.NetInstance = optionName;
                 }
@@ -81,7 +81,7 @@ namespace MelreRen
 
             string dbTypeString = QlmCommandLineOptionHelper.GetCommandLineOption(commandLineArgs, StringTable.GetErrorMessage(26722), ref index);
 
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(dbTypeString))
+            if (!string.IsNullOrWhiteSpace(dbTypeString))
             {
                 // Enum.Parse is case-sensitive and accepts names or numeric strings. An unknown
                 // value throws out of the constructor.
@@ -94,7 +94,7 @@ namespace MelreRen
 
             string dbName = QlmCommandLineOptionHelper.GetCommandLineOption(commandLineArgs, StringTable.GetErrorMessage(26650), ref index);
 
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(dbName))
+            if (!string.IsNullOrWhiteSpace(dbName))
             {
                 Properties.Settings.Default.FloatingDbName = dbName;
             }
@@ -102,7 +102,7 @@ namespace MelreRen
             {
                 dbName = QlmCommandLineOptionHelper.GetCommandLineOption(commandLineArgs, StringTable.GetErrorMessage(26666), ref index);
 
-                if (!StringEmptyChecker.IsNullOrWhiteSpace(dbName))
+                if (!string.IsNullOrWhiteSpace(dbName))
                 {
                     Properties.Settings.Default.FloatingDbName = dbName;
                 }
@@ -110,7 +110,7 @@ namespace MelreRen
 
             string connectionString = QlmCommandLineOptionHelper.GetCommandLineOption(commandLineArgs, StringTable.GetErrorMessage(28521), ref index);
 
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(connectionString))
+            if (!string.IsNullOrWhiteSpace(connectionString))
             {
                 Properties.Settings.Default.FloatingDbConnectionString = connectionString;
 
@@ -123,7 +123,7 @@ namespace MelreRen
             // and only if it is not blank.
             string connectionStringFile = QlmSharedRegistry.GetFloatingDbConnectionStringFileForDbType(_floatingDbType);
 
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(connectionStringFile))
+            if (!string.IsNullOrWhiteSpace(connectionStringFile))
             {
                 Properties.Settings.Default.FloatingDbConnectionString = connectionStringFile;
             }
@@ -149,7 +149,7 @@ namespace MelreRen
             {
                 if (_floatingLicenseMgr != null)
                 {
-                    if (LicenseCheckFactory.Create().GetServerTime(100, ref serverInfo, ref serverTime))
+                    if (new QLM.Internal.LicenseCheck().Ping(100, out serverInfo, out serverTime))
                     {
                         // The offset is positive only when the server is ahead. A server 5 s ahead
                         // gives 5 and triggers the warning, while a server that is behind never
@@ -231,7 +231,7 @@ namespace MelreRen
 
                         // If the flag is set but there is no last-access time, the row stays
                         // unreleasable with 0 seconds remaining.
-                        if (!StringEmptyChecker.IsNullOrWhiteSpace(lastAccessTime))
+                        if (!string.IsNullOrWhiteSpace(lastAccessTime))
                         {
                             DateTime lastAccess = DateTime.ParseExact(lastAccessTime, StringTable.GetErrorMessage(25293), CultureInfo.InvariantCulture);
 
@@ -300,7 +300,7 @@ namespace MelreRen
                 }
             }
 
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(releasedLicensesList))
+            if (!string.IsNullOrWhiteSpace(releasedLicensesList))
             {
                 MessageBox.Show(this, string.Format(StringTable.GetErrorMessage(9430), releasedLicensesList), StringTable.GetErrorMessage(27931), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
             }
@@ -329,7 +329,7 @@ namespace MelreRen
             Text = Properties.Settings.Default.WindowTitle;
 
             // A bad icon path is ignored, and the embedded icon stays.
-            if (!StringEmptyChecker.IsNullOrWhiteSpace(Properties.Settings.Default.IconFile))
+            if (!string.IsNullOrWhiteSpace(Properties.Settings.Default.IconFile))
             {
                 try
                 {
@@ -369,7 +369,7 @@ namespace MelreRen
 
                 // The encryption algorithm is set from UnicryptMode before the database is opened,
                 // so license data is read with the matching scheme.
-                QlmObjectUtils.OverrideEncryptionAlgorithm(_floatingLicenseMgr.QlmLicenseServerInfos, Properties.Settings.Default.UnicryptMode ? QlmEncryptionAlgorigthm.QEA_Unicrypt : QlmEncryptionAlgorigthm.QEA_PublicKey);
+                _floatingLicenseMgr.QlmLicenseServerInfos.EncryptionAlgorithm = Properties.Settings.Default.UnicryptMode ? QlmEncryptionAlgorigthm.QEA_Unicrypt : QlmEncryptionAlgorigthm.QEA_PublicKey;
 
                 _floatingLicenseMgr.EnableGlobalLicenseLogging(false);
 
@@ -422,13 +422,13 @@ namespace MelreRen
 
                 // An empty result, or XML without tables, clears the grid instead of leaving stale
                 // rows.
-                if (StringEmptyChecker.IsNullOrWhiteSpace(licensesXml))
+                if (string.IsNullOrWhiteSpace(licensesXml))
                 {
                     licenseDataGridView.DataSource = null;
                 }
                 else
                 {
-                    dataSet = XmlDataSetReader.ReadXml(licensesXml);
+                    dataSet = QlmXmlUtils.LoadDataSetFromXml(licensesXml);
 
                     if ((dataSet != null) && dataSet.Tables.Count > 0)
                     {
@@ -440,19 +440,19 @@ namespace MelreRen
                             {
                                 try
                                 {
-                                    dataRow[StringTable.GetErrorMessage(6420)] = SettingsDecryptor.Decrypt(Convert.ToString(dataRow[StringTable.GetErrorMessage(6420)]), EncryptionKeys.Derive(EncryptionKeys.GetPassphrase()), ClockProvider.GetVector());
+                                    dataRow[StringTable.GetErrorMessage(6420)] = QlmCrypto.DecryptString(Convert.ToString(dataRow[StringTable.GetErrorMessage(6420)]), QlmProductInfo.Key(), System.Text.Encoding.UTF8);
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    dataRow[StringTable.GetErrorMessage(6458)] = SettingsDecryptor.Decrypt(Convert.ToString(dataRow[StringTable.GetErrorMessage(6458)]), EncryptionKeys.Derive(EncryptionKeys.GetPassphrase()), ClockProvider.GetVector());
+                                    dataRow[StringTable.GetErrorMessage(6458)] = QlmCrypto.DecryptString(Convert.ToString(dataRow[StringTable.GetErrorMessage(6458)]), QlmProductInfo.Key(), System.Text.Encoding.UTF8);
                                 }
                                 catch { }
 
                                 try
                                 {
-                                    dataRow[StringTable.GetErrorMessage(6363)] = SettingsDecryptor.Decrypt(Convert.ToString(dataRow[StringTable.GetErrorMessage(6363)]), EncryptionKeys.Derive(EncryptionKeys.GetPassphrase()), ClockProvider.GetVector());
+                                    dataRow[StringTable.GetErrorMessage(6363)] = QlmCrypto.DecryptString(Convert.ToString(dataRow[StringTable.GetErrorMessage(6363)]), QlmProductInfo.Key(), System.Text.Encoding.UTF8);
                                 }
                                 catch { }
                             }
@@ -678,14 +678,14 @@ namespace MelreRen
         {
             // The order of preference is the manager's server connection string, then the
             // decrypted setting, then the raw setting.
-            if ((_floatingLicenseMgr != null) && (_floatingLicenseMgr.QlmLicenseServerInfos != null) && !StringEmptyChecker.IsNullOrWhiteSpace(_floatingLicenseMgr.QlmLicenseServerInfos.ServerConnectionString))
+            if ((_floatingLicenseMgr != null) && (_floatingLicenseMgr.QlmLicenseServerInfos != null) && !string.IsNullOrWhiteSpace(_floatingLicenseMgr.QlmLicenseServerInfos.ServerConnectionString))
             {
                 return _floatingLicenseMgr.QlmLicenseServerInfos.ServerConnectionString;
             }
 
             if (Properties.Settings.Default.ConnectionStringEncrypted)
             {
-                return SettingsDecryptor.Decrypt(Properties.Settings.Default.SecureConnectionString, EncryptionKeys.Derive(EncryptionKeys.GetPassphrase()), ClockProvider.GetVector());
+                return QlmCrypto.DecryptString(Properties.Settings.Default.SecureConnectionString, QlmProductInfo.Key(), System.Text.Encoding.UTF8);
             }
 
             return Properties.Settings.Default.SecureConnectionString;
@@ -697,9 +697,9 @@ namespace MelreRen
             // encrypted value and saved once.
             if (!Properties.Settings.Default.ConnectionStringEncrypted)
             {
-                if (!StringEmptyChecker.IsNullOrWhiteSpace(Properties.Settings.Default.SecureConnectionString))
+                if (!string.IsNullOrWhiteSpace(Properties.Settings.Default.SecureConnectionString))
                 {
-                    string encryptedConnectionString = SettingsEncryptor.Encrypt(Properties.Settings.Default.SecureConnectionString, EncryptionKeys.Derive(EncryptionKeys.GetPassphrase()), ClockProvider.GetVector());
+                    string encryptedConnectionString = QlmCrypto.EncryptString(Properties.Settings.Default.SecureConnectionString, QlmProductInfo.Key(), System.Text.Encoding.UTF8);
 
                     Properties.Settings.Default.ConnectionStringEncrypted = true;
 
