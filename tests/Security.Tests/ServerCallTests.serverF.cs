@@ -77,5 +77,30 @@ namespace Security.Tests
             Assert.False(license.GetDataSetBatched(url, "QLM_LICENSE", "ID", 10, string.Empty, out string dataSet, out string errorMessage));
             Assert.Contains("refuses", errorMessage);
         }
+        [Fact]
+        public void PingEndsAtTheRefusal()
+        {
+            Assert.False(license.Ping(url, out string response, out DateTime serverDate));
+            Assert.Contains("refuses", response);
+            Assert.Equal(DateTime.MinValue, serverDate);
+        }
+
+        [Fact]
+        public void TheRedirectorAnswerNamesTheActiveUrlAndItsAbsenceTheDefault()
+        {
+            string answer = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(answer, "<QlmActiveUrl>" + url + "</QlmActiveUrl>");
+                var redirector = new URLRedirector();
+                Assert.Equal(url, redirector.GetActiveUrl(new Uri(answer).AbsoluteUri, "default", true, false));
+                File.Delete(answer);
+                Assert.Equal("default", redirector.GetActiveUrl(new Uri(answer).AbsoluteUri, "default", true, false));
+            }
+            finally
+            {
+                File.Delete(answer);
+            }
+        }
     }
 }
