@@ -2,7 +2,7 @@
 // each call the library makes, in the SOAP 1.1 document/literal form of the server (action
 // "<Namespace>/<Operation>", body <Operation> with one element per parameter, reply
 // <OperationResponse> with the return element first and then the ref and out values).
-// QlmServiceSoapClient runs them; QlmServiceSoap.Admin.cs holds the ones only QlmAdminLicense calls.
+// QlmServiceSoapClient runs them.
 using System.ServiceModel;
 
 namespace DorveTo.QlmAspService {
