@@ -45,6 +45,15 @@ namespace Security.Tests
 
             Assert.True(IsCommonStore.ClearData(folder, "keys file", out _));
             Assert.Equal(string.Empty, IsCommonStore.ReadData(folder, "keys file"));
+
+            // Deleting the activation key alone keeps the computer key in the same file.
+            var license = new QlmLicense(false) { GUID = Guid.NewGuid().ToString("B"), StoreKeysLocation = EStoreKeysTo.EFileCommonData, StoreKeysCommonDataFolder = folder };
+            Assert.True(license.StoreKeysEx("AKA-4444", "CKA-4444", out _, out _, out _));
+            Assert.True(license.DeleteKeysEx(true, false, false, false, out _));
+            string activationKey = null, computerKey = null;
+            Assert.True(license.ReadKeys(ref activationKey, ref computerKey));
+            Assert.Equal(string.Empty, activationKey);
+            Assert.Equal("CKA-4444", computerKey);
         }
 
         [Fact]

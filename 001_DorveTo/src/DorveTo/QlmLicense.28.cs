@@ -219,9 +219,10 @@ public partial class QlmLicense : IQlmLicense, IDisposable
                 string activation_key = string.Empty;
                 string computer_key = string.Empty;
                 string key = string.Empty;
-                // Keys are read back through ReadKeysV3 whatever the storage mode, and are then
-                // written back to the mode's own store.
-                ReadKeysV3(ref activation_key, ref computer_key);
+                string email = string.Empty;
+                // Keys are read back through ReadKeysEx from the current mode's store, as ReadKeys
+                // reads them, and are then written back to that store.
+                ReadKeysEx(ref activation_key, ref computer_key, ref email);
                 // When both stored keys are empty nothing is rewritten and result stays false.
                 if (!string.IsNullOrEmpty(activation_key) || !string.IsNullOrEmpty(computer_key))
                 {
@@ -267,7 +268,8 @@ public partial class QlmLicense : IQlmLicense, IDisposable
                 string activation_key = string.Empty;
                 string computer_key = string.Empty;
                 string key = string.Empty;
-                ReadKeysV3(ref activation_key, ref computer_key);
+                string email = string.Empty;
+                ReadKeysEx(ref activation_key, ref computer_key, ref email);
                 if (!string.IsNullOrEmpty(activation_key) || !string.IsNullOrEmpty(computer_key))
                 {
                     if (deleteActivationKey)
@@ -309,7 +311,8 @@ public partial class QlmLicense : IQlmLicense, IDisposable
                 string activation_key = string.Empty;
                 string computer_key = string.Empty;
                 string key = string.Empty;
-                ReadKeysV3(ref activation_key, ref computer_key);
+                string email = string.Empty;
+                ReadKeysEx(ref activation_key, ref computer_key, ref email);
                 if (!string.IsNullOrEmpty(activation_key) || !string.IsNullOrEmpty(computer_key))
                 {
                     if (deleteActivationKey)
