@@ -104,10 +104,12 @@ namespace DorveTo
             }
             finally
             {
-                // Only the native output buffer is released here, with LocalFree as crypt32
-                // requires. The buffers from AllocHGlobal for the plain text and the entropy are
-                // never passed to FreeHGlobal in this method.
+                // The native output buffer is released here with LocalFree as crypt32 requires.
+                // The buffers from AllocHGlobal for the plain text and the entropy are released
+                // with FreeHGlobal.
                 DPAPI.NativeMethods.LocalFree(cipherBlob.DataPointer);
+                if (plainTextBlob.DataPointer != IntPtr.Zero) System.Runtime.InteropServices.Marshal.FreeHGlobal(plainTextBlob.DataPointer);
+                if (entropyBlob.DataPointer != IntPtr.Zero) System.Runtime.InteropServices.Marshal.FreeHGlobal(entropyBlob.DataPointer);
             }
             if (cipherText != null)
             {
@@ -174,8 +176,10 @@ namespace DorveTo
             finally
             {
                 // LocalFree is called even when CryptUnprotectData fails and the pointer is still
-                // zero. The input buffers from AllocHGlobal are not released here.
+                // zero. The input buffers from AllocHGlobal are released here with FreeHGlobal.
                 DPAPI.NativeMethods.LocalFree(plainTextBlob.DataPointer);
+                if (cipherBlob.DataPointer != IntPtr.Zero) System.Runtime.InteropServices.Marshal.FreeHGlobal(cipherBlob.DataPointer);
+                if (entropyBlob.DataPointer != IntPtr.Zero) System.Runtime.InteropServices.Marshal.FreeHGlobal(entropyBlob.DataPointer);
             }
             // The result is null when decryption fails, for example with the wrong entropy or on a
             // different machine.
