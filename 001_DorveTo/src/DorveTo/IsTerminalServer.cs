@@ -108,7 +108,7 @@ namespace DorveTo
 				if (WTSQuerySessionInformation(System.IntPtr.Zero, ProcessIdCurrentWTSAPi, WtsInfoClass.ClientProtocolType,
 											   out ppBuffer, out pB))
 				{
-					protocolType = Marshal.ReadInt32(ppBuffer);
+					protocolType = Marshal.ReadInt16(ppBuffer);
 					// Only protocol types 1 and 2 count as remote; any other value, or a failed
 					// query, returns false.
 					if (protocolType == 1 || protocolType == 2)
