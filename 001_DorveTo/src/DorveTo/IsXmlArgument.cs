@@ -298,7 +298,7 @@ namespace DorveTo
 			{
 				int fileIndex = 1;
 				int chunkCount = 0;
-				XmlDocument doc = new XmlDocument();
+				XmlDocument doc = ToXMLWriter();
 				XmlNode root = null;
 				XmlNode output = null;
 				// ReadNode leaves the reader on the node after the one it consumed, so the next
@@ -370,7 +370,7 @@ namespace DorveTo
 							// Resetting output and doc here makes the next matching element start
 							// a fresh file.
 							output = null;
-							doc = new XmlDocument();
+							doc = ToXMLWriter();
 						}
 					}
 					else     // Parse the outer node
@@ -552,9 +552,9 @@ namespace DorveTo
 				// Convert hexadecimal or decimal character codes
 				if (match.Value.Contains("x") || match.Value.Contains("unreadable-hex-marker"))
 				{
-					// The regex group keeps the leading x, for example "x1F", and is parsed here
-					// as base 16.
-					value = Convert.ToInt32(charCode, 16);
+					// The regex group keeps the leading x, for example "x1F", so it is dropped
+					// before the rest is parsed as base 16.
+					value = Convert.ToInt32(charCode.Substring(1), 16);
 				}
 				else
 				{
