@@ -86,6 +86,13 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void TestUrlReportsTheAnsweringServerAsConnected()
+        {
+            Assert.True(license.TestUrl(url, out string response));
+            Assert.Contains("refuses", response);
+        }
+
+        [Fact]
         public void TheRedirectorAnswerNamesTheActiveUrlAndItsAbsenceTheDefault()
         {
             string answer = Path.GetTempFileName();

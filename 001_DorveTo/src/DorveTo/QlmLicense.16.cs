@@ -167,14 +167,14 @@ namespace DorveTo
                 {
                     response = QlmLicenseWebServiceExtensions.TestUrl(this, GetWebServiceUrl(webServiceUrl));
 
-                    // Only the native path sets isConnected. The SOAP path fills response but
-                    // always returns false unless an exception handler changes it.
+                    // Both paths set isConnected when a non-empty version reply comes back.
                     isConnected = !String.IsNullOrWhiteSpace(response);
                 }
                 else
                 {
                     wsProxy = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
                     response = wsProxy.GetWebServiceVersionAsync().Result;
+                    isConnected = !String.IsNullOrWhiteSpace(response);
                 }
             }
             catch (WebException webex)
