@@ -73,7 +73,7 @@ namespace DorveTo
                 else
                 {
                     QlmService server = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
-                    response = server.UploadUserAccountsAsync(QlmWebServiceUtils.soapExtension, userAccountsXml).Result.result;
+                    response = server.UploadUserAccountsAsync(QlmWebServiceUtils.soapExtension, fileData).Result.result;
                 }
             }
             catch (WebException ex)
