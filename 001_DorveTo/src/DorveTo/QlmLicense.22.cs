@@ -335,12 +335,13 @@ namespace DorveTo
                     }
 
                     done = false;
+                    result = false;
           
                     string response = string.Empty;
                     GetDataSetEx2(webServiceUrl, tableName, strQuery, batch, null, null, ref dataSet, out response);
                     ILicenseInfo li = new LicenseInfo();
                     // errorMessage is overwritten by each parse, so it reflects only the latest
-                    // page, and result stays true once any page succeeds.
+                    // page, and result is reset before each request so it reflects that page too.
                     if (ParseResults(response, ref li, ref errorMessage))
                     {
                         result = true;
