@@ -420,10 +420,9 @@ namespace DorveTo
                         {
                             XPathNavigator current = it.Current;
                             // If the attribute is missing, MoveToAttribute returns false and the
-                            // navigator stays on the element. Value is then the element's text,
-                            // not an empty string.
-                            current.MoveToAttribute(attribute,string.Empty);
-                            string strValue = current.Value;
+                            // navigator stays on the element. An empty string is then returned.
+                            bool bFound = current.MoveToAttribute(attribute,string.Empty);
+                            string strValue = bFound ? current.Value : string.Empty;
                             return strValue;
                         }
                         catch
@@ -473,10 +472,10 @@ namespace DorveTo
                 {
                     XPathNavigator current = it.Current;
                     // The same rule applies here as in GetAttributeFromXmlFile: a missing
-                    // attribute yields the element's text. The navigator is also left on the
+                    // attribute yields an empty string. When found, the navigator is left on the
                     // attribute.
-                    current.MoveToAttribute(attribute,string.Empty);
-                    strValue = current.Value;
+                    if(current.MoveToAttribute(attribute,string.Empty))
+                        strValue = current.Value;
                 }
             }
             catch(Exception)
