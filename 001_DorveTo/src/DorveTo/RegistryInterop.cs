@@ -37,7 +37,7 @@ internal static class RegistryInterop
     [DllImport("Advapi32.dll", EntryPoint = "RegCloseKey")]
     private static extern uint RegCloseKey(UIntPtr hKey);
 
-    [DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx", SetLastError = true)]
+    [DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx", SetLastError = true, CharSet = CharSet.Unicode)]
     private static extern uint RegQueryValueEx(UIntPtr hKey, string lpValueName, int lpReserved, ref RegistryValueKind lpType, IntPtr lpData, ref int lpcbData);
 
     [DllImport("advapi32.dll", EntryPoint = "RegSetValueEx", SetLastError = true)]
@@ -112,7 +112,7 @@ internal static class RegistryInterop
                 return flag3;
             }
             RegistryValueKind string1 = RegistryValueKind.String;
-            int result = RegSetValueEx(phkResult, inPropertyName, 0, string1, value, value.Length);
+            int result = RegSetValueEx(phkResult, inPropertyName, 0, string1, value, value.Length + 1);
             flag3 = result == 0;
         }
         finally
