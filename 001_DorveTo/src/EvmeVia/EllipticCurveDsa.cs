@@ -131,7 +131,7 @@ namespace EvmeVia
     
             byte[] temp = this.hash.ComputeHash(message);
             byte[] data = new byte[this.KeyLength];
-            Array.Copy(temp, data, this.KeyLength);
+            Array.Copy(temp, data, Math.Min(temp.Length, this.KeyLength));
             return BigIntegerUtils.ConvertToByteArray(BigIntegerUtils.ConvertToBigInteger(data) >> 1, this.KeyLength);
         }
     
