@@ -164,7 +164,7 @@ internal class FileLock : IDisposable
         var FailSafeResult = false;
         try
         {
-            using (var l = File.CreateText(_file))
+            using (var l = new StreamWriter(new FileStream(_file, FileMode.CreateNew, FileAccess.Write, FileShare.None)))
             {
                 // The timestamp is only informative; staleness is measured by the local wait, not
                 // by parsing this value.
