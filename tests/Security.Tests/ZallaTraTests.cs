@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.Common;
 using System.Data.Odbc;
 using Xunit;
@@ -69,6 +70,38 @@ namespace Security.Tests
                 Run(connection, delete.GetDeleteSql("zt_items"));
                 Assert.Equal(0, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items")));
             }
+        }
+
+        [Theory]
+        [InlineData(MariaDb)]
+        [InlineData(PostgreSql)]
+        public void CopyDataAddsEachMissingValueOnceAndLeavesTheTargetOpen(string connectionString)
+        {
+            using (DbConnection source = Open(connectionString))
+            using (DbConnection target = ZallaTraFactory.CreateConnection(connectionString))
+            {
+                target.Open();
+                Run(target, "DROP TABLE IF EXISTS zt_names");
+                Run(target, "CREATE TABLE zt_names (name VARCHAR(40))");
+                Run(target, "INSERT INTO zt_names (name) VALUES (?)", "a");
+                foreach (string name in new[] { "a", "b", "b" })
+                {
+                    Run(source, "INSERT INTO zt_items (id, name) VALUES (?, ?)", 1, name);
+                }
+
+                Assert.True(IsDbUtils.CopyData(source, "zt_items", "name", target, "zt_names", "name", out string error), error);
+                Assert.Equal(ConnectionState.Open, target.State);
+                Assert.Equal(1, Convert.ToInt32(Run(target, "SELECT COUNT(*) FROM zt_names WHERE name = ?", "a")));
+                Assert.Equal(1, Convert.ToInt32(Run(target, "SELECT COUNT(*) FROM zt_names WHERE name = ?", "b")));
+            }
+        }
+
+        [Fact]
+        public void ProcessFilterFixesTheTimeSeparatorsOfAQuotedDate()
+        {
+            Assert.Equal("'2020-01-01T10:20:30.1234567'", IsDbUtils.ProcessFilter("'2020-01-01T10.20.30.1234567'", false, true, out string error));
+            Assert.Equal("'2020-01-01T10:20:30.1234567'", IsDbUtils.ProcessFilter("'2020/01/01T10.20.30.1234567'", false, true, out error));
+            Assert.Empty(error);
         }
 
         [Theory]

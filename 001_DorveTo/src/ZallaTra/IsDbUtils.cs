@@ -133,7 +133,7 @@ namespace ZallaTra
                     while (dr.Read())
                     {
                         string value = EscapeLiteral(dr[srcField].ToString());
-                        script = string.Format("INSERT INTO {0}({1}) SELECT '{2}' FROM {0} WHERE {3} = '{4}'", tgtTable, tgtField, value, srcField, value);
+                        script = string.Format("INSERT INTO {0}({1}) SELECT '{2}' WHERE NOT EXISTS (SELECT 1 FROM {0} WHERE {1} = '{2}')", tgtTable, tgtField, value);
                         int inserted = 0;
                         DbCommand command2 = connection2.CreateCommand();
                         try
@@ -163,7 +163,6 @@ namespace ZallaTra
             finally
             {
                 if (dr != null) dr.Close();
-                if (connection2 != null) connection2.Close();
             }
             return result;
         }
@@ -261,7 +260,7 @@ namespace ZallaTra
                 }
                 else
                 {
-                    script = "IF EXISTS (SELECT SPECIFIC_NAME FROM INFORMATION_SCHEMA.ROUTINES R WHERE R.SPECIFIC_NAME = '" + sp + "')";
+                    script = "IF EXISTS (SELECT SPECIFIC_NAME FROM INFORMATION_SCHEMA.ROUTINES R WHERE R.SPECIFIC_NAME = '" + sp + "') SELECT 1";
                     command.CommandText = script;
                     dr = command.ExecuteReader();
                     if (dr.Read())
@@ -273,7 +272,7 @@ namespace ZallaTra
             catch (Exception e)
             {
                 errorMessage = string.Format("Error executing stored procedure {0}. {1}", sp, e.Message);
-                result = true;
+                result = false;
             }
             finally
             {
@@ -303,16 +302,16 @@ namespace ZallaTra
 
                 if (isAzure)
                 {
-                    script = string.Format("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS V WHERE V.TABLE_NAME = '{0}') DROP VIEW {0}" + Environment.NewLine + "{1}", viewName, viewSql);
+                    script = string.Format("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS V WHERE V.TABLE_NAME = '{0}') DROP VIEW {0}" + Environment.NewLine + "EXEC('{1}')", viewName, EscapeLiteral(viewSql));
                 }
                 else if (string.IsNullOrWhiteSpace(schema))
                 {
-                    script = string.Format("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS V WHERE V.TABLE_NAME = '{0}') DROP VIEW {0}" + Environment.NewLine + "{1}", viewName, viewSql);
+                    script = string.Format("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS V WHERE V.TABLE_NAME = '{0}') DROP VIEW {0}" + Environment.NewLine + "EXEC('{1}')", viewName, EscapeLiteral(viewSql));
                 }
                 else
                 {
                     script = string.Format("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS V WHERE V.TABLE_SCHEMA = '{0}' AND V.TABLE_NAME = '{1}') " +
-                        "DROP VIEW {0}.{1}" + Environment.NewLine + "{2}", schema, viewName, viewSql);
+                        "DROP VIEW {0}.{1}" + Environment.NewLine + "EXEC('{2}')", schema, viewName, EscapeLiteral(viewSql));
                 }
 
                 command.CommandText = script;
@@ -349,6 +348,7 @@ namespace ZallaTra
                 script = spSql;
                 command.CommandText = script;
                 dr = command.ExecuteReader();
+                dr.Close();
                 GrantPermission(connection, spName, spRole, ref errorMessage);
                 result = true;
             }
@@ -616,7 +616,8 @@ namespace ZallaTra
             {
             }
 
-            newDate = date.Replace('.', ':');
+            int lastDot = date.LastIndexOf('.');
+            newDate = lastDot > 0 ? date.Substring(0, lastDot).Replace('.', ':') + date.Substring(lastDot) : date;
             try
             {
                 System.DateTime date_time = DateTime.ParseExact(newDate, format, System.Globalization.CultureInfo.InvariantCulture);
@@ -625,7 +626,7 @@ namespace ZallaTra
             catch
             {
             }
-            newDate = newDate.Replace('-', '/');
+            newDate = newDate.Replace('/', '-');
             try
             {
                 System.DateTime date_time = DateTime.ParseExact(newDate, format, System.Globalization.CultureInfo.InvariantCulture);
