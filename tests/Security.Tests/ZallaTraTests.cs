@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Data.Odbc;
+using DorveTo;
 using Xunit;
 using ZallaTra;
 
@@ -69,6 +70,34 @@ namespace Security.Tests
                 Assert.Equal(1, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items WHERE " + delete.GetWhereClause())));
                 Run(connection, delete.GetDeleteSql("zt_items"));
                 Assert.Equal(0, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items")));
+            }
+        }
+
+        [Theory]
+        [InlineData(MariaDb)]
+        [InlineData(PostgreSql)]
+        public void NullEntriesAreWrittenAsNullAndWhereEntriesKeepTheirComparison(string connectionString)
+        {
+            using (DbConnection connection = Open(connectionString))
+            {
+                Run(connection, "INSERT INTO zt_items (id, name) VALUES (?, ?)", 1, "a");
+                var insert = new IsSqlStatementBuilder(ZallaTraFactory.SqlSyntax.Sql);
+                insert.AddEntry("id", "2", IsSqlStatementBuilder.SqlType.SqlInt, true);
+                insert.AddEntry("name", QlmDataStatic.NullString, IsSqlStatementBuilder.SqlType.SqlNVarChar, false);
+                Run(connection, insert.GetInsertSql("zt_items"));
+                Assert.Equal(DBNull.Value, Run(connection, "SELECT name FROM zt_items WHERE id = ?", 2));
+
+                var update = Builder("name", "b");
+                update.AddWhereEntry("id", "1", "AND", IsSqlStatementBuilder.SqlType.SqlInt, ">");
+                Run(connection, update.GetUpdateSql("zt_items"));
+                Assert.Equal("a", Run(connection, "SELECT name FROM zt_items WHERE id = ?", 1));
+                Assert.Equal("b", Run(connection, "SELECT name FROM zt_items WHERE id = ?", 2));
+
+                var clear = new IsSqlStatementBuilder(ZallaTraFactory.SqlSyntax.Sql);
+                clear.AddEntry("name", QlmDataStatic.NullString, IsSqlStatementBuilder.SqlType.SqlNVarChar, false);
+                clear.AddWhereEntry("id", "2", "AND", IsSqlStatementBuilder.SqlType.SqlInt);
+                Run(connection, clear.GetUpdateSql("zt_items"));
+                Assert.Equal(DBNull.Value, Run(connection, "SELECT name FROM zt_items WHERE id = ?", 2));
             }
         }
 

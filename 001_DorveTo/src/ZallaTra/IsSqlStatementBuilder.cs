@@ -46,7 +46,7 @@ namespace ZallaTra
         if (val.ToLower() == QlmDataStatic.NullString.ToLower())
         {
           SqlEntry nullEntry = new SqlEntry();
-          nullEntry.DataType = sqlType;
+          nullEntry.DataType = SqlType.SqlNull;
           nullEntry.FieldName = fld;
           nullEntry.Value = val;
 
@@ -131,7 +131,7 @@ namespace ZallaTra
         }
         else
         {
-          sb.Append(string.Format("'{0}'", di.Value));
+          sb.Append(di.DataType == SqlType.SqlNull ? "NULL" : string.Format("'{0}'", di.Value));
         }
 
         if (i != count - 1)
@@ -166,7 +166,7 @@ namespace ZallaTra
         {
           if (di.DataType == SqlType.SqlNull)
           {
-            sb.Append("=NULL" + di.Value);
+            sb.Append("=NULL");
           }
           else
           {
@@ -191,11 +191,11 @@ namespace ZallaTra
 
         if (di.DataType == SqlType.SqlNVarChar && _sqlSyntax == ZallaTraFactory.SqlSyntax.Sql)
         {
-          sb.Append(string.Format("=N'{0}'", di.Value));
+          sb.Append(string.Format("{1}N'{0}'", di.Value, di.ComparisonOperator));
         }
         else
         {
-          sb.Append(string.Format("='{0}'", di.Value));
+          sb.Append(string.Format("{1}'{0}'", di.Value, di.ComparisonOperator));
         }
 
         if (i != count - 1)
@@ -229,11 +229,11 @@ namespace ZallaTra
 
         if (di.DataType == SqlType.SqlNVarChar && _sqlSyntax == ZallaTraFactory.SqlSyntax.Sql)
         {
-          sb.Append(string.Format("=N'{0}'", di.Value));
+          sb.Append(string.Format("{1}N'{0}'", di.Value, di.ComparisonOperator));
         }
         else
         {
-          sb.Append(string.Format("='{0}'", di.Value));
+          sb.Append(string.Format("{1}'{0}'", di.Value, di.ComparisonOperator));
         }
 
         if (i != count - 1)
