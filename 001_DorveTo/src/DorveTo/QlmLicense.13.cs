@@ -446,10 +446,9 @@ namespace DorveTo
                     {
                         QlmService client = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 
-                        // This branch sends activationKey as given. The new API branch sends the
-                        // encoded value.
+                        // This branch sends the encoded key, as the new API branch does.
                         var soapResult = client.ResolveIllegalComputerAsync(QlmWebServiceUtils.soapExtension,
-                            activationKey,
+                            encActvKeyCode,
                             computerKey).Result;
 
                         response = soapResult.result;
