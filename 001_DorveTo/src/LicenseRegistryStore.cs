@@ -565,7 +565,7 @@ class LicenseRegistryStore
                     {
                         // The status is only compared with ERROR_ACCESS_DENIED. Other non-zero
                         // Win32 codes are ignored.
-                        if ((status = RegistryInterop.OpenKeyStatus(CurrentUserHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.DeleteKey(CurrentUserHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
                         {
                             message = string.Format(StringTable.GetErrorMessage(11179), (object)status);
                             errorMessage = string.Concat(errorMessage, message);
@@ -583,7 +583,7 @@ class LicenseRegistryStore
 
                     try
                     {
-                        if ((status = RegistryInterop.OpenKeyStatus(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.DeleteKey(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
                         {
                             message = string.Format(StringTable.GetErrorMessage(10924), (object)status);
                             errorMessage = string.Concat(errorMessage, message);
@@ -618,7 +618,7 @@ class LicenseRegistryStore
                     try
                     {
                         long status = 0L;
-                        if ((status = RegistryInterop.OpenKeyStatus(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.DeleteKey(CurrentUserHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
                         {
                             message = string.Format(StringTable.GetErrorMessage(9007), (object)status);
                             errorMessage = string.Concat(errorMessage, message);
@@ -654,7 +654,7 @@ class LicenseRegistryStore
                     long status = 0L;
                     try
                     {
-                        if ((status = RegistryInterop.OpenKeyStatus(LocalMachineHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.DeleteKey(LocalMachineHive, baseKeyPath, RegSAM.WOW64_32Key)) == ERROR_ACCESS_DENIED)
                         {
                             message = string.Format(StringTable.GetErrorMessage(8710), (object)status);
                             errorMessage = string.Concat(errorMessage, message);
@@ -672,7 +672,7 @@ class LicenseRegistryStore
 
                     try
                     {
-                        if ((status = RegistryInterop.OpenKeyStatus(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
+                        if ((status = RegistryInterop.DeleteKey(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key)) == ERROR_ACCESS_DENIED)
                         {
                             message = string.Format(StringTable.GetErrorMessage(10018), (object)status);
                             errorMessage = string.Concat(errorMessage, message);
@@ -706,7 +706,7 @@ class LicenseRegistryStore
                     {
                         // The status here is not checked, so only an exception counts as a
                         // failure.
-                        RegistryInterop.OpenKeyStatus(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key);
+                        RegistryInterop.DeleteKey(LocalMachineHive, baseKeyPath, RegSAM.WOW64_64Key);
                     }
                     catch (Exception ex)
                     {

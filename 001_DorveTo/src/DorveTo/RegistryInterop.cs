@@ -51,40 +51,36 @@ internal static class RegistryInterop
     {
         // Always reads the 64-bit view whatever the process bitness, and yields an empty string
         // when the value is absent or unreadable.
-        string str = "";
-        str = RegistryInterop.ReadStringValue(inHive, inKeyName, RegSAM.WOW64_64Key, inPropertyName);
-        return str;
+        return RegistryInterop.ReadStringValue(inHive, inKeyName, RegSAM.WOW64_64Key, inPropertyName);
     }
 
     [SupportedOSPlatform("windows")]
     public static string GetStringValue32(UIntPtr inHive, string inKeyName, string inPropertyName)
     {
-        string str = "";
-        str = RegistryInterop.ReadStringValue(inHive, inKeyName, RegSAM.WOW64_32Key, inPropertyName);
-        return str;
+        return RegistryInterop.ReadStringValue(inHive, inKeyName, RegSAM.WOW64_32Key, inPropertyName);
     }
 
     [SupportedOSPlatform("windows")]
     public static string ReadStringValue(UIntPtr inHive, string inKeyName, RegSAM samDesired, string inPropertyName)
     {
-        string str2 = "";
+        string value = "";
         UIntPtr phkResult = UIntPtr.Zero;
         try
         {
             // Access mask 1 is query-value rights; the view flag from samDesired is OR'd in so the
             // same key path can target the 32-bit or 64-bit view.
             RegOpenKeyEx(inHive, inKeyName, 0, 1 | ((int) samDesired), out phkResult);
-            object obj2 = QueryValue(phkResult, inPropertyName);
-            if (obj2 != null)
+            object data = QueryValue(phkResult, inPropertyName);
+            if (data != null)
             {
-                str2 = obj2.ToString();
+                value = data.ToString();
             }
-            return str2;
+            return value;
         }
         catch (Exception exception)
         {
             System.Diagnostics.Trace.WriteLine(exception.ToString());
-            return str2;
+            return value;
         }
         finally
         {
@@ -100,7 +96,7 @@ internal static class RegistryInterop
     [SupportedOSPlatform("windows")]
     public static bool WriteStringValue(UIntPtr inHive, string inKeyName, RegSAM samDesired, string inPropertyName, string value)
     {
-        bool flag3 = false;
+        bool written = false;
         UIntPtr phkResult = UIntPtr.Zero;
         try
         {
@@ -109,11 +105,10 @@ internal static class RegistryInterop
             // key is created if absent, and any nonzero status returns false.
             if (0 != RegCreateKeyEx(inHive, inKeyName, 0, string.Empty, 0, 0x20006 | ((int) samDesired), IntPtr.Zero, out phkResult, out disposition))
             {
-                return flag3;
+                return written;
             }
-            RegistryValueKind string1 = RegistryValueKind.String;
-            int result = RegSetValueEx(phkResult, inPropertyName, 0, string1, value, value.Length + 1);
-            flag3 = result == 0;
+            int result = RegSetValueEx(phkResult, inPropertyName, 0, RegistryValueKind.String, value, value.Length + 1);
+            written = result == 0;
         }
         finally
         {
@@ -122,23 +117,21 @@ internal static class RegistryInterop
                 RegCloseKey(phkResult);
             }
         }
-        return flag3;
+        return written;
     }
 
-    public static long OpenKeyStatus(UIntPtr inHive, string inKeyName, RegSAM samDesired)
+    public static long DeleteKey(UIntPtr inHive, string inKeyName, RegSAM samDesired)
     {
-        uint ulOptions = 0;
-        // Deletes the key rather than opening it. 0xf003f is full key access combined with the
-        // view flag, and the raw Win32 status is returned, with 0 meaning success.
-        int num3 = RegDeleteKeyEx(inHive, inKeyName, 0xf003f | ((int) samDesired), ulOptions);
-        return num3;
+        // 0xf003f is full key access combined with the view flag, and the raw Win32 status is
+        // returned, with 0 meaning success.
+        return RegDeleteKeyEx(inHive, inKeyName, 0xf003f | ((int) samDesired), 0);
     }
 
     [SupportedOSPlatform("windows")]
     private static object QueryValue(UIntPtr hKey, string valName)
     {
         RegistryValueKind valueKind = RegistryValueKind.Unknown;
-        IntPtr zero = IntPtr.Zero;
+        IntPtr buffer = IntPtr.Zero;
         int lpcbData = 0;
         try
         {
@@ -153,31 +146,31 @@ internal static class RegistryInterop
             }
             // The buffer is sized exactly from the first query and is always freed in the finally
             // block, including on the early returns.
-            zero = Marshal.AllocHGlobal(lpcbData);
-            if (RegQueryValueEx(hKey, valName, 0, ref valueKind, zero, ref lpcbData) == 0)
+            buffer = Marshal.AllocHGlobal(lpcbData);
+            if (RegQueryValueEx(hKey, valName, 0, ref valueKind, buffer, ref lpcbData) == 0)
             {
                 // Only text, 32-bit and 64-bit number kinds are converted; any other kind, or a
                 // failed second query, yields null.
                 switch (valueKind)
                 {
                     case RegistryValueKind.String:
-                        return Marshal.PtrToStringUni(zero);
+                        return Marshal.PtrToStringUni(buffer);
 
                     case RegistryValueKind.DWord:
                         // Numbers come back boxed, so callers receive an int or long rather than
                         // text.
-                        return Marshal.ReadInt32(zero);
+                        return Marshal.ReadInt32(buffer);
 
                     case RegistryValueKind.QWord:
-                        return Marshal.ReadInt64(zero);
+                        return Marshal.ReadInt64(buffer);
                 }
             }
         }
         finally
         {
-            if (zero != IntPtr.Zero)
+            if (buffer != IntPtr.Zero)
             {
-                Marshal.FreeHGlobal(zero);
+                Marshal.FreeHGlobal(buffer);
             }
         }
         return null;
