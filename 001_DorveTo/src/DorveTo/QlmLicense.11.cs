@@ -60,8 +60,7 @@ namespace DorveTo
 		private void ActivateLicenseInternal(string webServiceUrl, string activationKey, string email, string computerID, string computerName, string qlmVersion, string userData1, string affiliateID, EComputerType computerType, bool privacyConsent, bool incrementActivationCount, string enforceProductProperties, out string response)
 		{
 			response = string.Empty;
-			bool flag = string.IsNullOrWhiteSpace(activationKey);
-			if (flag)
+			if (string.IsNullOrWhiteSpace(activationKey))
 			{
 				response = ConstructErrorResponse(Resources.QlmMsg_ConfigActivationKeyEmpty, null, webServiceUrl);
 				return;
@@ -74,22 +73,21 @@ namespace DorveTo
 			{
 				// The activation key is encoded with the computer key before it is sent, so both
 				// the direct call and the SOAP path receive the encoded value, never the raw key.
-				string profileName = this.wsUtils.EncryptArguments(activationKey, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
+				string encryptedKey = this.wsUtils.EncryptArguments(activationKey, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
 				// When the URL passes this check, the resolved-URL call is used and the SOAP
 				// client is never created; otherwise the SOAP client is created.
-				bool flag3 = UseNetCoreServer(webServiceUrl);
-				if (flag3)
+				if (UseNetCoreServer(webServiceUrl))
 				{
 					// A null application version becomes an empty string here, but the
 					// SOAP requests below pass it through unchanged.
-					response = QlmLicenseWebServiceExtensions.ActivateKeyForUserEx5(this, GetWebServiceUrl(webServiceUrl), profileName, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType, privacyConsent, ApplicationVersion ?? string.Empty, incrementActivationCount, enforceProductProperties);
+					response = QlmLicenseWebServiceExtensions.ActivateKeyForUserEx5(this, GetWebServiceUrl(webServiceUrl), encryptedKey, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType, privacyConsent, ApplicationVersion ?? string.Empty, incrementActivationCount, enforceProductProperties);
 				}
 				else
 				{
 					QlmService qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
 					try
 					{
-						response = qlmService.ActivateKeyForUserEx5Async(QlmWebServiceUtils.soapExtension, profileName, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType, privacyConsent, ApplicationVersion, incrementActivationCount, enforceProductProperties).Result.response;
+						response = qlmService.ActivateKeyForUserEx5Async(QlmWebServiceUtils.soapExtension, encryptedKey, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType, privacyConsent, ApplicationVersion, incrementActivationCount, enforceProductProperties).Result.response;
 					}
 					catch (AggregateException ex)
 					{
@@ -97,27 +95,25 @@ namespace DorveTo
 						// -2146233088 is the HRESULT of System.Exception (COR_E_EXCEPTION). Only
 						// that code triggers the retry with the older request; any other
 						// AggregateException is swallowed and leaves response empty.
-						bool flag5 = hRForException == -2146233088;
-						if (flag5)
+						if (hRForException == -2146233088)
 						{
 							try
 							{
 								// The first retry sends the same data minus
 								// enforceProductProperties, so that value is dropped when this
 								// path succeeds.
-								response = qlmService.ActivateKeyForUserEx4Async(QlmWebServiceUtils.soapExtension, profileName, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType, privacyConsent, ApplicationVersion, incrementActivationCount).Result.response;
+								response = qlmService.ActivateKeyForUserEx4Async(QlmWebServiceUtils.soapExtension, encryptedKey, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType, privacyConsent, ApplicationVersion, incrementActivationCount).Result.response;
 							}
 							catch (AggregateException ex2)
 							{
 								hRForException = Marshal.GetHRForException(ex2);
-								bool flag6 = hRForException == -2146233088;
-								if (flag6)
+								if (hRForException == -2146233088)
 								{
 									// The last retry drops computer type, privacy consent, client
 									// info two and the increment flag. A failure here that is not
 									// the same HRESULT leaves response empty, and an exception
 									// from this call is not caught by the catch blocks above.
-									response = qlmService.ActivateKeyForUserAsync(QlmWebServiceUtils.soapExtension, profileName, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID).Result.response;
+									response = qlmService.ActivateKeyForUserAsync(QlmWebServiceUtils.soapExtension, encryptedKey, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID).Result.response;
 								}
 							}
 						}
@@ -127,8 +123,7 @@ namespace DorveTo
 				// is only updated when ParseLicenseInfo reports success.
 				ILicenseInfo license = new LicenseInfo();
 				string errorMessage = string.Empty;
-				bool flag7 = ParseResults(response, ref license, ref errorMessage);
-				if (flag7)
+				if (ParseResults(response, ref license, ref errorMessage))
 				{
 					// The error text of the follow-up downloads is not read afterwards in this method.
 					string offlineData = null;
@@ -151,16 +146,15 @@ namespace DorveTo
 				// The field name, not the field value, is the encoded value here; fieldValue goes
 				// to the server as given. Unlike the key path, there is no blank-input check and
 				// no retry.
-				string profileName = this.wsUtils.EncryptArguments(fieldName, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
-				bool flag = UseNetCoreServer(webServiceUrl);
-				if (flag)
+				string encryptedFieldName = this.wsUtils.EncryptArguments(fieldName, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmLicenseWebServiceExtensions.ActivateKeyByField(this, GetWebServiceUrl(webServiceUrl), profileName, fieldValue, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType);
+					response = QlmLicenseWebServiceExtensions.ActivateKeyByField(this, GetWebServiceUrl(webServiceUrl), encryptedFieldName, fieldValue, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType);
 				}
 				else
 				{
 					QlmService qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
-					response = qlmService.ActivateKeyByFieldAsync(QlmWebServiceUtils.soapExtension, profileName, fieldValue, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType).Result.response;
+					response = qlmService.ActivateKeyByFieldAsync(QlmWebServiceUtils.soapExtension, encryptedFieldName, fieldValue, email, computerID, computerName, ProductID, MajorVersion, MinorVersion, qlmVersion, userData1, affiliateID, (int)computerType).Result.response;
 				}
 			}
 			catch (WebException response2)
@@ -178,16 +172,15 @@ namespace DorveTo
 			{
 				// The email is encoded as the profile value. mobile is sent only by the direct
 				// call; the SOAP request does not include it.
-				string profileName = this.wsUtils.EncryptArguments(email, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
-				bool flag2 = UseNetCoreServer(webServiceUrl);
-				if (flag2)
+				string encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmLicenseWebServiceExtensions.RequestAuthorizationCodeForActivation(this, GetWebServiceUrl(webServiceUrl), profileName, mobile, computerID, ProductID, MajorVersion, MinorVersion);
+					response = QlmLicenseWebServiceExtensions.RequestAuthorizationCodeForActivation(this, GetWebServiceUrl(webServiceUrl), encryptedEmail, mobile, computerID, ProductID, MajorVersion, MinorVersion);
 				}
 				else
 				{
 					QlmService qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
-					response = qlmService.RequestAuthorizationCodeForActivationAsync(QlmWebServiceUtils.soapExtension, profileName, computerID, ProductID, MajorVersion, MinorVersion).Result.response;
+					response = qlmService.RequestAuthorizationCodeForActivationAsync(QlmWebServiceUtils.soapExtension, encryptedEmail, computerID, ProductID, MajorVersion, MinorVersion).Result.response;
 				}
 			}
 			catch (WebException response2)
@@ -206,16 +199,15 @@ namespace DorveTo
 				// The email is encoded the same way as in the non-provider request. On both paths
 				// the provider is sent as an int, so the enum's numeric values must match what the
 				// server expects.
-				string profileName = this.wsUtils.EncryptArguments(email, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
-				bool flag2 = UseNetCoreServer(webServiceUrl);
-				if (flag2)
+				string encryptedEmail = this.wsUtils.EncryptArguments(email, this.wsUtils.CommunicationEncryptionKey, this.encryptionEncoding);
+				if (UseNetCoreServer(webServiceUrl))
 				{
-					response = QlmLicenseWebServiceExtensions.RequestAuthorizationCodeForActivationEx(this, GetWebServiceUrl(webServiceUrl), profileName, mobile, computerID, ProductID, MajorVersion, MinorVersion, (int)authProvider, accessToken);
+					response = QlmLicenseWebServiceExtensions.RequestAuthorizationCodeForActivationEx(this, GetWebServiceUrl(webServiceUrl), encryptedEmail, mobile, computerID, ProductID, MajorVersion, MinorVersion, (int)authProvider, accessToken);
 				}
 				else
 				{
 					QlmService qlmService = CreateServiceWithEndpoint(webServiceUrl, GUID, enableSoapExtension);
-					response = qlmService.RequestAuthorizationCodeForActivationExAsync(QlmWebServiceUtils.soapExtension, profileName, mobile, computerID, ProductID, MajorVersion, MinorVersion, (int)authProvider, accessToken).Result.response;
+					response = qlmService.RequestAuthorizationCodeForActivationExAsync(QlmWebServiceUtils.soapExtension, encryptedEmail, mobile, computerID, ProductID, MajorVersion, MinorVersion, (int)authProvider, accessToken).Result.response;
 				}
 			}
 			catch (WebException response2)
