@@ -125,26 +125,24 @@ namespace DorveTo
 		{
 			if (ItemType == EItemType.Information)
 			{
-				return 0;
+				return IMG_OK;
 			}
-			bool flag = ItemType == EItemType.Warning;
 			int result;
-			if (flag)
+			if (ItemType == EItemType.Warning)
 			{
-				result = 1;
+				result = IMG_WARNING;
 			}
 			else
 			{
-				bool flag2 = ItemType == EItemType.Error;
-				if (flag2)
+				if (ItemType == EItemType.Error)
 				{
-					result = 2;
+					result = IMG_ERROR;
 				}
 				else
 				{
 					// An EItemType value cast from an int outside 0..2 falls back to IMG_OK rather
 					// than failing.
-					result = 0;
+					result = IMG_OK;
 				}
 			}
 			return result;

@@ -11,37 +11,37 @@ namespace DorveTo
 
 		public string GetActiveUrl(string redirectorUrl, string defaultWebServiceUrl, bool reload, bool useCaching)
 		{
-			string text = string.Empty;
+			string activeUrl = string.Empty;
 			if (string.IsNullOrWhiteSpace(redirectorUrl))
 			{
 				return defaultWebServiceUrl;
 			}
 			// A cached value is used only when reload is false, caching is on, and the stored
 			// address is not blank.
-			if (!reload && useCaching && cacheActiveUrls.TryGetValue(redirectorUrl.ToLower(), out text) && !string.IsNullOrWhiteSpace(text))
+			if (!reload && useCaching && cacheActiveUrls.TryGetValue(redirectorUrl.ToLower(), out activeUrl) && !string.IsNullOrWhiteSpace(activeUrl))
 			{
-				return text;
+				return activeUrl;
 			}
 			try
 			{
 				using TimeoutWebClient webClient = new TimeoutWebClient();
 				webClient.Timeout = 5000;
 				webClient.Credentials = null;
-				string text2 = webClient.DownloadString(redirectorUrl);
+				string answer = webClient.DownloadString(redirectorUrl);
 				XmlDocument xmlDocument = new XmlDocument();
 				// A null resolver stops parsing from fetching external entities or DTDs named in
 				// the downloaded text.
 				xmlDocument.XmlResolver = null;
-				xmlDocument.LoadXml(text2);
-				// The root element must be named QlmActiveUrl; any other document leaves text
+				xmlDocument.LoadXml(answer);
+				// The root element must be named QlmActiveUrl; any other document leaves activeUrl
 				// empty, so the default is returned.
 				XmlNode xmlNode = xmlDocument.SelectSingleNode("QlmActiveUrl");
 				if (xmlNode != null)
 				{
-					text = xmlNode.InnerText;
-					if (!string.IsNullOrWhiteSpace(text) && useCaching)
+					activeUrl = xmlNode.InnerText;
+					if (!string.IsNullOrWhiteSpace(activeUrl) && useCaching)
 					{
-						cacheActiveUrls.AddOrUpdate(redirectorUrl.ToLower(), text, (string k, string v) => text);
+						cacheActiveUrls.AddOrUpdate(redirectorUrl.ToLower(), activeUrl, (string k, string v) => activeUrl);
 					}
 				}
 			}
@@ -54,11 +54,11 @@ namespace DorveTo
 					cacheActiveUrls.AddOrUpdate(redirectorUrl.ToLower(), defaultWebServiceUrl, (string k, string v) => defaultWebServiceUrl);
 				}
 			}
-			if (string.IsNullOrWhiteSpace(text))
+			if (string.IsNullOrWhiteSpace(activeUrl))
 			{
-				text = defaultWebServiceUrl;
+				activeUrl = defaultWebServiceUrl;
 			}
-			return text;
+			return activeUrl;
 		}
 	}
 }
