@@ -9,7 +9,8 @@ using System.Web;
 // Left out of the build: the periodic offline-period check of floating licences. QlmTimerEvent
 // needs members that exist nowhere in these sources (actionStatisticsContext, IsFloatingLicense,
 // GetServerUrlAndFloatingLicenseData, CheckHasOfflinePeriodExceeded, GetOfflineLicenseExpireDate),
-// and nothing but RestartQlmTimer starts it. Moved here from QlmLicense.39.cs and QlmLicense.45.cs.
+// and nothing but RestartQlmTimer starts it. Moved here from QlmLicense.ErrorResponses.cs and
+// QlmLicense.LicenseModelTypes.cs.
 namespace DorveTo
 {
     public partial class QlmLicense

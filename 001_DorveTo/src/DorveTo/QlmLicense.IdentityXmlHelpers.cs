@@ -10,8 +10,9 @@ using DorveTo.QlmWebService;
 
 namespace DorveTo
 {
-    // Left out of the build: members of QlmLicense.33.cs that nothing calls and that rest on
-    // another product's names (productInfo, Utils, StorageKey); moved here unchanged.
+    // Left out of the build: members of QlmLicense.FloatingLicenseLocation.cs that nothing calls
+    // and that rest on another product's names (productInfo, Utils, StorageKey); moved here
+    // unchanged.
     public partial class QlmLicense : IQlmLicense, IDisposable
     {
         internal string GetFormattedIdentity()
