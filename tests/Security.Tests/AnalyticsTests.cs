@@ -9,11 +9,11 @@ namespace Security.Tests
     /// Analytics, trial statistics and dashboard replies; the server calls go to the stand-in
     /// licence server, which refuses each one.
     /// </summary>
-    public class AnalyticsTests : IClassFixture<ServerCallTestsServerF.StandIn>
+    public class AnalyticsTests : IClassFixture<ServerDataTests.StandIn>
     {
         readonly QlmLicense license = new QlmLicense(false);
 
-        public AnalyticsTests(ServerCallTestsServerF.StandIn server)
+        public AnalyticsTests(ServerDataTests.StandIn server)
         {
             license.DefineProduct(7, "Demo", 1, 0, "encryption key", "{" + Guid.NewGuid() + "}");
             license.DefaultWebServiceUrl = server.Url;

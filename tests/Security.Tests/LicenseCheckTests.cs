@@ -10,11 +10,11 @@ namespace Security.Tests
     /// The library's own licence check, with its built-in products and keys: no valid key exists
     /// for it here, so it reports no valid licence, and its activation is refused by the stand-in.
     /// </summary>
-    public class LicenseCheckTests : IClassFixture<ServerCallTestsServerF.StandIn>
+    public class LicenseCheckTests : IClassFixture<ServerDataTests.StandIn>
     {
         readonly string url;
 
-        public LicenseCheckTests(ServerCallTestsServerF.StandIn server)
+        public LicenseCheckTests(ServerDataTests.StandIn server)
         {
             url = server.Url;
         }

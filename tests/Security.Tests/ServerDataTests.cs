@@ -12,7 +12,7 @@ namespace Security.Tests
     /// Licence info, users and data sets against the stand-in licence server, which refuses every
     /// request: each call ends in the refusal through the parser of its own reply.
     /// </summary>
-    public class ServerCallTestsServerF : IClassFixture<ServerCallTestsServerF.StandIn>
+    public class ServerDataTests : IClassFixture<ServerDataTests.StandIn>
     {
         /// <summary>Runs stubs/LicenseServer on a free port of this machine while the tests run.</summary>
         public sealed class StandIn : IDisposable
@@ -46,7 +46,7 @@ namespace Security.Tests
         readonly string url;
         readonly QlmLicense license = new QlmLicense(false);
 
-        public ServerCallTestsServerF(StandIn server)
+        public ServerDataTests(StandIn server)
         {
             url = server.Url;
             license.DefineProduct(7, "Demo", 1, 0, "encryption key", "{" + Guid.NewGuid() + "}");

@@ -6,13 +6,13 @@ namespace Security.Tests
 {
     /// <summary>
     /// Validation on the server against the stand-in licence server (started by the fixture of
-    /// ServerCallTestsServerF), which refuses every request.
+    /// ServerDataTests), which refuses every request.
     /// </summary>
-    public class ServerCallTestsServerG : IClassFixture<ServerCallTestsServerF.StandIn>
+    public class ServerValidationTests : IClassFixture<ServerDataTests.StandIn>
     {
         readonly string url;
 
-        public ServerCallTestsServerG(ServerCallTestsServerF.StandIn server)
+        public ServerValidationTests(ServerDataTests.StandIn server)
         {
             url = server.Url;
         }

@@ -8,14 +8,14 @@ namespace Security.Tests
 {
     /// <summary>
     /// Activation, release and key creation against the stand-in licence server (started by the
-    /// fixture of ServerCallTestsServerF), which refuses every request.
+    /// fixture of ServerDataTests), which refuses every request.
     /// </summary>
-    public class ServerCallTestsServerE : IClassFixture<ServerCallTestsServerF.StandIn>
+    public class ServerActivationTests : IClassFixture<ServerDataTests.StandIn>
     {
         readonly string url;
         readonly QlmLicense license = new QlmLicense(false);
 
-        public ServerCallTestsServerE(ServerCallTestsServerF.StandIn server)
+        public ServerActivationTests(ServerDataTests.StandIn server)
         {
             url = server.Url;
             license.DefineProduct(7, "Demo", 1, 0, "encryption key", "{" + Guid.NewGuid() + "}");
