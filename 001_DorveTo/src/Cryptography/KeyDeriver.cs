@@ -1,6 +1,6 @@
 // Left out of the build: another version of the EllipticCurveDsa constructor (EvmeVia), which
 // needs types that exist nowhere in these sources (SecretSource, SizeComparer, TypeRegistrar).
-// Moved here from DevExpress.XtraSplashScreen.cs.
+// Moved here from Security/WinTrust/WinVerifyTrustResult.cs.
 using System;
 using System.Security.Cryptography;
 namespace Cryptography
