@@ -471,7 +471,7 @@ namespace DorveTo
 
 			// The result mirrors ParseResults; output holds the parsed server text, or the error
 			// text on failure.
-			return success ? true : false;
+			return success;
 
 		}
 
@@ -537,7 +537,7 @@ namespace DorveTo
 			}
 
 
-			return success ? true : false;
+			return success;
 		}
 
 		#endregion

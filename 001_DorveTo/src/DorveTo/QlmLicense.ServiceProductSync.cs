@@ -236,7 +236,7 @@ namespace DorveTo
             // ParseLicenseInfo's result is returned as is; a WebException still reaches this
             // parse, with the built error message as its input, so the server's reply decides the
             // outcome rather than the exception.
-            return noExceptions ? true : false;
+            return noExceptions;
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace DorveTo
                         //
                         // hack for SOAP rc3_. This SOAP package does not understand the new [ignoreOverwrite] parameter.
                         // It will throw the following error code : '-2146233088'.
-                        bool isSoapOutOfDate = (errCode == -2146233088 ? true : false);
+                        bool isSoapOutOfDate = errCode == -2146233088;
                         //
                         //
                         if (isSoapOutOfDate == true)
@@ -461,7 +461,7 @@ namespace DorveTo
             // be non-empty even when the method returns true.
             success = ParseResults(result, ref serverInfo, ref errorMessage);
 
-            return success ? true : false;
+            return success;
         }
         #endregion
     }

@@ -539,7 +539,7 @@ namespace ZallaTra
             StringBuilder strSQL;
             int intCount = 0;
 
-            bool isSqlEngine = ( _engine == DbEngine.Sql ) ? true : false;
+            bool isSqlEngine = _engine == DbEngine.Sql;
             if( isSqlEngine )
             {
                 SqlConnection open_connection = connection as SqlConnection;
@@ -707,7 +707,7 @@ namespace ZallaTra
         {
             bool returnValue = false;
 
-            bool isSqlEngine = ( _engine == DbEngine.Sql ) ? true : false;
+            bool isSqlEngine = _engine == DbEngine.Sql;
             if( isSqlEngine == true )
             {
                 SqlConnection open_connection = connection as SqlConnection;
