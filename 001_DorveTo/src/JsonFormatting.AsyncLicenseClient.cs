@@ -506,8 +506,8 @@ internal static partial class JsonFormatting
                                 // worker thread inside Task.Run. GetResult rethrows the task's own
                                 // exception rather than an AggregateException.
                                 task.GetAwaiter().GetResult();
-                                // Only a method declared to return Task<T> yields a Result. A plain
-                                // Task leaves the result null, and it then falls to the out-parameter scan.
+                                // Only a method declared to return Task<T> yields a Result. A plain Task
+                                // leaves the result null, and it then falls to the out-parameter scan.
                                 var resultProperty = method.ReturnType.IsGenericType ? task.GetType().GetProperty("Result") : null;
                                 if (resultProperty != null)
                                 {
