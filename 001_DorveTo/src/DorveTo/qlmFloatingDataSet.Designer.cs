@@ -13,28 +13,6 @@ namespace DorveTo {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
             public event DbInfoRowChangeEventHandler DbInfoRowChanging {
                 add {
-                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangedHandler;
-                    DbInfoRowChangeEventHandler previous;
-                    do {
-                        previous = current;
-                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
-                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangedHandler, combined, previous);
-                    } while (((object)(current)) != ((object)(previous)));
-                }
-                remove {
-                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangedHandler;
-                    DbInfoRowChangeEventHandler previous;
-                    do {
-                        previous = current;
-                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
-                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangedHandler, reduced, previous);
-                    } while (((object)(current)) != ((object)(previous)));
-                }
-            }
-            
-            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
-            public event DbInfoRowChangeEventHandler DbInfoRowChanged {
-                add {
                     DbInfoRowChangeEventHandler current = this.dbInfoRowChangingHandler;
                     DbInfoRowChangeEventHandler previous;
                     do {
@@ -50,6 +28,28 @@ namespace DorveTo {
                         previous = current;
                         DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
                         current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangingHandler, reduced, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+            }
+            
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public event DbInfoRowChangeEventHandler DbInfoRowChanged {
+                add {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangedHandler, combined, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+                remove {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowChangedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowChangedHandler, reduced, previous);
                     } while (((object)(current)) != ((object)(previous)));
                 }
             }
