@@ -57,28 +57,6 @@ namespace DorveTo {
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
             public event DbInfoRowChangeEventHandler DbInfoRowDeleting {
                 add {
-                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletedHandler;
-                    DbInfoRowChangeEventHandler previous;
-                    do {
-                        previous = current;
-                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
-                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletedHandler, combined, previous);
-                    } while (((object)(current)) != ((object)(previous)));
-                }
-                remove {
-                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletedHandler;
-                    DbInfoRowChangeEventHandler previous;
-                    do {
-                        previous = current;
-                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
-                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletedHandler, reduced, previous);
-                    } while (((object)(current)) != ((object)(previous)));
-                }
-            }
-            
-            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
-            public event DbInfoRowChangeEventHandler DbInfoRowDeleted {
-                add {
                     DbInfoRowChangeEventHandler current = this.dbInfoRowDeletingHandler;
                     DbInfoRowChangeEventHandler previous;
                     do {
@@ -94,6 +72,28 @@ namespace DorveTo {
                         previous = current;
                         DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
                         current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletingHandler, reduced, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+            }
+            
+            [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "4.0.0.0")]
+            public event DbInfoRowChangeEventHandler DbInfoRowDeleted {
+                add {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler combined = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Combine(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletedHandler, combined, previous);
+                    } while (((object)(current)) != ((object)(previous)));
+                }
+                remove {
+                    DbInfoRowChangeEventHandler current = this.dbInfoRowDeletedHandler;
+                    DbInfoRowChangeEventHandler previous;
+                    do {
+                        previous = current;
+                        DbInfoRowChangeEventHandler reduced = ((DbInfoRowChangeEventHandler)(global::System.Delegate.Remove(previous, value)));
+                        current = global::System.Threading.Interlocked.CompareExchange(ref this.dbInfoRowDeletedHandler, reduced, previous);
                     } while (((object)(current)) != ((object)(previous)));
                 }
             }
