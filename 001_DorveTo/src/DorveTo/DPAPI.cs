@@ -54,10 +54,9 @@ namespace DorveTo
                 byte[] clearText = null;
                 if (p_clearText != null && p_clearText.Length > 0)
                 {
-                    // Text is encoded as ASCII, so any character above 127 becomes '?' before
-                    // encryption and cannot be recovered. UnProtectData decodes with ASCII as
-                    // well, and the two encodings must stay the same.
-                    clearText = System.Text.ASCIIEncoding.ASCII.GetBytes(p_clearText);
+                    // Text is encoded as UTF-8, which keeps ASCII text byte for byte. UnProtectData
+                    // decodes with UTF-8 as well, and the two encodings must stay the same.
+                    clearText = System.Text.Encoding.UTF8.GetBytes(p_clearText);
                 }
                 else
                 {
@@ -183,7 +182,7 @@ namespace DorveTo
             }
             // The result is null when decryption fails, for example with the wrong entropy or on a
             // different machine.
-            if (clearTextB != null) strClearText = System.Text.ASCIIEncoding.ASCII.GetString(clearTextB);
+            if (clearTextB != null) strClearText = System.Text.Encoding.UTF8.GetString(clearTextB);
             return strClearText;
         }
         /// <summary>
