@@ -126,6 +126,18 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void StoredProcedureIsWrittenOnAServerOutsideTheCloud()
+        {
+            using (DbConnection connection = Open(MariaDb))
+            {
+                Run(connection, "DROP PROCEDURE IF EXISTS zt_proc");
+                string error = null;
+                Assert.True(IsDbUtils.AddOrUpdateStoredProcedure(connection, null, "zt_proc", "CREATE PROCEDURE zt_proc() SELECT 1", "zt_role", ref error), error);
+                Assert.Equal(1, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM information_schema.routines WHERE routine_schema = DATABASE() AND routine_name = ?", "zt_proc")));
+            }
+        }
+
+        [Fact]
         public void ProcessFilterFixesTheTimeSeparatorsOfAQuotedDate()
         {
             Assert.Equal("'2020-01-01T10:20:30.1234567'", IsDbUtils.ProcessFilter("'2020-01-01T10.20.30.1234567'", false, true, out string error));

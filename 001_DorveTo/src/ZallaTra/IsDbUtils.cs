@@ -283,7 +283,7 @@ namespace ZallaTra
 
         private static bool IsAzure(string connectionString)
         {
-            bool result = connectionString.IndexOf("Server") != -1 || connectionString.IndexOf("Database") != -1;
+            bool result = connectionString.IndexOf("database.windows.net", StringComparison.OrdinalIgnoreCase) != -1;
             return result;
         }
 
