@@ -197,6 +197,14 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void SqlEngineDropsTheProviderEntryAndKeepsItsNeighboursApart()
+        {
+            ZallaTraFactory.Initialize(ZallaTraFactory.DbEngine.Sql);
+            DbConnection connection = ZallaTraFactory.CreateConnection("Server=localhost;Provider=SQLOLEDB;Database=zallatra");
+            Assert.Equal("Server=localhost;Database=zallatra", connection.ConnectionString);
+        }
+
+        [Fact]
         public void EngineAndSyntaxNamesMatchInAnyCase()
         {
             ZallaTraFactory.InitializeSyntax("STRMSACCESS");

@@ -93,13 +93,13 @@ namespace ZallaTra
 
         /// <summary>
         /// Removes a "provider=" entry, matched without regard to case, together with the
-        /// separators around it. For example, "Provider=X;Data Source=s" becomes "Data Source=s".
+        /// separator after it. For example, "Provider=X;Data Source=s" becomes "Data Source=s".
         /// SqlConnection does not accept a provider keyword, so the Sql paths pass strings through
         /// here first.
         /// </summary>
         public static string StripProviderFromConnectionString( string connectionString )
         {
-            string strServer = Regex.Replace( connectionString, @"(^|;)provider=[^;]*(;|$)", "", RegexOptions.IgnoreCase );
+            string strServer = Regex.Replace( connectionString, @"(?<=^|;)provider=[^;]*(;|$)", "", RegexOptions.IgnoreCase );
             return strServer;
         }
 
