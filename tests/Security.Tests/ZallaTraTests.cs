@@ -172,6 +172,16 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AddColumnWritesTheDefaultForSqlSyntax()
+        {
+            using (DbConnection connection = Open(MariaDb))
+            {
+                Assert.True(ZallaTraFactory.AddColumn(connection, "zt_items", "qty", "Int", "7", "", false, out string error), error);
+                Assert.Equal("7", Run(connection, "SELECT column_default FROM information_schema.columns WHERE table_schema = DATABASE() AND table_name = ? AND column_name = ?", "zt_items", "qty"));
+            }
+        }
+
+        [Fact]
         public void AddPrimaryKeysAddsOneAndReportsTheServersRefusalOfASecond()
         {
             using (DbConnection connection = Open(MariaDb))

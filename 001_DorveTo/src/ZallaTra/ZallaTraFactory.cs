@@ -627,8 +627,8 @@ namespace ZallaTra
                 
                 SqlSyntax syntax = _syntax;
                 
-                // With Sql syntax the type is converted, and defaultValue is appended directly
-                // after it, but only when allowNull is false and defaultValue is not blank. Access
+                // With Sql syntax the type is converted, and a DEFAULT with defaultValue follows
+                // it, but only when allowNull is false and defaultValue is not blank. Access
                 // syntax adds the column first and sets the default in a second statement below.
                 if( syntax == SqlSyntax.Sql )
                 {
@@ -641,7 +641,7 @@ namespace ZallaTra
                     }
                     else
                     {
-                        strSQL = string.Format( "ALTER TABLE [{0}] ADD COLUMN [{1}] {2} {3}", table, column, type, defaultValue );
+                        strSQL = string.Format( "ALTER TABLE [{0}] ADD COLUMN [{1}] {2} DEFAULT {3}", table, column, type, defaultValue );
                     }
                 }
                 else
