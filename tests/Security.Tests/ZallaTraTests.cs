@@ -172,12 +172,13 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void AddColumnWritesTheDefaultForSqlSyntax()
+        public void AddColumnWritesTheDefaultAndTheConstraintForSqlSyntax()
         {
             using (DbConnection connection = Open(MariaDb))
             {
-                Assert.True(ZallaTraFactory.AddColumn(connection, "zt_items", "qty", "Int", "7", "", false, out string error), error);
+                Assert.True(ZallaTraFactory.AddColumn(connection, "zt_items", "qty", "Int", "7", "UNIQUE", false, out string error), error);
                 Assert.Equal("7", Run(connection, "SELECT column_default FROM information_schema.columns WHERE table_schema = DATABASE() AND table_name = ? AND column_name = ?", "zt_items", "qty"));
+                Assert.Equal("UNI", Run(connection, "SELECT column_key FROM information_schema.columns WHERE table_schema = DATABASE() AND table_name = ? AND column_name = ?", "zt_items", "qty"));
             }
         }
 

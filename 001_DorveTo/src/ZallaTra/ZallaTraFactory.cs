@@ -649,6 +649,12 @@ namespace ZallaTra
                     strSQL = string.Format( "ALTER TABLE [{0}] ADD COLUMN [{1}] {2}", table, column, type );
                 }
 
+                // The constraint, when one is given, follows the column definition.
+                if( !String.IsNullOrWhiteSpace( constraint ) )
+                {
+                    strSQL = string.Format( "{0} {1}", strSQL, constraint );
+                }
+
                 command.CommandText = strSQL;
                 // The reader is closed in finally even when execution throws, so the connection is
                 // not left busy for the next statement.
