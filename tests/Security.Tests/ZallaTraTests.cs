@@ -65,6 +65,12 @@ namespace Security.Tests
                 Run(connection, update.GetUpdateSql("zt_items"));
                 Assert.Equal("Ann", Run(connection, "SELECT name FROM zt_items WHERE id = ?", 1));
 
+                var unset = Builder("name", "Bob");
+                unset.AddWhereEntry("name", "", "AND", IsSqlStatementBuilder.SqlType.SqlNVarChar);
+                Run(connection, unset.GetUpdateSql("zt_items"));
+                Run(connection, unset.GetDeleteSql("zt_items"));
+                Assert.Equal("Ann", Run(connection, "SELECT name FROM zt_items WHERE id = ?", 1));
+
                 var delete = new IsSqlStatementBuilder(ZallaTraFactory.SqlSyntax.Sql);
                 delete.AddWhereEntry("name", "Ann", "AND", IsSqlStatementBuilder.SqlType.SqlNVarChar);
                 Assert.Equal(1, Convert.ToInt32(Run(connection, "SELECT COUNT(*) FROM zt_items WHERE " + delete.GetWhereClause())));

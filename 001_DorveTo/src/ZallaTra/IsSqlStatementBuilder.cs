@@ -87,7 +87,10 @@ namespace ZallaTra
       try
       {
         if (val == null || string.IsNullOrWhiteSpace(val) && skipEmptyVal)
+        {
+          _whereSkipped = true;
           return;
+        }
 
         SqlEntry whereItem = new SqlEntry();
         whereItem.DataType = sqlType;
@@ -184,6 +187,11 @@ namespace ZallaTra
       {
         sb.Append(" WHERE ");
       }
+      else if (_whereSkipped)
+      {
+        // Every where entry was skipped as empty: the statement matches no row, not all of them.
+        sb.Append(" WHERE 1=0");
+      }
       for (int i = 0; i < count; i++)
       {
         SqlEntry di = (SqlEntry)_whereItems[i];
@@ -221,6 +229,11 @@ namespace ZallaTra
       if (count > 0)
       {
         sb.Append(" WHERE ");
+      }
+      else if (_whereSkipped)
+      {
+        // Every where entry was skipped as empty: the statement matches no row, not all of them.
+        sb.Append(" WHERE 1=0");
       }
       for (int i = 0; i < count; i++)
       {
@@ -297,6 +310,7 @@ namespace ZallaTra
     string _doNotSet = string.Empty;
     ArrayList _items = new ArrayList(10);
     ArrayList _whereItems = new ArrayList(10);
+    bool _whereSkipped = false;
     #endregion Member Variables
 
     #region Constructors
